@@ -1,0 +1,725 @@
+using System;
+using System.Windows.Controls;
+using System.Windows;
+using System.Runtime.InteropServices;
+using Xceed.Wpf.DataGrid;
+
+internal partial class Module1
+{
+	/// <summary>
+	/// Uses LayoutTransform rather than RenderTransform so parents allot space for the scaled size.
+	/// A scale of 1.5 makes a 100-wide element take up 150.
+	/// </summary>
+	internal static unsafe void SetLayoutScale(CWPFFrameworkElement* a, double scale)
+	{
+		FrameworkElement frameworkElement = caw((NativeControlRef*)((IntPtr)a + 28));
+		System.Windows.Media.ScaleTransform scaleTransform = new System.Windows.Media.ScaleTransform(scale, scale);
+		frameworkElement.LayoutTransform = scaleTransform;
+	}
+	/// <summary>
+	/// Starts a text-only drag from the element and returns the resulting effects. The drag preview
+	/// is tried in order: selector item, tree view item, then data grid row. When none of these
+	/// applies, the drag runs with no preview.
+	/// </summary>
+	internal static unsafe uint StartDrag(CWPFFrameworkElement* a, uint effects, NativeAtl.NativeString* data)
+	{
+		string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)data)));
+		DataObject dataObject = new DataObject(DataFormats.Text, text);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		CgWpfControls.DragAdorner dragAdorner = null;
+		System.Windows.Controls.Primitives.Selector selector = frameworkElement as System.Windows.Controls.Primitives.Selector;
+		if (selector != null)
+		{
+			object item;
+			// An item recorded by CGDragDrop takes precedence over the current selection, so the
+			// preview shows the item the user actually pressed on.
+			if (CgWpfControls.CGDragDrop.DragDropItem != null)
+			{
+				item = CgWpfControls.CGDragDrop.DragDropItem;
+			}
+			else
+			{
+				item = selector.SelectedItem;
+			}
+			System.Windows.UIElement uIElement = selector.ItemContainerGenerator.ContainerFromItem(item) as System.Windows.UIElement;
+			// The container can be null, for example for a virtualized item that has no generated
+			// container. In that case the other cases are still tried.
+			if (uIElement != null)
+			{
+				// The preview is drawn at half opacity, anchored to the point where the drag
+				// began.
+				dragAdorner = new CgWpfControls.DragAdorner(selector, uIElement, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+			}
+		}
+		if (dragAdorner == null)
+		{
+			TreeViewItem treeViewItem = frameworkElement as TreeViewItem;
+			if (treeViewItem != null)
+			{
+				// For a tree view item the adorner is attached to the enclosing TreeView, found by
+				// walking up from the item.
+				dragAdorner = new CgWpfControls.DragAdorner(CgWpfControls.CGHelper.FindAncestorOrSelf<TreeView>(treeViewItem), treeViewItem, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+			}
+			if (dragAdorner == null)
+			{
+				DataGridControl dataGridControl = frameworkElement as DataGridControl;
+				if (dataGridControl != null)
+				{
+					object item2;
+					if (CgWpfControls.CGDragDrop.DragDropItem != null)
+					{
+						item2 = CgWpfControls.CGDragDrop.DragDropItem;
+					}
+					else
+					{
+						item2 = dataGridControl.CurrentItem;
+					}
+					System.Windows.UIElement uIElement2 = dataGridControl.GetContainerFromItem(item2) as System.Windows.UIElement;
+					if (uIElement2 != null)
+					{
+						dragAdorner = new CgWpfControls.DragAdorner(dataGridControl, uIElement2, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+					}
+				}
+			}
+		}
+		if (dragAdorner != null)
+		{
+			dragAdorner.Start();
+		}
+		// DoDragDrop blocks until the user drops or cancels. The preview must therefore be started
+		// before this call and stopped after it, or it would stay on screen or never show.
+		DragDropEffects dragDropEffects = DragDrop.DoDragDrop(frameworkElement, dataObject, (DragDropEffects)effects);
+		if (dragAdorner != null)
+		{
+			dragAdorner.Stop();
+		}
+		// The DragDropEffects value that was actually applied goes back to the native side as its
+		// raw flag bits.
+		return (uint)(int)dragDropEffects;
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool PrintElement(CWPFFrameworkElement* a, NativeAtl.NativeString* jobname, [MarshalAs(UnmanagedType.U1)] bool quer, int copies)
+	{
+		bool result = false;
+		try
+		{
+			System.Windows.Controls.PrintDialog printDialog = new System.Windows.Controls.PrintDialog();
+			System.Printing.PrintTicket printTicket = printDialog.PrintTicket;
+			System.Printing.PageOrientation pageOrientation;
+			if (!quer)
+			{
+				pageOrientation = System.Printing.PageOrientation.Portrait;
+			}
+			else
+			{
+				pageOrientation = System.Printing.PageOrientation.Landscape;
+			}
+			printTicket.PageOrientation = pageOrientation;
+			// 0 and 1 both leave the ticket's own copy count untouched.
+			if (copies > 1)
+			{
+				printTicket.CopyCount = copies;
+			}
+			else if (copies < 0)
+			{
+				// Only an explicit OK continues. Cancel or closing the dialog (false or null)
+				// returns false before anything is laid out.
+				bool? dialogResult = printDialog.ShowDialog();
+				if (dialogResult != true)
+				{
+					return false;
+				}
+			}
+			// When the queue reports no imageable area, nothing is printed and the result stays
+			// false.
+			System.Printing.PageImageableArea pageImageableArea = printDialog.PrintQueue.GetPrintCapabilities().PageImageableArea;
+			if (pageImageableArea != null)
+			{
+				// The element is laid out again to the page size for printing and then put back.
+				// Its on-screen offset and RenderSize are captured here, before Measure changes
+				// them.
+				CWPFFrameworkElement* item = (CWPFFrameworkElement*)((IntPtr)a + 28);
+				System.Windows.Vector offset = System.Windows.Media.VisualTreeHelper.GetOffset(cax((NativeControlRef*)item));
+				Size size = caw((NativeControlRef*)item).RenderSize;
+				double width;
+				double height;
+				// In landscape the page's extent is swapped, so the element is measured against
+				// the rotated page. For example, an 800 x 1100 portrait area becomes 1100 wide and
+				// 800 high.
+				if (!quer)
+				{
+					width = pageImageableArea.ExtentWidth;
+					height = pageImageableArea.ExtentHeight;
+				}
+				else
+				{
+					width = pageImageableArea.ExtentHeight;
+					height = pageImageableArea.ExtentWidth;
+				}
+				Size size2 = new Size(width, height);
+				caw((NativeControlRef*)item).Measure(size2);
+				double x;
+				double y;
+				// The origin is swapped the same way so the element starts at the printable corner
+				// of the rotated page.
+				if (!quer)
+				{
+					x = pageImageableArea.OriginWidth;
+					y = pageImageableArea.OriginHeight;
+				}
+				else
+				{
+					x = pageImageableArea.OriginHeight;
+					y = pageImageableArea.OriginWidth;
+				}
+				Point location = new System.Windows.Point(x, y);
+				caw((NativeControlRef*)item).Arrange(new System.Windows.Rect(location, size2));
+				// UpdateLayout forces the new arrangement to apply at once, so PrintVisual renders
+				// the page-sized layout and not the stale one.
+				caw((NativeControlRef*)item).UpdateLayout();
+				string text = ConvertToCachedString(fji((NativeAtl.NativeString2*)jobname));
+				FrameworkElement frameworkElement = cax((NativeControlRef*)item);
+				printDialog.PrintVisual(frameworkElement, text);
+				// The previous offset and size are restored here so the element returns to its
+				// place on screen. X and Y go back in their normal order even in landscape.
+				double y2 = offset.Y;
+				double x2 = offset.X;
+				System.Windows.Point location2 = new System.Windows.Point(x2, y2);
+				caw((NativeControlRef*)item).Arrange(new System.Windows.Rect(location2, size));
+				caw((NativeControlRef*)item).UpdateLayout();
+				result = true;
+			}
+		}
+		catch (Exception)
+		{
+		}
+		return result;
+	}
+	/// <summary>
+	/// Width, height and their limits go straight to WPF. NaN means automatic size, and WPF rejects
+	/// negative values with an exception.
+	/// </summary>
+	internal static unsafe void SetWidth(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).Width = value;
+	}
+	internal static unsafe void SetHeight(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).Height = value;
+	}
+	internal static unsafe void SetMinWidth(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).MinWidth = value;
+	}
+	internal static unsafe void SetMinHeight(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).MinHeight = value;
+	}
+	internal static unsafe void SetMaxWidth(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).MaxWidth = value;
+	}
+	internal static unsafe void SetMaxHeight(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).MaxHeight = value;
+	}
+	internal static unsafe double GetActualWidth(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).ActualWidth;
+	}
+	internal static unsafe double GetActualHeight(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).ActualHeight;
+	}
+	internal static unsafe void SetMargin(CWPFFrameworkElement* a, double value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(value);
+	}
+	internal static unsafe void SetMargin(CWPFFrameworkElement* a, CWPFRect* value)
+	{
+		// The native rectangle is read as four consecutive doubles at offsets 0, 8, 16 and 24.
+		// They map to the left, top, right and bottom of the Thickness, in that order.
+		cax((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(*(double*)value, *(double*)((IntPtr)value + 8), *(double*)((IntPtr)value + 16), *(double*)((IntPtr)value + 24));
+	}
+	internal static unsafe void SetHorizontalAlignment(CWPFFrameworkElement* a, CGHorizontalAlignment.AlignmentKind value)
+	{
+		// This is a direct numeric cast, so the native alignment kinds must match WPF's
+		// HorizontalAlignment values one for one. The same holds for the vertical, dock and
+		// visibility setters.
+		cax((NativeControlRef*)((IntPtr)a + 28)).HorizontalAlignment = (System.Windows.HorizontalAlignment) value;
+	}
+	internal static unsafe void SetVerticalAlignment(CWPFFrameworkElement* a, CGVerticalAlignment.Kind value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).VerticalAlignment = (System.Windows.VerticalAlignment) value;
+	}
+	/// <summary>
+	/// Grid, DockPanel, Canvas and InkCanvas placement are attached properties. They are stored on
+	/// the element but only take effect when its parent is that kind of panel.
+	/// </summary>
+	internal static unsafe void SetGridRow(CWPFFrameworkElement* a, int value)
+	{
+		System.Windows.Controls.Grid.SetRow(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetGridColumn(CWPFFrameworkElement* a, int value)
+	{
+		System.Windows.Controls.Grid.SetColumn(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetGridRowSpan(CWPFFrameworkElement* a, int value)
+	{
+		System.Windows.Controls.Grid.SetRowSpan(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetGridColumnSpan(CWPFFrameworkElement* a, int value)
+	{
+		System.Windows.Controls.Grid.SetColumnSpan(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetDock(CWPFFrameworkElement* a, CGDock.Kind value)
+	{
+		System.Windows.Controls.DockPanel.SetDock(cax((NativeControlRef*)((IntPtr)a + 28)), (System.Windows.Controls.Dock) value);
+	}
+	internal static unsafe void SetCanvasBottom(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.Canvas.SetBottom(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetCanvasLeft(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.Canvas.SetLeft(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetCanvasRight(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.Canvas.SetRight(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetCanvasTop(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.Canvas.SetTop(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetInkCanvasBottom(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.InkCanvas.SetBottom(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetInkCanvasLeft(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.InkCanvas.SetLeft(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetInkCanvasRight(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.InkCanvas.SetRight(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetInkCanvasTop(CWPFFrameworkElement* a, double value)
+	{
+		System.Windows.Controls.InkCanvas.SetTop(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetIsEnabled(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).IsEnabled;
+	}
+	internal static unsafe void SetIsEnabled(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).IsEnabled = value;
+	}
+	internal static unsafe CGVisibility.Kind GetVisibility(CWPFFrameworkElement* a)
+	{
+		// The WPF Visibility value is passed straight through as the native kind, so the two
+		// enumerations must keep the same numeric values.
+		return (CGVisibility.Kind) cax((NativeControlRef*)((IntPtr)a + 28)).Visibility;
+	}
+	internal static unsafe void SetVisibility(CWPFFrameworkElement* a, CGVisibility.Kind value)
+	{
+		// The native kind is narrowed to a byte before the cast, so only its low 8 bits select the
+		// Visibility value.
+		cax((NativeControlRef*)((IntPtr)a + 28)).Visibility = (System.Windows.Visibility) (byte) value;
+	}
+	internal static unsafe void SetTabIndex(CWPFFrameworkElement* a, int value)
+	{
+		System.Windows.Input.KeyboardNavigation.SetTabIndex(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetContextMenu(CWPFFrameworkElement* a, CWPFContextMenu* value)
+	{
+		FrameworkElement frameworkElement = caw((NativeControlRef*)((IntPtr)a + 28));
+		System.Windows.Controls.ContextMenu contextMenu;
+		// Passing null removes any context menu. A native menu whose element is not a ContextMenu
+		// also ends up as null through the as cast, which clears the menu as well.
+		if (value == null)
+		{
+			contextMenu = null;
+		}
+		else
+		{
+			contextMenu = (cax((NativeControlRef*)((IntPtr)value + 28))) as System.Windows.Controls.ContextMenu;
+		}
+		frameworkElement.ContextMenu = contextMenu;
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetHasError(CWPFFrameworkElement* a)
+	{
+		// Reports WPF validation state, which is true while any binding on the element has a
+		// validation error.
+		return System.Windows.Controls.Validation.GetHasError(cax((NativeControlRef*)((IntPtr)a + 28)));
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool HasContent(CWPFFrameworkElement* a)
+	{
+		// The value at offset 36 is checked first. When it is zero the element reference is never
+		// resolved and the result is false.
+		if (*(int*)((IntPtr)a + 36) == 0)
+		{
+			return false;
+		}
+		int num;
+		if (cax((NativeControlRef*)((IntPtr)a + 28)) == null)
+		{
+			num = 0;
+		}
+		else
+		{
+			num = 1;
+		}
+		return (byte) num != 0;
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetIsKeyboardFocused(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocused;
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetIsKeyboardFocusWithin(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocusWithin;
+	}
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool GetIsVisible(CWPFFrameworkElement* a)
+	{
+		return cax((NativeControlRef*)((IntPtr)a + 28)).IsVisible;
+	}
+	internal static unsafe void SetSnapsToDevicePixels(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).SnapsToDevicePixels = value;
+	}
+	/// <summary>
+	/// Drag permission is kept as a CGDragDrop attached setting, while drop permission uses WPF's
+	/// own AllowDrop.
+	/// </summary>
+	internal static unsafe void SetAllowDrag(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
+	{
+		CgWpfControls.CGDragDrop.SetAllowDrag(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+	}
+	internal static unsafe void SetAllowDrop(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
+	{
+		cax((NativeControlRef*)((IntPtr)a + 28)).AllowDrop = value;
+	}
+	/// <summary>
+	/// Writes the element's screen corners into b as left, top, right and bottom (four doubles), in
+	/// device pixels, and returns b for chaining. PointToScreen throws while the element is not
+	/// attached to a presentation source.
+	/// </summary>
+	internal static unsafe CWPFRect* GetScreenBounds(CWPFFrameworkElement* a, CWPFRect* b)
+	{
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		System.Windows.Point point = new System.Windows.Point(0.0, 0.0);
+		System.Windows.Point point2 = frameworkElement.PointToScreen(point);
+		double actualHeight = frameworkElement.ActualHeight;
+		double actualWidth = frameworkElement.ActualWidth;
+		// The bottom-right corner is mapped separately instead of being added to the top-left, so
+		// any transform or scale between the element and the screen is taken into account.
+		System.Windows.Point point3 = new System.Windows.Point(actualWidth, actualHeight);
+		System.Windows.Point point4 = frameworkElement.PointToScreen(point3);
+		double y = point4.Y;
+		double x = point4.X;
+		double y2 = point2.Y;
+		*(double*)b = point2.X;
+		*(double*)((IntPtr)b + 8) = y2;
+		*(double*)((IntPtr)b + 16) = x;
+		*(double*)((IntPtr)b + 24) = y;
+		return b;
+	}
+	internal static unsafe void AttachGotKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
+	{
+		// The source is registered with the element's native handler list before WPF is
+		// subscribed, so the native side knows about it by the time the first event can arrive.
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		frameworkElement.GotKeyboardFocus += value;
+	}
+	/// <summary>
+	/// The FromSource variants give the binder the native element as well, so the callback can
+	/// report which element raised the event.
+	/// </summary>
+	internal static unsafe void AttachGotKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		frameworkElement.GotKeyboardFocus += value;
+	}
+	/// <summary>
+	/// The dialog variants register on the handler list at offset 152 of the dialog and look the
+	/// target up by name. If the name is not found or the object is not a UIElement, the cast or
+	/// the subscription throws after registration has already taken place.
+	/// </summary>
+	internal static unsafe void AttachGotKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).GotKeyboardFocus += value;
+	}
+	internal static unsafe void AttachLostKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		frameworkElement.LostKeyboardFocus += value;
+	}
+	internal static unsafe void AttachLostKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		frameworkElement.LostKeyboardFocus += value;
+	}
+	internal static unsafe void AttachLostKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).LostKeyboardFocus += value;
+	}
+	internal static unsafe void AttachKeyDown(CWPFFrameworkElement* a, KeyEventPtr* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		frameworkElement.KeyDown += value;
+	}
+	internal static unsafe void AttachKeyDownFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		frameworkElement.KeyDown += value;
+	}
+	internal static unsafe void AttachKeyDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).KeyDown += value;
+	}
+	internal static unsafe void AttachKeyUp(CWPFFrameworkElement* a, KeyEventPtr* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		frameworkElement.KeyUp += value;
+	}
+	internal static unsafe void AttachKeyUpFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		frameworkElement.KeyUp += value;
+	}
+	internal static unsafe void AttachKeyUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
+		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).KeyUp += value;
+	}
+	internal static unsafe void AttachMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.MouseDown += value;
+	}
+	internal static unsafe void AttachMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.MouseDown += value;
+	}
+	internal static unsafe void AttachMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).MouseDown += value;
+	}
+	/// <summary>
+	/// PreviewMouseDown tunnels, so this handler runs before child controls handle the press and
+	/// before the bubbling MouseDown.
+	/// </summary>
+	internal static unsafe void AttachPreviewMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.PreviewMouseDown += value;
+	}
+	internal static unsafe void AttachPreviewMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.PreviewMouseDown += value;
+	}
+	internal static unsafe void AttachPreviewMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).PreviewMouseDown += value;
+	}
+	internal static unsafe void AttachMouseUp(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.MouseUp += value;
+	}
+	internal static unsafe void AttachMouseUpFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		frameworkElement.MouseUp += value;
+	}
+	internal static unsafe void AttachMouseUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).MouseUp += value;
+	}
+	internal static unsafe void AttachMouseMove(CWPFFrameworkElement* a, MouseMoveEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
+		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
+		frameworkElement.MouseMove += value;
+	}
+	internal static unsafe void AttachMouseMoveFromSource(CWPFFrameworkElement* a, MouseMoveElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder4 binder = new FrameworkElementEventBinder4(a, @event);
+		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
+		frameworkElement.MouseMove += value;
+	}
+	internal static unsafe void AttachMouseMoveToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseMoveEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
+		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).MouseMove += value;
+	}
+	/// <summary>
+	/// CGDragStarted is a routed event, so it is attached with AddHandler. The event and delegate
+	/// are also passed to ekn, which is not the case for the plain CLR events.
+	/// </summary>
+	internal static unsafe void AttachDragStarted(CWPFFrameworkElement* a, DragStartedEventSource* @event)
+	{
+		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		ekn((CWPFEventHandler*)a, @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+	}
+	internal static unsafe void AttachDragStartedFromSource(CWPFFrameworkElement* a, DragStartedElementSource* @event)
+	{
+		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
+		ekn((CWPFEventHandler*)a, @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+	}
+	/// <summary>
+	/// Here registration runs before the name lookup. A lookup that fails still leaves the handler
+	/// registered with the dialog.
+	/// </summary>
+	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
+	{
+		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		((System.Windows.UIElement) obj).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+	}
+	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		frameworkElement.DragEnter += value;
+	}
+	internal static unsafe void AttachDragEnterFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		frameworkElement.DragEnter += value;
+	}
+	internal static unsafe void AttachDragEnterToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).DragEnter += value;
+	}
+	internal static unsafe void AttachDragOver(CWPFFrameworkElement* a, DragEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		frameworkElement.DragOver += value;
+	}
+	internal static unsafe void AttachDragOverFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		frameworkElement.DragOver += value;
+	}
+	internal static unsafe void AttachDragOverToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		((System.Windows.UIElement) obj).DragOver += value;
+	}
+	internal static unsafe void AttachDragLeave(CWPFFrameworkElement* a, DragEventSource* @event)
+	{
+		ekn((CWPFEventHandler*)a, @event, null, null);
+		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		System.Windows.DragEventHandler value = binder.OnEvent;
+		frameworkElement.DragLeave += value;
+	}
+}

@@ -1,0 +1,685 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using CgWpfControls;
+
+internal partial class Module1
+{
+    internal static unsafe int GetPanelChildCount(CWPFPanel* a)
+    {
+        // Every wrapper in this file keeps its element reference at byte offset 28. The window
+        // pointer sits at 36, and the name string at 24.
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Panel).Children.Count;
+    }
+
+    internal static unsafe void DisposePanel(CWPFPanel* a)
+    {
+        // Child references are cleared before the element itself is disposed. The false argument
+        // is passed through unchanged.
+        ClearChildCollection((NativeChildCollection*)((byte*)a + 44), false);
+        DisposeContentElement((CWPFFrameworkElement*)a);
+    }
+
+    /// <summary>
+    /// Every Create* method follows the same order. It stores the owning window at offset 36,
+    /// creates the element in the slot at 28, and names it from the string at 24. It then sets the
+    /// byte at 40 to 1 and always returns true.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreateBorder(CWPFBorder* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        // The slot at offset 28 is passed as a NativeControlRef although the pointer is typed as
+        // the wrapper.
+        CWPFBorder* ptr = (CWPFBorder*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new Border());
+        // The name comes from the native string at offset 24. A value that isn't a valid WPF name
+        // makes the Name setter throw.
+        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        *((sbyte*)a + 40) = 1;
+        return true;
+    }
+
+    internal static unsafe void SetBorderChild(CWPFBorder* a, CWPFFrameworkElement* el)
+    {
+        // The child is attached only when it belongs to the same window as this border. Otherwise
+        // the call does nothing, silently.
+        if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
+        {
+            (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Child = GetElement((NativeControlRef*)((byte*)el + 28)) as UIElement;
+        }
+    }
+
+    internal static unsafe void SetBorderBrush(CWPFBorder* a, ColorKind value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = CgWpfControls.CGHelper.GetCGColor(value);
+    }
+
+    internal static unsafe void SetBackground(CWPFBorder* a, ColorKind value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = CgWpfControls.CGHelper.GetCGColor(value);
+    }
+    
+    internal static unsafe void SetPadding(CWPFBorder* a, double value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(value);
+    }
+
+    internal static unsafe void SetPadding(CWPFBorder* a, CWPFRect* value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
+    }
+
+    internal static unsafe void SetBorderThickness(CWPFBorder* a, double value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(value);
+    }
+
+    internal static unsafe void SetBorderThickness(CWPFBorder* a, CWPFRect* value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
+    }
+
+    internal static unsafe void SetCornerRadius(CWPFBorder* a, double value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).CornerRadius = new CornerRadius(value);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreatePopup(WpfPopupNative* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        WpfPopupNative* ptr = (WpfPopupNative*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new Popup());
+        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        *((sbyte*)a + 40) = 1;
+        return true;
+    }
+
+    internal static unsafe void SetPopupChild(WpfPopupNative* a, CWPFFrameworkElement* el)
+    {
+        // As with Border, a child from another window is ignored.
+        if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
+        {
+            (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).Child = GetElement((NativeControlRef*)((byte*)el + 28)) as UIElement;
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetPopupIsOpen(WpfPopupNative* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen;
+    }
+
+    internal static unsafe void SetPopupIsOpen(WpfPopupNative* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen = value;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetPopupStaysOpen(WpfPopupNative* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen;
+    }
+
+    internal static unsafe void SetPopupStaysOpen(WpfPopupNative* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen = value;
+    }
+
+    internal static unsafe double GetPopupHorizontalOffset(WpfPopupNative* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset;
+    }
+
+    internal static unsafe void SetPopupHorizontalOffset(WpfPopupNative* a, double value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset = value;
+    }
+
+    internal static unsafe double GetPopupVerticalOffset(WpfPopupNative* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset;
+    }
+
+    internal static unsafe void SetPopupVerticalOffset(WpfPopupNative* a, double value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset = value;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreateSeparator(CWPFSeparator* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        CWPFSeparator* ptr = (CWPFSeparator*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new Separator());
+        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        *((sbyte*)a + 40) = 1;
+        // A nonzero byte at offset 44 selects the vertical style. When the resource can't be
+        // found, TryFindResource returns null and the default style stays in place.
+        if (*((byte*)a + 44) != 0)
+        {
+            Separator v8 = GetElement((NativeControlRef*)ptr) as Separator;
+            // The lookup runs before the separator is in any tree, so only application-level
+            // resources can match here.
+            v8.Style = ((v8.TryFindResource("VSeparatorStyleKey") as Style));
+        }
+
+        return true;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreateTextBox(CWPFTextBox* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        CWPFTextBox* ptr = (CWPFTextBox*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new TextBox());
+        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        *((sbyte*)a + 40) = 1;
+        return true;
+    }
+
+    internal static unsafe void SetTextBoxText(CWPFTextBox* a, NativeString* value)
+    {
+        TextBox v1 = GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox;
+        v1.Text = GetCachedString(new string(fji((NativeString2*)value)));
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetTextBoxIsReadOnly(CWPFTextBox* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly;
+    }
+
+    internal static unsafe void SetTextBoxIsReadOnly(CWPFTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly = value;
+    }
+
+    internal static unsafe CgTextWrapping GetTextBoxTextWrapping(CWPFTextBox* a)
+    {
+        // The enum is cast straight through, so CgTextWrapping must keep the same numbering as
+        // System.Windows.TextWrapping.
+        return (CgTextWrapping)(GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping;
+    }
+
+    internal static unsafe void SetTextBoxTextWrapping(CWPFTextBox* a, CgTextWrapping value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping = (System.Windows.TextWrapping)value;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetTextBoxAcceptsReturn(CWPFTextBox* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn;
+    }
+
+    internal static unsafe void SetTextBoxAcceptsReturn(CWPFTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn = value;
+    }
+
+    internal static unsafe void SetTextBoxHorizontalScrollBarVisibility(CWPFTextBox* a, CgScrollBarVisibility value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
+    }
+
+    internal static unsafe void SetTextBoxVerticalScrollBarVisibility(CWPFTextBox* a, CgScrollBarVisibility value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
+    }
+
+    internal static unsafe int GetTextBoxLineCount(CWPFTextBox* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).LineCount;
+    }
+
+    internal static unsafe int GetTextBoxSelectionStart(CWPFTextBox* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart;
+    }
+
+    internal static unsafe void SetTextBoxSelectionStart(CWPFTextBox* a, int value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart = value;
+    }
+
+    internal static unsafe int GetTextBoxSelectionLength(CWPFTextBox* a)
+    {
+        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength;
+    }
+
+    internal static unsafe void SetTextBoxSelectionLength(CWPFTextBox* a, int value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength = value;
+    }
+
+    internal static unsafe void SetTextBoxSelectedText(CWPFTextBox* a, NativeString* value)
+    {
+        TextBox v1 = GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox;
+        v1.SelectedText = GetCachedString(new string(fji((NativeString2*)value)));
+    }
+
+    internal static unsafe void SelectAllTextBox(CWPFTextBox* a)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectAll();
+    }
+
+    internal static unsafe void ClearTextBox(CWPFTextBox* a)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).Clear();
+    }
+
+    internal static unsafe void AddTextChangedHandler(CWPFTextBox* a, NativeChangeEvent* e)
+    {
+        // Registration with the native wrapper comes before the WPF subscription. A native event
+        // object is then tracked even if the lookup or subscription below throws.
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+    }
+
+    internal static unsafe void AddTextChangedHandler(CWPFTextBox* a, NativeChangeHandler* e)
+    {
+        // This binder also receives the wrapper pointer, so the handler can reach the text box
+        // that raised the event.
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextBoxEventBinder4(a, e).OnEvent));
+    }
+
+    internal static unsafe void AddTextChangedHandler(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* e)
+    {
+        // Dialog-based overloads register on the handler list at offset 152 of the dialog. They
+        // find the text box by name, and a missing name or a non-TextBox element throws on the
+        // null cast.
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)e, null, null);
+        (FindNodeByName((CWPFWndBase*)dialog, name) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+    }
+
+    internal static unsafe void AddPreviewKeyDownHandler(CWPFTextBox* a, KeyEventPtr* e)
+    {
+        // The handler is attached to PreviewKeyDown, which is tunnelling. It therefore sees keys
+        // before the text box itself handles them.
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new PreviewKeyDownEventBinder(e).OnEvent));
+    }
+
+    internal static unsafe void AddPreviewKeyDownHandler(CWPFTextBox* a, NativeKeyHandler* e)
+    {
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new TextBoxEventBinder5(a, e).OnEvent));
+    }
+
+    internal static unsafe void AddPreviewKeyDownHandler(NativeString* name, CWPFDialog* dialog, KeyEventPtr* e)
+    {
+        // The same name-lookup rule applies. The target must exist and must be a TextBox.
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)e, null, null);
+        (FindNodeByName((CWPFWndBase*)dialog, name) as TextBox)
+            .PreviewKeyDown += new KeyEventHandler((new PreviewKeyDownEventBinder(e).OnEvent));
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreateRichTextBox(CWPFRichTextBox* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        CWPFRichTextBox* ptr = (CWPFRichTextBox*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new RichTextBox());
+        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        *((sbyte*)a + 40) = 1;
+        return true;
+    }
+
+    internal static unsafe void SetRichTextBoxRtf(CWPFRichTextBox* a, NativeString* value)
+    {
+        // When fjs reports the native string as empty, the document text is cleared instead of
+        // being loaded. An empty stream would otherwise be passed to the RTF reader, which expects
+        // a formatted header.
+        if (fjs((NativeString2*)value))
+        {
+            GetRichTextBoxRange(a).Text = "";
+        }
+        else
+        {
+            System.Text.Encoding v9 = Encoding.UTF8;
+            string v10 = GetCachedString(new string(fji((NativeString2*)value)));
+            MemoryStream v11 = new MemoryStream(v9.GetBytes(v10));
+            try
+            {
+                // The string is encoded as UTF-8 before it is handed to the RTF reader. A
+                // non-ASCII character in the source therefore reaches the reader as several bytes
+                // rather than as an RTF escape. Load replaces the whole document range, not just
+                // the selection.
+                GetRichTextBoxRange(a).Load(v11, DataFormats.Rtf);
+            }
+            finally
+            {
+                // The stream is closed in finally, so it is released even when Load throws on
+                // malformed RTF.
+                v11.Close();
+            }
+        }
+    }
+
+    internal static unsafe void SetRichTextBoxSelectedText(CWPFRichTextBox* a, NativeString* value)
+    {
+        // A null selection is skipped, so the call does nothing rather than throwing.
+        TextSelection v1 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        if (v1 != null)
+        {
+            sbyte* v2 = fji((NativeString2*)value);
+            v1.Text = GetCachedString(new string(v2));
+        }
+    }
+
+    internal static unsafe int GetRichTextBoxLength(CWPFRichTextBox* a)
+    {
+        System.Windows.Documents.FlowDocument v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        // This counts symbol offsets between ContentStart and ContentEnd, which includes element
+        // start and end tags. It is not a character count of the visible text.
+        return v4.ContentStart.GetOffsetToPosition(v4.ContentEnd);
+    }
+
+    internal static unsafe void SetRichTextBoxBold(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        FontWeight a1;
+        if (value)
+        {
+            a1 = FontWeights.Bold;
+        }
+        else
+        {
+            a1 = FontWeights.Normal;
+        }
+
+        v2.ApplyPropertyValue(TextElement.FontWeightProperty, ((System.ValueType)a1));
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRichTextBoxIsItalic(CWPFRichTextBox* a)
+    {
+        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        int result;
+        object v5 = v4.GetPropertyValue(TextElement.FontStyleProperty);
+        // UnsetValue means a mixed selection. It reports false, as Normal does, so any non-Normal
+        // uniform style such as Oblique counts as italic.
+        if (v5 != DependencyProperty.UnsetValue && !(v5.Equals(FontStyles.Normal)))
+        {
+            result = 1;
+        }
+        else
+        {
+            result = 0;
+        }
+
+        return (byte)result != 0;
+    }
+
+    internal static unsafe void SetRichTextBoxItalic(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        FontStyle a1;
+        if (value)
+        {
+            a1 = FontStyles.Italic;
+        }
+        else
+        {
+            a1 = FontStyles.Normal;
+        }
+
+        v2.ApplyPropertyValue(TextElement.FontStyleProperty, ((System.ValueType)a1));
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRichTextBoxUnderline(CWPFRichTextBox* a)
+    {
+        return HasRichTextDecoration(a, TextDecorations.Underline);
+    }
+
+    internal static unsafe void SetRichTextBoxUnderline(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        ApplyRichTextDecoration(a, TextDecorations.Underline, value);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRichTextBoxStrikethrough(CWPFRichTextBox* a)
+    {
+        return HasRichTextDecoration(a, TextDecorations.Strikethrough);
+    }
+
+    internal static unsafe void SetRichTextBoxStrikethrough(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        ApplyRichTextDecoration(a, TextDecorations.Strikethrough, value);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRichTextBoxSuperscript(CWPFRichTextBox* a)
+    {
+        // This reads the document-wide Typography, not the selection. Superscript and subscript
+        // share one Variants property, so setting one clears the other, and turning either off
+        // resets Variants to Normal.
+        return (byte)((GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
+            FontVariants.Superscript
+            ? 1
+            : 0) != 0;
+    }
+
+    internal static unsafe void SetRichTextBoxSuperscript(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Superscript : FontVariants.Normal;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetRichTextBoxSubscript(CWPFRichTextBox* a)
+    {
+        return (byte)((GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
+            FontVariants.Subscript
+            ? 1
+            : 0) != 0;
+    }
+
+    internal static unsafe void SetRichTextBoxSubscript(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Subscript : FontVariants.Normal;
+    }
+
+    internal static unsafe void SetRichTextBoxFontFamily(CWPFRichTextBox* a, NativeString* value)
+    {
+        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        // The family name is passed as a string, and the selection converts it to a FontFamily
+        // when it applies it.
+        v2.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(fji((NativeString2*)value))));
+    }
+
+    internal static unsafe double GetRichTextBoxFontSize(CWPFRichTextBox* a)
+    {
+        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        object v5 = v4.GetPropertyValue(TextElement.FontSizeProperty);
+        // A selection with mixed font sizes returns 0.0 rather than a size. Callers must treat 0
+        // as "no single size".
+        if (v5 != DependencyProperty.UnsetValue)
+        {
+            return (double)v5;
+        }
+        else
+        {
+            return 0.0;
+        }
+    }
+
+    internal static unsafe void SetRichTextBoxFontSize(CWPFRichTextBox* a, double value)
+    {
+        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        // The size is boxed as a double. Applying a zero or negative size is rejected by the
+        // selection.
+        v2.ApplyPropertyValue(TextElement.FontSizeProperty, ((System.ValueType)value));
+    }
+
+    internal static unsafe AlignmentMode GetRichTextBoxTextAlignment(CWPFRichTextBox* a)
+    {
+        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        object v5 = v4.GetPropertyValue(Block.TextAlignmentProperty);
+        // A mixed alignment falls back to the default enum value. That value can't be told apart
+        // from a real alignment whose numeric value is zero.
+        if (v5 != DependencyProperty.UnsetValue)
+        {
+            // The numeric value passes through unchanged. This relies on AlignmentMode using the
+            // same numbering as TextAlignment, and the same holds for the setter below.
+            return (AlignmentMode)(TextAlignment)v5;
+        }
+        else
+        {
+            return default(AlignmentMode);
+        }
+    }
+
+    internal static unsafe void SetRichTextBoxTextAlignment(CWPFRichTextBox* a, AlignmentMode value)
+    {
+        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        v2.ApplyPropertyValue(Block.TextAlignmentProperty, ((System.ValueType)((TextAlignment)value)));
+    }
+
+    internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeChangeEvent* e)
+    {
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+    }
+
+    internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeRichChangeHandler* e)
+    {
+        RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox)
+            .TextChanged += new TextChangedEventHandler((new RichTextBoxEventBinder(a, e).OnEvent));
+    }
+
+    internal static unsafe void AddRichTextChangedHandler(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* e)
+    {
+        // This registers on the dialog handler list at offset 152, like the text box dialog
+        // overload.
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)e, null, null);
+        (FindNodeByName((CWPFWndBase*)dialog, name) as System.Windows.Controls.RichTextBox).TextChanged +=
+            new TextChangedEventHandler(((new NativeItSourceBinder(e)).OnEvent));
+    }
+
+    internal static unsafe TextRange GetRichTextBoxRange(CWPFRichTextBox* a)
+    {
+        System.Windows.Documents.FlowDocument v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        // Each call builds a new range over the whole document, so it always reflects the content
+        // as it is now.
+        return new TextRange(v4.ContentStart, v4.ContentEnd);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool HasRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td)
+    {
+        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        int result;
+        object v5 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
+        // UnsetValue means the selection spans runs with different decorations, and that case
+        // reports false. Only td[0] is tested, so a multi-entry collection is judged by its first
+        // entry alone.
+        if (v5 != DependencyProperty.UnsetValue &&
+            ((TextDecorationCollection)v5).Contains(td[0]))
+        {
+            result = 1;
+        }
+        else
+        {
+            result = 0;
+        }
+
+        return (byte)result != 0;
+    }
+
+    internal static unsafe void ApplyRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td,
+        [MarshalAs(UnmanagedType.U1)] bool yes)
+    {
+        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextDecorationCollection v5;
+        object v6 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
+        if (v6 != DependencyProperty.UnsetValue)
+        {
+            // GetPropertyValue may hand back a collection that is shared or frozen, so it is
+            // cloned before it is changed. Editing it in place could fail or alter other text that
+            // uses the same collection.
+            v5 = ((TextDecorationCollection)v6).Clone();
+            if (yes)
+            {
+                // All members of td are added, but removal below only drops td[0]. The two stay
+                // symmetric only while each decoration collection passed in holds a single entry.
+                v5.Add((IEnumerable<TextDecoration>)td);
+            }
+            else
+            {
+                v5.Remove(td[0]);
+            }
+
+            v4.ApplyPropertyValue(Inline.TextDecorationsProperty, v5);
+        }
+        else
+        {
+            // With no uniform decoration value, nothing is applied on "off", so mixed decorations
+            // in the selection are left as they are. On "on", td replaces them all.
+            if (yes)
+            {
+                v4.ApplyPropertyValue(Inline.TextDecorationsProperty, td);
+            }
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CreateButton(CWPFButton* a, CWPFWndBase* wnd)
+    {
+        *(int*)((byte*)a + 36) = (int)wnd;
+        CWPFButton* ptr = (CWPFButton*)((byte*)a + 28);
+        SetElement((NativeControlRef*)ptr, new Button());
+        // The name string is read once and then reused for Name.
+        string v6 = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        GetElementTarget((NativeControlRef*)ptr).Name = v6;
+        *((sbyte*)a + 40) = 1;
+        CWPFButton* ptr2 = (CWPFButton*)((byte*)a + 44);
+        // The caption at offset 44 is set only when it is not empty. An empty caption leaves
+        // Content null.
+        if (!(fjs((NativeString2*)ptr2)))
+        {
+            string v10 = GetCachedString(new string(fji((NativeString2*)ptr2)));
+            (GetElement((NativeControlRef*)ptr) as Button).Content = ((object)v10);
+        }
+
+        return true;
+    }
+
+    internal static unsafe void SetButtonIconContent(CWPFButton* a, HINSTANCE__* hInstance, uint id)
+    {
+        BitmapSource v2 = LoadIconSource(hInstance, id);
+        // When the icon fails to load, the existing content is kept unchanged.
+        if (v2 != null)
+        {
+            StackPanel v4 = new StackPanel();
+            v4.Orientation = System.Windows.Controls.Orientation.Vertical;
+            TextBlock v6 = new TextBlock();
+            // The caption text at offset 44 goes above the image in a vertical stack. Any earlier
+            // Content is replaced.
+            v6.Text = GetCachedString(new string(fji((NativeString2*)((byte*)a + 44))));
+            v6.TextAlignment = TextAlignment.Center;
+            v4.Children.Add(v6);
+            Image v8 = new Image();
+            v8.Source = ((ImageSource)v2);
+            // With Stretch.None the icon keeps its own pixel size and is not scaled to the button.
+            v8.Stretch = Stretch.None;
+            v4.Children.Add(v8);
+            (GetElement((NativeControlRef*)((byte*)a + 28)) as Button).Content = v4;
+        }
+    }
+}

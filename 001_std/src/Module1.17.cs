@@ -1,0 +1,836 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+using System.Windows.Navigation;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Security;
+using std;
+
+internal unsafe partial class Module1 {
+    // CWPFFilterEvent
+    internal static unsafe void SetFilterAccepted(CWPFFilterEvent* a, [MarshalAs(UnmanagedType.U1)] bool value) {
+        FilterEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as FilterEventArgs;
+        args.Accepted = value;
+    }
+
+    // CWPFFilterEvent2
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool AllowFilterEvent(CWPFFilterEvent2* a) { return true; }
+
+    // CWPFOnRender
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool AllowRenderEvent(CWPFOnRender* a) { return true; }
+
+    internal static unsafe void SetStrokePen(CWPFOnRender* a, CGColor.ColorKind color, double thickness, CGDashStyle.CGDashKind dashstyle)
+    {
+        PenHandleSlot* p = (PenHandleSlot*)((byte*)a + 12);
+        SetPenHandle(p, new Pen(CgWpfControls.CGHelper.GetCGColor(color), thickness));
+        switch (dashstyle)
+        {
+            case CGDashStyle.CGDashKind.Dot: {
+                Pen pen1 = GetPen(p);
+                pen1.DashStyle = DashStyles.Dot;
+                break;
+            }
+            case CGDashStyle.CGDashKind.Dash: {
+                Pen pen2 = GetPen(p);
+                pen2.DashStyle = DashStyles.Dash;
+                break;
+            }
+            case CGDashStyle.CGDashKind.DashDot: {
+                Pen pen3 = GetPen(p);
+                pen3.DashStyle = DashStyles.DashDot;
+                break;
+            }
+            case CGDashStyle.CGDashKind.DashDotDot: {
+                Pen pen4 = GetPen(p);
+                pen4.DashStyle = DashStyles.DashDotDot;
+                return;
+            }
+            default: return;
+        }
+    }
+
+    internal static unsafe void SetStrokePen(CWPFOnRender* a, uint color, double thickness, CGDashStyle.CGDashKind dashstyle)
+    {
+        PenHandleSlot* p = (PenHandleSlot*)((byte*)a + 12);
+        SetPenHandle(p, new Pen(CreateSolidColorBrush(color), thickness));
+        switch (dashstyle)
+        {
+            case CGDashStyle.CGDashKind.Dot: {
+                Pen pen1 = GetPen(p);
+                pen1.DashStyle = DashStyles.Dot;
+                break;
+            }
+            case CGDashStyle.CGDashKind.Dash: {
+                Pen pen2 = GetPen(p);
+                pen2.DashStyle = DashStyles.Dash;
+                break;
+            }
+            case CGDashStyle.CGDashKind.DashDot: {
+                Pen pen3 = GetPen(p);
+                pen3.DashStyle = DashStyles.DashDot;
+                break;
+            }
+            case CGDashStyle.CGDashKind.DashDotDot: {
+                Pen pen4 = GetPen(p);
+                pen4.DashStyle = DashStyles.DashDotDot;
+                return;
+            }
+            default: return;
+        }
+    }
+
+    internal static unsafe void SetFillBrush(CWPFOnRender* a, CGColor.ColorKind color)
+    {
+        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), CgWpfControls.CGHelper.GetCGColor(color));
+    }
+
+    internal static unsafe void SetFillBrush(CWPFOnRender* a, uint color)
+    {
+        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), CreateSolidColorBrush(color));
+    }
+
+    internal static unsafe void DrawLineSegment(CWPFOnRender* a, CWPFPoint* point0, CWPFPoint* point1)
+    {
+        DrawingContext dc = GetDrawingContext((DrawingHandleSlot*)((byte*)a + 4));
+        Point end = new Point(*(double*)point1, *(double*)((byte*)point1 + 8));
+        Point start = new Point(*(double*)point0, *(double*)((byte*)point0 + 8));
+        Pen pen = ReadPen((PenHandleSlot*)((byte*)a + 12));
+        dc.DrawLine(pen, start, end);
+    }
+
+    internal static unsafe void DrawTextAt(CWPFOnRender* a, NativeAtl.NativeString* text, CWPFPoint* origin, double fontsize, CGTextAlignment.AlignmentMode align)
+    {
+        if(fontsize == 0d)
+            return;
+
+        Typeface tf = CgWpfControls.CGHelper.GetCGTypeFace();
+        var brush = GetBrushFromHandle((GcHandleSlot*)((byte*)a + 16));
+        FormattedText ft = CgWpfControls.CGHelper.GetFormattedText(GetCachedString(new string(fji((NativeAtl.NativeString2*)text))), brush, tf, fontsize);
+        if (align != CGTextAlignment.AlignmentMode.Left)
+        {
+            ft.TextAlignment = (TextAlignment)align;
+        }
+
+        DrawingContext dc = GetDrawingContext((DrawingHandleSlot*)((byte*)a + 4));
+        Point position = new Point(*(double*)origin, *(double*)((byte*)origin + 8));
+        dc.DrawText(ft, position);
+    }
+
+    internal static unsafe void PushRectClip(CWPFOnRender* a, CWPFRect* rect)
+    {
+        double top = *(double*)((byte*)rect + 8);
+        double left = *(double*)rect;
+        double right = *(double*)((byte*)rect + 16);
+        double bottom = *(double*)((byte*)rect + 24);
+
+        Rect clipRect = new Rect(left, top, right - left, bottom - top);
+
+        RectangleGeometry geometry = new RectangleGeometry(clipRect);
+        DrawingContext dc = GetDrawingContext((DrawingHandleSlot*)((byte*)a + 4));
+        dc.PushClip(geometry);
+    }
+
+    internal static unsafe void PopClip(CWPFOnRender* a)
+    {
+        DrawingContext dc = GetDrawingContext((DrawingHandleSlot*)((byte*)a + 4));
+        dc.Pop();
+    }
+
+    // CWPFXceedCancelRoutedEvent
+    internal static unsafe void SetCancelFlag(CWPFXceedCancelRoutedEvent* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        Xceed.Wpf.DataGrid.CancelRoutedEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as Xceed.Wpf.DataGrid.CancelRoutedEventArgs;
+        args.Cancel = value;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool GetClickedRowAndColumn(CWPFXceedCancelRoutedEvent* a, CWPFMatrixBase* matrix, int* row, int* col)
+    {
+        Xceed.Wpf.DataGrid.CancelRoutedEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as Xceed.Wpf.DataGrid.CancelRoutedEventArgs;
+        Xceed.Wpf.DataGrid.Cell cell = args.OriginalSource as Xceed.Wpf.DataGrid.Cell;
+        if (cell != null)
+        {
+            return DoGetClickRowAndCol(cell, matrix, row, col);
+        }
+ 
+        Xceed.Wpf.DataGrid.Row _row = args.OriginalSource as Xceed.Wpf.DataGrid.Row;
+        if (_row != null)
+        {
+            *col = -1;
+            return DoGetClickRow(_row, matrix, row);
+        }
+
+        return false;
+    }
+
+    internal static unsafe void ThrowDataGridValidation(CWPFXceedCancelRoutedEvent* a, NativeAtl.NativeString* text)
+    {
+        Type type = typeof(Xceed.Wpf.DataGrid.Row).Assembly.GetType("Xceed.Wpf.DataGrid.DataGridValidationException");
+        System.Type[] args_type = {typeof(string)};
+        ConstructorInfo cinfo = type.GetConstructor(System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public, (System.Reflection.Binder)null, args_type, (ParameterModifier[])null);
+        object[] args = {ConvertToCachedString(fji((NativeAtl.NativeString2*)text))};
+        Xceed.Wpf.DataGrid.DataGridException ex = cinfo.Invoke(args) as Xceed.Wpf.DataGrid.DataGridException;
+        *(sbyte*)((byte*)a + 8) = 1;
+        throw ex;
+    }
+
+    internal static unsafe void SetInsertionRowContent(CWPFXceedInitializingInsertionRowEvent* a, int index, NativeAtl.NativeString* value)
+    {
+        Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs;
+        DoSetInsertionRowContent(args.InsertionRow, index, value);
+    }
+
+    // CWPFXceedDataGridItemEvent
+    internal static unsafe int GetItemIndex(CWPFXceedDataGridItemEvent* a)
+    {
+        Xceed.Wpf.DataGrid.DataGridItemEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as Xceed.Wpf.DataGrid.DataGridItemEventArgs;
+        Xceed.Wpf.DataGrid.DataGridCollectionViewBase collectionView = args.CollectionView;
+        object item = args.Item;
+        IList iList = collectionView.SourceCollection as System.Collections.IList;
+        if (iList != null)
+        {
+            return iList.IndexOf(item);
+        }
+
+        return collectionView.IndexOf(item);
+    }
+
+    // CWPFNavigatingCancelEvent
+    internal static unsafe void SetNavigatingCancel(CWPFNavigatingCancelEvent* a, [MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        NavigatingCancelEventArgs args = GetEventArgs((EventArgsHandle*)((byte*)a + 4)) as NavigatingCancelEventArgs;
+        args.Cancel = value;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe Brush GetBrushFromHandle(GcHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (System.Windows.Media.Brush)value;
+    }
+
+    [global::System.Security.SecurityCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe GcHandleSlot* SetBrushHandle(GcHandleSlot* a, Brush t)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Target = ((object)t);
+        return a;
+    }
+
+    [global::System.Security.SecurityCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe void FreeBrushHandle(GcHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName()]
+    internal static unsafe GcHandleSlot* CopyBrushHandle(GcHandleSlot* a, GcHandleSlot* r)
+    {
+        global::System.IntPtr pv_ = new global::System.IntPtr(*(int*)r);
+        global::System.IntPtr pv;
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv_);
+        pv = ((global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(gcHandle.Target));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe GcHandleSlot* AllocBrushHandle(GcHandleSlot* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe Pen GetPen(PenHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (System.Windows.Media.Pen)value;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe Pen ReadPen(PenHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (System.Windows.Media.Pen)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe PenHandleSlot* SetPenHandle(PenHandleSlot* a, Pen t)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Target = ((object)t);
+        return a;
+    }
+
+    [global::System.Security.SecurityCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe void FreePenHandle(PenHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Runtime.CompilerServices.SpecialName()]
+    internal static unsafe PenHandleSlot* CopyPenHandle(PenHandleSlot* a, PenHandleSlot* r)
+    {
+        global::System.IntPtr pv_ = new global::System.IntPtr(*(int*)r);
+        global::System.IntPtr pv;
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv_);
+        pv = ((global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(gcHandle.Target));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe PenHandleSlot* AllocPenHandle(PenHandleSlot* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe DrawingContext GetDrawingContext(DrawingHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (System.Windows.Media.DrawingContext)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe void FreeDrawingHandle(DrawingHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe DrawingHandleSlot* AllocDrawingHandle(DrawingHandleSlot* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe global::System.Windows.Controls.DataGridRowEditEndingEventArgs GetRowEditEndingArgs(RowEditHandle* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (global::System.Windows.Controls.DataGridRowEditEndingEventArgs)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe void FreeRowEditHandle(RowEditHandle* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe RowEditHandle* AllocRowEditHandle(RowEditHandle* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe global::System.EventArgs GetEventArgs(EventArgsHandle* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (global::System.EventArgs)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe void FreeEventArgsHandle(EventArgsHandle* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe EventArgsHandle* AllocEventArgsHandle(EventArgsHandle* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>> GetRoutedEventHandlers(RoutedEventHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>>)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe RoutedEventHandleSlot* SetRoutedEventHandlers(RoutedEventHandleSlot* a, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>> t)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Target = ((object)t);
+        return a;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe void FreeRoutedEventHandlers(RoutedEventHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe RoutedEventHandleSlot* AllocRoutedEventHandlers(RoutedEventHandleSlot* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    internal static unsafe void ClearBuffer(StdVectorPtr* a)
+    {
+        TidyPointerVector(a);
+    }
+
+    internal static unsafe void InitRange(StdVectorRowRef* a, DoublePair* _First, DoublePair* _Last)
+    {
+    }
+
+    internal static unsafe void InitVoidRange(StdVectorPtr* a, void** _First, void** _Last)
+    {
+    }
+
+    internal static unsafe double GetOldDoubleValue(DoubleChangedHandleSlot* a)
+    {
+        object args = GetEventArgs((EventArgsHandle*)((byte*)a + 4));
+        return (args as System.Windows.RoutedPropertyChangedEventArgs<double>).OldValue;
+    }
+
+    internal static unsafe double GetNewDoubleValue(DoubleChangedHandleSlot* a)
+    {
+        object args = GetEventArgs((EventArgsHandle*)((byte*)a + 4));
+        return (args as System.Windows.RoutedPropertyChangedEventArgs<double>).NewValue;
+    }
+
+    internal static unsafe int GetOldIntValue(IntChangedHandleSlot* a)
+    {
+        object args = GetEventArgs((EventArgsHandle*)((byte*)a + 4));
+        return (args as System.Windows.RoutedPropertyChangedEventArgs<int>).OldValue;
+    }
+
+    internal static unsafe int GetNewIntValue(IntChangedHandleSlot* a)
+    {
+        object args = GetEventArgs((EventArgsHandle*)((byte*)a + 4));
+        return (args as System.Windows.RoutedPropertyChangedEventArgs<int>).NewValue;
+    }
+
+    internal static unsafe uint GrowCapacity16(StdVectorRowRef* a, uint _Newsize)
+    {
+        uint capacity = (uint)(*(int*)((byte*)a + 8) - *(int*)a >> 4);
+        if((uint)(268435455u - (capacity >> 1)) < capacity)
+            return 268435455u;
+ 
+        uint growth = capacity + (capacity >> 1);
+        return (growth < _Newsize) ? _Newsize : growth;
+    }
+
+    internal static unsafe DoublePair* AllocateElements16(StdVectorElements16* a, uint _Count)
+    {
+        if(_Count > 268435455u)
+            ThrowLengthError();
+
+        uint num = _Count*16u;
+        return (DoublePair*)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
+    }
+
+    internal static unsafe uint GrowCapacity4(StdVectorPtr* a, uint _Newsize)
+    {
+        uint capacity = (uint)(*(int*)((byte*)a + 8) - *(int*)a >> 2);
+        if((uint)(1073741823u - (capacity >> 1)) < capacity)
+            return 1073741823u;
+
+        uint growth = capacity + (capacity >> 1);
+        return (growth < _Newsize) ? _Newsize : growth;
+    }
+
+    internal static unsafe void** AllocatePointerArray(StdVectorPointers* a, uint _Count)
+    {
+        if(_Count > 1073741823u)
+            ThrowLengthError();
+
+        uint num = _Count << 2;
+        return (void**)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
+    }
+
+    internal static unsafe void** CopyPointerRange(void** _First, void** _Last, void** _Dest, StdVectorPointers* _Al)
+    {
+        int num = (int)((int)_Last - (int)_First);
+        memmove(_Dest, _First, (uint)num);
+        return (void**)((num >> 2)*4 + (int)_Dest);
+    }
+
+    internal static unsafe void DisposeVector(StdVectorVoid* a)
+    {
+    }
+
+    internal static unsafe int GetElementCount(CWPFMatrixBase* a)
+    {
+        return *(int*)((byte*)a + 8) - *(int*)((byte*)a + 4) >> 2;
+    }
+
+    internal static unsafe int GetColumnCount(CWPFMatrixBase* a)
+    {
+        return GetRowMatrix((HandleSlot*)((byte*)a + 16)).Columns();
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsEmpty(CWPFMatrixBase* a)
+    {
+        return *(int*)((byte*)a + 4) == *(int*)((byte*)a + 8);
+    }
+
+    internal static unsafe void ClearOrDetach(CWPFMatrixBase* a)
+    {
+        HandleSlot* matrixSlot = (HandleSlot*)((byte*)a + 16);
+        if (GetRowMatrix(matrixSlot).m_Detached) {
+            ClearDetached(a);
+        } else {
+            GetRowMatrix(matrixSlot).Clear();
+            VirtualRowRefHandleSlot* virtualSlot = (VirtualRowRefHandleSlot*)((byte*)a + 20);
+            if (TryGetVirtualRowRef(virtualSlot) != null) {
+                GetVirtualRowRef(virtualSlot).Clear();
+            }
+        }
+    }
+
+    internal static unsafe void AddStrings(CWPFMatrixBase* a, NativeAtl.NativeString* strs, int count)
+    {
+        NativeAtl.NativeString* strs2 = BuildRow(a, GetRowMatrix((HandleSlot*)((byte*)a + 16)).Columns(), strs, count);
+        AddRow(a, strs2);
+    }
+
+    internal static unsafe void AddStrings(CWPFMatrixBase* a, ColumnIndexVector* strs)
+    {
+        NativeAtl.NativeString* strs2 = BuildRow(a, GetRowMatrix((HandleSlot*)((byte*)a + 16)).Columns(), strs);
+        AddRow(a, strs2);
+    }
+
+    internal static unsafe void AddStringRanges(CWPFMatrixBase* a, StdStringRangeList* vstrs)
+    {
+        ColumnIndexVector* first = (ColumnIndexVector*)*(int*)vstrs;
+        ColumnIndexVector* last = (ColumnIndexVector*)*(int*)((byte*)vstrs + 4);
+        if (first != last) {
+            do {
+                AddStrings(a, first);
+                first = (ColumnIndexVector*)((byte*)first + 12);
+            } while (first != last);
+        }
+    }
+
+    internal static unsafe void AddRow(CWPFMatrixBase* a, sbyte** strs)
+    {
+        NativeAtl.NativeString* strs2 = BuildRow(a, GetRowMatrix((HandleSlot*)((byte*)a + 16)).Columns(), strs);
+        AddRow(a, strs2);
+    }
+
+    internal static unsafe void RemoveRowAt(CWPFMatrixBase* a, int row)
+    {
+        GetRowMatrix((HandleSlot*)((byte*)a + 16)).RemoveAt(row);
+    }
+
+    internal static unsafe CWPFMatrixRow* GetRowAt(CWPFMatrixBase* a, CWPFMatrixRow* b, int row)
+    {
+        flo(b, a, row);
+        return b;
+    }
+
+    internal static unsafe CWPFMatrixRow* GetRowRef(CWPFMatrixBase* a, CWPFMatrixRow* b, int row)
+    {
+        flo(b, a, row);
+        return b;
+    }
+
+    internal static unsafe int FindColumnIndex(CWPFMatrixBase* a, sbyte* value, int col)
+    {
+        return IndexOfValue((StdStringIndex*)((byte*)a + 4), value, col);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool TryRemoveRow(CWPFMatrixBase* a, sbyte* key, int col)
+    {
+        StdStringIndex* b = (StdStringIndex*)((byte*)a + 4);
+        int num = IndexOfValue(b, key, col);
+        if (num < 0) {
+            return false;
+        }
+        StdIndexVector* right = (StdIndexVector*)b;
+        if (num >= *(int*)((byte*)right + 4) - *(int*)right >> 2) {
+            return false;
+        }
+        GetRowMatrix((HandleSlot*)((byte*)a + 16)).RemoveAt(num);
+        return true;
+    }
+
+    internal static unsafe void SortAll(NativeFormatter* a)
+    {
+        TidyTreeNodes((StdTreeNode*)a);
+    }
+
+    internal static unsafe void SortRows(CWPFMatrixBase* a, NativeFormatter* less, [MarshalAs(UnmanagedType.U1)] bool stable)
+    {
+        if (GetRowMatrix((HandleSlot*)((byte*)a + 16)).m_Detached) {
+            SortIndex((StdStringIndex*)((byte*)a + 4), less, stable);
+            return;
+        }
+        SortIndex(DetachRows(a), less, stable);
+        ReattachRows(a);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsGreaterName(k.__l4.ComparerAscending* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
+    {
+        sbyte* ptr = fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) > 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsLessName(k.__l5.AscendingRangeComparer* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
+    {
+        sbyte* ptr = fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) < 0;
+    }
+
+    internal static unsafe StdStringIndex* DetachRows(CWPFMatrixBase* a)
+    {
+        HandleSlot* ptr = (HandleSlot*)((byte*)a + 16);
+        GetRowMatrix(ptr).m_Detached = true;
+        GetRowMatrix(ptr).Clear();
+        return (StdStringIndex*)((byte*)a + 4);
+    }
+
+    internal static unsafe void EnsureRowCount(CWPFMatrixBase* a, int count)
+    {
+        VirtualRowRefHandleSlot* ptr = (VirtualRowRefHandleSlot*)((byte*)a + 20);
+        if (TryGetVirtualRowRef(ptr) == null) {
+            SetVirtualRowRef(ptr, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
+        }
+        GetVirtualRowRef(ptr).Count = count;
+    }
+
+    internal static unsafe void NotifyRowIndex(CWPFMatrixBase* a, int index)
+    {
+    }
+
+    internal static unsafe CWPFMatrixRef GetRowsRef(CWPFMatrixBase* a)
+    {
+        return GetMatrixRef((HandleSlot*)((byte*)a + 16));
+    }
+
+    internal static unsafe IEnumerable GetRowsEnumerable(CWPFMatrixBase* a)
+    {
+        return GetMatrixRef((HandleSlot*)((byte*)a + 16));
+    }
+
+    internal static unsafe IList GetRowsList(CWPFMatrixBase* a)
+    {
+        VirtualRowRefHandleSlot* ptr = (VirtualRowRefHandleSlot*)((byte*)a + 20);
+        if (TryGetVirtualRowRef(ptr) == null) {
+            SetVirtualRowRef(ptr, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
+        }
+        return TryGetVirtualRowRef(ptr);
+    }
+
+    internal static unsafe int IndexOfRowRef(CWPFMatrixBase* a, CWPFMatrixRowRef rowref)
+    {
+        CWPFMatrixRef ptr = GetMatrixRef((HandleSlot*)((byte*)a + 16));
+        if (!(ptr == null)) {
+            return ptr.IndexOf(rowref);
+        }
+        return -1;
+    }
+
+    internal static unsafe CWPFMatrixRowRef GetRowRefAt(CWPFMatrixBase* a, int row)
+    {
+        CWPFMatrixRef ptr = GetMatrixRef((HandleSlot*)((byte*)a + 16));
+        if (row >= 0 && row < ptr.Count) {
+            return ptr[row];
+        }
+        return null;
+    }
+
+    // CWPFSelector
+    internal static unsafe void DoSetMember(CWPFSelector* el, CWPFMatrixBase* vec, NativeAtl.NativeString* key, int col)
+    {
+        int num = IndexOfValue((StdStringIndex*)((byte*)vec + 4), fji((NativeAtl.NativeString2*)key), col);
+        SetSelectedIndex(el, num);
+    }
+
+    internal static unsafe void ResetMatrixBase(MatrixBaseHandle* a)
+    {
+        DestroyMatrixBase((CWPFMatrixBase*)a);
+    }
+
+    internal static unsafe void SortTreeRange(StdTreeRoot* a)
+    {
+        TidyTree((StdTreeBase*)a, (NodeAllocator2*)a);
+    }
+
+    internal static unsafe void SortTreeAll(StdTreeNode* a)
+    {
+        TidyTreeNodes(a);
+    }
+
+    internal static unsafe void ClearTree(KeyComparer* a)
+    {
+        StdTreeLink* ptr = (StdTreeLink*)*(int*)a;
+        StdTreeLink* ptr2 = (StdTreeLink*)*(int*)((byte*)ptr + 4);
+        if (*(sbyte*)((byte*)ptr2 + 13) == 0) {
+            do {
+                DestroyTree((StdTreeBase*)a, (NodeAllocator2*)a, (StdTreeLink*)*(int*)((byte*)ptr2 + 8));
+                StdTreeLink* tptr = ptr2;
+                ptr2 = (StdTreeLink*)*(int*)ptr2;
+                DestroyNode((NodeAllocator2*)a, tptr);
+            } while (*(sbyte*)((byte*)ptr2 + 13) == 0);
+        }
+        *(int*)((byte*)ptr + 4) = (int)ptr;
+        *(int*)ptr = (int)ptr;
+        *(int*)((byte*)ptr + 8) = (int)ptr;
+        *(int*)((byte*)a + 4) = 0;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe CWPFVirtualMatrixRef GetVirtualRowRef(VirtualRowRefHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (CWPFVirtualMatrixRef)value;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe CWPFVirtualMatrixRef TryGetVirtualRowRef(VirtualRowRefHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (CWPFVirtualMatrixRef)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe VirtualRowRefHandleSlot* SetVirtualRowRef(VirtualRowRefHandleSlot* a, CWPFVirtualMatrixRef t)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Target = ((object)t);
+        return a;
+    }
+
+    [global::System.Security.SecurityCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe void FreeVirtualRowRef(VirtualRowRefHandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe VirtualRowRefHandleSlot* AllocVirtualRowRef(VirtualRowRefHandleSlot* a)
+    {
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        *(int*)a = (int)pv.ToPointer();
+        return a;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe CWPFMatrixRef GetRowMatrix(HandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (global::CWPFMatrixRef)value;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe CWPFMatrixRef GetMatrixRef(HandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        object value = gcHandle.Target;
+        return (global::CWPFMatrixRef)value;
+    }
+
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    [global::System.Security.SecurityCritical]
+    internal static unsafe HandleSlot* SetMatrixRef(HandleSlot* a, CWPFMatrixRef t)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Target = ((object)t);
+        return a;
+    }
+
+    [global::System.Security.SecurityCritical]
+    [global::System.Diagnostics.DebuggerStepThrough()]
+    internal static unsafe void FreeMatrixRef(HandleSlot* a)
+    {
+        global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
+        gcHandle.Free();
+        *(int*)a = 0;
+    }
+}

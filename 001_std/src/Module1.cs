@@ -1,0 +1,910 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;
+using CgWpfControls;
+
+internal partial class Module1 {
+    internal static unsafe void FreeMemory(void* p) {
+        delete(p);
+    }
+    internal static unsafe void SerializeObject(CObject* obj, CArchive* ar) {
+    }
+    internal static unsafe void ResetObject(CObject* obj) {
+    }
+    internal static unsafe void DumpObject(CObject* obj, CDumpContext* dc) {
+    }
+    internal static unsafe void ExchangeWindowData(NativeWindow* window, CDataExchange* pDX) {
+    }
+    internal static unsafe void DisableWindowHandle(NativeWindow* window) {
+        EnableWindow((WindowHandle*)*(int*)((nint)window + 32), 0);
+    }
+    internal static unsafe void EnableWindowHandle(NativeWindow* window) {
+        EnableWindow((WindowHandle*)*(int*)((nint)window + 32), 1);
+    }
+    internal static unsafe int CreateDialogFromResourceId(CDialog* dialog, uint nIDTemplate, NativeWindow* pParentWnd) {
+        return bsm(dialog, (sbyte*)(ushort)nIDTemplate, pParentWnd);
+    }
+    internal static unsafe uint GetSelectedColor(CColorDialog* dialog) {
+        return (uint)(*(int*)((nint)dialog + 180));
+    }
+    /// <summary>
+    /// A null window gives null. DisableWindowHandle and EnableWindowHandle read the same field
+    /// without this check.
+    /// </summary>
+    internal static unsafe WindowHandle* GetWindowHandle(NativeWindow* window) {
+        WindowHandle* handle;
+        if (window == null) {
+            handle = null;
+        } else {
+            handle = (WindowHandle*)*(int*)((nint)window + 32);
+        }
+        return handle;
+    }
+    /// <summary>
+    /// Returns &lt;0, 0 or &gt;0, like strcmp. A nonzero byte at offset 1292 sends every call to
+    /// the slow path, which maps each byte through a table first.
+    /// </summary>
+    internal static unsafe int CompareGermanStrings(CStringVergleichMitUmlauten* comparer, sbyte* ps1, sbyte* ps2) {
+        if (*(byte*)((nint)comparer + 1292) != 0) {
+            return CompareGermanStringsSlow(comparer, ps1, ps2);
+        }
+        sbyte left, right;
+        byte current, expandedRight, expandedLeft;
+        // Weight mode: when the int at 1288 is nonzero, bytes are ranked by the 16-bit weight
+        // table at 774, two bytes per character. Only the first weight that differs decides the
+        // result.
+        if (*(int*)((nint)comparer + 1288) != 0) {
+            int difference;
+            byte other;
+            // ps2 is reached as ps1 + offset, so only one pointer has to move. The loop stops at
+            // the terminator of ps1. The terminator of ps2 is reached as the same time only when
+            // every earlier weight was equal.
+            int offset = (int)((nint)ps2 - (nint)ps1);
+            while (true) {
+                left = *ps1;
+                other = (byte)(*(sbyte*)(offset + (nint)ps1));
+                if (left != (sbyte)other) {
+                    // Two different bytes with the same weight count as equal here, so the scan
+                    // goes on to the next character.
+                    difference = *(short*)((byte)left * 2 + (nint)comparer + 774) - *(short*)(other * 2 + (nint)comparer + 774);
+                    if (difference < 0) {
+                        return -1;
+                    }
+                    if (difference > 0) {
+                        return 1;
+                    }
+                }
+                if (left == 0) {
+                    return 0;
+                }
+                ps1 = (sbyte*)((nint)ps1 + 1);
+            }
+        }
+        // Skip the common prefix byte by byte. Two identical strings return 0 here without
+        // touching the expansion slots.
+        left = *ps1;
+        while (left == *ps2) {
+            if (left == 0) {
+                return 0;
+            }
+            ps1 = (sbyte*)((nint)ps1 + 1);
+            ps2 = (sbyte*)((nint)ps2 + 1);
+            left = *ps1;
+        }
+        *(sbyte*)((nint)comparer + 768) = 0;
+        *(sbyte*)((nint)comparer + 769) = 0;
+        *(sbyte*)((nint)comparer + 770) = 0;
+        *(sbyte*)((nint)comparer + 771) = 0;
+        while (true) {
+            left = *ps1;
+            // A byte is read only when the slot is empty. A byte with a nonzero entry in the pair
+            // table at 256 stands for two letters, for example one stored byte compared as two.
+            // The second letter waits in 769 until the first has been compared.
+            if (left != 0 && *(byte*)((nint)comparer + 768) == 0) {
+                expandedLeft = *(byte*)((byte)left * 2 + (nint)comparer + 256);
+                if (expandedLeft == 0) {
+                    *(byte*)((nint)comparer + 768) = (byte)left;
+                    *(sbyte*)((nint)comparer + 769) = 0;
+                } else {
+                    *(byte*)((nint)comparer + 768) = expandedLeft;
+                    *(byte*)((nint)comparer + 769) = *(byte*)(*(byte*)ps1 * 2 + (nint)comparer + 257);
+                }
+                ps1 = (sbyte*)((nint)ps1 + 1);
+            }
+            right = *ps2;
+            if (right != 0 && *(byte*)((nint)comparer + 770) == 0) {
+                expandedRight = *(byte*)((byte)right * 2 + (nint)comparer + 256);
+                if (expandedRight == 0) {
+                    *(byte*)((nint)comparer + 770) = (byte)right;
+                    *(sbyte*)((nint)comparer + 771) = 0;
+                } else {
+                    *(byte*)((nint)comparer + 770) = expandedRight;
+                    *(byte*)((nint)comparer + 771) = *(byte*)(*(byte*)ps2 * 2 + (nint)comparer + 257);
+                }
+                ps2 = (sbyte*)((nint)ps2 + 1);
+            }
+            current = *(byte*)((nint)comparer + 768);
+            // At the first differing letter the raw unsigned byte values decide. A letter beats a
+            // finished string, because the finished side holds 0.
+            if (current != *(byte*)((nint)comparer + 770)) {
+                int result = -1;
+                if ((uint)(*(byte*)((nint)comparer + 768)) >= (uint)(*(byte*)((nint)comparer + 770))) {
+                    result = -result;
+                }
+                return result;
+            }
+            if (current == 0) {
+                break;
+            }
+            *(byte*)((nint)comparer + 768) = *(byte*)((nint)comparer + 769);
+            *(sbyte*)((nint)comparer + 769) = 0;
+            *(byte*)((nint)comparer + 770) = *(byte*)((nint)comparer + 771);
+            *(sbyte*)((nint)comparer + 771) = 0;
+        }
+        return 0;
+    }
+    /// <summary>
+    /// Same algorithm as CompareGermanStrings, except that every input byte is first replaced by
+    /// the byte table at offset 0 of the comparer. The mapped bytes are kept in 772/773.
+    /// </summary>
+    internal static unsafe int CompareGermanStringsSlow(CStringVergleichMitUmlauten* comparer, sbyte* ps1, sbyte* ps2) {
+        byte mappedLeft, leading, mappedRight, current, expandedRight, expandedLeft;
+        if (*(int*)((nint)comparer + 1288) != 0) {
+            int difference;
+            byte other, mapped;
+            int offset;
+            CStringVergleichMitUmlauten* rightSlot = (CStringVergleichMitUmlauten*)((nint)comparer + 773);
+            offset = (int)((nint)ps2 - (nint)ps1);
+            while (true) {
+                *(byte*)((nint)comparer + 772) = *(byte*)(*(byte*)ps1 + (nint)comparer);
+                mapped = *(byte*)(*(byte*)(offset + (nint)ps1) + (nint)comparer);
+                other = mapped;
+                *(byte*)rightSlot = mapped;
+                mappedLeft = *(byte*)((nint)comparer + 772);
+                if (mappedLeft != other) {
+                    difference = *(short*)(mappedLeft * 2 + (nint)comparer + 774) - *(short*)(other * 2 + (nint)comparer + 774);
+                    if (difference < 0) {
+                        return -1;
+                    }
+                    if (difference > 0) {
+                        return 1;
+                    }
+                }
+                // The end test uses the unmapped byte of ps1, so a character that maps to 0 does
+                // not end the string early.
+                if (*ps1 == 0) {
+                    return 0;
+                }
+                ps1 = (sbyte*)((nint)ps1 + 1);
+            }
+        }
+        // The prefix skip compares unmapped bytes. Bytes that differ but map alike fall through to
+        // the slot loop below.
+        leading = (byte)(*ps1);
+        while ((sbyte)leading == *ps2) {
+            if ((sbyte)leading == 0) {
+                return 0;
+            }
+            ps1 = (sbyte*)((nint)ps1 + 1);
+            ps2 = (sbyte*)((nint)ps2 + 1);
+            leading = (byte)(*ps1);
+        }
+        *(sbyte*)((nint)comparer + 768) = 0;
+        *(sbyte*)((nint)comparer + 769) = 0;
+        *(sbyte*)((nint)comparer + 770) = 0;
+        *(sbyte*)((nint)comparer + 771) = 0;
+        while (true) {
+            *(byte*)((nint)comparer + 772) = *(byte*)(*(byte*)ps1 + (nint)comparer);
+            *(byte*)((nint)comparer + 773) = *(byte*)(*(byte*)ps2 + (nint)comparer);
+            mappedLeft = *(byte*)((nint)comparer + 772);
+            if (mappedLeft != 0 && *(byte*)((nint)comparer + 768) == 0) {
+                expandedLeft = *(byte*)(mappedLeft * 2 + (nint)comparer + 256);
+                if (expandedLeft == 0) {
+                    *(byte*)((nint)comparer + 768) = mappedLeft;
+                    *(sbyte*)((nint)comparer + 769) = 0;
+                } else {
+                    *(byte*)((nint)comparer + 768) = expandedLeft;
+                    *(byte*)((nint)comparer + 769) = *(byte*)(mappedLeft * 2 + (nint)comparer + 257);
+                }
+                ps1 = (sbyte*)((nint)ps1 + 1);
+            }
+            mappedRight = *(byte*)((nint)comparer + 773);
+            if (mappedRight != 0 && *(byte*)((nint)comparer + 770) == 0) {
+                expandedRight = *(byte*)(mappedRight * 2 + (nint)comparer + 256);
+                if (expandedRight == 0) {
+                    *(byte*)((nint)comparer + 770) = mappedRight;
+                    *(sbyte*)((nint)comparer + 771) = 0;
+                } else {
+                    *(byte*)((nint)comparer + 770) = expandedRight;
+                    *(byte*)((nint)comparer + 771) = *(byte*)(*(byte*)((nint)comparer + 773) * 2 + (nint)comparer + 257);
+                }
+                ps2 = (sbyte*)((nint)ps2 + 1);
+            }
+            current = *(byte*)((nint)comparer + 768);
+            if (current != *(byte*)((nint)comparer + 770)) {
+                int result = -1;
+                if ((uint)(*(byte*)((nint)comparer + 768)) >= (uint)(*(byte*)((nint)comparer + 770))) {
+                    result = -result;
+                }
+                return result;
+            }
+            if (current == 0) {
+                break;
+            }
+            *(byte*)((nint)comparer + 768) = *(byte*)((nint)comparer + 769);
+            *(sbyte*)((nint)comparer + 769) = 0;
+            *(byte*)((nint)comparer + 770) = *(byte*)((nint)comparer + 771);
+            *(sbyte*)((nint)comparer + 771) = 0;
+        }
+        return 0;
+    }
+    internal static unsafe void SetSortFlagA(CListViewMatrixSort* sort, [MarshalAs(UnmanagedType.U1)] bool value) {
+        *(bool*)sort = value;
+    }
+    internal static unsafe void SetSortFlagB(CListViewMatrixSort* sort, [MarshalAs(UnmanagedType.U1)] bool bLikeAEOEUE) {
+        *(bool*)((nint)sort + 1) = bLikeAEOEUE;
+    }
+    internal static unsafe void SetSortFlagC(CListViewMatrixSort* sort, [MarshalAs(UnmanagedType.U1)] bool value) {
+        *(bool*)((nint)sort + 1316) = value;
+    }
+    internal static unsafe void InitializeSort(CListViewMatrixSort* sort, NativeListViewWrapper* pListView, CWPFMatrixBase* pMatrix, int nColVectorIndex, sbyte* sDatatypes) {
+        *(int*)((nint)sort + 1320) = (int)pListView;
+        *(int*)((nint)sort + 1324) = (int)pMatrix;
+        *(int*)((nint)sort + 1332) = nColVectorIndex;
+        fjx((NativeAtl.NativeString*)((nint)sort + 1328), sDatatypes);
+    }
+    internal static unsafe void SetSortDataTypes(CListViewMatrixSort* sort, sbyte* sDataTypes) {
+        fjx((NativeAtl.NativeString*)((nint)sort + 1328), sDataTypes);
+    }
+    /// <summary>
+    /// Pads the data-type string with '1' until its length is at least col, then sets position col.
+    /// So a new column defaults to type '1'.
+    /// </summary>
+    internal static unsafe void SetColumnDataType(CListViewMatrixSort* sort, int col, sbyte DataType) {
+        CListViewMatrixSort* dataTypes = (CListViewMatrixSort*)((nint)sort + 1328);
+        if (fjj((NativeAtl.NativeString2*)dataTypes) < col) {
+            do {
+                fjq((NativeAtl.NativeString*)dataTypes, (sbyte)49);
+            } while (fjj((NativeAtl.NativeString2*)dataTypes) < col);
+        }
+        fjr((NativeAtl.NativeString2*)dataTypes, col, DataType);
+    }
+    /// <summary>
+    /// Clicking the current column only flips its direction. Clicking another column makes the old
+    /// one the secondary key (offset 12) with its old direction (16), and the new one becomes
+    /// primary, ascending. A negative column is ignored.
+    /// </summary>
+    internal static unsafe void ToggleSortColumn(CListViewMatrixSort* sort, int nColMatrix) {
+        if (nColMatrix >= 0) {
+            CListViewMatrixSort* ascending;
+            int currentColumn = *(int*)((nint)sort + 4);
+            if (nColMatrix == currentColumn) {
+                ascending = (CListViewMatrixSort*)((nint)sort + 8);
+                int toggled = *(byte*)ascending == 0 ? 1 : 0;
+                *(sbyte*)ascending = (sbyte)toggled;
+            } else {
+                *(int*)((nint)sort + 12) = currentColumn;
+                ascending = (CListViewMatrixSort*)((nint)sort + 8);
+                *(byte*)((nint)sort + 16) = *(byte*)ascending;
+                *(int*)((nint)sort + 4) = nColMatrix;
+                *(sbyte*)ascending = 1;
+            }
+            btv(sort, *(int*)((nint)sort + 4), *(byte*)ascending != 0, *(int*)((nint)sort + 12), *(byte*)((nint)sort + 16) != 0);
+        }
+    }
+    internal static unsafe void ClearSortCache(std.NativeBuffer* buffer) {
+        buw((std.NativeBufferBase*)buffer);
+    }
+    internal static unsafe void SortByLastColumn(CListViewMatrixSort* sort) {
+        // An empty matrix gives -1 and nothing is sorted.
+        int lastColumn = GetElementCount((CWPFMatrixBase*)*(int*)((nint)sort + 1324)) - 1;
+        if (lastColumn >= 0) {
+            btt(sort, lastColumn, lastColumn);
+        }
+    }
+    /// <summary>
+    /// Returns -1 for a negative index or when no column maps to VectorIndex.
+    /// </summary>
+    internal static unsafe int FindColumnIndex(CListViewMatrixSort* sort, int VectorIndex) {
+        if (VectorIndex >= 0) {
+            int column = 0;
+            while (column < GetElementCount((CWPFMatrixBase*)*(int*)((nint)sort + 1324))) {
+                if (bub(sort, column) == VectorIndex) {
+                    return column;
+                }
+                column = column + 1;
+            }
+        }
+        return -1;
+    }
+    internal static unsafe void CopySortValue(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, sbyte cDataTypeSrt, long* nVal, NativeAtl.NativeString* sVal) {
+        // The type codes are the characters '1' to '5'. Any other code leaves nVal and sVal
+        // unchanged.
+        switch (cDataTypeSrt - 49) {
+        case 0:
+            fjx(sVal, sText);
+            break;
+        case 1:
+            ParseSortNumber(sort, sText, nVal);
+            break;
+        case 2:
+            bug(sort, sText, nVal);
+            break;
+        case 3:
+            buh(sort, sText, sVal);
+            break;
+        case 4:
+            bui(sort, sText, sVal);
+            break;
+        }
+    }
+    internal static unsafe void CopySortText(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal) {
+        fjx(sVal, sText);
+    }
+    /// <summary>
+    /// Every non-digit except '-' is skipped, and a '-' anywhere makes the result negative.
+    /// Example: "-1.234,5" gives -12345. An empty string gives 0. Very long digit runs wrap in the
+    /// long.
+    /// </summary>
+    internal static unsafe void ParseSortNumber(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, long* nVal) {
+        *nVal = 0L;
+        sbyte character;
+        sbyte* cursor;
+        bool negative = false;
+        cursor = fji((NativeAtl.NativeString2*)sText);
+        character = *cursor;
+        if (character != 0) {
+            do {
+                if (48 <= character && character <= 57) {
+                    *nVal = *nVal * 10L;
+                    *nVal = *nVal + (*cursor - 48);
+                } else {
+                    bool isMinus;
+                    if (character != 45) {
+                        isMinus = negative;
+                    } else {
+                        isMinus = true;
+                    }
+                    negative = isMinus;
+                }
+                cursor = (sbyte*)((nint)cursor + 1);
+                character = *cursor;
+            } while (character != 0);
+            if (negative) {
+                *nVal = -*nVal;
+            }
+        }
+    }
+    /// <summary>
+    /// Strict-weak "less" predicate for sorting. 'a' (97) means ascending and 'd' (100) descending.
+    /// Numbers are compared first and the text only on a tie. Equal items must return false.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CompareSortItems(CListViewMatrixSort* sort, CListViewMatrixSortItem* left, CListViewMatrixSortItem* right) {
+        sbyte primaryOrder = *(sbyte*)((nint)sort + 17);
+        if (primaryOrder == 97) {
+            long leftNumber = *(long*)((nint)left + 8);
+            long rightNumber = *(long*)((nint)right + 8);
+            if (leftNumber < rightNumber) {
+                return true;
+            }
+            if (leftNumber > rightNumber) {
+                return false;
+            }
+            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 16));
+            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 16));
+            int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
+            if (textOrder < 0) {
+                return true;
+            }
+            if (textOrder > 0) {
+                return false;
+            }
+        } else if (primaryOrder == 100) {
+            long leftNumber = *(long*)((nint)left + 8);
+            long rightNumber = *(long*)((nint)right + 8);
+            if (leftNumber > rightNumber) {
+                return true;
+            }
+            if (leftNumber < rightNumber) {
+                return false;
+            }
+            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 16));
+            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 16));
+            int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
+            if (textOrder > 0) {
+                return true;
+            }
+            if (textOrder < 0) {
+                return false;
+            }
+        }
+        sbyte secondaryOrder = *(sbyte*)((nint)sort + 18);
+        // A blank secondary order means there is no second key, so ties stay "not less".
+        if (secondaryOrder == 32) {
+            return false;
+        }
+        if (secondaryOrder == 97) {
+            long leftNumber = *(long*)((nint)left + 24);
+            long rightNumber = *(long*)((nint)right + 24);
+            if (leftNumber < rightNumber) {
+                return true;
+            }
+            if (leftNumber > rightNumber) {
+                return false;
+            }
+            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 32));
+            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 32));
+            int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
+            if (textOrder < 0) {
+                return true;
+            }
+        } else if (secondaryOrder == 100) {
+            long leftNumber = *(long*)((nint)left + 24);
+            long rightNumber = *(long*)((nint)right + 24);
+            if (leftNumber > rightNumber) {
+                return true;
+            }
+            if (leftNumber < rightNumber) {
+                return false;
+            }
+            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 32));
+            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 32));
+            int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
+            if (textOrder > 0) {
+                return true;
+            }
+        }
+        return false;
+    }
+    internal static unsafe void ReserveItems(std.IntVectorBase* vector, uint _Newcapacity) {
+        // The capacity is (end - first) / 4 for int elements. 1073741823 is the largest count
+        // whose byte size still fits in 32 bits, and larger requests go to the error path.
+        if (_Newcapacity > (uint)(*(int*)((nint)vector + 8) - *(int*)vector >> 2)) {
+            if (_Newcapacity > 1073741823u) {
+                but();
+            }
+            buv(vector, _Newcapacity);
+        }
+    }
+    internal static unsafe void ClearBuffer(std.IntVectorBase* vector) {
+        buu(vector);
+    }
+    internal static unsafe void ReserveSortItems(std.SortItemVectorBase* vector, uint _Newcapacity) {
+        // Sort items are 40 bytes. 107374182 = 4294967295 / 40, the largest count whose byte size
+        // fits in 32 bits.
+        if (_Newcapacity > (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 40)) {
+            if (_Newcapacity > 107374182u) {
+                buy();
+            }
+            bva(vector, _Newcapacity);
+        }
+    }
+    /// <summary>
+    /// If last differs from end there is spare capacity, and the item is copied in place by
+    /// AppendSortItemSlow. Otherwise bvk gets the end position to grow the vector.
+    /// </summary>
+    internal static unsafe CListViewMatrixSortItem* AppendSortItem(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
+        uint last = (uint)(*(int*)((nint)vector + 4));
+        if ((int)last != *(int*)((nint)vector + 8)) {
+            return AppendSortItemSlow(vector, item);
+        }
+        int position = (int)last;
+        return bvk(vector, (CListViewMatrixSortItem*)position, item);
+    }
+    internal static unsafe CListViewMatrixSortItem* AppendSortItemSlow(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
+        btg((CListViewMatrixSortItem*)*(int*)((nint)vector + 4), item);
+        int last = *(int*)((nint)vector + 4);
+        int inserted = last;
+        *(int*)((nint)vector + 4) = last + 40;
+        return (CListViewMatrixSortItem*)inserted;
+    }
+    internal static unsafe void ClearSortItems(std.SortItemVectorBase* vector) {
+        buz(vector);
+    }
+    internal static unsafe std.IntVector* AsBufferBase(std.IntVectorBase* vector) {
+        return (std.IntVector*)vector;
+    }
+    internal static unsafe std.SortItemVector* AsItemBase(std.SortItemVectorBase* vector) {
+        return (std.SortItemVector*)vector;
+    }
+    internal static unsafe void NoOpIntRange(std.IntVectorBase* vector, int* _First, int* _Last) {
+    }
+    internal static unsafe int* AllocateIntBuffer(std.IntVector* vector, uint _Count) {
+        if (_Count > 1073741823u) {
+            bwf();
+        }
+        uint bytes = _Count * 4u;
+        void* memory;
+        // Blocks of 4096 bytes or more take the 32-byte-aligned path. A count of 0 gives null
+        // without allocating.
+        if (bytes >= 4096u) {
+            memory = AllocateAligned(bytes);
+        } else if (bytes != 0u) {
+            memory = @new(bytes);
+        } else {
+            memory = null;
+        }
+        return (int*)memory;
+    }
+    internal static unsafe CListViewMatrixSortItem* AllocateSortItems(std.SortItemVector* vector, uint _Count) {
+        if (_Count > 107374182u) {
+            bwf();
+        }
+        uint bytes = _Count * 40u;
+        void* memory;
+        if (bytes >= 4096u) {
+            memory = AllocateAligned(bytes);
+        } else if (bytes != 0u) {
+            memory = @new(bytes);
+        } else {
+            memory = null;
+        }
+        return (CListViewMatrixSortItem*)memory;
+    }
+    /// <summary>
+    /// memmove, not memcpy, so source and destination may overlap. Returns the end of the copied
+    /// range in the destination.
+    /// </summary>
+    internal static unsafe int* MoveIntRange(int* _First, int* _Last, int* _Dest, std.IntVector* _Al) {
+        int byteCount = (int)((nint)_Last - (nint)_First);
+        memmove((void*)_Dest, (void*)_First, (uint)byteCount);
+        return (int*)((byteCount >> 2) * 4 + (nint)_Dest);
+    }
+    /// <summary>
+    /// Grows by half: capacity 10 becomes 15, and a request for 20 gets 20. When adding half would
+    /// pass the maximum, the maximum is returned.
+    /// </summary>
+    internal static unsafe uint GrowCapacityFor(std.IntVectorBase* vector, uint _Newsize) {
+        uint capacity = (uint)(*(int*)((nint)vector + 8) - *(int*)vector >> 2);
+        uint grown;
+        uint half = capacity >> 1;
+        if (capacity > 1073741823u - half) {
+            return 1073741823u;
+        }
+        grown = half + capacity;
+        uint result;
+        if (grown >= _Newsize) {
+            result = grown;
+        } else {
+            result = _Newsize;
+        }
+        return result;
+    }
+    internal static unsafe uint GrowItemCapacity(std.SortItemVectorBase* vector, uint _Newsize) {
+        uint capacity = (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 40);
+        uint grown;
+        uint half = capacity >> 1;
+        if (capacity > 107374182u - half) {
+            return 107374182u;
+        }
+        grown = half + capacity;
+        uint result;
+        if (grown >= _Newsize) {
+            result = grown;
+        } else {
+            result = _Newsize;
+        }
+        return result;
+    }
+    internal static unsafe void* AllocateAligned(uint _Bytes) {
+        void* raw;
+        void* aligned;
+        // 31 bytes of slack for 32-byte alignment plus 4 for the raw pointer. Example: raw 0x1000
+        // gives 0x1023 & ~31 = 0x1020, and the raw pointer is stored at 0x101C. If the sum wraps
+        // (padded <= _Bytes), the error path runs.
+        uint padded = _Bytes + 35u;
+        if (padded <= _Bytes) {
+            bwf();
+        }
+        raw = @new(padded);
+        if (raw != null) {
+            aligned = (void*)((nint)raw + 35 & ~(nint)31);
+            *(int*)((nint)aligned - 4) = (int)raw;
+            return aligned;
+        }
+        _invalid_parameter_noinfo_noreturn();
+        return null;
+    }
+    /// <summary>
+    /// Copies the key, both numbers and both strings field by field. The strings go through fjx, so
+    /// the target keeps its own string objects.
+    /// </summary>
+    internal static unsafe CListViewMatrixSortItem* CopySortItem(CListViewMatrixSortItem* target, CListViewMatrixSortItem* source) {
+        *(int*)target = *(int*)source;
+        *(long*)((nint)target + 8) = *(long*)((nint)source + 8);
+        fjx((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
+        *(long*)((nint)target + 24) = *(long*)((nint)source + 24);
+        fjx((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
+        return target;
+    }
+    /// <summary>
+    /// For more than 40 items it takes the median of three medians, each spaced by an eighth of the
+    /// range. Example: 80 items give eighth = 10. Smaller ranges use a single median of three.
+    /// </summary>
+    internal static unsafe void SortPartition(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
+        int step;
+        CListViewMatrixSortItem* lastStart;
+        int doubleStep, eighth;
+        int count = (int)(((nint)_Last - (nint)_First) / 40);
+        if (40 < count) {
+            eighth = count + 1 >> 3;
+            doubleStep = (eighth << 1) * 40;
+            step = eighth * 40;
+            bwb(_First, (CListViewMatrixSortItem*)((nint)_First + step), (CListViewMatrixSortItem*)(doubleStep + (nint)_First), _Pred);
+            bwb((CListViewMatrixSortItem*)((nint)_Mid - step), _Mid, (CListViewMatrixSortItem*)(step + (nint)_Mid), _Pred);
+            lastStart = (CListViewMatrixSortItem*)((nint)_Last - step);
+            bwb((CListViewMatrixSortItem*)((nint)_Last - doubleStep), lastStart, _Last, _Pred);
+            bwb((CListViewMatrixSortItem*)((nint)_First + step), _Mid, lastStart, _Pred);
+        } else {
+            bwb(_First, _Mid, _Last, _Pred);
+        }
+    }
+    internal static unsafe CWPFApplication* ReturnApplication(CWPFApplication* application, CWPFApplication* other) {
+        return application;
+    }
+    internal static unsafe CWPFApplication* ReturnApplicationCopy(CWPFApplication* application, CWPFApplication* other) {
+        return application;
+    }
+    internal static unsafe string ConvertToCachedString(sbyte* s) {
+        return GetCachedString(new string(s));
+    }
+    internal static unsafe void HandleKeyEvent(CWPFKeyEvent* keyEvent) {
+        eks((CWPFEvent*)keyEvent);
+    }
+    internal static unsafe void HandleRoutedEvent(CWPFRoutedEvent* routedEvent) {
+        eks((CWPFEvent*)routedEvent);
+    }
+    internal static CGTheme.CGThemeKind GetCGTheme() {
+        return (CGTheme.CGThemeKind)CgWpfControls.CGHelper.Theme;
+    }
+    internal static double GetScaleFactor() {
+        return xt;
+    }
+    internal static void SetScaleFactor(double value) {
+        xt = value;
+    }
+    internal static void DisableTabletSupport() {
+        CgWpfControls.CGHelper.DisableWPFTabletSupport();
+    }
+    internal static void SetCGColorValue(CGColor.ColorKind color, uint rgb) {
+        // uint.MaxValue means "no color": the theme default is restored instead of setting a
+        // value.
+        if (rgb == uint.MaxValue) {
+            CgWpfControls.CGHelper.ResetCGColor(color);
+        } else {
+            System.Windows.Media.Color value = COLORREF2Color(rgb, false);
+            CgWpfControls.CGHelper.SetCGColor(color, value);
+        }
+    }
+    internal static unsafe void SetMainWindowRect(CRect* r) {
+        int left;
+        int top = *(int*)((nint)r + 4);
+        left = *(int*)r;
+        // CRect stores right/bottom, while WPF Rect wants width/height. Example: (10,20,110,220)
+        // becomes x 10, y 20, w 100, h 200.
+        System.Windows.Rect rect = new System.Windows.Rect((double)left, (double)top, (double)(*(int*)((nint)r + 8) - left), (double)(*(int*)((nint)r + 12) - top));
+        CgWpfControls.CGWindow.MainRect = rect;
+    }
+    internal static void WPFCGSetAssemblyResolveHander() {
+        // xs makes the registration happen once. Calling again would add the handler twice and
+        // replace the cache.
+        if (!xs) {
+            CWPFAssemblyResolveHander.ResolveCache = new System.Collections.Generic.Dictionary<string, System.Reflection.Assembly>();
+            System.AppDomain domain = System.AppDomain.CurrentDomain;
+            System.ResolveEventHandler handler = new System.ResolveEventHandler(CWPFAssemblyResolveHander.MyHandler);
+            domain.AssemblyResolve += handler;
+            xs = true;
+        }
+    }
+    internal static void CompactLargeObjectHeap() {
+        // CompactOnce applies to the next blocking full collection and then falls back to the
+        // default. That is why Collect follows at once.
+        System.Runtime.GCSettings.LargeObjectHeapCompactionMode = System.Runtime.GCLargeObjectHeapCompactionMode.CompactOnce;
+        System.GC.Collect();
+    }
+    internal static void SetDefaultYear(int year) {
+        CgWpfControls.CGData.SetDefaultYear(year);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool GetInitializedFlag() {
+        return xu;
+    }
+    internal static unsafe void SetOwnerWindowHandle(WindowHandle* wnd) {
+        xv = wnd;
+    }
+    internal static unsafe void SetMarkerToolTip(int i, NativeAtl.NativeString* tooltip) {
+        sbyte* text = fji((NativeAtl.NativeString2*)tooltip);
+        CgWpfControls.CGIndexMarker.InitMarkerToolTip(i, GetCachedString(new string(text)));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ContainsXmlTags(NativeAtl.NativeString* xml) {
+        int found;
+        // True when both '<' and '>' occur anywhere. Their order is not checked.
+        if (fjn(xml, (sbyte)60, 0) >= 0 && fjn(xml, (sbyte)62, 0) >= 0) {
+            found = 1;
+        } else {
+            found = 0;
+        }
+        return (byte)found != 0;
+    }
+    internal static unsafe void ClearStringVector(std.StringVector* vector) {
+        bxh(vector);
+    }
+    /// <summary>
+    /// The source pointers are zeroed, so only the target owns the buffer afterwards. The target's
+    /// previous first/last/end are overwritten, so it should be empty beforehand.
+    /// </summary>
+    internal static unsafe std.StringVector* MoveAssignVector(std.StringVector* target, std.StringVector* _Right) {
+        int first, last;
+        int end = *(int*)((nint)_Right + 8);
+        *(int*)((nint)_Right + 8) = 0;
+        last = *(int*)((nint)_Right + 4);
+        *(int*)((nint)_Right + 4) = 0;
+        first = *(int*)_Right;
+        *(int*)_Right = 0;
+        *(int*)target = first;
+        *(int*)((nint)target + 4) = last;
+        *(int*)((nint)target + 8) = end;
+        return target;
+    }
+    internal static unsafe void SetDataRowValue(CWPFDataRow* row, int col, sbyte* value) {
+        System.Data.DataRow dataRow = bzm((DataRowHandle*)((nint)row + 4));
+        string text = GetCachedString(new string(value));
+        dataRow[col] = (object)text;
+    }
+    internal static unsafe void SetDataRowViewValue(CWPFDataRowView* rowView, int col, sbyte* value) {
+        System.Data.DataRowView dataRowView = bzd((DataRowViewHandle*)((nint)rowView + 4));
+        string text = GetCachedString(new string(value));
+        dataRowView[col] = (object)text;
+    }
+    /// <summary>
+    /// The flag at offset 4 marks the load phase. It is set only after BeginLoadData succeeded.
+    /// </summary>
+    internal static unsafe void BeginDataTableLoad(CWPFDataTable* table) {
+        bzh((DataTableHandle*)table).BeginLoadData();
+        *(sbyte*)((nint)table + 4) = 1;
+    }
+    /// <summary>
+    /// The flag is cleared first. AcceptChanges marks the loaded rows unchanged before EndLoadData
+    /// checks constraints and rebuilds indexes.
+    /// </summary>
+    internal static unsafe void EndDataTableLoad(CWPFDataTable* table) {
+        *(sbyte*)((nint)table + 4) = 0;
+        bzh((DataTableHandle*)table).AcceptChanges();
+        bzh((DataTableHandle*)table).EndLoadData();
+    }
+    internal static unsafe int GetRowCount(CWPFDataTable* table) {
+        return bzh((DataTableHandle*)table).Rows.Count;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsTableEmpty(CWPFDataTable* table) {
+        return (byte)(bzh((DataTableHandle*)table).Rows.Count == 0 ? 1 : 0) != 0;
+    }
+    internal static unsafe void SetPrimaryKeyColumns(CWPFDataTable* table, std.ColumnIndexVector* columns) {
+        uint index;
+        System.Data.DataColumn[] keyColumns;
+        int count;
+        uint last;
+        int first = *(int*)columns;
+        last = (uint)(*(int*)((nint)columns + 4));
+        // An empty column list removes the primary key instead of setting an empty array.
+        if ((byte)(first == (int)last ? 1 : 0) != 0) {
+            bzh((DataTableHandle*)table).PrimaryKey = (System.Data.DataColumn[])null;
+        } else {
+            count = (int)last - first >> 2;
+            keyColumns = new System.Data.DataColumn[count];
+            index = 0u;
+            if (0u < (uint)count) {
+                do {
+                    System.Data.DataColumnCollection tableColumns = bzh((DataTableHandle*)table).Columns;
+                    System.Data.DataColumn column;
+                    // Each entry is a column name, looked up by name in the table.
+                    string columnName = GetCachedString(new string(fji((NativeAtl.NativeString2*)((int)(index * 4u) + *(int*)columns))));
+                    column = tableColumns[columnName];
+                    keyColumns[(int)index] = column;
+                    index = index + 1u;
+                } while (index < (uint)(*(int*)((nint)columns + 4) - *(int*)columns >> 2));
+            }
+            bzh((DataTableHandle*)table).PrimaryKey = keyColumns;
+        }
+    }
+    internal static unsafe void SetDefaultViewSort(CWPFDataTable* table, NativeAtl.NativeString* sort) {
+        System.Data.DataView view = bzh((DataTableHandle*)table).DefaultView;
+        string sortText = GetCachedString(new string(fji((NativeAtl.NativeString2*)sort)));
+        view.Sort = sortText;
+    }
+    internal static unsafe int GetRowIndex(CWPFDataTable* table, CWPFDataRow* row) {
+        System.Data.DataRowCollection rows = bzh((DataTableHandle*)table).Rows;
+        System.Data.DataRow dataRow = bzn((DataRowHandle*)((nint)row + 4));
+        return rows.IndexOf(dataRow);
+    }
+    internal static unsafe System.Data.DataTable GetDataTable(CWPFDataTable* table) {
+        return bzi((DataTableHandle*)table);
+    }
+    internal static unsafe void ClearDataView(CWPFDataView* view) {
+        bzb((DataViewHandle*)view);
+    }
+    internal static unsafe int GetDataViewCount(CWPFDataView* view) {
+        return byz((DataViewHandle*)view).Count;
+    }
+    internal static unsafe void AddDataTable(CWPFDataSet* dataSet, NativeAtl.NativeString* name, CWPFDataTable* table) {
+        System.Data.DataTableCollection tables = GetDataSetFromHandle((DataSetHandle*)dataSet).Tables;
+        System.Data.DataTable added;
+        string tableName = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+        added = tables.Add(tableName);
+        bzj((DataTableHandle*)table, added);
+    }
+    internal static unsafe void ClearDataSetConstraints(CWPFDataSet* dataSet) {
+        // Constraints of every table are cleared, then the relations of the data set.
+        System.Collections.IEnumerator enumerator = GetDataSetFromHandle((DataSetHandle*)dataSet).Tables.GetEnumerator();
+        try {
+            while (enumerator.MoveNext()) {
+                ((System.Data.DataTable)enumerator.Current).Constraints.Clear();
+            }
+        } finally {
+            System.IDisposable disposable = (object)enumerator as System.IDisposable;
+            if (disposable != null) {
+                disposable.Dispose();
+            }
+        }
+        GetDataSetFromHandle((DataSetHandle*)dataSet).Relations.Clear();
+    }
+    internal static unsafe CWPFDataRow* AppendDataRow(std.DataRowVector* vector, CWPFDataRow* row) {
+        uint last = (uint)(*(int*)((nint)vector + 4));
+        // Same fast/slow split as AppendSortItem: with spare capacity byr appends in place,
+        // otherwise bzu gets the end position.
+        if ((int)last != *(int*)((nint)vector + 8)) {
+            return byr(vector, row);
+        }
+        int position = (int)last;
+        return bzu(vector, (CWPFDataRow*)position, row);
+    }
+    internal static unsafe uint GetColumnCount(std.ColumnIndexVector* vector) {
+        return (uint)(*(int*)((nint)vector + 4) - *(int*)vector >> 2);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IsColumnListEmpty(std.ColumnIndexVector* vector) {
+        return (byte)(*(int*)vector == *(int*)((nint)vector + 4) ? 1 : 0) != 0;
+    }
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe System.Data.DataSet GetDataSetFromHandle(DataSetHandle* handle) {
+        System.IntPtr pointer = new System.IntPtr(*(int*)handle);
+        System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
+        return (System.Data.DataSet)gcHandle.Target;
+    }
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe System.Data.DataSet GetDataSetFromHandleSecure(DataSetHandle* handle) {
+        System.IntPtr pointer = new System.IntPtr(*(int*)handle);
+        System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
+        return (System.Data.DataSet)gcHandle.Target;
+    }
+    [System.Security.SecurityCritical]
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static unsafe DataSetHandle* SetDataSetHandle(DataSetHandle* handle, System.Data.DataSet t) {
+        System.IntPtr pointer = new System.IntPtr(*(int*)handle);
+        System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
+        gcHandle.Target = (object)t;
+        return handle;
+    }
+    [System.Diagnostics.DebuggerStepThrough]
+    [System.Security.SecurityCritical]
+    internal static unsafe void FreeDataSetHandle(DataSetHandle* handle) {
+        System.IntPtr pointer = new System.IntPtr(*(int*)handle);
+        System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)pointer;
+        // The slot is zeroed after Free, so a stale handle value is not reused.
+        gcHandle.Free();
+        *(int*)handle = 0;
+    }
+    [System.Security.SecuritySafeCritical]
+    [System.Diagnostics.DebuggerStepThrough]
+    internal static unsafe DataSetHandle* AllocateDataSetHandle(DataSetHandle* handle) {
+        // Allocates a normal GCHandle with no target. SetDataSetHandle fills it later, and
+        // FreeDataSetHandle must release it.
+        System.IntPtr pointer = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
+        *(int*)handle = (int)pointer.ToPointer();
+        return handle;
+    }
+}

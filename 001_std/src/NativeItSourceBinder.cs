@@ -1,0 +1,256 @@
+/// <summary>
+/// The binders below each keep raw pointers to a native event sink and, for some, a native element.
+/// They neither own nor free these pointers. The native objects must outlive the binder.
+/// </summary>
+internal class NativeItSourceBinder
+{
+    private unsafe NativeChangeEvent* m_Event;
+
+    public unsafe NativeItSourceBinder(NativeChangeEvent* @event)
+    {
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects a native labeled text box to its native text event sink.
+/// </summary>
+internal class TextBoxEventBinder
+{
+    private unsafe WpfLabeledTextBox* m_Element;
+    private unsafe NativeTextBoxEvent* m_Event;
+
+    public unsafe TextBoxEventBinder(WpfLabeledTextBox* element, NativeTextBoxEvent* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeGhSourceBinder
+{
+    private unsafe NativeRoutedEventSource* m_Event;
+
+    public unsafe NativeGhSourceBinder(NativeRoutedEventSource* @event)
+    {
+        m_Event = @event;
+    }
+}
+internal class TextBoxEventBinder2
+{
+    private unsafe WpfLabeledTextBox* m_Element;
+    private unsafe NativeTextBoxEvent2* m_Event;
+
+    public unsafe TextBoxEventBinder2(WpfLabeledTextBox* element, NativeTextBoxEvent2* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Keeps the native key event sink for preview key-down events.
+/// </summary>
+internal class PreviewKeyDownEventBinder
+{
+    private unsafe KeyEventPtr* m_Event;
+
+    public unsafe PreviewKeyDownEventBinder(KeyEventPtr* @event)
+    {
+        m_Event = @event;
+    }
+}
+internal class TextBoxEventBinder3
+{
+    private unsafe WpfLabeledTextBox* m_Element;
+    private unsafe KeyOwnerEventPtr* m_Event;
+
+    public unsafe TextBoxEventBinder3(WpfLabeledTextBox* element, KeyOwnerEventPtr* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native password box proxy to its change event sink.
+/// </summary>
+internal class PasswordBoxEventBinder
+{
+    private unsafe WpfPasswordBoxProxy* m_Element;
+    private unsafe NativePasswordBoxEvent* m_Event;
+
+    public unsafe PasswordBoxEventBinder(WpfPasswordBoxProxy* element, NativePasswordBoxEvent* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeIyDatePickerBinder
+{
+    private unsafe DateChangedEventPtr* m_Event;
+
+    public unsafe NativeIyDatePickerBinder(DateChangedEventPtr* @event)
+    {
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native date picker to its date-changed sink.
+/// </summary>
+internal class DatePickerEventBinder
+{
+    private unsafe CWPFCGLDatePicker* m_Element;
+    private unsafe DateChangedOwnerEventPtr* m_Event;
+
+    public unsafe DatePickerEventBinder(CWPFCGLDatePicker* element, DateChangedOwnerEventPtr* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native combo box to its text-changed sink.
+/// </summary>
+internal class ComboBoxEventBinder
+{
+    private unsafe ComboBoxHandle* m_Element;
+    private unsafe ComboTextChangedEventPtr* m_Event;
+
+    public unsafe ComboBoxEventBinder(ComboBoxHandle* element, ComboTextChangedEventPtr* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeJbComboBoxBinder
+{
+    private unsafe ComboEvent* m_Event;
+
+    public unsafe NativeJbComboBoxBinder(ComboEvent* @event)
+    {
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native combo box to its drop-down open sink.
+/// </summary>
+internal class ComboBoxEventBinder2
+{
+    private unsafe ComboBoxHandle* m_Element;
+    private unsafe ComboOpenEvent* m_Event;
+
+    public unsafe ComboBoxEventBinder2(ComboBoxHandle* element, ComboOpenEvent* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native extended button to its click sink.
+/// </summary>
+internal class ButtonEventBinder
+{
+    private unsafe ExtButtonHandle* m_Element;
+    private unsafe ButtonEvent* m_Event;
+
+    public unsafe ButtonEventBinder(ExtButtonHandle* element, ButtonEvent* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeJeDataGridBinder
+{
+    private unsafe NativeDataGridEvent* m_Event;
+
+    public unsafe NativeJeDataGridBinder(NativeDataGridEvent* @event)
+    {
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects a native data grid to one of its event sinks; DataGridEventBinder2 and 3 connect other
+/// sinks.
+/// </summary>
+internal class DataGridEventBinder
+{
+    private unsafe CWPFCGLDataGrid* m_Element;
+    private unsafe NativeDataGridEvent2* m_Event;
+
+    public unsafe DataGridEventBinder(CWPFCGLDataGrid* element, NativeDataGridEvent2* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeJgDataGridBinder
+{
+    private unsafe NativeDataGridEvent3* m_Event;
+
+    public unsafe NativeJgDataGridBinder(NativeDataGridEvent3* @event)
+    {
+        m_Event = @event;
+    }
+}
+internal class DataGridEventBinder2
+{
+    private unsafe CWPFCGLDataGrid* m_Element;
+    private unsafe NativeDataGridEvent4* m_Event;
+
+    public unsafe DataGridEventBinder2(CWPFCGLDataGrid* element, NativeDataGridEvent4* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeJiDataGridBinder
+{
+    private unsafe NativeDataGridEvent5* m_Event;
+
+    public unsafe NativeJiDataGridBinder(NativeDataGridEvent5* @event)
+    {
+        m_Event = @event;
+    }
+}
+internal class DataGridEventBinder3
+{
+    private unsafe CWPFCGLDataGrid* m_Element;
+    private unsafe NativeDataGridEvent6* m_Event;
+
+    public unsafe DataGridEventBinder3(CWPFCGLDataGrid* element, NativeDataGridEvent6* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class NativeJkTreeViewBinder
+{
+    private unsafe NativeTreeViewEvent* m_Event;
+
+    public unsafe NativeJkTreeViewBinder(NativeTreeViewEvent* @event)
+    {
+        m_Event = @event;
+    }
+}
+/// <summary>
+/// Connects the native tree view to one of its event sinks.
+/// </summary>
+internal class TreeViewEventBinder
+{
+    private unsafe NativeTreeView* m_Element;
+    private unsafe NativeTreeViewEvent2* m_Event;
+
+    public unsafe TreeViewEventBinder(NativeTreeView* element, NativeTreeViewEvent2* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}
+internal class TreeViewEventBinder2
+{
+    private unsafe NativeTreeView* m_Element;
+    private unsafe NativeTreeViewEvent3* m_Event;
+
+    public unsafe TreeViewEventBinder2(NativeTreeView* element, NativeTreeViewEvent3* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
+}

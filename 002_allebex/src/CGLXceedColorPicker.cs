@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Effects;
+
+using Xceed.Wpf.Toolkit;
+using Xceed.Wpf.Toolkit.Primitives;
+
+namespace allebex
+{
+  /// <summary>
+  /// Color picker with a label and a mandatory flag for use by its style.
+  /// </summary>
+  public class CGLXceedColorPicker : Xceed.Wpf.Toolkit.ColorPicker
+  {
+
+    static CGLXceedColorPicker()
+    {
+      //default style key override
+      DefaultStyleKeyProperty.OverrideMetadata(typeof(CGLXceedColorPicker), new FrameworkPropertyMetadata(typeof(CGLXceedColorPicker)));
+    }
+
+    /// <summary>
+    /// Only stored here; the template decides how they are shown.
+    /// </summary>
+    public static readonly DependencyProperty LabelTextProperty = DependencyProperty.Register("LabelText", typeof(string), typeof(CGLXceedColorPicker));
+    public static readonly DependencyProperty IsMandatoryProperty = DependencyProperty.Register("IsMandatory", typeof(bool), typeof(CGLXceedColorPicker));
+
+    public string LabelText { get { return (string)GetValue(LabelTextProperty); } set { SetValue(LabelTextProperty, value); } }
+    public bool IsMandatory { get { return (bool)GetValue(IsMandatoryProperty); } set { SetValue(IsMandatoryProperty, value); } }
+
+  }
+}

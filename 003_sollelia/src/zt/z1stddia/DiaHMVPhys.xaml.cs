@@ -1,0 +1,11 @@
+using allebex;
+
+namespace sollelia.zt.z1stddia
+    {
+    public partial class DiaHMVPhys : CGWindow
+        {
+        public DiaHMVPhys()
+            {
+            }
+        }
+    }
