@@ -1,0 +1,2 @@
+// Vendor namespaces that files only import; nothing in them is used.
+namespace combit.Reporting.DataProviders { }
