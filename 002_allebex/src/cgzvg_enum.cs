@@ -6,13 +6,13 @@ namespace allebex
     /// <summary>
     /// Each member carries an explicit value, so the numbering stays fixed when members are
     /// reordered or inserted. A new role takes the next free number after the highest one, which is
-    /// Befund_XX_Schemakreuz = 509. Existing values are never renumbered, because anything that
+    /// White = 511. Existing values are never renumbered, because anything that
     /// stores or indexes colours by number would otherwise pick up the wrong colour.
     /// </summary>
     public enum CGColor
     {
         /// <summary>
-        /// The values run without gaps from 0 to 509. Code that sizes a table by the highest value,
+        /// The values run without gaps from 0 to 511. Code that sizes a table by the highest value,
         /// or loops over the whole range, relies on there being no holes.
         /// </summary>
         TextBlock_Normal_Background = 0,
@@ -652,6 +652,9 @@ namespace allebex
 		Befund_DK = 508,
 		
 		Befund_XX_Schemakreuz = 509,
+
+		Black = 510,
+		White = 511,
     }
 
     /// <summary>

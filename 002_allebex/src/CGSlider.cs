@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace allebex
+{
+    public class CGSlider : Slider
+    {
+    }
+}
