@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows;
@@ -50,7 +51,7 @@ namespace allebex
 
         public static int Tooth2Index(int tooth)
         {
-            return System.Array.IndexOf(s_Teeth, tooth);
+            return Array.IndexOf(s_Teeth, tooth);
         }
 
         #region Properties
