@@ -1,4 +1,4 @@
-// Namespaces (and alias or static-using types) that sollelia files only import; declared empty.
+// Vendor namespaces that files only import; nothing in them is used.
 namespace cgSql { }
 namespace CGSql { }
 namespace CGZSql { }
