@@ -1,0 +1,143 @@
+// Stand-in for Xceed DataGrid for WPF (Xceed.Wpf.DataGrid): DataGridCollectionView, a WPF
+// ListCollectionView whose new items come from its CreatingNewItem handlers (or the source's
+// IBindingList.AddNew) and are committed or cancelled through its handlers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows.Data;
+
+namespace Xceed.Wpf.DataGrid
+{
+    public class DataGridItemEventArgs : EventArgs
+    {
+        internal DataGridItemEventArgs(DataGridCollectionViewBase collectionView, object item)
+        {
+            CollectionView = collectionView;
+            Item = item;
+        }
+
+        public DataGridCollectionViewBase CollectionView { get; }
+        public object Item { get; }
+    }
+
+    public class DataGridItemHandledEventArgs : DataGridItemEventArgs
+    {
+        internal DataGridItemHandledEventArgs(DataGridCollectionViewBase collectionView, object item)
+            : base(collectionView, item)
+        {
+        }
+
+        public bool Handled { get; set; }
+    }
+
+    public class DataGridCommittingNewItemEventArgs : DataGridItemHandledEventArgs
+    {
+        internal DataGridCommittingNewItemEventArgs(DataGridCollectionViewBase collectionView, object item)
+            : base(collectionView, item)
+        {
+        }
+
+        public int Index { get; set; }
+        public int NewCount { get; set; }
+    }
+
+    public class DataGridCreatingNewItemEventArgs : EventArgs
+    {
+        public object NewItem { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>
+    /// Declares a field of the items; the grid makes a column for each one that has none.
+    /// </summary>
+    public class DataGridItemProperty
+    {
+        public DataGridItemProperty(string name, Type dataType)
+        {
+            Name = name;
+        }
+
+        internal string Name { get; }
+    }
+
+    public class DataGridGroupDescription : PropertyGroupDescription
+    {
+        public DataGridGroupDescription(string propertyName)
+            : base(propertyName)
+        {
+        }
+    }
+
+    public class DataGridCollectionViewBase : ListCollectionView
+    {
+        private object m_NewItem;
+
+        internal DataGridCollectionViewBase(IList list)
+            : base(list)
+        {
+        }
+
+        public event EventHandler<DataGridCreatingNewItemEventArgs> CreatingNewItem;
+        public event EventHandler<DataGridCommittingNewItemEventArgs> CommittingNewItem;
+        public event EventHandler<DataGridItemHandledEventArgs> CancelingNewItem;
+        public event EventHandler<DataGridItemEventArgs> NewItemCommitted;
+
+        public new bool IsAddingNew { get { return m_NewItem != null; } }
+
+        public new void CommitNew()
+        {
+            object item = m_NewItem;
+            if (item == null)
+                return;
+            m_NewItem = null;
+            var e = new DataGridCommittingNewItemEventArgs(this, item);
+            CommittingNewItem?.Invoke(this, e);
+            if (!e.Handled)
+                (item as IEditableObject)?.EndEdit();
+            if (!(SourceCollection is INotifyCollectionChanged))
+                Refresh();
+            NewItemCommitted?.Invoke(this, new DataGridItemEventArgs(this, item));
+        }
+
+        internal object AddNewItem()
+        {
+            var e = new DataGridCreatingNewItemEventArgs();
+            CreatingNewItem?.Invoke(this, e);
+            m_NewItem = e.Handled ? e.NewItem : (SourceCollection as IBindingList)?.AddNew();
+            return m_NewItem;
+        }
+
+        internal void CancelNewItem()
+        {
+            object item = m_NewItem;
+            if (item == null)
+                return;
+            m_NewItem = null;
+            var e = new DataGridItemHandledEventArgs(this, item);
+            CancelingNewItem?.Invoke(this, e);
+            if (!e.Handled)
+                (item as IEditableObject)?.CancelEdit();
+        }
+    }
+
+    public class DataGridCollectionView : DataGridCollectionViewBase
+    {
+        /// <summary>
+        /// A DataView source declares an item property for each column of its table.
+        /// </summary>
+        public DataGridCollectionView(IEnumerable source)
+            : base(source as IList ?? source.Cast<object>().ToList())
+        {
+            if (source is DataView view)
+                foreach (DataColumn column in view.Table.Columns)
+                    ItemProperties.Add(new DataGridItemProperty(column.ColumnName, column.DataType));
+        }
+
+        public new Collection<DataGridItemProperty> ItemProperties { get; } = new Collection<DataGridItemProperty>();
+    }
+}
