@@ -534,7 +534,7 @@ namespace allebex
             DataRowView drv = item as DataRowView;
             if (drv != null)
             {
-                DataRow dr = drv.Row;
+                System.Data.DataRow dr = drv.Row;
                 if (dr != null)
                 {
                     // A DataRowView with no child relations, and anything that is not a

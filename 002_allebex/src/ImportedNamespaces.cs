@@ -1,0 +1,6 @@
+// Vendor namespaces that files of this part only import.
+namespace Xceed.Wpf.DataGrid.Markup { }
+namespace Xceed.Wpf.DataGrid.Settings { }
+namespace Xceed.Wpf.Toolkit.Primitives { }
+namespace Xceed.Wpf.Toolkit.PropertyGrid { }
+namespace Xceed.Wpf.Toolkit.Zoombox { }
