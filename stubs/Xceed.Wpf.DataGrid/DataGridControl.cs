@@ -96,7 +96,7 @@ namespace Xceed.Wpf.DataGrid
             panel.AppendChild(new FrameworkElementFactory(typeof(Border), "PART_Headers"));
             panel.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
             scroll.AppendChild(panel);
-            TemplateProperty.OverrideMetadata(typeof(DataGridControl), new FrameworkPropertyMetadata(CancelRoutedEventArgs.BorderTemplate(typeof(DataGridControl), scroll)));
+            TemplateProperty.OverrideMetadata(typeof(DataGridControl), new FrameworkPropertyMetadata(Cell.BorderTemplate(typeof(DataGridControl), scroll)));
         }
 
         public DataGridControl()

@@ -36,21 +36,6 @@ namespace Xceed.Wpf.DataGrid
             element.RaiseEvent(e);
             return e.Cancel;
         }
-
-        /// <summary>
-        /// A template of a Border (Background, BorderBrush, BorderThickness, Padding) around the
-        /// given content, for the grid, its rows and cells.
-        /// </summary>
-        internal static ControlTemplate BorderTemplate(Type type, FrameworkElementFactory content)
-        {
-            var border = new FrameworkElementFactory(typeof(Border));
-            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(Control.BackgroundProperty));
-            border.SetValue(Border.BorderBrushProperty, new TemplateBindingExtension(Control.BorderBrushProperty));
-            border.SetValue(Border.BorderThicknessProperty, new TemplateBindingExtension(Control.BorderThicknessProperty));
-            border.SetValue(Border.PaddingProperty, new TemplateBindingExtension(Control.PaddingProperty));
-            border.AppendChild(content);
-            return new ControlTemplate(type) { VisualTree = border };
-        }
     }
 
     public abstract class Row : ContentControl
@@ -63,10 +48,12 @@ namespace Xceed.Wpf.DataGrid
         internal DataGridControl Grid;
         internal readonly List<Cell> Cells = new List<Cell>();
 
+        public event CancelRoutedEventHandler EditEnding { add { AddHandler(EditEndingEvent, value); } remove { RemoveHandler(EditEndingEvent, value); } }
+
         static Row()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(Row), new FrameworkPropertyMetadata(typeof(Row)));
-            TemplateProperty.OverrideMetadata(typeof(Row), new FrameworkPropertyMetadata(CancelRoutedEventArgs.BorderTemplate(typeof(Row), new FrameworkElementFactory(typeof(ContentPresenter)))));
+            TemplateProperty.OverrideMetadata(typeof(Row), new FrameworkPropertyMetadata(Cell.BorderTemplate(typeof(Row), new FrameworkElementFactory(typeof(ContentPresenter)))));
         }
 
         internal Row()
@@ -284,10 +271,12 @@ namespace Xceed.Wpf.DataGrid
 
         internal readonly Row ParentRow;
 
+        public event CancelRoutedEventHandler EditEnding { add { AddHandler(EditEndingEvent, value); } remove { RemoveHandler(EditEndingEvent, value); } }
+
         static Cell()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(Cell), new FrameworkPropertyMetadata(typeof(Cell)));
-            TemplateProperty.OverrideMetadata(typeof(Cell), new FrameworkPropertyMetadata(CancelRoutedEventArgs.BorderTemplate(typeof(Cell), new FrameworkElementFactory(typeof(ContentPresenter)))));
+            TemplateProperty.OverrideMetadata(typeof(Cell), new FrameworkPropertyMetadata(BorderTemplate(typeof(Cell), new FrameworkElementFactory(typeof(ContentPresenter)))));
         }
 
         internal Cell(Row row, ColumnBase column)
@@ -307,6 +296,21 @@ namespace Xceed.Wpf.DataGrid
             MaxWidth = ParentColumn.MaxWidth;
             Width = ParentColumn.Width.Value > 0 ? ParentColumn.Width.Value : double.NaN;
             Visibility = ParentColumn.Visible ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// A template of a Border (Background, BorderBrush, BorderThickness, Padding) around the
+        /// given content, for the grid, its rows and cells.
+        /// </summary>
+        internal static ControlTemplate BorderTemplate(Type type, FrameworkElementFactory content)
+        {
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(Control.BackgroundProperty));
+            border.SetValue(Border.BorderBrushProperty, new TemplateBindingExtension(Control.BorderBrushProperty));
+            border.SetValue(Border.BorderThicknessProperty, new TemplateBindingExtension(Control.BorderThicknessProperty));
+            border.SetValue(Border.PaddingProperty, new TemplateBindingExtension(Control.PaddingProperty));
+            border.AppendChild(content);
+            return new ControlTemplate(type) { VisualTree = border };
         }
     }
 
@@ -440,9 +444,10 @@ namespace Xceed.Wpf.DataGrid
 
         private void Leave()
         {
+            bool focused = IsKeyboardFocusWithin;
             Grid.Root.EditCell = null;
             ContentTemplate = (ParentColumn as Column)?.CellContentTemplate;
-            if (IsKeyboardFocusWithin)
+            if (focused)
                 Focus();
         }
 
