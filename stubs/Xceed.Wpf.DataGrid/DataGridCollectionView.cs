@@ -76,6 +76,7 @@ namespace Xceed.Wpf.DataGrid
     public class DataGridCollectionViewBase : ListCollectionView
     {
         private object m_NewItem;
+        private Row m_NewItemRow;
 
         internal DataGridCollectionViewBase(IList list)
             : base(list)
@@ -95,6 +96,7 @@ namespace Xceed.Wpf.DataGrid
             if (item == null)
                 return;
             m_NewItem = null;
+            m_NewItemRow.Flush();
             var e = new DataGridCommittingNewItemEventArgs(this, item);
             CommittingNewItem?.Invoke(this, e);
             if (!e.Handled)
@@ -104,8 +106,13 @@ namespace Xceed.Wpf.DataGrid
             NewItemCommitted?.Invoke(this, new DataGridItemEventArgs(this, item));
         }
 
-        internal object AddNewItem()
+        /// <summary>
+        /// Starts a new item for the row that edits it; CommitNew writes the row's values to the
+        /// item first.
+        /// </summary>
+        internal object AddNewItem(Row row)
         {
+            m_NewItemRow = row;
             var e = new DataGridCreatingNewItemEventArgs();
             CreatingNewItem?.Invoke(this, e);
             m_NewItem = e.Handled ? e.NewItem : (SourceCollection as IBindingList)?.AddNew();

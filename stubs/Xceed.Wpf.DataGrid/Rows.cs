@@ -111,8 +111,7 @@ namespace Xceed.Wpf.DataGrid
             root.EditCell?.EndEdit();
             if (root.EditCell != null || CancelRoutedEventArgs.Raise(this, EditEndingEvent))
                 return;
-            foreach (Cell cell in Cells)
-                (cell as DataCell)?.Flush();
+            Flush();
             EndItemEdit();
             root.EditRow = null;
             RaiseEvent(new RoutedEventArgs(EditEndedEvent, this));
@@ -124,6 +123,15 @@ namespace Xceed.Wpf.DataGrid
             root.EditCell?.CancelEdit();
             CancelItemEdit();
             root.EditRow = null;
+        }
+
+        /// <summary>
+        /// Writes the values that the row's cells hold back to the item.
+        /// </summary>
+        internal void Flush()
+        {
+            foreach (Cell cell in Cells)
+                (cell as DataCell)?.Flush();
         }
 
         internal virtual bool BeginItemEdit()
@@ -222,7 +230,7 @@ namespace Xceed.Wpf.DataGrid
 
         internal override bool BeginItemEdit()
         {
-            object item = (Grid.ItemsSource as DataGridCollectionViewBase)?.AddNewItem();
+            object item = (Grid.ItemsSource as DataGridCollectionViewBase)?.AddNewItem(this);
             if (item == null)
                 return false;
             DataContext = item;
