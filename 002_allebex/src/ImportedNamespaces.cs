@@ -1,6 +1,5 @@
 // Vendor namespaces that files only import; nothing in them is used.
 namespace combit.Reporting.DataProviders { }
-// Vendor namespaces that files of this part only import.
 namespace Xceed.Wpf.DataGrid.Markup { }
 namespace Xceed.Wpf.DataGrid.Settings { }
 namespace Xceed.Wpf.Toolkit.Primitives { }

@@ -67,6 +67,5 @@ namespace sollelia.nortafen.globals { }
 namespace sollelia.nortafen.dbservices { }
 namespace sollelia.nortafen.a01_Stamm.localservices { }
 namespace sollelia.Z1Gutachter { }
-// Vendor namespaces that files of this part only import.
 namespace Xceed.Wpf.DataGrid.Converters { }
 namespace Xceed.Wpf.DataGrid.Settings { }
