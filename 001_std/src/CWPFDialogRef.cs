@@ -29,8 +29,8 @@ internal partial class CWPFDialogRef : WndRef
         }
         catch (System.Reflection.TargetInvocationException ex)
         {
-            CgWpfControls.CGHelper.CGWPFTrace("CWPFDialogRef::DoShowDialog", ex, null);
-            CgWpfControls.CGHelper.Rethrow(ex.InnerException);
+            allebex.CGHelper.CGWPFTrace("CWPFDialogRef::DoShowDialog", ex, null);
+            allebex.CGHelper.Rethrow(ex.InnerException);
         }
         // Reached only if Rethrow returns without throwing.
         return default;
@@ -140,7 +140,7 @@ internal partial class CWPFDialogRef : WndRef
         if (m_Window != null && !m_Window.DialogResult.HasValue)
         {
             var element = @object as System.Windows.UIElement;
-            if (element != null && !CgWpfControls.CGWindow.GetIgnoreChanges(element))
+            if (element != null && !allebex.CGWindow.GetIgnoreChanges(element))
             {
                 // A set, so repeated edits to one control count once. NoChanges depends on this.
                 m_Changed.Add(@object);
@@ -162,7 +162,7 @@ internal partial class CWPFDialogRef : WndRef
             {
                 // The source may be an element inside the combo box, such as its edit text box, so
                 // the search walks up from the focused element.
-                comboBox = CgWpfControls.CGHelper.FindAncestorOrSelf<System.Windows.Controls.ComboBox>(System.Windows.Input.Keyboard.FocusedElement as System.Windows.DependencyObject);
+                comboBox = allebex.CGHelper.FindAncestorOrSelf<System.Windows.Controls.ComboBox>(System.Windows.Input.Keyboard.FocusedElement as System.Windows.DependencyObject);
             }
 
             if (comboBox != null && comboBox.IsDropDownOpen)
@@ -182,7 +182,7 @@ internal partial class CWPFDialogRef : WndRef
     private void OnTextChanged(System.Object sender, System.Windows.Controls.TextChangedEventArgs e)
     {
         // Typing into a CGPostIt does not count as a dialog edit.
-        if ((e.OriginalSource as CgWpfControls.CGPostIt) == null)
+        if ((e.OriginalSource as allebex.CGPostIt) == null)
         {
             DoChanged(e.Source);
         }
@@ -199,7 +199,7 @@ internal partial class CWPFDialogRef : WndRef
         // treated as navigation rather than edits.
         if ((e.Source as System.Windows.Controls.DataGrid) == null
             && (e.Source as System.Windows.Controls.TabControl) == null
-            && CgWpfControls.CGHelper.FindLogicalParent<CgWpfControls.CGPostIt>(e.OriginalSource as System.Windows.FrameworkElement) == null)
+            && allebex.CGHelper.FindLogicalParent<allebex.CGPostIt>(e.OriginalSource as System.Windows.FrameworkElement) == null)
         {
             DoChanged(e.Source);
         }
@@ -210,7 +210,7 @@ internal partial class CWPFDialogRef : WndRef
         // Only toggle-button clicks, such as check boxes and radio buttons, count as edits; plain
         // button clicks do not.
         if ((e.OriginalSource as System.Windows.Controls.Primitives.ToggleButton) != null
-            && CgWpfControls.CGHelper.FindParent<CgWpfControls.CGPostIt>(e.OriginalSource as System.Windows.FrameworkElement) == null)
+            && allebex.CGHelper.FindParent<allebex.CGPostIt>(e.OriginalSource as System.Windows.FrameworkElement) == null)
         {
             DoChanged(e.Source);
         }
@@ -244,7 +244,7 @@ internal partial class CWPFDialogRef : WndRef
             {
                 var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
                 var args = new object[] { 1.3 / scale };
-                var scaleCaret = new Action<System.Windows.FrameworkElement, double>(CgWpfControls.CGHelper.ScaleCaret);
+                var scaleCaret = new Action<System.Windows.FrameworkElement, double>(allebex.CGHelper.ScaleCaret);
                 // Queued at Background priority so it runs after the focus change and layout have
                 // finished.
                 dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, scaleCaret, element, args);
@@ -269,9 +269,9 @@ internal partial class CWPFDialogRef : WndRef
     /// </summary>
     private void OnTouchOrStylusUp(System.Windows.UIElement src)
     {
-        if (src != null && CgWpfControls.CGHelper.IsTextBox(src))
+        if (src != null && allebex.CGHelper.IsTextBox(src))
         {
-            var window = m_Window as CgWpfControls.CGWindow;
+            var window = m_Window as allebex.CGWindow;
             if (window != null)
             {
                 window.ShowKeyboard(true);

@@ -26,16 +26,16 @@ internal partial class Module1
 		string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)data)));
 		DataObject dataObject = new DataObject(DataFormats.Text, text);
 		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
-		CgWpfControls.DragAdorner dragAdorner = null;
+		allebex.DragAdorner dragAdorner = null;
 		System.Windows.Controls.Primitives.Selector selector = frameworkElement as System.Windows.Controls.Primitives.Selector;
 		if (selector != null)
 		{
 			object item;
 			// An item recorded by CGDragDrop takes precedence over the current selection, so the
 			// preview shows the item the user actually pressed on.
-			if (CgWpfControls.CGDragDrop.DragDropItem != null)
+			if (allebex.CGDragDrop.DragDropItem != null)
 			{
-				item = CgWpfControls.CGDragDrop.DragDropItem;
+				item = allebex.CGDragDrop.DragDropItem;
 			}
 			else
 			{
@@ -48,7 +48,7 @@ internal partial class Module1
 			{
 				// The preview is drawn at half opacity, anchored to the point where the drag
 				// began.
-				dragAdorner = new CgWpfControls.DragAdorner(selector, uIElement, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+				dragAdorner = new allebex.DragAdorner(selector, uIElement, true, 0.5, allebex.CGDragDrop.DragStartPoint);
 			}
 		}
 		if (dragAdorner == null)
@@ -58,7 +58,7 @@ internal partial class Module1
 			{
 				// For a tree view item the adorner is attached to the enclosing TreeView, found by
 				// walking up from the item.
-				dragAdorner = new CgWpfControls.DragAdorner(CgWpfControls.CGHelper.FindAncestorOrSelf<TreeView>(treeViewItem), treeViewItem, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+				dragAdorner = new allebex.DragAdorner(allebex.CGHelper.FindAncestorOrSelf<TreeView>(treeViewItem), treeViewItem, true, 0.5, allebex.CGDragDrop.DragStartPoint);
 			}
 			if (dragAdorner == null)
 			{
@@ -66,9 +66,9 @@ internal partial class Module1
 				if (dataGridControl != null)
 				{
 					object item2;
-					if (CgWpfControls.CGDragDrop.DragDropItem != null)
+					if (allebex.CGDragDrop.DragDropItem != null)
 					{
-						item2 = CgWpfControls.CGDragDrop.DragDropItem;
+						item2 = allebex.CGDragDrop.DragDropItem;
 					}
 					else
 					{
@@ -77,7 +77,7 @@ internal partial class Module1
 					System.Windows.UIElement uIElement2 = dataGridControl.GetContainerFromItem(item2) as System.Windows.UIElement;
 					if (uIElement2 != null)
 					{
-						dragAdorner = new CgWpfControls.DragAdorner(dataGridControl, uIElement2, true, 0.5, CgWpfControls.CGDragDrop.DragStartPoint);
+						dragAdorner = new allebex.DragAdorner(dataGridControl, uIElement2, true, 0.5, allebex.CGDragDrop.DragStartPoint);
 					}
 				}
 			}
@@ -401,7 +401,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetAllowDrag(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		CgWpfControls.CGDragDrop.SetAllowDrag(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		allebex.CGDragDrop.SetAllowDrag(cax((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetAllowDrop(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
@@ -645,15 +645,15 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachDragStarted(CWPFFrameworkElement* a, DragStartedEventSource* @event)
 	{
-		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
-		ekn((CWPFEventHandler*)a, @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
-		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
+		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragStartedFromSource(CWPFFrameworkElement* a, DragStartedElementSource* @event)
 	{
-		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
-		ekn((CWPFEventHandler*)a, @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
-		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
+		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
+		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	/// <summary>
 	/// Here registration runs before the name lookup. A lookup that fails still leaves the handler
@@ -661,10 +661,10 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
 	{
-		CgWpfControls.CGDragDrop.CGDragStartedEventHandler value = new CgWpfControls.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		((System.Windows.UIElement) obj).AddHandler(CgWpfControls.CGDragDrop.CGDragStartedEvent, value);
+		((System.Windows.UIElement) obj).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)
 	{

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using CgWpfControls;
+using allebex;
 
 internal partial class Module1
 {

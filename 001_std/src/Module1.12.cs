@@ -12,7 +12,8 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using CgWpfControls;
+using allebex;
+using NativeAtl;
 
 internal partial class Module1
 {
@@ -27,7 +28,7 @@ internal partial class Module1
     {
         // Child references are cleared before the element itself is disposed. The false argument
         // is passed through unchanged.
-        ClearChildCollection((NativeChildCollection*)((byte*)a + 44), false);
+        ClearChildCollection((std.NativeChildCollection*)((byte*)a + 44), false);
         DisposeContentElement((CWPFFrameworkElement*)a);
     }
 
@@ -63,12 +64,12 @@ internal partial class Module1
 
     internal static unsafe void SetBorderBrush(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = CgWpfControls.CGHelper.GetCGColor(value);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = allebex.CGHelper.GetCGColor(value);
     }
 
     internal static unsafe void SetBackground(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = CgWpfControls.CGHelper.GetCGColor(value);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = allebex.CGHelper.GetCGColor(value);
     }
     
     internal static unsafe void SetPadding(CWPFBorder* a, double value)

@@ -120,7 +120,7 @@ internal unsafe partial class Module1
 	internal static void SetRadioButtonUncheckOnClick(CWPFRadioButton* a, bool value)
 	{
 		(cax(&a->_o) as System.Windows.Controls.RadioButton).SetValue(
-			CgWpfControls.RadioButtonUncheckBehaviour.HandleUncheckOnClickProperty,
+			allebex.RadioButtonUncheckBehaviour.HandleUncheckOnClickProperty,
 			value);
 	}
 
@@ -528,7 +528,7 @@ internal unsafe partial class Module1
 			System.Windows.Controls.StackPanel sp = new System.Windows.Controls.StackPanel();
 			sp.Orientation = System.Windows.Controls.Orientation.Horizontal;
 
-			CgWpfControls.CGImage cs_image = new CgWpfControls.CGImage();
+			allebex.CGImage cs_image = new allebex.CGImage();
 
 			NativeAtl.NativeString* module = &a->_module;
 			
@@ -630,7 +630,7 @@ internal unsafe partial class Module1
 		System.Windows.Controls.StackPanel sp = tvi.Header as System.Windows.Controls.StackPanel;
 		if (sp != null)
 		{
-			CgWpfControls.CGImage cs_image = sp.Children[0] as CgWpfControls.CGImage;
+			allebex.CGImage cs_image = sp.Children[0] as allebex.CGImage;
 			if (cs_image != null)
 			{
 				NativeAtl.NativeString* image = &a->_image;
@@ -682,14 +682,14 @@ internal unsafe partial class Module1
 		sbyte* pModule = (sbyte*) fji((NativeAtl.NativeString2*)module);
 		sbyte* pImage = (sbyte*) fji((NativeAtl.NativeString2*)image);
 		
-		CgWpfControls.CGHelper.SetMenuItemImageIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, GetCachedString(new string(pImage)), GetCachedString(new string(pModule)));
+		allebex.CGHelper.SetMenuItemImageIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, GetCachedString(new string(pImage)), GetCachedString(new string(pModule)));
 	}
 
 	internal static void SetMenuItemRectangleIcon(CWPFMenuItem* a, uint color)
 	{
 		System.Windows.Media.Brush brush = CreateSolidColorBrush(color);
 
-		CgWpfControls.CGHelper.SetMenuItemRectangleIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, brush);
+		allebex.CGHelper.SetMenuItemRectangleIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, brush);
 	}
 		
 	/// <summary>

@@ -27,7 +27,7 @@ using CefSharp;
 using CefSharp.Wpf;
 using Emoji.Wpf;
 using WPFSpark;
-using CgWpfControls;
+using allebex;
 using Encoding=System.Text.Encoding;
 using Xceed.Wpf.Toolkit;
 

@@ -311,7 +311,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void SetDialogScale(CWPFDialog* dialog, double scale)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             window.SetScale(scale);
@@ -328,7 +328,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void EndDialogWithResult(CWPFDialog* dialog, int res)
     {
-        CgWpfControls.CGHelper.Refresh(GetDialogWindow(dialog), true);
+        allebex.CGHelper.Refresh(GetDialogWindow(dialog), true);
         *(int*)((byte*)dialog + DialogResultOffset) = res;
         // WPF throws InvalidOperationException when DialogResult is set on a window not shown with
         // ShowDialog. The fallback logs the error and closes the window, and the stored result
@@ -339,7 +339,7 @@ unsafe internal partial class Module1
         }
         catch (InvalidOperationException ex)
         {
-            CgWpfControls.CGHelper.CGWPFTrace("CWPFDialog::EndDialog", ex, res);
+            allebex.CGHelper.CGWPFTrace("CWPFDialog::EndDialog", ex, res);
             GetDialogWindow(dialog).Close();
         }
     }
@@ -403,7 +403,7 @@ unsafe internal partial class Module1
 
     internal static void ClearDialogUndo(CWPFDialog* dialog)
     {
-        CgWpfControls.CGHelper.ClearUndo(GetDialogWindow(dialog));
+        allebex.CGHelper.ClearUndo(GetDialogWindow(dialog));
     }
 
     /// <summary>
@@ -461,7 +461,7 @@ unsafe internal partial class Module1
 
     internal static void RefreshDialog(CWPFDialog* dialog, bool force)
     {
-        CgWpfControls.CGHelper.Refresh(GetDialogWindow(dialog), force);
+        allebex.CGHelper.Refresh(GetDialogWindow(dialog), force);
     }
 
     internal static void InvalidateDialogMeasure(CWPFDialog* dialog)
@@ -474,13 +474,13 @@ unsafe internal partial class Module1
     /// </summary>
     internal static bool RefreshAndCheckElement(CWPFDialog* dialog, CWPFFrameworkElement* el)
     {
-        CgWpfControls.CGHelper.Refresh(GetDialogWindow(dialog), false);
+        allebex.CGHelper.Refresh(GetDialogWindow(dialog), false);
         return FocusElement(el);
     }
 
     internal static void SwitchKeyboardLayout(CWPFDialog* dialog)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             window.SwitchKeyboard();
@@ -489,7 +489,7 @@ unsafe internal partial class Module1
 
     internal static void SetAutoExpand(CWPFDialog* dialog, bool expand)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             window.AutoExpand(expand);
@@ -500,7 +500,7 @@ unsafe internal partial class Module1
     {
         // Resets both the window and its button tray; plain WPF windows have no tray and are
         // skipped.
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             ecv(window, 0);
@@ -532,7 +532,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void OpenPostIts(CWPFDialog* dialog, std.ColumnIndexVector* data, bool withpat, bool @readonly)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             List<string> names = new List<string>();
@@ -769,7 +769,7 @@ unsafe internal partial class Module1
     internal static void SetDialogBackground(CWPFDialog* dialog, CGColor.ColorKind value)
     {
         Window window = GetDialogWindow(dialog);
-        Brush brush = CgWpfControls.CGHelper.GetCGColor(value);
+        Brush brush = allebex.CGHelper.GetCGColor(value);
         window.Background = brush;
     }
 
@@ -824,7 +824,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void SetNoTitleBar(CWPFDialog* dialog, bool value)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             window.NoTitleBar = value;
@@ -877,12 +877,12 @@ unsafe internal partial class Module1
 
     internal static bool IsFullScreen(CWPFDialog* dialog)
     {
-        return CgWpfControls.CGHelper.GetIsFullScreen(GetDialogWindow(dialog));
+        return allebex.CGHelper.GetIsFullScreen(GetDialogWindow(dialog));
     }
 
     internal static void SetFullScreen(CWPFDialog* dialog, bool value)
     {
-        CgWpfControls.CGHelper.SetIsFullScreen(GetDialogWindow(dialog), value);
+        allebex.CGHelper.SetIsFullScreen(GetDialogWindow(dialog), value);
     }
 
     internal static void SetAllowDrop(CWPFDialog* dialog, bool value)
@@ -905,7 +905,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void SetAllFieldsReadOnly(CWPFDialog* dialog, bool value)
     {
-        CgWpfControls.CGHelper.AllFieldsReadOnly(GetDialogWindow(dialog), value);
+        allebex.CGHelper.AllFieldsReadOnly(GetDialogWindow(dialog), value);
         *(bool*)((byte*)dialog + DialogReadOnlyOffset) = value;
     }
 
@@ -924,7 +924,7 @@ unsafe internal partial class Module1
 
     internal static void SetAutoExpandMode(CWPFDialog* dialog, CGAutoExpandMode.e value)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             window.AutoExpandMode = value;
@@ -936,7 +936,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static bool IsExpanded(CWPFDialog* dialog)
     {
-        CgWpfControls.CGWindow window = GetDialogWindow(dialog) as CgWpfControls.CGWindow;
+        allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
             return window.IsExpanded();
@@ -950,9 +950,9 @@ unsafe internal partial class Module1
     /// </summary>
     internal static void AddCGButtonClickedHandler(CWPFDialog* dialog, NativeEmojiPickerEvent* @event)
     {
-        CgWpfControls.CGButtonClickedEventHandler handler = new CgWpfControls.CGButtonClickedEventHandler(new NativeEmojiEventBinding(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, CgWpfControls.CGButton.CGButtonClickedEvent, handler);
-        GetDialogWindow(dialog).AddHandler(CgWpfControls.CGButton.CGButtonClickedEvent, handler);
+        allebex.CGButtonClickedEventHandler handler = new allebex.CGButtonClickedEventHandler(new NativeEmojiEventBinding(@event).OnEvent);
+        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGButton.CGButtonClickedEvent, handler);
+        GetDialogWindow(dialog).AddHandler(allebex.CGButton.CGButtonClickedEvent, handler);
     }
 
     internal static void AddStylusSystemGestureHandler(CWPFDialog* dialog, NativeFrameworkEvent18* @event)
@@ -993,8 +993,8 @@ unsafe internal partial class Module1
     internal static void AddAutoExpandingHandler(CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, CgWpfControls.CGWindow.CGIsAutoExpandingEvent, handler);
-        GetDialogWindow(dialog).AddHandler(CgWpfControls.CGWindow.CGIsAutoExpandingEvent, handler);
+        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGWindow.CGIsAutoExpandingEvent, handler);
+        GetDialogWindow(dialog).AddHandler(allebex.CGWindow.CGIsAutoExpandingEvent, handler);
     }
 
     internal static void AddDragEnterHandler(CWPFDialog* dialog, DragEventSource* @event)

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using CgWpfControls;
+using allebex;
 using NativeAtl;
 
 internal partial class Module1

@@ -29,7 +29,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void SetStrokePen(CWPFOnRender* a, CGColor.ColorKind color, double thickness, CGDashStyle.CGDashKind dashstyle)
     {
         PenHandleSlot* p = (PenHandleSlot*)((byte*)a + 12);
-        SetPenHandle(p, new Pen(CgWpfControls.CGHelper.GetCGColor(color), thickness));
+        SetPenHandle(p, new Pen(allebex.CGHelper.GetCGColor(color), thickness));
         switch (dashstyle)
         {
             case CGDashStyle.CGDashKind.Dot: {
@@ -88,7 +88,7 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void SetFillBrush(CWPFOnRender* a, CGColor.ColorKind color)
     {
-        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), CgWpfControls.CGHelper.GetCGColor(color));
+        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), allebex.CGHelper.GetCGColor(color));
     }
 
     internal static unsafe void SetFillBrush(CWPFOnRender* a, uint color)
@@ -110,9 +110,9 @@ internal unsafe partial class Module1 {
         if(fontsize == 0d)
             return;
 
-        Typeface tf = CgWpfControls.CGHelper.GetCGTypeFace();
+        Typeface tf = allebex.CGHelper.GetCGTypeFace();
         var brush = GetBrushFromHandle((GcHandleSlot*)((byte*)a + 16));
-        FormattedText ft = CgWpfControls.CGHelper.GetFormattedText(GetCachedString(new string(fji((NativeAtl.NativeString2*)text))), brush, tf, fontsize);
+        FormattedText ft = allebex.CGHelper.GetFormattedText(GetCachedString(new string(fji((NativeAtl.NativeString2*)text))), brush, tf, fontsize);
         if (align != CGTextAlignment.AlignmentMode.Left)
         {
             ft.TextAlignment = (TextAlignment)align;

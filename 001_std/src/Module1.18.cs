@@ -9,9 +9,8 @@ using OxyPlot.Legends;
 using OxyPlot.Series;
 using NativeAtl;
 using std;
-using CGColor = CgWpfControls.CGColor;
-using CGHelper = CgWpfControls.CGHelper;
-using CGPlot = CgWpfControls.CGPlot;
+using CGHelper = allebex.CGHelper;
+using CGPlot = allebex.CGPlot;
 
 internal partial class Module1
 {
@@ -608,7 +607,7 @@ internal partial class Module1
                          colorConverter = new OxyPlot.Wpf.OxyColorConverter();
                     }
 
-                    Brush brush = CGHelper.GetCGColor((CGColor)sliceColor);
+                    Brush brush = CGHelper.GetCGColor((allebex.CGColor)sliceColor);
                     pieslice.Fill = (OxyColor)colorConverter.ConvertBack(brush, typeof(OxyColor), null, null);
                }
                pieSeries.Slices.Add(pieslice);

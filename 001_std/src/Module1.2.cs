@@ -6,8 +6,10 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using Xceed.Wpf.DataGrid;
 using System.Data;
-using CgWpfControls;
-using CgWpfControls.CGHelper;
+using allebex;
+using NativeAtl;
+using std;
+using allebex.CGHelper;
 
 internal partial class Module1
 {

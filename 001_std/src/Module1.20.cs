@@ -6,7 +6,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using CgWpfControls;
+using allebex;
 using Xceed.Wpf.DataGrid;
 using Xceed.Wpf.DataGrid.Views;
 
@@ -625,7 +625,7 @@ internal unsafe partial class Module1
 
    internal static void SubscribeDialogSelectionChanged(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridEvent7* @event)
    {
-      AddEventFunc(&dialog->m_EventHandler, @event, null, null);
+      AddEventFunc(&dialog->_eventHadler, @event, null, null);
       // If no element with this name is a grid, the cast gives null and the subscription below
       // throws.
       var grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLXceedDataGrid;

@@ -23,7 +23,7 @@ partial class Module1
 		// lookup then fails.
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
 	}
 
@@ -38,7 +38,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 	}
 
@@ -53,7 +53,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 	}
 
@@ -63,7 +63,7 @@ partial class Module1
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
 	}
 
@@ -74,7 +74,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 	}
 
@@ -85,7 +85,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 	}
 
@@ -95,7 +95,7 @@ partial class Module1
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
 	}
 
@@ -106,7 +106,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 	}
 
@@ -117,7 +117,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 	}
 
@@ -127,7 +127,7 @@ partial class Module1
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
 	}
 
@@ -138,7 +138,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 	}
 
@@ -149,7 +149,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 	}
 
@@ -159,7 +159,7 @@ partial class Module1
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
 	}
 
@@ -170,7 +170,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 	}
 
@@ -181,7 +181,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 	}
 
@@ -191,7 +191,7 @@ partial class Module1
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
 	}
 
@@ -202,7 +202,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 	}
 
@@ -213,7 +213,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 	}
 
@@ -223,7 +223,7 @@ partial class Module1
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
 	}
 
@@ -234,7 +234,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 	}
 
@@ -245,7 +245,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 	}
 
@@ -255,7 +255,7 @@ partial class Module1
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
 	}
 
@@ -269,10 +269,10 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			// The handler is built after the control lookup, so a failed cast throws at the +=
 			// line and no handler is attached to anything.
-			CgWpfControls.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
+			allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
 
 			control.CGDataValidation += eventHandler;
 	}
@@ -282,8 +282,8 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
-			CgWpfControls.CGDataValidationEventHandler eventHandler = new DataGridSelectionEventBinding(grid, @event).OnEvent;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			allebex.CGDataValidationEventHandler eventHandler = new DataGridSelectionEventBinding(grid, @event).OnEvent;
 
 			control.CGDataValidation += eventHandler;
 	}
@@ -293,8 +293,8 @@ partial class Module1
 	{
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
-		CgWpfControls.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
 
 		control.CGDataValidation += eventHandler;
 	}
@@ -308,7 +308,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
@@ -319,7 +319,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new DataGridEditEventBinding(grid, @event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
@@ -330,7 +330,7 @@ partial class Module1
 	{
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
 
 		control.InitializingInsertionRow += eventHandler;
@@ -346,7 +346,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
@@ -357,7 +357,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new DataGridGroupEventBinding(grid, @event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
@@ -368,7 +368,7 @@ partial class Module1
 	{
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
 
 		(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
@@ -383,7 +383,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			if (control.ItemsSource is Xceed.Wpf.DataGrid.DataGridCollectionView dataGridCollectionView)
 			{
 				// The int at offset 56 of the grid is captured by value when the filter object is
@@ -404,7 +404,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventWrapper;
@@ -415,7 +415,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventHandler = new DataGridRowEventBinding(grid, @event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventHandler;
@@ -426,7 +426,7 @@ partial class Module1
 	{
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedDataGrid;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
 
 		control.PreviewMouseDoubleClick += eventWrapper;
@@ -443,7 +443,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as CgWpfControls.CGLXceedDataGrid;
+			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 	}
 
@@ -458,7 +458,7 @@ partial class Module1
 		*(CWPFWndBase**)((byte*)colorPicker + 36) = wnd;
 		// The wrapper field is stored before the managed control is created, and the control is
 		// stored at offset 28, the slot every other color picker method reads.
-		Module1.cay((NativeControlRef*)((byte*)colorPicker + 28), new CgWpfControls.CGLXceedColorPicker());
+		Module1.cay((NativeControlRef*)((byte*)colorPicker + 28), new allebex.CGLXceedColorPicker());
 		// The control's Name comes from the native string at offset 24, so a FindNodeByName lookup
 		// will match it.
 		Module1.caw((NativeControlRef*)((byte*)colorPicker + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)colorPicker + 24))));
@@ -474,9 +474,9 @@ partial class Module1
 	internal unsafe static void SetColorPickerLabel (CWPFCGLXceedColorPicker* colorPicker, NativeAtl.NativeString* value)
 	{
 		if (Module1.fjs((NativeAtl.NativeString2*)value))
-			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker).LabelText = null;
+			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = null;
 		else
-			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)value)));
+			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)value)));
 	}
 
 
@@ -485,7 +485,7 @@ partial class Module1
 		uint num = uint.MaxValue;
 		// SelectedColor is nullable; when no colour is selected the method returns uint.MaxValue,
 		// the same sentinel SetSelectedColorRef reads as "no colour".
-		if ((Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker).SelectedColor is Color color)
+		if ((Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor is Color color)
 		{
 			// The conversion here passes true and the reverse conversion in SetSelectedColorRef
 			// passes false, so a value read back may not match the value that was set bit for bit.
@@ -504,7 +504,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void SetSelectedColorRef (CWPFCGLXceedColorPicker* colorPicker, uint value)
 	{
-		(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker).SelectedColor = ((value != uint.MaxValue) ? new Color?(Module1.COLORREF2Color(value, false)) : ((Color?)null));
+		(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor = ((value != uint.MaxValue) ? new Color?(Module1.COLORREF2Color(value, false)) : ((Color?)null));
 	}
 
 
@@ -516,7 +516,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker;
+			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
 
 			control.SelectedColorChanged += eventWrapper;
@@ -527,7 +527,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as CgWpfControls.CGLXceedColorPicker;
+			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventHandler = new ColorPickerEventBinding(colorPicker, @event).OnEvent;
 
 			control.SelectedColorChanged += eventHandler;
@@ -538,7 +538,7 @@ partial class Module1
 	{
 		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
-		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGLXceedColorPicker;
+		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedColorPicker;
 		RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
 
 		control.SelectedColorChanged += eventWrapper;
@@ -555,7 +555,7 @@ partial class Module1
 		*(CWPFWndBase**)((byte*)comboBox + 36) = wnd;
 		// The control comes from the helper's Create method, not from a constructor, so BindMatrix
 		// later works on a control set up by that helper.
-		Module1.cay((NativeControlRef*)((byte*)comboBox + 28), CgWpfControls.CGLXceedMCComboBoxHelper.Create());
+		Module1.cay((NativeControlRef*)((byte*)comboBox + 28), allebex.CGLXceedMCComboBoxHelper.Create());
 		Module1.caw((NativeControlRef*)((byte*)comboBox + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)comboBox + 24))));
 		*(sbyte*)((byte*)comboBox + 40) = 1;
 		return true;
@@ -569,7 +569,7 @@ partial class Module1
 	{
 		// The rows are bound before the matrix pointer is saved, so offset 56 still holds the
 		// previous matrix while the helper runs.
-		CgWpfControls.CGLXceedMCComboBoxHelper.BindMatrix(Module1.cax((NativeControlRef*)((byte*)comboBox + 28)), (matrix != null) ? Module1.GetRowsEnumerable(matrix) : null);
+		allebex.CGLXceedMCComboBoxHelper.BindMatrix(Module1.cax((NativeControlRef*)((byte*)comboBox + 28)), (matrix != null) ? Module1.GetRowsEnumerable(matrix) : null);
 		*(CWPFMatrixBase**)((byte*)comboBox + 56) = matrix;
 	}
 

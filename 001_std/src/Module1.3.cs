@@ -1,7 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
-using CgWpfControls;
+using allebex;
+using NativeAtl;
+using std;
 
 internal partial class Module1
 {

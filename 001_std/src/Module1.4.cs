@@ -7,7 +7,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using NativeAtl;
-using CgWpfControls;
+using allebex;
 
 internal partial class Module1
 {

@@ -7,7 +7,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using CgWpfControls;
+using allebex;
+using NativeAtl;
 
 internal partial class Module1
 {
@@ -152,7 +153,7 @@ internal partial class Module1
         DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (GetControl((NativeControlRef *) ptr) as CGButton).ButtonClass = (CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (GetControl((NativeControlRef *) ptr) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         if (*(Int32 *) ((nint) a + 52) != 0) {
             (GetControl((NativeControlRef *) ptr) as CGButton).Orientation = (Orientation) (*(Int32 *) ((nint) a + 52));
@@ -161,7 +162,7 @@ internal partial class Module1
     }
 
     internal static unsafe void SetButtonClass(ButtonHandle* a, ButtonClass value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).ButtonClass = (CGButtonClass)value;
+        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).ButtonClass = (allebex.CGButtonClass)value;
     }
 
     internal static unsafe void SetText(ButtonHandle* a, NativeString* value) {
@@ -310,7 +311,7 @@ internal partial class Module1
         *(sbyte *) ((nint) a + 40) = 1;
         // A zero button class at offset 48 leaves the toggle button's default class.
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (GetControl((NativeControlRef *) ptr) as CGToggleButton).ButtonClass = (CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (GetControl((NativeControlRef *) ptr) as CGToggleButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         return true;
     }
@@ -595,7 +596,7 @@ internal partial class Module1
     /// one past the last element. With begin == end nothing is added, so the list ends up with no
     /// selection. Each index is passed straight to Items[index] with no range check.
     /// </summary>
-    internal static unsafe void SetSelectedIndices(ListBoxHandle* a, IntVectorBase* vec) {
+    internal static unsafe void SetSelectedIndices(ListBoxHandle* a, std.IntVectorBase* vec) {
         ListBox listBox = GetControl((NativeControlRef *) ((nint) a + 28)) as ListBox;
         listBox.SelectedItems.Clear();
         Int32* ptr = *(Int32 **) vec;

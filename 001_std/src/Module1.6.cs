@@ -9,27 +9,27 @@ internal partial class Module1
   {
     if (fjs((NativeAtl.NativeString2*)value))
     {
-      (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListBox).LabelText = null;
+      (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).LabelText = null;
       return;
     }
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
-    var listBox = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListBox);
+    var listBox = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox);
     listBox.LabelText = stringCached;
   }
 
   static internal unsafe bool GetListBoxMandatory(ListBoxHandle* @ref)
   {
-    return (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListBox).IsMandatory;
+    return (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory;
   }
 
   static internal unsafe void SetListBoxMandatory(ListBoxHandle* @ref, bool value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListBox).IsMandatory = value;
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory = value;
   }
 
   static internal unsafe void SetListBoxSelectionMode(ListBoxHandle* @ref, SelectionKind value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListBox).SelectionMode = (System.Windows.Controls.SelectionMode)value;
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).SelectionMode = (System.Windows.Controls.SelectionMode)value;
   }
 
   /// <summary>
@@ -42,7 +42,7 @@ internal partial class Module1
     *(CWPFWndBase**)((nint)@ref + 36) = wnd;
     var wo = (NativeControlRef*)((nint)@ref + 28);
     // The control must be stored in the reference before caw or cax can read it back below.
-    cay(wo, new CgWpfControls.CGLListView());
+    cay(wo, new allebex.CGLListView());
     var fe = caw(wo);
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
@@ -51,7 +51,7 @@ internal partial class Module1
     if (fjs(label) == false)
     {
       var stringCached1 = GetCachedString(new string(fji(label)));
-      var listView = (cax(wo) as CgWpfControls.CGLListView);
+      var listView = (cax(wo) as allebex.CGLListView);
       listView.LabelText = stringCached1;
     }
     return true;
@@ -134,7 +134,7 @@ internal partial class Module1
     // indexes into each row.
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewTextBlockColumn((System.Windows.HorizontalAlignment)halign);
+    var column = new allebex.CGGridViewTextBlockColumn((System.Windows.HorizontalAlignment)halign);
     // An empty title leaves the header unset, while the tooltip is still applied through
     // AddHeaderTooltipStyle.
     if (fjs((NativeAtl.NativeString2*)title) == false)
@@ -145,7 +145,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -154,7 +154,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewTextBlockColumn2((System.Windows.HorizontalAlignment)halign);
+    var column = new allebex.CGGridViewTextBlockColumn2((System.Windows.HorizontalAlignment)halign);
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -163,7 +163,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -172,7 +172,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewCheckBoxColumn();
+    var column = new allebex.CGGridViewCheckBoxColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -181,7 +181,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -190,7 +190,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewCGButtonColumn();
+    var column = new allebex.CGGridViewCGButtonColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -202,7 +202,7 @@ internal partial class Module1
     column.Text2 = stringCached1;
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -211,7 +211,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewCGImageColumn();
+    var column = new allebex.CGGridViewCGImageColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -225,7 +225,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -234,7 +234,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewCGIndexMarkerColumn();
+    var column = new allebex.CGGridViewCGIndexMarkerColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -243,7 +243,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -252,7 +252,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewBorderColumn();
+    var column = new allebex.CGGridViewBorderColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -261,7 +261,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -270,7 +270,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGGridViewEmojiColumn();
+    var column = new allebex.CGGridViewEmojiColumn();
     if (fjs((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -279,7 +279,7 @@ internal partial class Module1
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -289,7 +289,7 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void SetGridViewColumnHeader(NativeListViewWrapper* @ref, int column, NativeAtl.NativeString* title)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -302,7 +302,7 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void RefreshGridViewColumnTooltip(NativeListViewWrapper* @ref, int column, NativeAtl.NativeString* tooltip)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
     AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), gridViewColumn, tooltip);
@@ -310,21 +310,21 @@ internal partial class Module1
 
   static internal unsafe void ClearGridViewColumns(NativeListViewWrapper* @ref)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Clear();
   }
 
   static internal unsafe void RemoveGridViewColumn(NativeListViewWrapper* @ref, int column)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.RemoveAt(column);
   }
 
   static internal unsafe void BindListViewForegroundToColumn(NativeListViewWrapper* @ref, int col)
   {
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView;
+    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var itemType = typeof(System.Windows.Controls.ListViewItem);
     // Item rows take their foreground from matrix column col.
     BindCGColorToColumn(System.Windows.Controls.Control.ForegroundProperty, col, listView, itemType);
@@ -353,8 +353,8 @@ internal partial class Module1
     // process it.
     var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
     System.Action<System.Windows.Controls.ListView> action;
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView;
-    action = CgWpfControls.CGHelper.AutoSizeGridViewColumns;
+    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    action = allebex.CGHelper.AutoSizeGridViewColumns;
     // Background priority defers sizing until pending layout and rendering are done, so the
     // columns are measured against their realized content.
     dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, action, listView);
@@ -366,8 +366,8 @@ internal partial class Module1
     // The column index is packed into an argument array for the two-parameter delegate.
     var args = new object[] { column };
     System.Action<System.Windows.Controls.ListView, int> action;
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView;
-    action = CgWpfControls.CGHelper.ResizeGridViewColumn;
+    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    action = allebex.CGHelper.ResizeGridViewColumn;
     dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, action, listView, args);
   }
 
@@ -380,41 +380,41 @@ internal partial class Module1
   {
     if (fjs((NativeAtl.NativeString2*)value))
     {
-      (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView).LabelText = null;
+      (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).LabelText = null;
       return;
     }
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView);
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView);
     listView.LabelText = stringCached;
   }
 
   static internal unsafe bool GetListViewMandatory(NativeListViewWrapper* @ref)
   {
-    return (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView).IsMandatory;
+    return (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory;
   }
 
   static internal unsafe void SetListViewMandatory(NativeListViewWrapper* @ref, bool value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView).IsMandatory = value;
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory = value;
   }
 
   static internal unsafe void SetListViewSelectionMode(NativeListViewWrapper* @ref, SelectionKind value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView).SelectionMode = (System.Windows.Controls.SelectionMode)value;
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).SelectionMode = (System.Windows.Controls.SelectionMode)value;
   }
 
   static internal unsafe void SetListViewKeySearchMember(NativeListViewWrapper* @ref, int value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView).KeySearchMember = value;
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).KeySearchMember = value;
   }
 
   static internal unsafe void SetListViewColumnVisible(NativeListViewWrapper* @ref, int index, bool value)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     // Columns that are not CGGridViewColumn are skipped silently, but an index out of range still
     // throws.
-    var column = (view as System.Windows.Controls.GridView).Columns[index] as CgWpfControls.CGGridViewColumn;
+    var column = (view as System.Windows.Controls.GridView).Columns[index] as allebex.CGGridViewColumn;
     if (column != null)
       column.IsVisible = value;
   }
@@ -426,7 +426,7 @@ internal partial class Module1
     // handler.
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView;
+    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
   }
@@ -438,7 +438,7 @@ internal partial class Module1
   {
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLListView;
+    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
   }
@@ -447,7 +447,7 @@ internal partial class Module1
   {
     *(CWPFWndBase**)((nint)@ref + 36) = wnd;
     var wo = (NativeControlRef*)((nint)@ref + 28);
-    cay(wo, new CgWpfControls.CGLDataGrid());
+    cay(wo, new allebex.CGLDataGrid());
     var fe = caw(wo);
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
@@ -456,7 +456,7 @@ internal partial class Module1
     if (fjs(label) == false)
     {
       var stringCached1 = GetCachedString(new string(fji(label)));
-      var dataGrid = (cax(wo) as CgWpfControls.CGLDataGrid);
+      var dataGrid = (cax(wo) as allebex.CGLDataGrid);
       dataGrid.LabelText = stringCached1;
     }
     return true;
@@ -479,7 +479,7 @@ internal partial class Module1
       System.Windows.Data.CollectionViewSource collectionViewSource2 = viewSource;
       var sourceView = collectionViewSource2.View;
       System.ComponentModel.ICollectionView collectionView = sourceView;
-      var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+      var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
       // ItemsSource is set directly here rather than by binding. The ClearBinding call in the null
       // branch does not remove a value set this way, so an earlier source can remain when null is
       // passed.
@@ -503,7 +503,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGLDataGridTextColumn();
+    var column = new allebex.CGLDataGridTextColumn();
     column.Binding = binding;
     sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
@@ -512,7 +512,7 @@ internal partial class Module1
     // The TextClass is set before the column is added to the grid.
     column.TextClass = tc;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
@@ -533,7 +533,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGLDataGridComboBoxColumn();
+    var column = new allebex.CGLDataGridComboBoxColumn();
     column.TextBinding = binding;
     BindComboBoxColumnItems(column, items, itemscol);
     sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
@@ -541,7 +541,7 @@ internal partial class Module1
     var headerLocal = stringCached;
     column.Header = headerLocal;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
@@ -549,7 +549,7 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGLDataGridComboBoxColumn2();
+    var column = new allebex.CGLDataGridComboBoxColumn2();
     column.TextBinding = binding;
     // The item list comes from the matrix stored at offset 56 by BindDataGridItemsSource, so this
     // column must be added after the grid's items source is bound. Before that, the stored pointer
@@ -560,15 +560,15 @@ internal partial class Module1
     var headerLocal = stringCached;
     column.Header = headerLocal;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
   static internal unsafe void SetComboBoxColumnItems(CWPFCGLDataGrid* @ref, int colindex, CWPFMatrixBase* items, int itemscol)
   {
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     // Columns that are not combo box columns are ignored, but an index out of range still throws.
-    var column = dataGrid.Columns[colindex] as CgWpfControls.CGLDataGridComboBoxColumn;
+    var column = dataGrid.Columns[colindex] as allebex.CGLDataGridComboBoxColumn;
     if (column != null)
     {
       BindComboBoxColumnItems(column, items, itemscol);
@@ -579,14 +579,14 @@ internal partial class Module1
   {
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
-    var column = new CgWpfControls.CGLDataGridCheckBoxColumn();
+    var column = new allebex.CGLDataGridCheckBoxColumn();
     column.Binding = binding;
     // Unlike the grid view columns, data grid headers are read without an empty check, so an empty
     // title gives an empty header rather than none.
     sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     column.Header = stringCached;
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
@@ -624,13 +624,13 @@ internal partial class Module1
     var setter = new System.Windows.Setter(System.Windows.Controls.ContentControl.ContentProperty, binding);
     var setters = style.Setters;
     setters.Add(setter);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid);
+    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.RowHeaderStyle = style;
   }
 
   static internal unsafe int GetCurrentColumnIndex(CWPFCGLDataGrid* @ref)
   {
-    var currentColumn = (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid).CurrentColumn;
+    var currentColumn = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).CurrentColumn;
     // With no current cell, -1 is returned. Otherwise the display index is the column's on-screen
     // position, which can differ from its index in Columns after the user reorders columns.
     if (currentColumn != null)
@@ -642,6 +642,6 @@ internal partial class Module1
 
   static internal unsafe void SetDataGridMaxLength(CWPFCGLDataGrid* @ref, int gridcol, int maxlength)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as CgWpfControls.CGLDataGrid).SetMaxLength(gridcol, maxlength);
+    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).SetMaxLength(gridcol, maxlength);
   }
 }

@@ -7,7 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Xml;
-using CgWpfControls;
+using allebex;
+using NativeAtl;
 
 internal partial class Module1
 {

@@ -13,7 +13,7 @@ using System.Windows.Xps;
 using System.Windows.Media;
 using System.Drawing;
 using NativeAtl;
-using CgWpfControls;
+using allebex;
 
 
 using System.Runtime.InteropServices;

@@ -16,22 +16,22 @@ internal partial class Module1
 {
     internal static unsafe void SetToothFirst(NativeTooth* a, sbyte value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTooth).LageLin = (char)value;
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageLin = (char)value;
     }
 
     internal static unsafe sbyte GetToothFirst(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTooth).LageZha;
+        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha;
     }
 
     internal static unsafe void SetToothSecond(NativeTooth* a, sbyte value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTooth).LageZha = (char)value;
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha = (char)value;
     }
 
     internal static unsafe void SetToothBackground(NativeTooth* a, CGColor.ColorKind value)
     {
-        ((Control)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTooth)).Background = CgWpfControls.CGHelper.GetCGColor(value);
+        ((Control)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth)).Background = allebex.CGHelper.GetCGColor(value);
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         NativeRuler* control = (NativeRuler*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new CgWpfControls.CGTeeth());
+        SetManagedObject((NativeControlRef*)control, new allebex.CGTeeth());
         FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
@@ -80,17 +80,17 @@ internal partial class Module1
 
     internal static unsafe void PlayMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGMediaElement)).Play();
+        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Play();
     }
 
     internal static unsafe void PauseMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGMediaElement)).Pause();
+        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Pause();
     }
 
     internal static unsafe void StopMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGMediaElement)).Stop();
+        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Stop();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -98,7 +98,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGMediaElement* control = (CWPFCGMediaElement*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new CgWpfControls.CGMediaElement());
+        SetManagedObject((NativeControlRef*)control, new allebex.CGMediaElement());
         FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
@@ -108,20 +108,20 @@ internal partial class Module1
 
     internal static unsafe void SetMediaSource(CWPFCGMediaElement* a, NativeAtl.NativeString* value)
     {
-        CgWpfControls.CGMediaElement media = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGMediaElement;
+        allebex.CGMediaElement media = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement;
         Uri source = new Uri(GetCachedString(new string(fji((NativeAtl.NativeString2*)value))));
         ((MediaElement)media).Source = source;
     }
 
     internal static unsafe uint GetPickerColorRef(CWPFCGHSVColorPicker* a)
     {
-        return Color2COLORREF((GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGHSVColorPicker).Color, false);
+        return Color2COLORREF((GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color, false);
     }
 
     internal static unsafe void SetPickerColor(CWPFCGHSVColorPicker* a, uint value)
     {
         Color color = COLORREF2Color(value, false);
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGHSVColorPicker).Color = color;
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color = color;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -129,7 +129,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGHSVColorPicker* picker = (CWPFCGHSVColorPicker*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)picker, new CgWpfControls.CGHSVColorPicker());
+        SetManagedObject((NativeControlRef*)picker, new allebex.CGHSVColorPicker());
         FrameworkElement element = GetFrameworkElement((NativeControlRef*)picker);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
@@ -146,10 +146,10 @@ internal partial class Module1
             Window window = GetDialogWindow(wnd);
             ControlTemplate template = window.Template;
             string partName = "PART_TabBorder";
-            CgWpfControls.CGTabBorder border = template.FindName(partName, window) as CgWpfControls.CGTabBorder;
+            allebex.CGTabBorder border = template.FindName(partName, window) as allebex.CGTabBorder;
             if (border != null)
             {
-                new CgWpfControls.CGIndexMarker();
+                new allebex.CGIndexMarker();
                 ((Decorator)border).Child = (UIElement)GetManagedObject((NativeControlRef*)((nint)a + 28));
             }
         }
@@ -158,21 +158,21 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsMenuItemChecked(CWPFCGIndexMarker* a, int index)
     {
-        MenuItem item = (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGIndexMarker).GetMenuItem(index);
+        MenuItem item = (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index);
         // A hidden item counts as unchecked even if IsChecked is set.
         return item.Visibility == Visibility.Visible && item.IsChecked;
     }
 
     internal static unsafe void SetMenuItemChecked(CWPFCGIndexMarker* a, int index, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGIndexMarker).GetMenuItem(index).IsChecked = value;
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index).IsChecked = value;
     }
 
     internal static unsafe void AddIndexMarkerClickHandler(CWPFCGIndexMarker* a, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, MenuItem.ClickEvent, handler);
-        CgWpfControls.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGIndexMarker;
+        allebex.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
@@ -181,7 +181,7 @@ internal partial class Module1
     {
         RoutedEventHandler handler = new RoutedEventHandler(new IndexMarkerEventBinder(a, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, MenuItem.ClickEvent, handler);
-        CgWpfControls.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGIndexMarker;
+        allebex.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
@@ -192,7 +192,7 @@ internal partial class Module1
         // The dialog's handler list sits at offset 152. Handlers are registered there because the
         // marker is found by name rather than held by its own wrapper.
         RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), (void*)@event, MenuItem.ClickEvent, handler);
-        CgWpfControls.CGIndexMarker marker = FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGIndexMarker;
+        allebex.CGIndexMarker marker = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
@@ -202,7 +202,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGIndexMarker* control = (CWPFCGIndexMarker*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new CgWpfControls.CGIndexMarker());
+        SetManagedObject((NativeControlRef*)control, new allebex.CGIndexMarker());
         FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
@@ -212,17 +212,17 @@ internal partial class Module1
 
     internal static unsafe int GetTrafficSelectedIndex(CWPFCGTrafficLight* a)
     {
-        return ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTrafficLight)).SelectedIndex;
+        return ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex;
     }
 
     internal static unsafe void SetTrafficSelectedIndex(CWPFCGTrafficLight* a, int value)
     {
-        ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTrafficLight)).SelectedIndex = value;
+        ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex = value;
     }
 
     internal static unsafe void SetTrafficOrientation(CWPFCGTrafficLight* a, CGOrientation.CGOrientation2 value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTrafficLight).Orientation = (Orientation)value;
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight).Orientation = (Orientation)value;
     }
 
     internal static unsafe void AddTrafficLightSelectionChangedHandler(CWPFCGTrafficLight* a, DateChangedEventPtr* @event)
@@ -230,7 +230,7 @@ internal partial class Module1
         // Registered with no routed event or handler because the handler is attached with += on
         // SelectionChanged, not through AddHandler.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
-        CgWpfControls.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTrafficLight;
+        allebex.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
         SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeIyDatePickerBinder(@event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
@@ -238,7 +238,7 @@ internal partial class Module1
     internal static unsafe void AddTrafficLightSelectionChangedHandler(CWPFCGTrafficLight* a, NativeSelectionEventSourceAlt* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
-        CgWpfControls.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGTrafficLight;
+        allebex.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
         SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new TrafficLightEventBinder(a, @event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
@@ -246,7 +246,7 @@ internal partial class Module1
     internal static unsafe void AddTrafficLightSelectionChangedHandler(NativeAtl.NativeString* name, CWPFDialog* dialog, DateChangedEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), (void*)@event, null, null);
-        CgWpfControls.CGTrafficLight trafficLight = FindNodeByName((CWPFWndBase*)dialog, name) as CgWpfControls.CGTrafficLight;
+        allebex.CGTrafficLight trafficLight = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGTrafficLight;
         SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeIyDatePickerBinder(@event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
@@ -256,7 +256,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGTrafficLight* control = (CWPFCGTrafficLight*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new CgWpfControls.CGTrafficLight());
+        SetManagedObject((NativeControlRef*)control, new allebex.CGTrafficLight());
         FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
@@ -266,7 +266,7 @@ internal partial class Module1
 
     internal static unsafe void RefreshCalculator(CWPFCGCalculator* a)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CgWpfControls.CGCalculator).OnChangeTarget();
+        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGCalculator).OnChangeTarget();
     }
 
     internal static unsafe void ShowIconToolTip(CWPFCGIconToolTip* a, NativeAtl.NativeString* text, CWPFFrameworkElement* placementtarget, NativeAtl.NativeString* title, int timeout)
@@ -335,7 +335,7 @@ internal partial class Module1
             SetManagedObject((NativeControlRef*)((nint)a + 28), new ToolTip());
         }
         ToolTip toolTip = GetManagedObject((NativeControlRef*)((nint)a + 28)) as ToolTip;
-        CgWpfControls.CGIconToolTipContent content = new CgWpfControls.CGIconToolTipContent();
+        allebex.CGIconToolTipContent content = new allebex.CGIconToolTipContent();
         toolTip.Content = content;
         string titleText = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
         string bodyText = GetCachedString(new string(fji((NativeAtl.NativeString2*)text)));

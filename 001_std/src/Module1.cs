@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using CgWpfControls;
+using allebex;
 
 internal partial class Module1 {
     internal static unsafe void FreeMemory(void* p) {
@@ -658,7 +658,7 @@ internal partial class Module1 {
         eks((CWPFEvent*)routedEvent);
     }
     internal static CGTheme.CGThemeKind GetCGTheme() {
-        return (CGTheme.CGThemeKind)CgWpfControls.CGHelper.Theme;
+        return (CGTheme.CGThemeKind)allebex.CGHelper.Theme;
     }
     internal static double GetScaleFactor() {
         return xt;
@@ -667,16 +667,16 @@ internal partial class Module1 {
         xt = value;
     }
     internal static void DisableTabletSupport() {
-        CgWpfControls.CGHelper.DisableWPFTabletSupport();
+        allebex.CGHelper.DisableWPFTabletSupport();
     }
     internal static void SetCGColorValue(CGColor.ColorKind color, uint rgb) {
         // uint.MaxValue means "no color": the theme default is restored instead of setting a
         // value.
         if (rgb == uint.MaxValue) {
-            CgWpfControls.CGHelper.ResetCGColor(color);
+            allebex.CGHelper.ResetCGColor(color);
         } else {
             System.Windows.Media.Color value = COLORREF2Color(rgb, false);
-            CgWpfControls.CGHelper.SetCGColor(color, value);
+            allebex.CGHelper.SetCGColor(color, value);
         }
     }
     internal static unsafe void SetMainWindowRect(CRect* r) {
@@ -686,7 +686,7 @@ internal partial class Module1 {
         // CRect stores right/bottom, while WPF Rect wants width/height. Example: (10,20,110,220)
         // becomes x 10, y 20, w 100, h 200.
         System.Windows.Rect rect = new System.Windows.Rect((double)left, (double)top, (double)(*(int*)((nint)r + 8) - left), (double)(*(int*)((nint)r + 12) - top));
-        CgWpfControls.CGWindow.MainRect = rect;
+        allebex.CGWindow.MainRect = rect;
     }
     internal static void WPFCGSetAssemblyResolveHander() {
         // xs makes the registration happen once. Calling again would add the handler twice and
@@ -706,7 +706,7 @@ internal partial class Module1 {
         System.GC.Collect();
     }
     internal static void SetDefaultYear(int year) {
-        CgWpfControls.CGData.SetDefaultYear(year);
+        allebex.CGData.SetDefaultYear(year);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool GetInitializedFlag() {
@@ -717,7 +717,7 @@ internal partial class Module1 {
     }
     internal static unsafe void SetMarkerToolTip(int i, NativeAtl.NativeString* tooltip) {
         sbyte* text = fji((NativeAtl.NativeString2*)tooltip);
-        CgWpfControls.CGIndexMarker.InitMarkerToolTip(i, GetCachedString(new string(text)));
+        allebex.CGIndexMarker.InitMarkerToolTip(i, GetCachedString(new string(text)));
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ContainsXmlTags(NativeAtl.NativeString* xml) {

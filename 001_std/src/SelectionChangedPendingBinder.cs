@@ -22,7 +22,7 @@ internal class SelectionChangedPendingBinder : CWPFPendingOperationRef
             var dispatcher = Dispatcher.CurrentDispatcher;
             var arguments = new object[] { args };
             var invoke = new Action<object, SelectionChangedEventArgs>(InvokeOnEvent);
-            DispatcherPriority priority = CgWpfControls.CGHelper.CGDispatcherPriority;
+            DispatcherPriority priority = allebex.CGHelper.CGDispatcherPriority;
             // The operation is kept so the next change or disposal can cancel it.
             m_PendingOperation = dispatcher.BeginInvoke(priority, invoke, sender, arguments);
         }
@@ -59,7 +59,7 @@ internal class TabSelectionChangedPendingBinder : CWPFPendingOperationRef
             var dispatcher = Dispatcher.CurrentDispatcher;
             var arguments = new object[] { args };
             var invoke = new Action<object, SelectionChangedEventArgs>(InvokeOnEvent);
-            DispatcherPriority priority = CgWpfControls.CGHelper.CGDispatcherPriority;
+            DispatcherPriority priority = allebex.CGHelper.CGDispatcherPriority;
             m_PendingOperation = dispatcher.BeginInvoke(priority, invoke, sender, arguments);
         }
     }

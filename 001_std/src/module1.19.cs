@@ -24,7 +24,7 @@ internal partial class Module1 {
 		// Clears the wait cursor set inside the loop, even when no pass needed to wait.
 		System.Windows.Input.Mouse.OverrideCursor = null;
 
-		var model = (cax(&a->m_Plot) as CgWpfControls.CGPlot).Model;
+		var model = (cax(&a->m_Plot) as allebex.CGPlot).Model;
 
 		// Keeps the on-screen background so it can be restored once the image is written.
 		OxyPlot.OxyColor background = model.Background;
@@ -310,7 +310,7 @@ internal partial class Module1 {
 			dictionary = new System.Collections.Generic.Dictionary<string, object>();
 			GetNodeCacheDictionary(&a->m_Cache).Add(parent, dictionary);
 		}
-		object node = CgWpfControls.CGHelper.FindNode(parent, name);
+		object node = allebex.CGHelper.FindNode(parent, name);
 		if (node != null) {
 			dictionary.Add(name, node);
 		}
@@ -332,7 +332,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe bool HasButton(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
-		return CgWpfControls.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc) != null;
+		return allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc) != null;
 	}
 
 	internal static unsafe bool IsNodeEnabled(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name) {
@@ -344,17 +344,17 @@ internal partial class Module1 {
 	internal static unsafe bool IsButtonEnabled(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
 		// Looks for a typed button first. Only if none is found does it fall back to the named
 		// control listed for bc.
-		CgWpfControls.CGButton cgbutton = CgWpfControls.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
+		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
 		if (cgbutton != null) {
 			return cgbutton.IsEnabled;
 		}
 		// Names is indexed by the enum value, and a null entry means bc has no named control.
-		string text = CgWpfControls.CGButtonContent.Names[(int)bc];
+		string text = allebex.CGButtonContent.Names[(int)bc];
 		return text != null && IsNodeEnabled(a, GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), text);
 	}
 
 	internal static unsafe void SetButtonEnabled(CWPFWndBase* a, CGButtonClass.ButtonClass bc, bool value) {
-		string text = CgWpfControls.CGButtonContent.Names[(int)bc];
+		string text = allebex.CGButtonContent.Names[(int)bc];
 		if (text != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 			object obj = FindCachedNode(&a->m_Cache, root, text);
@@ -379,12 +379,12 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe CGVisibility.Kind GetButtonVisibility(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
-		CgWpfControls.CGButton cgbutton = CgWpfControls.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
+		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
 		if (cgbutton != null) {
 			// Treats CGVisibility.Kind and Visibility as sharing numeric values.
 			return (CGVisibility.Kind)cgbutton.Visibility;
 		}
-		string text = CgWpfControls.CGButtonContent.Names[(int)bc];
+		string text = allebex.CGButtonContent.Names[(int)bc];
 		if (text != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 			object obj = FindCachedNode(&a->m_Cache, root, text);
@@ -397,7 +397,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void SetButtonVisibility(CWPFWndBase* a, CGButtonClass.ButtonClass bc, CGVisibility.Kind value) {
-		string text = CgWpfControls.CGButtonContent.Names[(int)bc];
+		string text = allebex.CGButtonContent.Names[(int)bc];
 		if (text != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 			object obj = FindCachedNode(&a->m_Cache, root, text);
@@ -440,7 +440,7 @@ internal partial class Module1 {
 		object obj = FindCachedNode(&a->m_Cache, parent, name);
 		if (obj != null) {
 			// The cast throws if the named node is not a CGButton.
-			CgWpfControls.CGButton cgbutton = (CgWpfControls.CGButton)obj;
+			allebex.CGButton cgbutton = (allebex.CGButton)obj;
 			string image = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
 			cgbutton.Image = image;
 		}
@@ -449,7 +449,7 @@ internal partial class Module1 {
 	internal static unsafe void SetButtonText(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name, NativeAtl.NativeString* value) {
 		object obj = FindCachedNode(&a->m_Cache, parent, name);
 		if (obj != null) {
-			CgWpfControls.CGButton cgbutton = (CgWpfControls.CGButton)obj;
+			allebex.CGButton cgbutton = (allebex.CGButton)obj;
 			string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
 			cgbutton.Text = text;
 		}
@@ -457,7 +457,7 @@ internal partial class Module1 {
 
 	internal static unsafe bool HasValidationErrors(CWPFWndBase* a) {
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-		return CgWpfControls.CGHelper.HasValidationErrors(root);
+		return allebex.CGHelper.HasValidationErrors(root);
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -506,7 +506,7 @@ internal partial class Module1 {
 
 	internal static unsafe void Z1WPFWorkflow(SWPFWorkflowCallbacks* callbacks) {
 		// Opens the designer modally and returns only when it closes.
-		new CgWpfControls.Workflow.CGWFDesigner(new CWorkflowCallbacksRef(callbacks)).ShowDialog();
+		new allebex.Workflow.CGWFDesigner(new CWorkflowCallbacksRef(callbacks)).ShowDialog();
 	}
 
 	internal static Xceed.Wpf.DataGrid.ColumnBase FindColumn(Xceed.Wpf.DataGrid.ColumnCollection cols, string name) {
@@ -610,25 +610,25 @@ internal partial class Module1 {
 
 	internal static unsafe bool InitializeXceedDataGrid(CWPFCGLXceedDataGrid* a, CWPFWndBase* wnd) {
 		a->m_Base1.m_Wnd = wnd;
-		cay(&a->m_Base0, new CgWpfControls.CGLXceedDataGrid());
+		cay(&a->m_Base0, new allebex.CGLXceedDataGrid());
 		// The control is named after the layout id so it can be found by name later.
 		caw(&a->m_Base0).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_Base1.m_LayoutId)));
 		a->m_Base1.m_IsVisible = true;
 		// An empty label text leaves the control's default label in place.
 		if (!fjs((NativeAtl.NativeString2*)&a->m_LabelText)) {
-			(cax(&a->m_Base0) as CgWpfControls.CGLXceedDataGrid).LabelText = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_LabelText)));
+			(cax(&a->m_Base0) as allebex.CGLXceedDataGrid).LabelText = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_LabelText)));
 		}
 		// Always reports success.
 		return true;
 	}
 
 	internal static unsafe void BindDataGrid(CWPFCGLXceedDataGrid* a, CWPFMatrixBase* matrix, NativeAtl.NativeString* groupby) {
-		CgWpfControls.CGLXceedDataGrid cglxceedDataGrid = cax(&a->m_Base0) as CgWpfControls.CGLXceedDataGrid;
+		allebex.CGLXceedDataGrid cglxceedDataGrid = cax(&a->m_Base0) as allebex.CGLXceedDataGrid;
 		// Any edit in progress is cancelled before the items source is replaced.
-		CgWpfControls.CGLXceedDataGrid.SafeCancelEdit(cglxceedDataGrid);
+		allebex.CGLXceedDataGrid.SafeCancelEdit(cglxceedDataGrid);
 		// A null matrix unbinds the grid and forgets the last bound matrix.
 		if (matrix == null) {
-			a->m_LastMatrixBase = null;
+			a->m_BindMatrix = null;
 			cglxceedDataGrid.ItemsSource = null;
 			return;
 		}
@@ -654,6 +654,6 @@ internal partial class Module1 {
 		dataGridCollectionView.CancelingNewItem += new EventHandler<Xceed.Wpf.DataGrid.DataGridItemHandledEventArgs>(GetRowsRef(matrix).OnCancelingNewItem);
 		cglxceedDataGrid.ItemsSource = dataGridCollectionView;
 		// Recorded only after the grid is bound to the new view.
-		a->m_LastMatrixBase = matrix;
+		a->m_BindMatrix = matrix;
 	}
 }

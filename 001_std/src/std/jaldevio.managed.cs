@@ -302,7 +302,7 @@ internal class CWPFNodeCacheRef : System.Collections.Generic.Dictionary<System.W
     }
 }
 
-internal partial class CWorkflowCallbacksRef : CgWpfControls.Workflow.IWorkflowCallbacks
+internal partial class CWorkflowCallbacksRef : allebex.Workflow.IWorkflowCallbacks
 {
     protected unsafe SWPFWorkflowCallbacks* m_Callbacks;
     public unsafe CWorkflowCallbacksRef(SWPFWorkflowCallbacks* callbacks)
