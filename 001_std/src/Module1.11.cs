@@ -399,14 +399,14 @@ internal partial class Module1
     internal static unsafe void SetControlForeground(CWPFControl* control, CGColor.ColorKind value)
     {
         Control target = GetElement(ElementRef(control)) as Control;
-        Brush brush = CGHelper.GetCGColor(value);
+        Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
         target.Foreground = brush;
     }
 
     internal static unsafe void SetControlBackground(CWPFControl* control, CGColor.ColorKind value)
     {
         Control target = GetElement(ElementRef(control)) as Control;
-        Brush brush = CGHelper.GetCGColor(value);
+        Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
         target.Background = brush;
     }
 

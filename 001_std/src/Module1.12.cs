@@ -64,12 +64,12 @@ internal partial class Module1
 
     internal static unsafe void SetBorderBrush(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = allebex.CGHelper.GetCGColor(value);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
 
     internal static unsafe void SetBackground(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = allebex.CGHelper.GetCGColor(value);
+        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
     
     internal static unsafe void SetPadding(CWPFBorder* a, double value)

@@ -769,7 +769,7 @@ unsafe internal partial class Module1
     internal static void SetDialogBackground(CWPFDialog* dialog, CGColor.ColorKind value)
     {
         Window window = GetDialogWindow(dialog);
-        Brush brush = allebex.CGHelper.GetCGColor(value);
+        Brush brush = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
         window.Background = brush;
     }
 
@@ -927,7 +927,7 @@ unsafe internal partial class Module1
         allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
-            window.AutoExpandMode = value;
+            window.AutoExpandMode = (allebex.CGAutoExpandMode)value;
         }
     }
 

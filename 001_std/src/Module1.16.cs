@@ -758,7 +758,7 @@ internal partial class Module1
     internal unsafe static ButtonClass GetButtonClass(CWPFCGButtonClickedEvent* el)
     {
         var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as CGButtonClickedEventArgs;
-        return args.ButtonClass;
+        return (ButtonClass)args.ButtonClass;
     }
 
     internal unsafe static int GetDragSelectedIndex(CWPFCGDragStartedEvent* el)

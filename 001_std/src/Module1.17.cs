@@ -29,7 +29,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void SetStrokePen(CWPFOnRender* a, CGColor.ColorKind color, double thickness, CGDashStyle.CGDashKind dashstyle)
     {
         PenHandleSlot* p = (PenHandleSlot*)((byte*)a + 12);
-        SetPenHandle(p, new Pen(allebex.CGHelper.GetCGColor(color), thickness));
+        SetPenHandle(p, new Pen(allebex.CGHelper.GetCGColor((allebex.CGColor)color), thickness));
         switch (dashstyle)
         {
             case CGDashStyle.CGDashKind.Dot: {
@@ -88,7 +88,7 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void SetFillBrush(CWPFOnRender* a, CGColor.ColorKind color)
     {
-        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), allebex.CGHelper.GetCGColor(color));
+        SetBrushHandle((GcHandleSlot*)((byte*)a + 16), allebex.CGHelper.GetCGColor((allebex.CGColor)color));
     }
 
     internal static unsafe void SetFillBrush(CWPFOnRender* a, uint color)

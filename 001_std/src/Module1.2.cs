@@ -9,7 +9,7 @@ using System.Data;
 using allebex;
 using NativeAtl;
 using std;
-using allebex.CGHelper;
+using static allebex.CGHelper;
 
 internal partial class Module1
 {
@@ -620,9 +620,9 @@ internal partial class Module1
         var baseret = eds((CWPFDialog*)a);
         // Save, open and find share one flag, so they are always shown or hidden together.
         var saveSupport = *(byte*)((byte*)a + 264) != 0;
-        SetButtonVisible((CWPFWndBase*)a, ButtonClass.CGCMD_SAVE_AS, saveSupport);
-        SetButtonVisible((CWPFWndBase*)a, ButtonClass.CGCMD_OPEN, saveSupport);
-        SetButtonVisible((CWPFWndBase*)a, ButtonClass.CGCMD_FIND, saveSupport);
+        SetButtonVisible((CWPFWndBase*)a, (CGButtonClass.ButtonClass)ButtonClass.CGCMD_SAVE_AS, saveSupport);
+        SetButtonVisible((CWPFWndBase*)a, (CGButtonClass.ButtonClass)ButtonClass.CGCMD_OPEN, saveSupport);
+        SetButtonVisible((CWPFWndBase*)a, (CGButtonClass.ButtonClass)ButtonClass.CGCMD_FIND, saveSupport);
         return baseret;
     }
 

@@ -555,7 +555,7 @@ internal partial class Module1
 
 	internal unsafe static void SetTextBlockFontStyle(WpfTextBlock* textBlock, FontStyleKind value)
 	{
-		System.Windows.FontStyle fontStyle = GetFontStyle(value);
+		System.Windows.FontStyle fontStyle = GetFontStyle((CGFontStyle.FontStyleKind)value);
 		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).FontStyle = fontStyle;
 	}
 
@@ -575,20 +575,20 @@ internal partial class Module1
 
 	internal unsafe static void SetTextBlockFontSize(WpfTextBlock* textBlock, FontSizeMode value)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).CGFontSize = value;
+		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).CGFontSize = (CGFontSize)value;
 	}
 
 	internal unsafe static void SetTextBlockForeground(WpfTextBlock* textBlock, ColorKind value)
 	{
 		CGTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
-		System.Windows.Media.Brush brush = CGHelper.GetCGColor(value);
+		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		control.Foreground = brush;
 	}
 
 	internal unsafe static void SetTextBlockBackground(WpfTextBlock* textBlock, ColorKind value)
 	{
 		CGTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
-		System.Windows.Media.Brush brush = CGHelper.GetCGColor(value);
+		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		control.Background = brush;
 	}
 
@@ -646,14 +646,14 @@ internal partial class Module1
 	internal unsafe static void SetLabeledTextBlockForeground(CWPFCGLTextBlock* textBlock, ColorKind value)
 	{
 		CGLTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
-		System.Windows.Media.Brush brush = CGHelper.GetCGColor(value);
+		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		((System.Windows.Controls.Control)control).Foreground = brush;
 	}
 
 	internal unsafe static void SetLabeledTextBlockBackground(CWPFCGLTextBlock* textBlock, ColorKind value)
 	{
 		CGLTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
-		System.Windows.Media.Brush brush = CGHelper.GetCGColor(value);
+		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		((System.Windows.Controls.Control)control).Background = brush;
 	}
 
@@ -739,12 +739,12 @@ internal partial class Module1
 
 	internal unsafe static TextClassKind GetTextBoxTextClass(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass;
+		return (TextClassKind)(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass;
 	}
 
 	internal unsafe static void SetTextBoxTextClass(WpfLabeledTextBox* textBox, TextClassKind value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass = value;
+		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass = (allebex.CGTextClass)value;
 	}
 
 	internal unsafe static void SetTextBoxData(WpfLabeledTextBox* textBox, NativeString* value)

@@ -436,12 +436,12 @@ internal partial class Module1
 
     internal static unsafe CGTextClass.TextClassKind GetTextClass(ComboBoxHandle* wrapper)
     {
-        return (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass;
+        return (CGTextClass.TextClassKind)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass;
     }
 
     internal static unsafe void SetTextClass(ComboBoxHandle* wrapper, CGTextClass.TextClassKind value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass = value;
+        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass = (allebex.CGTextClass)value;
     }
 
     internal static unsafe void SetComboBoxData(ComboBoxHandle* wrapper, NativeString* value)

@@ -198,7 +198,7 @@ internal partial class Module1
     }
 
     internal static unsafe void SetBlinkMode(ButtonHandle* a, CGBlinkMode2 value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).BlinkMode = value;
+        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).BlinkMode = (CGBlinkMode)value;
     }
 
     /// <summary>

@@ -510,7 +510,7 @@ internal partial class Module1
     var headerLocal = stringCached;
     column.Header = headerLocal;
     // The TextClass is set before the column is added to the grid.
-    column.TextClass = tc;
+    column.TextClass = (allebex.CGTextClass)tc;
     ApplyColumnWidth(column, width);
     var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);

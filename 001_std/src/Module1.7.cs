@@ -565,12 +565,12 @@ internal partial class Module1
 
 	internal static unsafe CGGebiss.e GetGebiss(NativeTeethControl* a)
 	{
-		return (GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss;
+		return (CGGebiss.e)(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss;
 	}
 
 	internal static unsafe void SetGebiss(NativeTeethControl* a, CGGebiss.e value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss = value;
+		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss = (allebex.CGGebiss)value;
 	}
 
 	internal static unsafe void SetBefund(NativeTeethControl* a, NativeString* value)

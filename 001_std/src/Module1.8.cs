@@ -476,7 +476,7 @@ internal partial class Module1
         that.Teeth.TryGetValue(index, out t);
         if (t != null)
         {
-            return t.SelectedToothSector;
+            return (CGToothSector.ToothSectorIndex)t.SelectedToothSector;
         }
         else
         {
@@ -498,7 +498,7 @@ internal partial class Module1
 
         if (t != null)
         {
-            t.SelectedToothSector = value;
+            t.SelectedToothSector = (allebex.CGToothSector)value;
         }
     }
 
@@ -573,7 +573,7 @@ internal partial class Module1
 
         if (t != null)
         {
-            t.Background = CGHelper.GetCGColor(value);
+            t.Background = CGHelper.GetCGColor((allebex.CGColor)value);
         }
     }
 

@@ -31,7 +31,7 @@ internal partial class Module1
 
     internal static unsafe void SetToothBackground(NativeTooth* a, CGColor.ColorKind value)
     {
-        ((Control)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth)).Background = allebex.CGHelper.GetCGColor(value);
+        ((Control)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth)).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
 
     /// <summary>

@@ -673,10 +673,10 @@ internal partial class Module1 {
         // uint.MaxValue means "no color": the theme default is restored instead of setting a
         // value.
         if (rgb == uint.MaxValue) {
-            allebex.CGHelper.ResetCGColor(color);
+            allebex.CGHelper.ResetCGColor((allebex.CGColor)color);
         } else {
             System.Windows.Media.Color value = COLORREF2Color(rgb, false);
-            allebex.CGHelper.SetCGColor(color, value);
+            allebex.CGHelper.SetCGColor((allebex.CGColor)color, value);
         }
     }
     internal static unsafe void SetMainWindowRect(CRect* r) {

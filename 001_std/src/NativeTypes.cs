@@ -62,6 +62,12 @@ internal struct NativeTreeView
     internal struct ItemType { }
 }
 
+/// <summary>
+/// One slice of a pie series: its text at 0, value at 8, colour at 16.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 24)]
+internal struct CWPFPieSlice { }
+
 [StructLayout(LayoutKind.Explicit)]
 internal unsafe struct CWPFRadioButton
 {
@@ -230,6 +236,7 @@ internal struct ComponentRootHost { }
 internal struct CRect { }
 internal struct CRuntimeClass { }
 internal struct CStringVergleichMitUmlauten { }
+internal struct CTaskbarProgress { }
 internal struct CWPFApplication { }
 internal struct CWPFBorder { }
 internal struct CWPFButton { }
@@ -299,6 +306,7 @@ internal struct CWPFNavigatingCancelEvent { }
 internal struct CWPFNavigationEvent { }
 internal struct CWPFOnRender { }
 internal struct CWPFPanel { }
+internal struct CWPFParamBox { }
 internal struct CWPFPoint { }
 internal struct CWPFProgressBox { }
 internal struct CWPFRangeBase { }
@@ -464,6 +472,7 @@ internal struct NativeWindow { }
 internal struct NativeXmlHandle { }
 internal struct NodeAllocator2 { }
 internal struct NodeCacheRefHandle { }
+internal struct NodeValueHeader { }
 internal struct ParamCallback { }
 internal struct PenHandleSlot { }
 internal struct ProxyBuffer { }
@@ -501,6 +510,8 @@ internal struct WpfTextBlock { }
 
 namespace NativeAtl
 {
+    // A CString is one pointer; the code steps through arrays of them.
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     public struct NativeString { }
     internal struct NativeString2 { }
     internal struct CTime { }
@@ -548,6 +559,7 @@ namespace std
     internal struct NativeAlignmentAllocator { }
     internal struct NativeAllocation { }
     internal struct NativeBuffer { }
+    internal struct NativeBufferBase { }
     internal struct NativeChildCollection { }
     internal struct NativeContainer { }
     internal struct NativeContainerAlt { }

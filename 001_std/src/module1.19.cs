@@ -332,7 +332,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe bool HasButton(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
-		return allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc) != null;
+		return allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), (allebex.CGButtonClass)bc) != null;
 	}
 
 	internal static unsafe bool IsNodeEnabled(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name) {
@@ -344,7 +344,7 @@ internal partial class Module1 {
 	internal static unsafe bool IsButtonEnabled(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
 		// Looks for a typed button first. Only if none is found does it fall back to the named
 		// control listed for bc.
-		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
+		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), (allebex.CGButtonClass)bc);
 		if (cgbutton != null) {
 			return cgbutton.IsEnabled;
 		}
@@ -379,7 +379,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe CGVisibility.Kind GetButtonVisibility(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
-		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), bc);
+		allebex.CGButton cgbutton = allebex.CGHelper.FindCGButton(GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), (allebex.CGButtonClass)bc);
 		if (cgbutton != null) {
 			// Treats CGVisibility.Kind and Visibility as sharing numeric values.
 			return (CGVisibility.Kind)cgbutton.Visibility;
