@@ -12,6 +12,10 @@ internal unsafe struct CWPFFrameworkElement
     [FieldOffset(40)] public bool m_IsVisible;
 }
 
+/// <summary>
+/// The root host slot at 144 (RootHostOffset) is followed by the node cache, before the dialog's
+/// handler list at 152.
+/// </summary>
 [StructLayout(LayoutKind.Explicit)]
 internal unsafe struct CWPFWndBase
 {
@@ -68,6 +72,10 @@ internal struct NativeTreeView
 [StructLayout(LayoutKind.Sequential, Size = 24)]
 internal struct CWPFPieSlice { }
 
+// The wrappers below share the layout that CreateBorder writes: name 24, slot 28, window 36, flag
+// 40. Their own fields follow as in the Create* functions of the same kinds: a content control's
+// text at 44 (CreateButton, CreateCheckBox), a range's doubles at 48 and 56 (CreateSlider), an
+// items control's children at 44 and its header at 60 (DisposePanel, CreateToolBar).
 [StructLayout(LayoutKind.Explicit)]
 internal unsafe struct CWPFRadioButton
 {
