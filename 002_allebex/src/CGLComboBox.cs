@@ -42,13 +42,7 @@ namespace allebex
 
         private static void OnTextClassChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            CGLComboBox cb = (CGLComboBox)d;
-            cb.m_CGData.TextClass = cb.TextClass;
-            BindingExpression be = cb.GetBindingExpression(TextProperty);
-            if (be != null)
-            {
-                be.UpdateTarget();
-            }
+            CGLTextBox.ChangeTextClass((CGLComboBox)d, TextProperty, ((CGLComboBox)d).m_CGData, (CGTextClass)e.NewValue);
         }
 
         #endregion

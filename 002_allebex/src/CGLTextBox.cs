@@ -59,9 +59,16 @@ namespace allebex
 
         private static void OnTextClassChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            CGLTextBox tb = (CGLTextBox)d;
-            tb.m_CGData.TextClass = tb.TextClass;
-            BindingExpression be = tb.GetBindingExpression(TextProperty);
+            ChangeTextClass((CGLTextBox)d, TextProperty, ((CGLTextBox)d).m_CGData, (CGTextClass)e.NewValue);
+        }
+
+        /// <summary>
+        /// The text is shown again by the new class.
+        /// </summary>
+        internal static void ChangeTextClass(Control c, DependencyProperty textproperty, CGData cgdata, CGTextClass tc)
+        {
+            cgdata.TextClass = tc;
+            BindingExpression be = c.GetBindingExpression(textproperty);
             if (be != null)
             {
                 be.UpdateTarget();
