@@ -24,11 +24,10 @@ namespace allebex
         public DragAdorner(UIElement adornedElement, UIElement dragElement, bool useVisualBrush, double opacity, Point startPoint)
             : base(adornedElement)
         {
-            Rect bounds = VisualTreeHelper.GetDescendantBounds(dragElement);
             m_Preview = new Rectangle
             {
-                Width = bounds.Width,
-                Height = bounds.Height,
+                Width = dragElement.RenderSize.Width,
+                Height = dragElement.RenderSize.Height,
                 Opacity = opacity,
                 Fill = useVisualBrush ? new VisualBrush(dragElement) : SystemColors.HighlightBrush
             };
