@@ -12,7 +12,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetLayoutScale(CWPFFrameworkElement* a, double scale)
 	{
-		FrameworkElement frameworkElement = caw((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		System.Windows.Media.ScaleTransform scaleTransform = new System.Windows.Media.ScaleTransform(scale, scale);
 		frameworkElement.LayoutTransform = scaleTransform;
 	}
@@ -25,7 +25,7 @@ internal partial class Module1
 	{
 		string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)data)));
 		DataObject dataObject = new DataObject(DataFormats.Text, text);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		allebex.DragAdorner dragAdorner = null;
 		System.Windows.Controls.Primitives.Selector selector = frameworkElement as System.Windows.Controls.Primitives.Selector;
 		if (selector != null)
@@ -139,8 +139,8 @@ internal partial class Module1
 				// Its on-screen offset and RenderSize are captured here, before Measure changes
 				// them.
 				CWPFFrameworkElement* item = (CWPFFrameworkElement*)((IntPtr)a + 28);
-				System.Windows.Vector offset = System.Windows.Media.VisualTreeHelper.GetOffset(cax((NativeControlRef*)item));
-				Size size = caw((NativeControlRef*)item).RenderSize;
+				System.Windows.Vector offset = System.Windows.Media.VisualTreeHelper.GetOffset(netFrameworkElement_get((NativeControlRef*)item));
+				Size size = netFrameworkElement_get((NativeControlRef*)item).RenderSize;
 				double width;
 				double height;
 				// In landscape the page's extent is swapped, so the element is measured against
@@ -157,7 +157,7 @@ internal partial class Module1
 					height = pageImageableArea.ExtentWidth;
 				}
 				Size size2 = new Size(width, height);
-				caw((NativeControlRef*)item).Measure(size2);
+				netFrameworkElement_get((NativeControlRef*)item).Measure(size2);
 				double x;
 				double y;
 				// The origin is swapped the same way so the element starts at the printable corner
@@ -173,20 +173,20 @@ internal partial class Module1
 					y = pageImageableArea.OriginWidth;
 				}
 				Point location = new System.Windows.Point(x, y);
-				caw((NativeControlRef*)item).Arrange(new System.Windows.Rect(location, size2));
+				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(location, size2));
 				// UpdateLayout forces the new arrangement to apply at once, so PrintVisual renders
 				// the page-sized layout and not the stale one.
-				caw((NativeControlRef*)item).UpdateLayout();
+				netFrameworkElement_get((NativeControlRef*)item).UpdateLayout();
 				string text = ConvertToCachedString(fji((NativeAtl.NativeString2*)jobname));
-				FrameworkElement frameworkElement = cax((NativeControlRef*)item);
+				FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)item);
 				printDialog.PrintVisual(frameworkElement, text);
 				// The previous offset and size are restored here so the element returns to its
 				// place on screen. X and Y go back in their normal order even in landscape.
 				double y2 = offset.Y;
 				double x2 = offset.X;
 				System.Windows.Point location2 = new System.Windows.Point(x2, y2);
-				caw((NativeControlRef*)item).Arrange(new System.Windows.Rect(location2, size));
-				caw((NativeControlRef*)item).UpdateLayout();
+				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(location2, size));
+				netFrameworkElement_get((NativeControlRef*)item).UpdateLayout();
 				result = true;
 			}
 		}
@@ -201,56 +201,56 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetWidth(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).Width = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Width = value;
 	}
 	internal static unsafe void SetHeight(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).Height = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Height = value;
 	}
 	internal static unsafe void SetMinWidth(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).MinWidth = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).MinWidth = value;
 	}
 	internal static unsafe void SetMinHeight(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).MinHeight = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).MinHeight = value;
 	}
 	internal static unsafe void SetMaxWidth(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).MaxWidth = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).MaxWidth = value;
 	}
 	internal static unsafe void SetMaxHeight(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).MaxHeight = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).MaxHeight = value;
 	}
 	internal static unsafe double GetActualWidth(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).ActualWidth;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).ActualWidth;
 	}
 	internal static unsafe double GetActualHeight(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).ActualHeight;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).ActualHeight;
 	}
 	internal static unsafe void SetMargin(CWPFFrameworkElement* a, double value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(value);
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(value);
 	}
 	internal static unsafe void SetMargin(CWPFFrameworkElement* a, CWPFRect* value)
 	{
 		// The native rectangle is read as four consecutive doubles at offsets 0, 8, 16 and 24.
 		// They map to the left, top, right and bottom of the Thickness, in that order.
-		cax((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(*(double*)value, *(double*)((IntPtr)value + 8), *(double*)((IntPtr)value + 16), *(double*)((IntPtr)value + 24));
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Margin = new Thickness(*(double*)value, *(double*)((IntPtr)value + 8), *(double*)((IntPtr)value + 16), *(double*)((IntPtr)value + 24));
 	}
 	internal static unsafe void SetHorizontalAlignment(CWPFFrameworkElement* a, CGHorizontalAlignment.AlignmentKind value)
 	{
 		// This is a direct numeric cast, so the native alignment kinds must match WPF's
 		// HorizontalAlignment values one for one. The same holds for the vertical, dock and
 		// visibility setters.
-		cax((NativeControlRef*)((IntPtr)a + 28)).HorizontalAlignment = (System.Windows.HorizontalAlignment) value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).HorizontalAlignment = (System.Windows.HorizontalAlignment) value;
 	}
 	internal static unsafe void SetVerticalAlignment(CWPFFrameworkElement* a, CGVerticalAlignment.Kind value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).VerticalAlignment = (System.Windows.VerticalAlignment) value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).VerticalAlignment = (System.Windows.VerticalAlignment) value;
 	}
 	/// <summary>
 	/// Grid, DockPanel, Canvas and InkCanvas placement are attached properties. They are stored on
@@ -258,84 +258,84 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetGridRow(CWPFFrameworkElement* a, int value)
 	{
-		System.Windows.Controls.Grid.SetRow(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Grid.SetRow(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetGridColumn(CWPFFrameworkElement* a, int value)
 	{
-		System.Windows.Controls.Grid.SetColumn(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Grid.SetColumn(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetGridRowSpan(CWPFFrameworkElement* a, int value)
 	{
-		System.Windows.Controls.Grid.SetRowSpan(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Grid.SetRowSpan(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetGridColumnSpan(CWPFFrameworkElement* a, int value)
 	{
-		System.Windows.Controls.Grid.SetColumnSpan(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Grid.SetColumnSpan(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetDock(CWPFFrameworkElement* a, CGDock.Kind value)
 	{
-		System.Windows.Controls.DockPanel.SetDock(cax((NativeControlRef*)((IntPtr)a + 28)), (System.Windows.Controls.Dock) value);
+		System.Windows.Controls.DockPanel.SetDock(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), (System.Windows.Controls.Dock) value);
 	}
 	internal static unsafe void SetCanvasBottom(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.Canvas.SetBottom(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Canvas.SetBottom(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetCanvasLeft(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.Canvas.SetLeft(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Canvas.SetLeft(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetCanvasRight(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.Canvas.SetRight(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Canvas.SetRight(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetCanvasTop(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.Canvas.SetTop(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.Canvas.SetTop(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetInkCanvasBottom(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.InkCanvas.SetBottom(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.InkCanvas.SetBottom(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetInkCanvasLeft(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.InkCanvas.SetLeft(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.InkCanvas.SetLeft(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetInkCanvasRight(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.InkCanvas.SetRight(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.InkCanvas.SetRight(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetInkCanvasTop(CWPFFrameworkElement* a, double value)
 	{
-		System.Windows.Controls.InkCanvas.SetTop(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Controls.InkCanvas.SetTop(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsEnabled(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).IsEnabled;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).IsEnabled;
 	}
 	internal static unsafe void SetIsEnabled(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).IsEnabled = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).IsEnabled = value;
 	}
 	internal static unsafe CGVisibility.Kind GetVisibility(CWPFFrameworkElement* a)
 	{
 		// The WPF Visibility value is passed straight through as the native kind, so the two
 		// enumerations must keep the same numeric values.
-		return (CGVisibility.Kind) cax((NativeControlRef*)((IntPtr)a + 28)).Visibility;
+		return (CGVisibility.Kind) netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Visibility;
 	}
 	internal static unsafe void SetVisibility(CWPFFrameworkElement* a, CGVisibility.Kind value)
 	{
 		// The native kind is narrowed to a byte before the cast, so only its low 8 bits select the
 		// Visibility value.
-		cax((NativeControlRef*)((IntPtr)a + 28)).Visibility = (System.Windows.Visibility) (byte) value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).Visibility = (System.Windows.Visibility) (byte) value;
 	}
 	internal static unsafe void SetTabIndex(CWPFFrameworkElement* a, int value)
 	{
-		System.Windows.Input.KeyboardNavigation.SetTabIndex(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		System.Windows.Input.KeyboardNavigation.SetTabIndex(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetContextMenu(CWPFFrameworkElement* a, CWPFContextMenu* value)
 	{
-		FrameworkElement frameworkElement = caw((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		System.Windows.Controls.ContextMenu contextMenu;
 		// Passing null removes any context menu. A native menu whose element is not a ContextMenu
 		// also ends up as null through the as cast, which clears the menu as well.
@@ -345,7 +345,7 @@ internal partial class Module1
 		}
 		else
 		{
-			contextMenu = (cax((NativeControlRef*)((IntPtr)value + 28))) as System.Windows.Controls.ContextMenu;
+			contextMenu = (netFrameworkElement_get((NativeControlRef*)((IntPtr)value + 28))) as System.Windows.Controls.ContextMenu;
 		}
 		frameworkElement.ContextMenu = contextMenu;
 	}
@@ -354,7 +354,7 @@ internal partial class Module1
 	{
 		// Reports WPF validation state, which is true while any binding on the element has a
 		// validation error.
-		return System.Windows.Controls.Validation.GetHasError(cax((NativeControlRef*)((IntPtr)a + 28)));
+		return System.Windows.Controls.Validation.GetHasError(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)));
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool HasContent(CWPFFrameworkElement* a)
@@ -366,7 +366,7 @@ internal partial class Module1
 			return false;
 		}
 		int num;
-		if (cax((NativeControlRef*)((IntPtr)a + 28)) == null)
+		if (netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)) == null)
 		{
 			num = 0;
 		}
@@ -379,21 +379,21 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsKeyboardFocused(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocused;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocused;
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsKeyboardFocusWithin(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocusWithin;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).IsKeyboardFocusWithin;
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsVisible(CWPFFrameworkElement* a)
 	{
-		return cax((NativeControlRef*)((IntPtr)a + 28)).IsVisible;
+		return netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).IsVisible;
 	}
 	internal static unsafe void SetSnapsToDevicePixels(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).SnapsToDevicePixels = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).SnapsToDevicePixels = value;
 	}
 	/// <summary>
 	/// Drag permission is kept as a CGDragDrop attached setting, while drop permission uses WPF's
@@ -401,11 +401,11 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetAllowDrag(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		allebex.CGDragDrop.SetAllowDrag(cax((NativeControlRef*)((IntPtr)a + 28)), value);
+		allebex.CGDragDrop.SetAllowDrag(netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)), value);
 	}
 	internal static unsafe void SetAllowDrop(CWPFFrameworkElement* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		cax((NativeControlRef*)((IntPtr)a + 28)).AllowDrop = value;
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AllowDrop = value;
 	}
 	/// <summary>
 	/// Writes the element's screen corners into b as left, top, right and bottom (four doubles), in
@@ -414,7 +414,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe CWPFRect* GetScreenBounds(CWPFFrameworkElement* a, CWPFRect* b)
 	{
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		System.Windows.Point point = new System.Windows.Point(0.0, 0.0);
 		System.Windows.Point point2 = frameworkElement.PointToScreen(point);
 		double actualHeight = frameworkElement.ActualHeight;
@@ -437,7 +437,7 @@ internal partial class Module1
 		// The source is registered with the element's native handler list before WPF is
 		// subscribed, so the native side knows about it by the time the first event can arrive.
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.GotKeyboardFocus += value;
@@ -449,7 +449,7 @@ internal partial class Module1
 	internal static unsafe void AttachGotKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.GotKeyboardFocus += value;
@@ -470,7 +470,7 @@ internal partial class Module1
 	internal static unsafe void AttachLostKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.LostKeyboardFocus += value;
@@ -478,7 +478,7 @@ internal partial class Module1
 	internal static unsafe void AttachLostKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.LostKeyboardFocus += value;
@@ -494,7 +494,7 @@ internal partial class Module1
 	internal static unsafe void AttachKeyDown(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyDown += value;
@@ -502,7 +502,7 @@ internal partial class Module1
 	internal static unsafe void AttachKeyDownFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyDown += value;
@@ -518,7 +518,7 @@ internal partial class Module1
 	internal static unsafe void AttachKeyUp(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyUp += value;
@@ -526,7 +526,7 @@ internal partial class Module1
 	internal static unsafe void AttachKeyUpFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyUp += value;
@@ -542,7 +542,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseDown += value;
@@ -550,7 +550,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseDown += value;
@@ -570,7 +570,7 @@ internal partial class Module1
 	internal static unsafe void AttachPreviewMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.PreviewMouseDown += value;
@@ -578,7 +578,7 @@ internal partial class Module1
 	internal static unsafe void AttachPreviewMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.PreviewMouseDown += value;
@@ -594,7 +594,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseUp(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseUp += value;
@@ -602,7 +602,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseUpFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseUp += value;
@@ -618,7 +618,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseMove(CWPFFrameworkElement* a, MouseMoveEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
 		frameworkElement.MouseMove += value;
@@ -626,7 +626,7 @@ internal partial class Module1
 	internal static unsafe void AttachMouseMoveFromSource(CWPFFrameworkElement* a, MouseMoveElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder4 binder = new FrameworkElementEventBinder4(a, @event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
 		frameworkElement.MouseMove += value;
@@ -647,13 +647,13 @@ internal partial class Module1
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
 		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
-		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragStartedFromSource(CWPFFrameworkElement* a, DragStartedElementSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
 		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
-		cax((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
+		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	/// <summary>
 	/// Here registration runs before the name lookup. A lookup that fails still leaves the handler
@@ -669,7 +669,7 @@ internal partial class Module1
 	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragEnter += value;
@@ -677,7 +677,7 @@ internal partial class Module1
 	internal static unsafe void AttachDragEnterFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragEnter += value;
@@ -693,7 +693,7 @@ internal partial class Module1
 	internal static unsafe void AttachDragOver(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragOver += value;
@@ -701,7 +701,7 @@ internal partial class Module1
 	internal static unsafe void AttachDragOverFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragOver += value;
@@ -717,7 +717,7 @@ internal partial class Module1
 	internal static unsafe void AttachDragLeave(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
 		ekn((CWPFEventHandler*)a, @event, null, null);
-		FrameworkElement frameworkElement = cax((NativeControlRef*)((IntPtr)a + 28));
+		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragLeave += value;

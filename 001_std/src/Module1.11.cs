@@ -27,7 +27,7 @@ internal partial class Module1
 
     /// <summary>
     /// Returns the address of the managed-element reference slot inside a native control, not the
-    /// element itself. GetElement and SetElement take this address.
+    /// element itself. netFrameworkElement_get and _set take this address.
     /// </summary>
     private static unsafe NativeControlRef* ElementRef(void* native)
     {
@@ -66,7 +66,7 @@ internal partial class Module1
     internal static unsafe void AttachDragLeaveFromSource(CWPFFrameworkElement* element, DragElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         DragEventHandler handler = new FrameworkElementEventBinder6(element, @event).OnEvent;
         target.DragLeave += handler;
     }
@@ -87,7 +87,7 @@ internal partial class Module1
     internal static unsafe void AttachDropEvent(CWPFFrameworkElement* element, DragEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         DragEventHandler handler = new NativeGeFrameworkBinder(@event).OnEvent;
         target.Drop += handler;
     }
@@ -95,7 +95,7 @@ internal partial class Module1
     internal static unsafe void AttachDropFromSource(CWPFFrameworkElement* element, DragElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         DragEventHandler handler = new FrameworkElementEventBinder6(element, @event).OnEvent;
         target.Drop += handler;
     }
@@ -111,7 +111,7 @@ internal partial class Module1
     internal static unsafe void AttachSizeChangedEvent(CWPFFrameworkElement* element, NativeFrameworkEvent12* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         SizeChangedEventHandler handler = new NativeMqFrameworkBinder(@event).OnEvent;
         target.SizeChanged += handler;
     }
@@ -119,7 +119,7 @@ internal partial class Module1
     internal static unsafe void AttachSizeChangedFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent13* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         SizeChangedEventHandler handler = new FrameworkElementEventBinder7(element, @event).OnEvent;
         target.SizeChanged += handler;
     }
@@ -135,7 +135,7 @@ internal partial class Module1
     internal static unsafe void AttachToolTipOpeningEvent(CWPFFrameworkElement* element, NativeFrameworkEvent14* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
         target.ToolTipOpening += handler;
     }
@@ -143,7 +143,7 @@ internal partial class Module1
     internal static unsafe void AttachToolTipOpeningFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent15* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ToolTipEventHandler handler = new FrameworkElementEventBinder8(element, @event).OnEvent;
         target.ToolTipOpening += handler;
     }
@@ -159,7 +159,7 @@ internal partial class Module1
     internal static unsafe void AttachToolTipClosingEvent(CWPFFrameworkElement* element, NativeFrameworkEvent14* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
         target.ToolTipClosing += handler;
     }
@@ -167,7 +167,7 @@ internal partial class Module1
     internal static unsafe void AttachToolTipClosingFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent15* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ToolTipEventHandler handler = new FrameworkElementEventBinder8(element, @event).OnEvent;
         target.ToolTipClosing += handler;
     }
@@ -183,7 +183,7 @@ internal partial class Module1
     internal static unsafe void AttachContextMenuOpeningEvent(CWPFFrameworkElement* element, NativeContextMenuEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ContextMenuEventHandler handler = new NativeMuFrameworkBinder(@event).OnEvent;
         target.ContextMenuOpening += handler;
     }
@@ -191,7 +191,7 @@ internal partial class Module1
     internal static unsafe void AttachContextMenuOpeningFromSource(CWPFFrameworkElement* element, NativeContextMenuSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         ContextMenuEventHandler handler = new FrameworkElementEventBinder9(element, @event).OnEvent;
         target.ContextMenuOpening += handler;
     }
@@ -207,7 +207,7 @@ internal partial class Module1
     internal static unsafe void AttachStylusGestureEvent(CWPFFrameworkElement* element, NativeFrameworkEvent18* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         StylusSystemGestureEventHandler handler = new NativeMwFrameworkBinder(@event).OnEvent;
         target.StylusSystemGesture += handler;
     }
@@ -215,7 +215,7 @@ internal partial class Module1
     internal static unsafe void AttachStylusGestureFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent19* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         StylusSystemGestureEventHandler handler = new FrameworkElementEventBinder10(element, @event).OnEvent;
         target.StylusSystemGesture += handler;
     }
@@ -237,10 +237,10 @@ internal partial class Module1
     {
         NativeControlRef* elementRef = ElementRef(element);
         double* bounds = (double*)rect;
-        Canvas.SetLeft(GetElement(elementRef), bounds[0]);
-        Canvas.SetTop(GetElement(elementRef), bounds[1]);
-        GetFrameworkElement(elementRef).Width = bounds[2] - bounds[0];
-        GetFrameworkElement(elementRef).Height = bounds[3] - bounds[1];
+        Canvas.SetLeft(netFrameworkElement_get(elementRef), bounds[0]);
+        Canvas.SetTop(netFrameworkElement_get(elementRef), bounds[1]);
+        netFrameworkElement_get(elementRef).Width = bounds[2] - bounds[0];
+        netFrameworkElement_get(elementRef).Height = bounds[3] - bounds[1];
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void HideToolTipWindow(CWPFFrameworkElement* element)
     {
-        ToolTip toolTip = GetFrameworkElement(ElementRef(element)).ToolTip as ToolTip;
+        ToolTip toolTip = netFrameworkElement_get(ElementRef(element)).ToolTip as ToolTip;
         if (toolTip != null)
         {
             HwndSource source = PresentationSource.FromVisual(toolTip) as HwndSource;
@@ -270,12 +270,12 @@ internal partial class Module1
     internal static unsafe bool BeginNamedStoryboard(CWPFFrameworkElement* element, NativeAtl.NativeString* key)
     {
         NativeControlRef* elementRef = ElementRef(element);
-        FrameworkElement owner = GetFrameworkElement(elementRef);
+        FrameworkElement owner = netFrameworkElement_get(elementRef);
         string resourceKey = ToManagedString(key);
         Storyboard storyboard = owner.TryFindResource(resourceKey) as Storyboard;
         if (storyboard != null)
         {
-            storyboard.Begin(GetElement(elementRef), true);
+            storyboard.Begin(netFrameworkElement_get(elementRef), true);
             return true;
         }
         return false;
@@ -288,12 +288,12 @@ internal partial class Module1
     internal static unsafe bool StopNamedStoryboard(CWPFFrameworkElement* element, NativeAtl.NativeString* key)
     {
         NativeControlRef* elementRef = ElementRef(element);
-        FrameworkElement owner = GetFrameworkElement(elementRef);
+        FrameworkElement owner = netFrameworkElement_get(elementRef);
         string resourceKey = ToManagedString(key);
         Storyboard storyboard = owner.TryFindResource(resourceKey) as Storyboard;
         if (storyboard != null)
         {
-            storyboard.Stop(GetElement(elementRef));
+            storyboard.Stop(netFrameworkElement_get(elementRef));
             return true;
         }
         return false;
@@ -301,7 +301,7 @@ internal partial class Module1
 
     internal static unsafe void ClearContextMenu(CWPFFrameworkElement* element)
     {
-        GetElement(ElementRef(element)).ContextMenu = null;
+        netFrameworkElement_get(ElementRef(element)).ContextMenu = null;
     }
 
     /// <summary>
@@ -311,7 +311,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AddTagDictionaryEntry(CWPFFrameworkElement* element, NativeAtl.NativeString* key, NativeAtl.NativeString* value)
     {
-        FrameworkElement target = GetElement(ElementRef(element));
+        FrameworkElement target = netFrameworkElement_get(ElementRef(element));
         if (target.Tag == null)
         {
             target.Tag = new Dictionary<string, string>();
@@ -330,17 +330,17 @@ internal partial class Module1
     internal static unsafe void DisposeContentElement(CWPFFrameworkElement* element)
     {
         NativeControlRef* elementRef = ElementRef(element);
-        FrameworkElement content = GetElement(elementRef);
+        FrameworkElement content = netFrameworkElement_get(elementRef);
         // Disposes only elements that implement IDisposable, then clears the slot so later
-        // GetElement calls on this native object return null.
-        if (GetElement(elementRef) != null)
+        // netFrameworkElement_get calls on this native object return null.
+        if (netFrameworkElement_get(elementRef) != null)
         {
-            IDisposable disposable = GetElement(elementRef) as IDisposable;
+            IDisposable disposable = netFrameworkElement_get(elementRef) as IDisposable;
             if (disposable != null)
             {
                 disposable.Dispose();
             }
-            SetElement(elementRef, null);
+            netFrameworkElement_set(elementRef, null);
         }
         ReleaseEventHandlers((CWPFEventHandler*)element, content);
     }
@@ -364,7 +364,7 @@ internal partial class Module1
     internal static unsafe void SetControlFontStyle(CWPFControl* control, CGFontStyle.FontStyleKind value)
     {
         FontStyle style = GetFontStyle(value);
-        (GetElement(ElementRef(control)) as Control).FontStyle = style;
+        (netFrameworkElement_get(ElementRef(control)) as Control).FontStyle = style;
     }
 
     /// <summary>
@@ -374,7 +374,7 @@ internal partial class Module1
     internal static unsafe void SetControlFontWeight(CWPFControl* control, int value)
     {
         FontWeight weight = FontWeight.FromOpenTypeWeight(value);
-        (GetElement(ElementRef(control)) as Control).FontWeight = weight;
+        (netFrameworkElement_get(ElementRef(control)) as Control).FontWeight = weight;
     }
 
     /// <summary>
@@ -383,7 +383,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetControlMonospaceFont(CWPFControl* control, bool value)
     {
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         string resourceKey;
         if (value)
         {
@@ -398,21 +398,21 @@ internal partial class Module1
 
     internal static unsafe void SetControlForeground(CWPFControl* control, CGColor.ColorKind value)
     {
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
         target.Foreground = brush;
     }
 
     internal static unsafe void SetControlBackground(CWPFControl* control, CGColor.ColorKind value)
     {
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
         target.Background = brush;
     }
 
     internal static unsafe void SetControlUniformPadding(CWPFControl* control, double value)
     {
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         Thickness padding = new Thickness(value);
         target.Padding = padding;
     }
@@ -423,7 +423,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetControlPadding(CWPFControl* control, CWPFRect* value)
     {
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         double* bounds = (double*)value;
         Thickness padding = new Thickness(bounds[0], bounds[1], bounds[2], bounds[3]);
         target.Padding = padding;
@@ -435,7 +435,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetControlHorizontalAlignment(CWPFControl* control, CGHorizontalAlignment.AlignmentKind value)
     {
-        (GetElement(ElementRef(control)) as Control).HorizontalContentAlignment = (HorizontalAlignment)value;
+        (netFrameworkElement_get(ElementRef(control)) as Control).HorizontalContentAlignment = (HorizontalAlignment)value;
     }
 
     /// <summary>
@@ -444,18 +444,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetControlVerticalAlignment(CWPFControl* control, CGVerticalAlignment.Kind value)
     {
-        (GetElement(ElementRef(control)) as Control).VerticalContentAlignment = (VerticalAlignment)value;
+        (netFrameworkElement_get(ElementRef(control)) as Control).VerticalContentAlignment = (VerticalAlignment)value;
     }
 
     internal static unsafe void SetControlEmWidth(CWPFControl* control, int value)
     {
-        CGHelper.SetEmWidth(GetElement(ElementRef(control)), value);
+        CGHelper.SetEmWidth(netFrameworkElement_get(ElementRef(control)), value);
     }
 
     internal static unsafe void AttachMouseDoubleClickEvent(CWPFControl* control, MouseButtonEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)control, @event, null, null);
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         MouseButtonEventHandler handler = new NativeGcFrameworkBinder(@event).OnEvent;
         target.MouseDoubleClick += handler;
     }
@@ -463,7 +463,7 @@ internal partial class Module1
     internal static unsafe void AttachMouseDoubleClickFromSource(CWPFControl* control, NativeControlEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)control, @event, null, null);
-        Control target = GetElement(ElementRef(control)) as Control;
+        Control target = netFrameworkElement_get(ElementRef(control)) as Control;
         MouseButtonEventHandler handler = new ControlEventBinder(control, @event).OnEvent;
         target.MouseDoubleClick += handler;
     }
@@ -485,22 +485,22 @@ internal partial class Module1
     {
         if (IsElementVisible(element, *(int*)((byte*)control + ContentFlagsOffset)))
         {
-            ContentControl target = GetElement(ElementRef(control)) as ContentControl;
-            FrameworkElement content = GetElement(ElementRef(element));
+            ContentControl target = netFrameworkElement_get(ElementRef(control)) as ContentControl;
+            FrameworkElement content = netFrameworkElement_get(ElementRef(element));
             target.Content = content;
         }
     }
 
     internal static unsafe void SetContentText(CWPFContentControl* control, NativeAtl.NativeString* value)
     {
-        ContentControl target = GetElement(ElementRef(control)) as ContentControl;
+        ContentControl target = netFrameworkElement_get(ElementRef(control)) as ContentControl;
         string text = ToManagedString(value);
         target.Content = text;
     }
 
     internal static unsafe void SetHeaderText(CWPFHeaderedContentControl* control, NativeAtl.NativeString* value)
     {
-        HeaderedContentControl target = GetElement(ElementRef(control)) as HeaderedContentControl;
+        HeaderedContentControl target = netFrameworkElement_get(ElementRef(control)) as HeaderedContentControl;
         string text = ToManagedString(value);
         target.Header = text;
     }
@@ -511,39 +511,39 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ClearItems(CWPFItemsControl* control, bool del)
     {
-        (GetElement(ElementRef(control)) as ItemsControl).Items.Clear();
+        (netFrameworkElement_get(ElementRef(control)) as ItemsControl).Items.Clear();
         ClearChildCollection(ChildCollection(control), del);
     }
 
     internal static unsafe int GetItemCount(CWPFItemsControl* control)
     {
-        return (GetElement(ElementRef(control)) as ItemsControl).Items.Count;
+        return (netFrameworkElement_get(ElementRef(control)) as ItemsControl).Items.Count;
     }
 
     internal static unsafe void PressDownKey(CWPFItemsControl* control)
     {
-        CGHelper.RaiseKeyDownUpEvents(GetElement(ElementRef(control)), Key.Down);
+        CGHelper.RaiseKeyDownUpEvents(netFrameworkElement_get(ElementRef(control)), Key.Down);
     }
 
     internal static unsafe void PressUpKey(CWPFItemsControl* control)
     {
-        CGHelper.RaiseKeyDownUpEvents(GetElement(ElementRef(control)), Key.Up);
+        CGHelper.RaiseKeyDownUpEvents(netFrameworkElement_get(ElementRef(control)), Key.Up);
     }
 
     internal static unsafe void PressPageDownKey(CWPFItemsControl* control)
     {
         // Key.Next and Key.Prior are the WPF names for Page Down and Page Up.
-        CGHelper.RaiseKeyDownUpEvents(GetElement(ElementRef(control)), Key.Next);
+        CGHelper.RaiseKeyDownUpEvents(netFrameworkElement_get(ElementRef(control)), Key.Next);
     }
 
     internal static unsafe void PressPageUpKey(CWPFItemsControl* control)
     {
-        CGHelper.RaiseKeyDownUpEvents(GetElement(ElementRef(control)), Key.Prior);
+        CGHelper.RaiseKeyDownUpEvents(netFrameworkElement_get(ElementRef(control)), Key.Prior);
     }
 
     internal static unsafe void RefreshItems(CWPFItemsControl* control)
     {
-        (GetElement(ElementRef(control)) as ItemsControl).Items.Refresh();
+        (netFrameworkElement_get(ElementRef(control)) as ItemsControl).Items.Refresh();
     }
 
     /// <summary>
@@ -563,7 +563,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetItemVisibility(CWPFItemsControl* control, int index, CGVisibility.Kind value)
     {
-        UIElement item = (GetElement(ElementRef(control)) as ItemsControl).Items[index] as UIElement;
+        UIElement item = (netFrameworkElement_get(ElementRef(control)) as ItemsControl).Items[index] as UIElement;
         if (item != null)
         {
             item.Visibility = (Visibility)value;
@@ -573,7 +573,7 @@ internal partial class Module1
     internal static unsafe void SetSelectorItemValue(CWPFSelector* selector, NativeAtl.NativeString* value)
     {
         string text = ToManagedString(value);
-        CGHelper.SetItemValue(GetElement(ElementRef(selector)) as Selector, text);
+        CGHelper.SetItemValue(netFrameworkElement_get(ElementRef(selector)) as Selector, text);
     }
 
     /// <summary>
@@ -588,7 +588,7 @@ internal partial class Module1
         CWPFMatrixBase* matrix = *(CWPFMatrixBase**)((byte*)selector + MatrixOffset);
         if (matrix != null)
         {
-            Selector control = GetElement(ElementRef(selector)) as Selector;
+            Selector control = netFrameworkElement_get(ElementRef(selector)) as Selector;
             Point position = Mouse.GetPosition(control);
             object item = null;
             if (control is ListView)
@@ -609,17 +609,17 @@ internal partial class Module1
 
     internal static unsafe int GetSelectedIndex(CWPFSelector* selector)
     {
-        return (GetElement(ElementRef(selector)) as Selector).SelectedIndex;
+        return (netFrameworkElement_get(ElementRef(selector)) as Selector).SelectedIndex;
     }
 
     internal static unsafe void SetSelectedIndex(CWPFSelector* selector, int value)
     {
-        (GetElement(ElementRef(selector)) as Selector).SelectedIndex = value;
+        (netFrameworkElement_get(ElementRef(selector)) as Selector).SelectedIndex = value;
     }
 
     internal static unsafe void SetSelectedValue(CWPFSelector* selector, NativeAtl.NativeString* value)
     {
-        Selector target = GetElement(ElementRef(selector)) as Selector;
+        Selector target = netFrameworkElement_get(ElementRef(selector)) as Selector;
         string text = ToManagedString(value);
         target.SelectedValue = text;
     }
@@ -627,7 +627,7 @@ internal partial class Module1
     internal static unsafe void AttachSelectionChangedEvent(CWPFSelector* selector, DateChangedEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)selector, @event, null, null);
-        Selector target = GetElement(ElementRef(selector)) as Selector;
+        Selector target = netFrameworkElement_get(ElementRef(selector)) as Selector;
         SelectionChangedEventHandler handler = new NativeIyDatePickerBinder(@event).OnEvent;
         target.SelectionChanged += handler;
     }
@@ -635,7 +635,7 @@ internal partial class Module1
     internal static unsafe void AttachSelectionChangedFromSource(CWPFSelector* selector, NativeSelectionSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)selector, @event, null, null);
-        Selector target = GetElement(ElementRef(selector)) as Selector;
+        Selector target = netFrameworkElement_get(ElementRef(selector)) as Selector;
         SelectionChangedEventHandler handler = new SelectorEventBinder(selector, @event).OnEvent;
         target.SelectionChanged += handler;
     }
@@ -650,45 +650,45 @@ internal partial class Module1
 
     internal static unsafe void SetHeaderedItemsHeader(CWPFHeaderedItemsControl* control, NativeAtl.NativeString* value)
     {
-        HeaderedItemsControl target = GetElement(ElementRef(control)) as HeaderedItemsControl;
+        HeaderedItemsControl target = netFrameworkElement_get(ElementRef(control)) as HeaderedItemsControl;
         string text = ToManagedString(value);
         target.Header = text;
     }
 
     internal static unsafe double GetRangeValue(CWPFRangeBase* range)
     {
-        return (GetElement(ElementRef(range)) as RangeBase).Value;
+        return (netFrameworkElement_get(ElementRef(range)) as RangeBase).Value;
     }
 
     internal static unsafe void SetRangeValue(CWPFRangeBase* range, double value)
     {
-        (GetElement(ElementRef(range)) as RangeBase).Value = value;
+        (netFrameworkElement_get(ElementRef(range)) as RangeBase).Value = value;
     }
 
     internal static unsafe double GetRangeMinimum(CWPFRangeBase* range)
     {
-        return (GetElement(ElementRef(range)) as RangeBase).Minimum;
+        return (netFrameworkElement_get(ElementRef(range)) as RangeBase).Minimum;
     }
 
     internal static unsafe void SetRangeMinimum(CWPFRangeBase* range, double value)
     {
-        (GetElement(ElementRef(range)) as RangeBase).Minimum = value;
+        (netFrameworkElement_get(ElementRef(range)) as RangeBase).Minimum = value;
     }
 
     internal static unsafe double GetRangeMaximum(CWPFRangeBase* range)
     {
-        return (GetElement(ElementRef(range)) as RangeBase).Maximum;
+        return (netFrameworkElement_get(ElementRef(range)) as RangeBase).Maximum;
     }
 
     internal static unsafe void SetRangeMaximum(CWPFRangeBase* range, double value)
     {
-        (GetElement(ElementRef(range)) as RangeBase).Maximum = value;
+        (netFrameworkElement_get(ElementRef(range)) as RangeBase).Maximum = value;
     }
 
     internal static unsafe void AttachRangeValueChangedEvent(CWPFRangeBase* range, NativeEvent20* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)range, @event, null, null);
-        RangeBase target = GetElement(ElementRef(range)) as RangeBase;
+        RangeBase target = netFrameworkElement_get(ElementRef(range)) as RangeBase;
         RoutedPropertyChangedEventHandler<double> handler = new NativeNbEventBinder(@event).OnEvent;
         target.ValueChanged += handler;
     }
@@ -696,7 +696,7 @@ internal partial class Module1
     internal static unsafe void AttachRangeValueChangedFromSource(CWPFRangeBase* range, NativeRangeBaseEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)range, @event, null, null);
-        RangeBase target = GetElement(ElementRef(range)) as RangeBase;
+        RangeBase target = netFrameworkElement_get(ElementRef(range)) as RangeBase;
         RoutedPropertyChangedEventHandler<double> handler = new RangeBaseEventBinder(range, @event).OnEvent;
         target.ValueChanged += handler;
     }
@@ -704,7 +704,7 @@ internal partial class Module1
     internal static unsafe void AttachClickEvent(CWPFButtonBase* button, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)button, @event, null, null);
-        ButtonBase target = GetElement(ElementRef(button)) as ButtonBase;
+        ButtonBase target = netFrameworkElement_get(ElementRef(button)) as ButtonBase;
         RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
         target.Click += handler;
     }
@@ -712,7 +712,7 @@ internal partial class Module1
     internal static unsafe void AttachClickFromSource(CWPFButtonBase* button, NativeButtonBaseEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)button, @event, null, null);
-        ButtonBase target = GetElement(ElementRef(button)) as ButtonBase;
+        ButtonBase target = netFrameworkElement_get(ElementRef(button)) as ButtonBase;
         RoutedEventHandler handler = new ButtonBaseEventBinder(button, @event).OnEvent;
         target.Click += handler;
     }
@@ -735,16 +735,16 @@ internal partial class Module1
         if (matrix == null)
         {
             DependencyProperty itemsSource = ItemsControl.ItemsSourceProperty;
-            BindingOperations.ClearBinding(GetElement(ElementRef(menu)), itemsSource);
+            BindingOperations.ClearBinding(netFrameworkElement_get(ElementRef(menu)), itemsSource);
         }
         else
         {
             Binding binding = new Binding();
             binding.Source = GetRowsRef(matrix);
-            FrameworkElement target = GetFrameworkElement(ElementRef(menu));
+            FrameworkElement target = netFrameworkElement_get(ElementRef(menu));
             DependencyProperty itemsSource = ItemsControl.ItemsSourceProperty;
             target.SetBinding(itemsSource, binding);
-            MenuBase menuBase = GetElement(ElementRef(menu)) as MenuBase;
+            MenuBase menuBase = netFrameworkElement_get(ElementRef(menu)) as MenuBase;
             string displayPath = Convert.ToString(col);
             menuBase.DisplayMemberPath = displayPath;
         }
@@ -760,7 +760,7 @@ internal partial class Module1
     {
         RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
         RegisterEventHandler((CWPFEventHandler*)menu, @event, MenuItem.ClickEvent, handler);
-        MenuBase target = GetElement(ElementRef(menu)) as MenuBase;
+        MenuBase target = netFrameworkElement_get(ElementRef(menu)) as MenuBase;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         target.AddHandler(clickEvent, handler);
     }
@@ -769,7 +769,7 @@ internal partial class Module1
     {
         RoutedEventHandler handler = new MenuBaseEventBinder(menu, @event).OnEvent;
         RegisterEventHandler((CWPFEventHandler*)menu, @event, MenuItem.ClickEvent, handler);
-        MenuBase target = GetElement(ElementRef(menu)) as MenuBase;
+        MenuBase target = netFrameworkElement_get(ElementRef(menu)) as MenuBase;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         target.AddHandler(clickEvent, handler);
     }
@@ -789,7 +789,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ClearPanelChildren(CWPFPanel* panel)
     {
-        Panel target = GetElement(ElementRef(panel)) as Panel;
+        Panel target = netFrameworkElement_get(ElementRef(panel)) as Panel;
         if (target != null && target.Children != null)
         {
             target.Children.Clear();

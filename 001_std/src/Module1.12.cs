@@ -21,7 +21,7 @@ internal partial class Module1
     {
         // Every wrapper in this file keeps its element reference at byte offset 28. The window
         // pointer sits at 36, and the name string at 24.
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Panel).Children.Count;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Panel).Children.Count;
     }
 
     internal static unsafe void DisposePanel(CWPFPanel* a)
@@ -44,10 +44,10 @@ internal partial class Module1
         // The slot at offset 28 is passed as a NativeControlRef although the pointer is typed as
         // the wrapper.
         CWPFBorder* ptr = (CWPFBorder*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new Border());
+        netFrameworkElement_set((NativeControlRef*)ptr, new Border());
         // The name comes from the native string at offset 24. A value that isn't a valid WPF name
         // makes the Name setter throw.
-        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -58,43 +58,43 @@ internal partial class Module1
         // the call does nothing, silently.
         if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
         {
-            (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Child = GetElement((NativeControlRef*)((byte*)el + 28)) as UIElement;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).Child = netFrameworkElement_get((NativeControlRef*)((byte*)el + 28)) as UIElement;
         }
     }
 
     internal static unsafe void SetBorderBrush(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).BorderBrush = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
 
     internal static unsafe void SetBackground(CWPFBorder* a, ColorKind value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
     
     internal static unsafe void SetPadding(CWPFBorder* a, double value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(value);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(value);
     }
 
     internal static unsafe void SetPadding(CWPFBorder* a, CWPFRect* value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).Padding = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
     }
 
     internal static unsafe void SetBorderThickness(CWPFBorder* a, double value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(value);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(value);
     }
 
     internal static unsafe void SetBorderThickness(CWPFBorder* a, CWPFRect* value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).BorderThickness = new Thickness(*(double*)value, *((double*)value + 8 / 8), *((double*)value + 16 / 8), *((double*)value + 24 / 8));
     }
 
     internal static unsafe void SetCornerRadius(CWPFBorder* a, double value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Border).CornerRadius = new CornerRadius(value);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).CornerRadius = new CornerRadius(value);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -102,8 +102,8 @@ internal partial class Module1
     {
         *(int*)((byte*)a + 36) = (int)wnd;
         WpfPopupNative* ptr = (WpfPopupNative*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new Popup());
-        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_set((NativeControlRef*)ptr, new Popup());
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -113,50 +113,50 @@ internal partial class Module1
         // As with Border, a child from another window is ignored.
         if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
         {
-            (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).Child = GetElement((NativeControlRef*)((byte*)el + 28)) as UIElement;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).Child = netFrameworkElement_get((NativeControlRef*)((byte*)el + 28)) as UIElement;
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetPopupIsOpen(WpfPopupNative* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen;
     }
 
     internal static unsafe void SetPopupIsOpen(WpfPopupNative* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).IsOpen = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetPopupStaysOpen(WpfPopupNative* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen;
     }
 
     internal static unsafe void SetPopupStaysOpen(WpfPopupNative* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).StaysOpen = value;
     }
 
     internal static unsafe double GetPopupHorizontalOffset(WpfPopupNative* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset;
     }
 
     internal static unsafe void SetPopupHorizontalOffset(WpfPopupNative* a, double value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).HorizontalOffset = value;
     }
 
     internal static unsafe double GetPopupVerticalOffset(WpfPopupNative* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset;
     }
 
     internal static unsafe void SetPopupVerticalOffset(WpfPopupNative* a, double value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).VerticalOffset = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -164,14 +164,14 @@ internal partial class Module1
     {
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFSeparator* ptr = (CWPFSeparator*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new Separator());
-        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_set((NativeControlRef*)ptr, new Separator());
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         // A nonzero byte at offset 44 selects the vertical style. When the resource can't be
         // found, TryFindResource returns null and the default style stays in place.
         if (*((byte*)a + 44) != 0)
         {
-            Separator v8 = GetElement((NativeControlRef*)ptr) as Separator;
+            Separator v8 = netFrameworkElement_get((NativeControlRef*)ptr) as Separator;
             // The lookup runs before the separator is in any tree, so only application-level
             // resources can match here.
             v8.Style = ((v8.TryFindResource("VSeparatorStyleKey") as Style));
@@ -185,101 +185,101 @@ internal partial class Module1
     {
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFTextBox* ptr = (CWPFTextBox*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new TextBox());
-        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_set((NativeControlRef*)ptr, new TextBox());
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetTextBoxText(CWPFTextBox* a, NativeString* value)
     {
-        TextBox v1 = GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox;
+        TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
         v1.Text = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetTextBoxIsReadOnly(CWPFTextBox* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly;
     }
 
     internal static unsafe void SetTextBoxIsReadOnly(CWPFTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).IsReadOnly = value;
     }
 
     internal static unsafe CgTextWrapping GetTextBoxTextWrapping(CWPFTextBox* a)
     {
         // The enum is cast straight through, so CgTextWrapping must keep the same numbering as
         // System.Windows.TextWrapping.
-        return (CgTextWrapping)(GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping;
+        return (CgTextWrapping)(netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping;
     }
 
     internal static unsafe void SetTextBoxTextWrapping(CWPFTextBox* a, CgTextWrapping value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping = (System.Windows.TextWrapping)value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextWrapping = (System.Windows.TextWrapping)value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetTextBoxAcceptsReturn(CWPFTextBox* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn;
     }
 
     internal static unsafe void SetTextBoxAcceptsReturn(CWPFTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).AcceptsReturn = value;
     }
 
     internal static unsafe void SetTextBoxHorizontalScrollBarVisibility(CWPFTextBox* a, CgScrollBarVisibility value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
     }
 
     internal static unsafe void SetTextBoxVerticalScrollBarVisibility(CWPFTextBox* a, CgScrollBarVisibility value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
     }
 
     internal static unsafe int GetTextBoxLineCount(CWPFTextBox* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).LineCount;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).LineCount;
     }
 
     internal static unsafe int GetTextBoxSelectionStart(CWPFTextBox* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart;
     }
 
     internal static unsafe void SetTextBoxSelectionStart(CWPFTextBox* a, int value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionStart = value;
     }
 
     internal static unsafe int GetTextBoxSelectionLength(CWPFTextBox* a)
     {
-        return (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength;
     }
 
     internal static unsafe void SetTextBoxSelectionLength(CWPFTextBox* a, int value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectionLength = value;
     }
 
     internal static unsafe void SetTextBoxSelectedText(CWPFTextBox* a, NativeString* value)
     {
-        TextBox v1 = GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox;
+        TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
         v1.SelectedText = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe void SelectAllTextBox(CWPFTextBox* a)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectAll();
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectAll();
     }
 
     internal static unsafe void ClearTextBox(CWPFTextBox* a)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).Clear();
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).Clear();
     }
 
     internal static unsafe void AddTextChangedHandler(CWPFTextBox* a, NativeChangeEvent* e)
@@ -287,7 +287,7 @@ internal partial class Module1
         // Registration with the native wrapper comes before the WPF subscription. A native event
         // object is then tracked even if the lookup or subscription below throws.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
     }
 
     internal static unsafe void AddTextChangedHandler(CWPFTextBox* a, NativeChangeHandler* e)
@@ -295,7 +295,7 @@ internal partial class Module1
         // This binder also receives the wrapper pointer, so the handler can reach the text box
         // that raised the event.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextBoxEventBinder4(a, e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextBoxEventBinder4(a, e).OnEvent));
     }
 
     internal static unsafe void AddTextChangedHandler(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* e)
@@ -312,13 +312,13 @@ internal partial class Module1
         // The handler is attached to PreviewKeyDown, which is tunnelling. It therefore sees keys
         // before the text box itself handles them.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new PreviewKeyDownEventBinder(e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new PreviewKeyDownEventBinder(e).OnEvent));
     }
 
     internal static unsafe void AddPreviewKeyDownHandler(CWPFTextBox* a, NativeKeyHandler* e)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new TextBoxEventBinder5(a, e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new TextBoxEventBinder5(a, e).OnEvent));
     }
 
     internal static unsafe void AddPreviewKeyDownHandler(NativeString* name, CWPFDialog* dialog, KeyEventPtr* e)
@@ -334,8 +334,8 @@ internal partial class Module1
     {
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFRichTextBox* ptr = (CWPFRichTextBox*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new RichTextBox());
-        GetElementTarget((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_set((NativeControlRef*)ptr, new RichTextBox());
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -374,7 +374,7 @@ internal partial class Module1
     internal static unsafe void SetRichTextBoxSelectedText(CWPFRichTextBox* a, NativeString* value)
     {
         // A null selection is skipped, so the call does nothing rather than throwing.
-        TextSelection v1 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v1 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         if (v1 != null)
         {
             sbyte* v2 = fji((NativeString2*)value);
@@ -384,7 +384,7 @@ internal partial class Module1
 
     internal static unsafe int GetRichTextBoxLength(CWPFRichTextBox* a)
     {
-        System.Windows.Documents.FlowDocument v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        System.Windows.Documents.FlowDocument v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
         // This counts symbol offsets between ContentStart and ContentEnd, which includes element
         // start and end tags. It is not a character count of the visible text.
         return v4.ContentStart.GetOffsetToPosition(v4.ContentEnd);
@@ -392,7 +392,7 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxBold(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         FontWeight a1;
         if (value)
         {
@@ -409,7 +409,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetRichTextBoxIsItalic(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         int result;
         object v5 = v4.GetPropertyValue(TextElement.FontStyleProperty);
         // UnsetValue means a mixed selection. It reports false, as Normal does, so any non-Normal
@@ -428,7 +428,7 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxItalic(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         FontStyle a1;
         if (value)
         {
@@ -470,7 +470,7 @@ internal partial class Module1
         // This reads the document-wide Typography, not the selection. Superscript and subscript
         // share one Variants property, so setting one clears the other, and turning either off
         // resets Variants to Normal.
-        return (byte)((GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
+        return (byte)((netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
             FontVariants.Superscript
             ? 1
             : 0) != 0;
@@ -478,13 +478,13 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxSuperscript(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Superscript : FontVariants.Normal;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Superscript : FontVariants.Normal;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetRichTextBoxSubscript(CWPFRichTextBox* a)
     {
-        return (byte)((GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
+        return (byte)((netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants ==
             FontVariants.Subscript
             ? 1
             : 0) != 0;
@@ -492,12 +492,12 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxSubscript(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Subscript : FontVariants.Normal;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document.Typography.Variants = value ? FontVariants.Subscript : FontVariants.Normal;
     }
 
     internal static unsafe void SetRichTextBoxFontFamily(CWPFRichTextBox* a, NativeString* value)
     {
-        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         // The family name is passed as a string, and the selection converts it to a FontFamily
         // when it applies it.
         v2.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(fji((NativeString2*)value))));
@@ -505,7 +505,7 @@ internal partial class Module1
 
     internal static unsafe double GetRichTextBoxFontSize(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         object v5 = v4.GetPropertyValue(TextElement.FontSizeProperty);
         // A selection with mixed font sizes returns 0.0 rather than a size. Callers must treat 0
         // as "no single size".
@@ -521,7 +521,7 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxFontSize(CWPFRichTextBox* a, double value)
     {
-        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         // The size is boxed as a double. Applying a zero or negative size is rejected by the
         // selection.
         v2.ApplyPropertyValue(TextElement.FontSizeProperty, ((System.ValueType)value));
@@ -529,7 +529,7 @@ internal partial class Module1
 
     internal static unsafe AlignmentMode GetRichTextBoxTextAlignment(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         object v5 = v4.GetPropertyValue(Block.TextAlignmentProperty);
         // A mixed alignment falls back to the default enum value. That value can't be told apart
         // from a real alignment whose numeric value is zero.
@@ -547,20 +547,20 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxTextAlignment(CWPFRichTextBox* a, AlignmentMode value)
     {
-        TextSelection v2 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         v2.ApplyPropertyValue(Block.TextAlignmentProperty, ((System.ValueType)((TextAlignment)value)));
     }
 
     internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeChangeEvent* e)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
     }
 
     internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeRichChangeHandler* e)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox)
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox)
             .TextChanged += new TextChangedEventHandler((new RichTextBoxEventBinder(a, e).OnEvent));
     }
 
@@ -575,7 +575,7 @@ internal partial class Module1
 
     internal static unsafe TextRange GetRichTextBoxRange(CWPFRichTextBox* a)
     {
-        System.Windows.Documents.FlowDocument v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        System.Windows.Documents.FlowDocument v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
         // Each call builds a new range over the whole document, so it always reflects the content
         // as it is now.
         return new TextRange(v4.ContentStart, v4.ContentEnd);
@@ -584,7 +584,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td)
     {
-        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         int result;
         object v5 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
         // UnsetValue means the selection spans runs with different decorations, and that case
@@ -606,7 +606,7 @@ internal partial class Module1
     internal static unsafe void ApplyRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td,
         [MarshalAs(UnmanagedType.U1)] bool yes)
     {
-        TextSelection v4 = (GetElement((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         TextDecorationCollection v5;
         object v6 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
         if (v6 != DependencyProperty.UnsetValue)
@@ -644,10 +644,10 @@ internal partial class Module1
     {
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFButton* ptr = (CWPFButton*)((byte*)a + 28);
-        SetElement((NativeControlRef*)ptr, new Button());
+        netFrameworkElement_set((NativeControlRef*)ptr, new Button());
         // The name string is read once and then reused for Name.
         string v6 = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
-        GetElementTarget((NativeControlRef*)ptr).Name = v6;
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = v6;
         *((sbyte*)a + 40) = 1;
         CWPFButton* ptr2 = (CWPFButton*)((byte*)a + 44);
         // The caption at offset 44 is set only when it is not empty. An empty caption leaves
@@ -655,7 +655,7 @@ internal partial class Module1
         if (!(fjs((NativeString2*)ptr2)))
         {
             string v10 = GetCachedString(new string(fji((NativeString2*)ptr2)));
-            (GetElement((NativeControlRef*)ptr) as Button).Content = ((object)v10);
+            (netFrameworkElement_get((NativeControlRef*)ptr) as Button).Content = ((object)v10);
         }
 
         return true;
@@ -680,7 +680,7 @@ internal partial class Module1
             // With Stretch.None the icon keeps its own pixel size and is not scaled to the button.
             v8.Stretch = Stretch.None;
             v4.Children.Add(v8);
-            (GetElement((NativeControlRef*)((byte*)a + 28)) as Button).Content = v4;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Button).Content = v4;
         }
     }
 }

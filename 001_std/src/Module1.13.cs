@@ -12,9 +12,9 @@ internal unsafe partial class Module1
 		
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.RadioButton());
+		netFrameworkElement_set(o, new System.Windows.Controls.RadioButton());
 		
-		System.Windows.FrameworkElement rb = caw(o);
+		System.Windows.FrameworkElement rb = netFrameworkElement_get(o);
 		
 		rb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
@@ -22,7 +22,7 @@ internal unsafe partial class Module1
 		// the control lacks.
 		a->bNameSet = true;
 		
-		System.Windows.Controls.RadioButton cs_rb = cax(o) as System.Windows.Controls.RadioButton;
+		System.Windows.Controls.RadioButton cs_rb = netFrameworkElement_get(o) as System.Windows.Controls.RadioButton;
 		
 		// if the user of the API didn't set the content, we shouldn't try to
 		NativeAtl.NativeString* content = &a->_content;
@@ -52,7 +52,7 @@ internal unsafe partial class Module1
 	{
 		if (value != dty(a))
 		{
-			(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool> (value);
+			(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool> (value);
 		}
 	}
 
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static bool IsRadioButtonIndeterminate(CWPFRadioButton* a)
 	{
-		return !(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked.HasValue;
+		return !(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked.HasValue;
 		
 	}
 
@@ -74,11 +74,11 @@ internal unsafe partial class Module1
 	{
 		if (value)
 		{
-			(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = null;
+			(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = null;
 		}
 		else
 		{
-			(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(false);
+			(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(false);
 		}
 	}
 
@@ -91,26 +91,26 @@ internal unsafe partial class Module1
 		switch(value)
 		{
 			case CGToggleButtonState.CGToggleButtonState2.Checked:
-				(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(true);
+				(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(true);
 				break;
 			case CGToggleButtonState.CGToggleButtonState2.Indeterminate:
-				(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = null;
+				(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = null;
 				break;
 			default:
-				(cax(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(false);
+				(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(false);
 				break;
 		}		
 	}
 
 	internal static bool GetRadioButtonIsThreeState(CWPFRadioButton* a)
 	{
-		return (cax(&a->_o) as System.Windows.Controls.RadioButton).IsThreeState;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsThreeState;
 		
 	}
 
 	internal static void SetRadioButtonIsThreeState(CWPFRadioButton* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.RadioButton).IsThreeState = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsThreeState = value;
 	}
 
 	/// <summary>
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetRadioButtonUncheckOnClick(CWPFRadioButton* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.RadioButton).SetValue(
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).SetValue(
 			allebex.RadioButtonUncheckBehaviour.HandleUncheckOnClickProperty,
 			value);
 	}
@@ -133,9 +133,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.Expander());
+		netFrameworkElement_set(o, new System.Windows.Controls.Expander());
 		
-		System.Windows.FrameworkElement e = caw(o);
+		System.Windows.FrameworkElement e = netFrameworkElement_get(o);
 		
 		e.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
 		// if the user of the API didn't set the header, we shouldn't try to
 		if (!fjs((NativeAtl.NativeString2*)header))
 		{
-			System.Windows.Controls.Expander ce = cax(o) as System.Windows.Controls.Expander;
+			System.Windows.Controls.Expander ce = netFrameworkElement_get(o) as System.Windows.Controls.Expander;
 			ce.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
 		}
 		
@@ -154,12 +154,12 @@ internal unsafe partial class Module1
 	
 	internal static bool GetExpanderIsExpanded(CWPFExpander* a)
 	{
-		return (cax(&a->_o) as System.Windows.Controls.Expander).IsExpanded;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander).IsExpanded;
 	}
 	
 	internal static void SetExpanderIsExpanded(CWPFExpander* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.Expander).IsExpanded = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander).IsExpanded = value;
 	}
 	
 	/// <summary>
@@ -168,7 +168,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetExpanderDirection(CWPFExpander* a, CGExpandDirection.ExpandDirection value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.Expander).ExpandDirection = (System.Windows.Controls.ExpandDirection) value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander).ExpandDirection = (System.Windows.Controls.ExpandDirection) value;
 	}
 
 	/// <summary>
@@ -182,7 +182,7 @@ internal unsafe partial class Module1
 		
 		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
 		
-		System.Windows.Controls.Expander cs_button = cax(&a->_o) as System.Windows.Controls.Expander;
+		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.ExpandedEvent;
 		
@@ -199,7 +199,7 @@ internal unsafe partial class Module1
 		
 		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, h);
 		
-		System.Windows.Controls.Expander cs_button = cax(&a->_o) as System.Windows.Controls.Expander;
+		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.ExpandedEvent;
 		
@@ -234,7 +234,7 @@ internal unsafe partial class Module1
 		
 		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
 		
-		System.Windows.Controls.Expander cs_button = cax(&a->_o) as System.Windows.Controls.Expander;
+		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.CollapsedEvent;
 		
@@ -247,7 +247,7 @@ internal unsafe partial class Module1
 		
 		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, h);
 		
-		System.Windows.Controls.Expander cs_button = cax(&a->_o) as System.Windows.Controls.Expander;
+		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.CollapsedEvent;
 		
@@ -276,9 +276,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.GroupBox());
+		netFrameworkElement_set(o, new System.Windows.Controls.GroupBox());
 		
-		System.Windows.FrameworkElement gb = caw(o);
+		System.Windows.FrameworkElement gb = netFrameworkElement_get(o);
 		
 		gb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
@@ -288,7 +288,7 @@ internal unsafe partial class Module1
 		// if the user of the API didn't set the header, we shouldn't try to
 		if (!fjs((NativeAtl.NativeString2*)header))
 		{
-			System.Windows.Controls.GroupBox cs_gb = cax(o) as System.Windows.Controls.GroupBox;
+			System.Windows.Controls.GroupBox cs_gb = netFrameworkElement_get(o) as System.Windows.Controls.GroupBox;
 			cs_gb.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
 		}
 		
@@ -301,7 +301,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetGroupBoxBackground(NativeGroupBox* a, uint value)
 	{
-		System.Windows.Controls.GroupBox cs_gb = cax(&a->_o) as System.Windows.Controls.GroupBox;
+		System.Windows.Controls.GroupBox cs_gb = netFrameworkElement_get(&a->_o) as System.Windows.Controls.GroupBox;
 		System.Windows.Media.Brush brush = CreateSolidColorBrush(value);
 
 		cs_gb.Background = brush;
@@ -313,9 +313,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.ToolBarTray());
+		netFrameworkElement_set(o, new System.Windows.Controls.ToolBarTray());
 		
-		System.Windows.FrameworkElement bt = caw(o);
+		System.Windows.FrameworkElement bt = netFrameworkElement_get(o);
 		
 		bt.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 
@@ -345,15 +345,15 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.ProgressBar());
+		netFrameworkElement_set(o, new System.Windows.Controls.ProgressBar());
 		
-		System.Windows.FrameworkElement pb = caw(o);
+		System.Windows.FrameworkElement pb = netFrameworkElement_get(o);
 		
 		pb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
-		System.Windows.Controls.ProgressBar cs_pb = cax(o) as System.Windows.Controls.ProgressBar;
+		System.Windows.Controls.ProgressBar cs_pb = netFrameworkElement_get(o) as System.Windows.Controls.ProgressBar;
 		
 		// if the user of the API didn't set the min, we shouldn't try to
 		double min = a->_min;
@@ -384,15 +384,15 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.Primitives.ScrollBar());
+		netFrameworkElement_set(o, new System.Windows.Controls.Primitives.ScrollBar());
 		
-		System.Windows.FrameworkElement s = caw(o);
+		System.Windows.FrameworkElement s = netFrameworkElement_get(o);
 		
 		s.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
-		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = cax(o) as System.Windows.Controls.Primitives.ScrollBar;
+		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = netFrameworkElement_get(o) as System.Windows.Controls.Primitives.ScrollBar;
 		
 		// if the user of the API didn't set the min, we shouldn't try to
 		double min = a->_min;
@@ -413,7 +413,7 @@ internal unsafe partial class Module1
 	
 	internal static double GetScrollBarViewportSize(CWPFScrollBar* a)
 	{
-		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = cax(&a->_o) as System.Windows.Controls.Primitives.ScrollBar;
+		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Primitives.ScrollBar;
 		return cs_scrollBar.ViewportSize;
 	}
 	
@@ -423,7 +423,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetScrollBarViewportSize(CWPFScrollBar* a, double value)
 	{		
-		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = cax(&a->_o) as System.Windows.Controls.Primitives.ScrollBar;
+		System.Windows.Controls.Primitives.ScrollBar cs_scrollBar = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Primitives.ScrollBar;
 		cs_scrollBar.ViewportSize = value;
 	}
 	
@@ -432,15 +432,15 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.ScrollViewer());
+		netFrameworkElement_set(o, new System.Windows.Controls.ScrollViewer());
 		
-		System.Windows.FrameworkElement sv = caw(o);
+		System.Windows.FrameworkElement sv = netFrameworkElement_get(o);
 		
 		sv.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 		
-		System.Windows.Controls.ScrollViewer cs_scrollViewer = cax(o) as System.Windows.Controls.ScrollViewer;
+		System.Windows.Controls.ScrollViewer cs_scrollViewer = netFrameworkElement_get(o) as System.Windows.Controls.ScrollViewer;
 		
 		// The stored ints are cast straight to ScrollBarVisibility, so the native enum must use
 		// WPF's numbering. These values are applied unconditionally, even when the native side
@@ -453,14 +453,14 @@ internal unsafe partial class Module1
 	
 	internal static void ScrollViewerToLeftEnd(CWPFScrollViewer* a)
 	{
-		System.Windows.Controls.ScrollViewer cs_scrollViewer = cax(&a->_o) as System.Windows.Controls.ScrollViewer;
+		System.Windows.Controls.ScrollViewer cs_scrollViewer = netFrameworkElement_get(&a->_o) as System.Windows.Controls.ScrollViewer;
 
 		cs_scrollViewer.ScrollToLeftEnd();
 	}
 	
 	internal static void ScrollViewerToTop(CWPFScrollViewer* a)
 	{
-		System.Windows.Controls.ScrollViewer cs_scrollViewer = cax(&a->_o) as System.Windows.Controls.ScrollViewer;
+		System.Windows.Controls.ScrollViewer cs_scrollViewer = netFrameworkElement_get(&a->_o) as System.Windows.Controls.ScrollViewer;
 
 		cs_scrollViewer.ScrollToTop();
 	}
@@ -473,7 +473,7 @@ internal unsafe partial class Module1
 	{
 		a->_horizontalScrollbarVisibility = (int) value;
 		
-		System.Windows.Controls.ScrollViewer cs_scrollViewer = cax(&a->_o) as System.Windows.Controls.ScrollViewer;
+		System.Windows.Controls.ScrollViewer cs_scrollViewer = netFrameworkElement_get(&a->_o) as System.Windows.Controls.ScrollViewer;
 		
 		cs_scrollViewer.HorizontalScrollBarVisibility = (System.Windows.Controls.ScrollBarVisibility) a->_horizontalScrollbarVisibility;
 	}
@@ -482,7 +482,7 @@ internal unsafe partial class Module1
 	{		
 		a->_verticalScrollbarVisibility = (int) value;
 
-		System.Windows.Controls.ScrollViewer cs_scrollViewer = cax(&a->_o) as System.Windows.Controls.ScrollViewer;
+		System.Windows.Controls.ScrollViewer cs_scrollViewer = netFrameworkElement_get(&a->_o) as System.Windows.Controls.ScrollViewer;
 		
 		cs_scrollViewer.VerticalScrollBarVisibility = (System.Windows.Controls.ScrollBarVisibility) a->_verticalScrollbarVisibility;
 	}
@@ -492,9 +492,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.Primitives.StatusBar());
+		netFrameworkElement_set(o, new System.Windows.Controls.Primitives.StatusBar());
 		
-		System.Windows.FrameworkElement cs_sb = caw(o);
+		System.Windows.FrameworkElement cs_sb = netFrameworkElement_get(o);
 		
 		cs_sb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 
@@ -513,9 +513,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.TreeViewItem());
+		netFrameworkElement_set(o, new System.Windows.Controls.TreeViewItem());
 		
-		System.Windows.FrameworkElement tree = caw(o);
+		System.Windows.FrameworkElement tree = netFrameworkElement_get(o);
 		
 		tree.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
@@ -554,13 +554,13 @@ internal unsafe partial class Module1
 
 			sp.Children.Add(cs_tb);
 
-			System.Windows.Controls.TreeViewItem cs_tvi = cax(o) as System.Windows.Controls.TreeViewItem;
+			System.Windows.Controls.TreeViewItem cs_tvi = netFrameworkElement_get(o) as System.Windows.Controls.TreeViewItem;
 
 			cs_tvi.Header = sp;
 		}
 		else
 		{
-			System.Windows.Controls.TreeViewItem item = cax(o) as System.Windows.Controls.TreeViewItem;
+			System.Windows.Controls.TreeViewItem item = netFrameworkElement_get(o) as System.Windows.Controls.TreeViewItem;
 			item.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
 		}
 		
@@ -569,22 +569,22 @@ internal unsafe partial class Module1
 	
 	internal static bool GetTreeViewItemIsSelected(CWPFTreeViewItem* a)
 	{		
-		return (cax(&a->_o) as System.Windows.Controls.TreeViewItem).IsSelected;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem).IsSelected;
 	}
 	
 	internal static void SetTreeViewItemIsSelected(CWPFTreeViewItem* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.TreeViewItem).IsSelected = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem).IsSelected = value;
 	}
 
 	internal static bool GetTreeViewItemIsExpanded(CWPFTreeViewItem* a)
 	{		
-		return (cax(&a->_o) as System.Windows.Controls.TreeViewItem).IsExpanded;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem).IsExpanded;
 	}
 	
 	internal static void SetTreeViewItemIsExpanded(CWPFTreeViewItem* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.TreeViewItem).IsExpanded = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem).IsExpanded = value;
 	}
 	
 	/// <summary>
@@ -599,12 +599,12 @@ internal unsafe partial class Module1
 		{
 			NativeAtl.NativeString* header = &a->_header;
 			fjx(header, value);			
-			System.Windows.Controls.TreeViewItem item = cax(&a->_o) as System.Windows.Controls.TreeViewItem;			
+			System.Windows.Controls.TreeViewItem item = netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem;			
 			item.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
 		}
 		else
 		{			
-			System.Windows.Controls.StackPanel sp = (cax(&a->_o) as System.Windows.Controls.TreeViewItem).Header as System.Windows.Controls.StackPanel;
+			System.Windows.Controls.StackPanel sp = (netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem).Header as System.Windows.Controls.StackPanel;
 			if (sp != null)
 			{
 				System.Windows.Controls.TextBlock tb = sp.Children[1] as System.Windows.Controls.TextBlock;				
@@ -626,7 +626,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetTreeViewItemImage(CWPFTreeViewItem* a, NativeAtl.NativeString* value)
 	{		
-		System.Windows.Controls.TreeViewItem tvi = cax(&a->_o) as System.Windows.Controls.TreeViewItem;
+		System.Windows.Controls.TreeViewItem tvi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem;
 		System.Windows.Controls.StackPanel sp = tvi.Header as System.Windows.Controls.StackPanel;
 		if (sp != null)
 		{
@@ -650,15 +650,15 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.TabItem());
+		netFrameworkElement_set(o, new System.Windows.Controls.TabItem());
 		
-		System.Windows.FrameworkElement tabitem = caw(o);
+		System.Windows.FrameworkElement tabitem = netFrameworkElement_get(o);
 		
 		tabitem.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
-		System.Windows.Controls.TabItem cs_tabitem = cax(o) as System.Windows.Controls.TabItem;
+		System.Windows.Controls.TabItem cs_tabitem = netFrameworkElement_get(o) as System.Windows.Controls.TabItem;
 		
 		sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)&a->_header);
 		
@@ -669,12 +669,12 @@ internal unsafe partial class Module1
 	
 	internal static bool GetTabItemIsSelected(CWPFTabItem* a)
 	{		
-		return (cax(&a->_o) as System.Windows.Controls.TabItem).IsSelected;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.TabItem).IsSelected;
 	}
 	
 	internal static void SetTabItemIsSelected(CWPFTabItem* a, bool value)
 	{
-		(cax(&a->_o) as System.Windows.Controls.TabItem).IsSelected = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.TabItem).IsSelected = value;
 	}
 
 	internal static void SetMenuItemImageIcon(CWPFMenuItem* a, NativeAtl.NativeString* image, NativeAtl.NativeString* module)
@@ -682,14 +682,14 @@ internal unsafe partial class Module1
 		sbyte* pModule = (sbyte*) fji((NativeAtl.NativeString2*)module);
 		sbyte* pImage = (sbyte*) fji((NativeAtl.NativeString2*)image);
 		
-		allebex.CGHelper.SetMenuItemImageIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, GetCachedString(new string(pImage)), GetCachedString(new string(pModule)));
+		allebex.CGHelper.SetMenuItemImageIcon(netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem, GetCachedString(new string(pImage)), GetCachedString(new string(pModule)));
 	}
 
 	internal static void SetMenuItemRectangleIcon(CWPFMenuItem* a, uint color)
 	{
 		System.Windows.Media.Brush brush = CreateSolidColorBrush(color);
 
-		allebex.CGHelper.SetMenuItemRectangleIcon(cax(&a->_o) as System.Windows.Controls.MenuItem, brush);
+		allebex.CGHelper.SetMenuItemRectangleIcon(netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem, brush);
 	}
 		
 	/// <summary>
@@ -700,15 +700,15 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.MenuItem());
+		netFrameworkElement_set(o, new System.Windows.Controls.MenuItem());
 		
-		System.Windows.FrameworkElement mi = caw(o);
+		System.Windows.FrameworkElement mi = netFrameworkElement_get(o);
 		
 		mi.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
-		System.Windows.Controls.MenuItem cs_mi = cax(o) as System.Windows.Controls.MenuItem;
+		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(o) as System.Windows.Controls.MenuItem;
 		
 		sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)&a->_header);
 		
@@ -727,7 +727,7 @@ internal unsafe partial class Module1
     {
 		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
 		
-		System.Windows.Controls.MenuItem cs_mi = cax(&a->_o) as System.Windows.Controls.MenuItem;
+		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem;
 		
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 
@@ -738,7 +738,7 @@ internal unsafe partial class Module1
     {	
 		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
 		
-		System.Windows.Controls.MenuItem cs_mi = cax(&a->_o) as System.Windows.Controls.MenuItem;
+		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem;
 		
 		System.Windows.RoutedEventHandler nativeDelegate = new MenuItemEventBinder(a, @event).OnEvent;
 		
@@ -766,9 +766,9 @@ internal unsafe partial class Module1
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
 		
-		cay(o, new System.Windows.Controls.ContextMenu());
+		netFrameworkElement_set(o, new System.Windows.Controls.ContextMenu());
 		
-		System.Windows.FrameworkElement cm = caw(o);
+		System.Windows.FrameworkElement cm = netFrameworkElement_get(o);
 		
 		cm.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		
@@ -779,12 +779,12 @@ internal unsafe partial class Module1
     
     internal static bool GetContextMenuIsOpen(CWPFContextMenu* a)
     {		
-		return (cax(&a->_o) as System.Windows.Controls.ContextMenu).IsOpen;
+		return (netFrameworkElement_get(&a->_o) as System.Windows.Controls.ContextMenu).IsOpen;
     }
 	
     internal static void SetContextMenuIsOpen(CWPFContextMenu* a, bool value)
     {
-		(cax(&a->_o) as System.Windows.Controls.ContextMenu).IsOpen = value;
+		(netFrameworkElement_get(&a->_o) as System.Windows.Controls.ContextMenu).IsOpen = value;
     }
 
     internal static IDispatch* GetAxHostControl(CWPFAxHost* a)
@@ -801,7 +801,7 @@ internal unsafe partial class Module1
 		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
 		CWPFAxHostRef cs_axh = GetAxHostRefFromHandle((AxControlHolder*)&a->_host);
 		
-		System.Windows.Forms.Integration.WindowsFormsHost cs_axh_container = cax(&a->_o) as System.Windows.Forms.Integration.WindowsFormsHost;
+		System.Windows.Forms.Integration.WindowsFormsHost cs_axh_container = netFrameworkElement_get(&a->_o) as System.Windows.Forms.Integration.WindowsFormsHost;
 		
 		CWPFPreviewKeyDownEventRef cs_previewKeyDownEventRef = new CWPFPreviewKeyDownEventRef (@event, cs_axh_container);
 		
@@ -826,8 +826,8 @@ internal unsafe partial class Module1
 	{
 		a->_wnd = wnd;
 		NativeControlRef* o = &a->_o;
-		cay(o, new NativeHwndHostWrapper(a));
-		System.Windows.FrameworkElement hh = caw(o);
+		netFrameworkElement_set(o, new NativeHwndHostWrapper(a));
+		System.Windows.FrameworkElement hh = netFrameworkElement_get(o);
 		hh.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
 		a->bNameSet = true;
 		return true;
@@ -835,7 +835,7 @@ internal unsafe partial class Module1
 
 	internal static WindowHandle* GetHwndHostWindow(NativeHwndHost* a)
 	{
-		return (cax(&a->_o) as NativeHwndHostWrapper).m_Wnd;
+		return (netFrameworkElement_get(&a->_o) as NativeHwndHostWrapper).m_Wnd;
 	}
 	
 	internal static void DestroyHwndHostWindow(NativeHwndHost* a, WindowHandle* wnd)

@@ -37,7 +37,7 @@ internal unsafe partial class Module1
     /// Every Create* method follows the same order: store the owning window pointer at offset 36,
     /// create the WPF object into the control reference at offset 28, name it from the native
     /// string at offset 24, then set the byte at offset 40 to 1. The name is assigned after the
-    /// object is stored because GetControl reads it back through the reference.
+    /// object is stored because netFrameworkElement_get reads it back through the reference.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateStackPanel(CWPFStackPanel*self, CWPFWndBase*wnd)
     {
@@ -46,12 +46,12 @@ internal unsafe partial class Module1
         // reaches the WPF object through that same offset, so the layout must match the native
         // class.
         CWPFStackPanel* obj = (CWPFStackPanel*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new StackPanel());
+        netFrameworkElement_set((NativeControlRef*)obj, new StackPanel());
         // The native name string is copied into a managed string and passed through
         // GetCachedString, so repeated names can share one instance.
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
-        (GetControlObject((NativeControlRef*)obj) as StackPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
+        (netFrameworkElement_get((NativeControlRef*)obj) as StackPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
         // A zero byte at offset 56 gives Vertical and any other value gives Horizontal, so the
         // native side only needs to store a flag.
         return true;
@@ -61,10 +61,10 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFWrapPanel* obj = (CWPFWrapPanel*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new WrapPanel());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new WrapPanel());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
-        (GetControlObject((NativeControlRef*)obj) as WrapPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
+        (netFrameworkElement_get((NativeControlRef*)obj) as WrapPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
         return true;
     }
 
@@ -74,22 +74,22 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetWrapItemWidth(CWPFWrapPanel*self, Double value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WrapPanel).ItemWidth = value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WrapPanel).ItemWidth = value;
     }
 
     internal static void SetWrapItemHeight(CWPFWrapPanel*self, Double value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WrapPanel).ItemHeight = value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WrapPanel).ItemHeight = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateDockPanel(CWPFDockPanel*self, CWPFWndBase*wnd)
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFDockPanel* obj = (CWPFDockPanel*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new DockPanel());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new DockPanel());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
-        (GetControlObject((NativeControlRef*)obj) as DockPanel).LastChildFill = (*((Byte*)self + 56) != 0);
+        (netFrameworkElement_get((NativeControlRef*)obj) as DockPanel).LastChildFill = (*((Byte*)self + 56) != 0);
         return true;
     }
 
@@ -97,10 +97,10 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFUniformGrid* obj = (CWPFUniformGrid*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new UniformGrid());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new UniformGrid());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
-        UniformGrid ctrl = GetControlObject((NativeControlRef*)obj) as UniformGrid;
+        UniformGrid ctrl = netFrameworkElement_get((NativeControlRef*)obj) as UniformGrid;
         // Rows are read from offset 56 and columns from offset 60, both as Int32.
         Int32 num = *((Int32*)((SByte*)self + 56));
         // Zero is skipped so the UniformGrid keeps its default of 0, which lets it derive that
@@ -124,20 +124,20 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetUniformGridRows(CWPFUniformGrid*self, Int32 value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as UniformGrid).Rows = value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as UniformGrid).Rows = value;
     }
 
     internal static void SetUniformGridColumns(CWPFUniformGrid*self, Int32 value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as UniformGrid).Columns = value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as UniformGrid).Columns = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateGrid(CWPFGrid*self, CWPFWndBase*wnd)
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFGrid* grid = (CWPFGrid*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)grid, new Grid());
-        GetControl((NativeControlRef*)grid).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)grid, new Grid());
+        netFrameworkElement_get((NativeControlRef*)grid).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         // The row and column definition strings come from offsets 60 and 56. The trailing false is
         // passed on to InitGridDefinitions unchanged.
@@ -149,7 +149,7 @@ internal unsafe partial class Module1
     {
         // The argument order is source grid first, then this grid, so this grid takes its columns
         // from srcgrid.
-        CGHelper.BindColumnDefinitions(GetControlObject((NativeControlRef*)((SByte*)srcgrid + 28)) as Grid, (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Grid));
+        CGHelper.BindColumnDefinitions(netFrameworkElement_get((NativeControlRef*)((SByte*)srcgrid + 28)) as Grid, (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Grid));
     }
 
     /// <summary>
@@ -159,7 +159,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetGridRowDefinition(CWPFGrid*self, Int32 index, NativeAtl.NativeString* value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Grid).RowDefinitions[index].Height = (GridLength)ConvertFromNativeString(value, new GridLengthConverter());
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Grid).RowDefinitions[index].Height = (GridLength)ConvertFromNativeString(value, new GridLengthConverter());
     }
 
     /// <summary>
@@ -168,15 +168,15 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetGridColumnDefinition(CWPFGrid*self, Int32 index, NativeAtl.NativeString* value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Grid).ColumnDefinitions[index].Width = (GridLength)ConvertFromNativeString(value, new GridLengthConverter());
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Grid).ColumnDefinitions[index].Width = (GridLength)ConvertFromNativeString(value, new GridLengthConverter());
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateCanvas(CWPFCanvas*self, CWPFWndBase*wnd)
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFCanvas* obj = (CWPFCanvas*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new Canvas());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new Canvas());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -187,14 +187,14 @@ internal unsafe partial class Module1
         // this canvas's owning window at offset 36.
         if (PrepareChildElement(el, (CWPFWndBase*)*(Int32*)((SByte*)self + 36)))
         {
-            UIElement uIElement = GetControlObject((NativeControlRef*)((SByte*)el + 28));
+            UIElement uIElement = netFrameworkElement_get((NativeControlRef*)((SByte*)el + 28));
             // Setting all four edges to 0 anchors the child to every side of the InkCanvas.
             // Without this, the child would keep whatever attached positions it already had.
             InkCanvas.SetTop(uIElement, 0.0);
             InkCanvas.SetLeft(uIElement, 0.0);
             InkCanvas.SetBottom(uIElement, 0.0);
             InkCanvas.SetRight(uIElement, 0.0);
-            (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Children.Add(uIElement);
+            (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Children.Add(uIElement);
         }
     }
 
@@ -202,35 +202,35 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFInkCanvas* obj = (CWPFInkCanvas*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new InkCanvas());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new InkCanvas());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
 
     internal static void ClearInkStrokes(CWPFInkCanvas*self)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Strokes.Clear();
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Strokes.Clear();
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean IsInkCanvasEmpty(CWPFInkCanvas*self)
     {
         // This only counts strokes. Child elements added to the canvas do not make it non-empty.
-        return (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Strokes.Count == 0;
+        return (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).Strokes.Count == 0;
     }
 
     internal static Double GetInkDefaultWidth(CWPFInkCanvas*self)
     {
         // Only the width is returned. SetInkDefaultSize always sets width and height to the same
         // value, so either one reflects the size.
-        return (Double)(GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.Width;
+        return (Double)(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.Width;
     }
 
     internal static void SetInkDefaultSize(CWPFInkCanvas*self, Double value)
     {
         // DrawingAttributes is a reference object, so changing it in place updates the canvas's
         // defaults without reassigning the property.
-        DrawingAttributes defaultDrawingAttributes = (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes;
+        DrawingAttributes defaultDrawingAttributes = (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes;
         defaultDrawingAttributes.Width = value;
         defaultDrawingAttributes.Height = value;
     }
@@ -241,7 +241,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetInkEditingMode(CWPFInkCanvas*self, CGInkCanvasEditingMode.InkEditingModeValue value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).EditingMode = (InkCanvasEditingMode)value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).EditingMode = (InkCanvasEditingMode)value;
     }
 
     /// <summary>
@@ -250,14 +250,14 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SetInkStylusTip(CWPFInkCanvas*self, CGInkCanvasStylusTip.InkStylusTipValue value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.StylusTip = (StylusTip)value;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.StylusTip = (StylusTip)value;
     }
 
     internal static void SetInkColor(CWPFInkCanvas*self, UInt32 value)
     {
         // The second argument is passed as true to the COLORREF conversion.
         Color color = COLORREF2Color(value, true);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.Color = color;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.Color = color;
     }
 
     internal static void AttachStrokeCollectedHandler(CWPFInkCanvas*self, NativeHwndEvent* @event)
@@ -266,13 +266,13 @@ internal unsafe partial class Module1
         // handler. Only routed events, like StrokeErased below, pass both, which suggests the
         // registration needs them to detach the handler.
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new NativeHwndEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new NativeHwndEventBinding(@event).OnEvent;
     }
 
     internal static void AttachStrokeCollectedHandler(CWPFInkCanvas*self, NativeInkCanvasEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new InkCanvasEventBinding(self, @event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new InkCanvasEventBinding(self, @event).OnEvent;
     }
 
     internal static void AttachStrokeCollectedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeHwndEvent* @event)
@@ -290,14 +290,14 @@ internal unsafe partial class Module1
         // and attached. Removing a routed handler requires that exact instance.
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, InkCanvas.StrokeErasedEvent, handler);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
     }
 
     internal static void AttachStrokeErasedHandler(CWPFInkCanvas*self, NativeInkStrokeEvent* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new InkCanvasStrokeEventBinding(self, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, InkCanvas.StrokeErasedEvent, handler);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
     }
 
     internal static void AttachStrokeErasedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeRoutedEventSource* @event)
@@ -312,23 +312,23 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFVideoCaptureElement* obj = (CWPFVideoCaptureElement*)((SByte*)self + 28);
         // The capture element is only constructed here. No device is chosen at creation.
-        SetControlObject((NativeControlRef*)obj, new WPFMediaKit.DirectShow.Controls.VideoCaptureElement());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new WPFMediaKit.DirectShow.Controls.VideoCaptureElement());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
 
     internal static void ShowVideoCapturePropertyPage(CWPFVideoCaptureElement*self)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WPFMediaKit.DirectShow.Controls.VideoCaptureElement).ShowPropertyPage();
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WPFMediaKit.DirectShow.Controls.VideoCaptureElement).ShowPropertyPage();
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateWebBrowser(CWPFWebBrowser*self, CWPFWndBase*wnd)
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFWebBrowser* obj = (CWPFWebBrowser*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new WebBrowser());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new WebBrowser());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -339,10 +339,10 @@ internal unsafe partial class Module1
         // Otherwise the frame is passed with null post data and headers.
         if (fjs((NativeAtl.NativeString2*)targetFrameName))
         {
-            (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))));
+            (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))));
             return;
         }
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))), GetCachedString(new string(fji((NativeAtl.NativeString2*)targetFrameName))), null, null);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))), GetCachedString(new string(fji((NativeAtl.NativeString2*)targetFrameName))), null, null);
     }
 
     internal static SHDocVw.IWebBrowser2 GetActiveXWebBrowser(WebBrowser w)
@@ -355,7 +355,7 @@ internal unsafe partial class Module1
 
     internal static void NavigateWebBrowserSilently(CWPFWebBrowser*self, NativeAtl.NativeString* url, NativeAtl.NativeString* targetFrameName)
     {
-        SHDocVw.IWebBrowser2 browser = GetActiveXWebBrowser(GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser);
+        SHDocVw.IWebBrowser2 browser = GetActiveXWebBrowser(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser);
         // Silent mode on the ActiveX browser suppresses its dialog boxes during this navigation
         // and afterwards.
         browser.Silent = true;
@@ -376,19 +376,19 @@ internal unsafe partial class Module1
 
     internal static void LoadWebBrowserHtml(CWPFWebBrowser*self, NativeAtl.NativeString* html)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).NavigateToString(GetCachedString(new string(fji((NativeAtl.NativeString2*)html))));
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).NavigateToString(GetCachedString(new string(fji((NativeAtl.NativeString2*)html))));
     }
 
     internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeInkEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new NativeInkEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new NativeInkEventBinding(@event).OnEvent;
     }
 
     internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeLoadCompletedDialogEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new WebBrowserEventBinding(self, @event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new WebBrowserEventBinding(self, @event).OnEvent;
     }
 
     internal static void AttachLoadCompletedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeInkEvent* @event)
@@ -400,13 +400,13 @@ internal unsafe partial class Module1
     internal static void AttachNavigatingHandler(CWPFWebBrowser*self, NativeNavigatingEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new NativeWebBrowserEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new NativeWebBrowserEventBinding(@event).OnEvent;
     }
 
     internal static void AttachNavigatingHandler(CWPFWebBrowser*self, NativeNavigatingDialogEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new WebBrowserNavigationEventBinding(self, @event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new WebBrowserNavigationEventBinding(self, @event).OnEvent;
     }
 
     internal static void AttachNavigatingHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeNavigatingEvent* @event)
@@ -419,8 +419,8 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFCefWebControl* obj = (CWPFCefWebControl*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new ChromiumWebBrowser());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new ChromiumWebBrowser());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -429,12 +429,12 @@ internal unsafe partial class Module1
     {
         // The HTML is served under a fixed dummy address so relative content and scripts run in a
         // page context. The wait flag is accepted but not used.
-        WebBrowserExtensions.LoadHtml((IWebBrowser)(GetControlObject((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser), GetCachedString(new string(fji((NativeAtl.NativeString2*)html))), "http://test/page");
+        WebBrowserExtensions.LoadHtml((IWebBrowser)(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser), GetCachedString(new string(fji((NativeAtl.NativeString2*)html))), "http://test/page");
     }
 
     internal static void EvaluateCefScript(CWPFCefWebControl*self, NativeAtl.NativeString* js)
     {
-        CGHelper.CefEvaluateScript(GetControlObject((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser, GetCachedString(new string(fji((NativeAtl.NativeString2*)js))));
+        CGHelper.CefEvaluateScript(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser, GetCachedString(new string(fji((NativeAtl.NativeString2*)js))));
     }
 
     /// <summary>
@@ -448,13 +448,13 @@ internal unsafe partial class Module1
     internal static void AttachJavascriptMessageHandler(CWPFCefWebControl*self, NativeJavascriptMessageEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new NativeNewWindowEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new NativeNewWindowEventBinding(@event).OnEvent;
     }
 
     internal static void AttachJavascriptMessageHandler(CWPFCefWebControl*self, NativeCefEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new CefWebControlEventBinding(self, @event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new CefWebControlEventBinding(self, @event).OnEvent;
     }
 
     internal static void AttachJavascriptMessageHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeJavascriptMessageEvent* @event)
@@ -467,27 +467,27 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFEmojiPicker* obj = (CWPFEmojiPicker*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new Picker());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new Picker());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
 
     internal static void SetEmojiSelection(CWPFEmojiPicker*self, NativeAtl.NativeString* value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Picker).Selection = UTF8ToS(value);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Selection = UTF8ToS(value);
     }
 
     internal static void AttachEmojiPickedHandler(CWPFEmojiPicker*self, NativeCefLoadEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new NativeCefEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new NativeCefEventBinding(@event).OnEvent;
     }
 
     internal static void AttachEmojiPickedHandler(CWPFEmojiPicker*self, NativeEmojiEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new EmojiPickerEventBinding(self, @event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new EmojiPickerEventBinding(self, @event).OnEvent;
     }
 
     internal static void AttachEmojiPickedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeCefLoadEvent* @event)
@@ -500,36 +500,36 @@ internal unsafe partial class Module1
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFEmojiTextBlock* obj = (CWPFEmojiTextBlock*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new Emoji.Wpf.TextBlock());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new Emoji.Wpf.TextBlock());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
 
     internal static void SetEmojiTextBlockText(CWPFEmojiTextBlock*self, NativeAtl.NativeString* value)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as Emoji.Wpf.TextBlock).Text = UTF8ToS(value);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Emoji.Wpf.TextBlock).Text = UTF8ToS(value);
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateFluidWrapPanel(CWPFFluidWrapPanel*self, CWPFWndBase*wnd)
     {
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFFluidWrapPanel* obj = (CWPFFluidWrapPanel*)((SByte*)self + 28);
-        SetControlObject((NativeControlRef*)obj, new FluidWrapPanel());
-        GetControl((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_set((NativeControlRef*)obj, new FluidWrapPanel());
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
 
     internal static void RemoveFluidItem(CWPFFluidWrapPanel*self, CWPFFrameworkElement*el)
     {
-        (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as FluidWrapPanel).FluidItems.Remove((UIElement)GetControlObject((NativeControlRef*)((SByte*)el + 28)));
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as FluidWrapPanel).FluidItems.Remove((UIElement)netFrameworkElement_get((NativeControlRef*)((SByte*)el + 28)));
         RemovePanelChild((CWPFPanel*)self, el);
     }
 
     internal static void ClearFluidItems(CWPFFluidWrapPanel*self)
     {
-        FluidWrapPanel fluidWrapPanel = (GetControlObject((NativeControlRef*)((SByte*)self + 28)) as FluidWrapPanel);
+        FluidWrapPanel fluidWrapPanel = (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as FluidWrapPanel);
         // Both the panel and its item collection are checked for null here, unlike
         // RemoveFluidItem, so clearing works before any item exists. The general child clear
         // always runs afterwards.

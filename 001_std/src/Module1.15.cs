@@ -34,7 +34,7 @@ unsafe internal partial class Module1
     /// </summary>
     private const uint DialogObjectSize = 264u;
     /// <summary>
-    /// Offset of the control handle slot inside a native framework element; cax resolves that slot
+    /// Offset of the control handle slot inside a native framework element; netFrameworkElement_get resolves that slot
     /// to the managed FrameworkElement.
     /// </summary>
     private const int FrameworkElementControlOffset = 28;
@@ -420,7 +420,7 @@ unsafe internal partial class Module1
         }
         else
         {
-            element = cax((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
+            element = netFrameworkElement_get((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
         }
         return dialogRef.NoChanges(element);
     }
@@ -440,13 +440,13 @@ unsafe internal partial class Module1
         if (@add)
         {
             HashSet<object> changed = ((CWPFDialogRef)GetWndRefTarget((ComponentRootHost*)((byte*)dialog + DialogRefOffset))).m_Changed;
-            FrameworkElement element = cax((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
+            FrameworkElement element = netFrameworkElement_get((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
             changed.Add(element);
         }
         else
         {
             HashSet<object> changed = ((CWPFDialogRef)GetWndRefTarget((ComponentRootHost*)((byte*)dialog + DialogRefOffset))).m_Changed;
-            FrameworkElement element = cax((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
+            FrameworkElement element = netFrameworkElement_get((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
             changed.Remove(element);
         }
         eij(dialog);
@@ -455,7 +455,7 @@ unsafe internal partial class Module1
     internal static bool IsElementChanged(CWPFDialog* dialog, CWPFFrameworkElement* el)
     {
         HashSet<object> changed = ((CWPFDialogRef)GetWndRefTarget((ComponentRootHost*)((byte*)dialog + DialogRefOffset))).m_Changed;
-        FrameworkElement element = cax((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
         return changed.Contains(element);
     }
 

@@ -350,7 +350,7 @@ internal partial class Module1
             {
                 // The managed control for a native wrapper is reached through the reference at
                 // offset 28.
-                var c = cax((NativeControlRef*)((byte*)menu + 28)) as ContextMenu;
+                var c = netFrameworkElement_get((NativeControlRef*)((byte*)menu + 28)) as ContextMenu;
                 var coll = c.Items;
                 if (coll != null)
                     return coll.IndexOf(mi);
@@ -575,7 +575,7 @@ internal partial class Module1
     internal unsafe static void GetStylusGesturePosition(CWPFStylusSystemGestureEvent* el, CWPFFrameworkElement* relativTo, std.DoublePair* point)
     {
         var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as StylusSystemGestureEventArgs;
-        var e = cax((NativeControlRef*)((byte*)relativTo + 28));
+        var e = netFrameworkElement_get((NativeControlRef*)((byte*)relativTo + 28));
         var p = args.GetPosition(e);
         *(double*)point = p.X;
         *(double*)((byte*)point + 8) = p.Y;
@@ -668,7 +668,7 @@ internal partial class Module1
         {
             var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as ManipulationStartingEventArgs;
             // Touch deltas are then reported relative to this element.
-            var ele = cax((NativeControlRef*)((byte*)value + 28));
+            var ele = netFrameworkElement_get((NativeControlRef*)((byte*)value + 28));
             args.ManipulationContainer = ele;
         }
     }
@@ -860,7 +860,7 @@ internal partial class Module1
     {
         {
             var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as DragEventArgs;
-            var el20 = cax((NativeControlRef*)((byte*)el2 + 28));
+            var el20 = netFrameworkElement_get((NativeControlRef*)((byte*)el2 + 28));
             var p = args.GetPosition(el20);
             *(double*)value = p.X;
             *(double*)((byte*)value + 8) = p.Y;

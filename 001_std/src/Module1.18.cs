@@ -572,9 +572,9 @@ internal partial class Module1
      {
           *(CWPFWndBase**)((byte*)handle + 36) = wnd;
           NativeControlRef* element = (NativeControlRef*)((byte*)handle + 28);
-          cay(element, new CGPlot());
+          netFrameworkElement_set(element, new CGPlot());
 
-          FrameworkElement framework = caw(element);
+          FrameworkElement framework = netFrameworkElement_get(element);
           // The control name is taken from the native string at offset 24 of the handle.
           string plotName = GetCachedString(new string(fji((NativeString2*)((byte*)handle + 24))));
           framework.Name = plotName;
@@ -616,7 +616,7 @@ internal partial class Module1
           // If no plot control exists, the series is built but never added.
           if (EnsurePlotModel(handle, false))
           {
-               CGPlot? plot = cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
+               CGPlot? plot = netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
                ApplyCachedFontSettings(plot, pieSeries);
                pieSeries.InsideLabelPosition = 0.8;
                if (labeloutside)
@@ -637,14 +637,14 @@ internal partial class Module1
 
      internal static unsafe void RefreshPlot(PlotControlHandle* handle)
      {
-          CGPlot? plot = cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
+          CGPlot? plot = netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
           // Passing true makes the plot update its data as well as redraw.
           plot.InvalidatePlot(true);
      }
 
      internal static unsafe void ClearPlotAxes(PlotControlHandle* handle)
      {
-          CGPlot? plot = cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
+          CGPlot? plot = netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
           if (plot.Model is not null)
           {
                plot.Model.Axes.Clear();
@@ -653,7 +653,7 @@ internal partial class Module1
 
      internal static unsafe void ClearPlotSeries(PlotControlHandle* handle)
      {
-          CGPlot? plot = cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
+          CGPlot? plot = netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
           if (plot.Model is not null)
           {
                plot.Model.Series.Clear();
@@ -670,7 +670,7 @@ internal partial class Module1
      {
           if (EnsurePlotModel(handle, false))
           {
-               var plotModel = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
+               var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
                plotModel.Title = GetCachedString(new string(fji((NativeString2*)value)));
           }
      }
@@ -679,7 +679,7 @@ internal partial class Module1
      {
           if (EnsurePlotModel(handle, false))
           {
-               var plotModel = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
+               var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
                plotModel.Subtitle = GetCachedString(new string(fji((NativeString2*)value)));
           }
      }
@@ -687,7 +687,7 @@ internal partial class Module1
      internal static unsafe bool GetLegendVisible(PlotControlHandle* handle)
      {
           // This does not create a model, so it must only be called after one exists.
-          var plotModel = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
+          var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
           var showlegend = plotModel.IsLegendVisible;
           return showlegend;
      }
@@ -696,7 +696,7 @@ internal partial class Module1
      {
           if (EnsurePlotModel(handle, false))
           {
-               var plotModel = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
+               var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
                plotModel.IsLegendVisible = value;
           }
      }
@@ -705,7 +705,7 @@ internal partial class Module1
      {
           if (EnsurePlotModel(handle, false))
           {
-               var legends = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Legends;
+               var legends = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Legends;
                foreach (var legend in legends)
                {
                     legend.LegendPosition = (LegendPosition)value;
@@ -717,25 +717,25 @@ internal partial class Module1
      {
           // The axis index must already exist in Model.Axes. Unlike the title setters, this method
           // does not create a model.
-          var axis = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
+          var axis = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
           axis.Title = GetCachedString(new string(fji((NativeString2*)value)));
      }
 
      internal static unsafe void SetAxisMinimum(PlotControlHandle* handle, int index, double value)
      {
-          var axis = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
+          var axis = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
           axis.Minimum = value;
      }
 
      internal static unsafe void SetAxisMaximum(PlotControlHandle* handle, int index, double value)
      {
-          var axis = (cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
+          var axis = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
           axis.Maximum = value;
      }
 
      internal static unsafe bool EnsurePlotModel(PlotControlHandle* handle, bool polar)
      {
-          CGPlot? plot = cax((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
+          CGPlot? plot = netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot;
           if (plot is null)
           {
                return false;

@@ -38,7 +38,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 	}
 
@@ -53,7 +53,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 	}
 
@@ -74,7 +74,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 	}
 
@@ -85,7 +85,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 	}
 
@@ -106,7 +106,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 	}
 
@@ -117,7 +117,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 	}
 
@@ -138,7 +138,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 	}
 
@@ -149,7 +149,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 	}
 
@@ -170,7 +170,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 	}
 
@@ -181,7 +181,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 	}
 
@@ -202,7 +202,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 	}
 
@@ -213,7 +213,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 	}
 
@@ -234,7 +234,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 	}
 
@@ -245,7 +245,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 	}
 
@@ -269,7 +269,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			// The handler is built after the control lookup, so a failed cast throws at the +=
 			// line and no handler is attached to anything.
 			allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
@@ -282,7 +282,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			allebex.CGDataValidationEventHandler eventHandler = new DataGridSelectionEventBinding(grid, @event).OnEvent;
 
 			control.CGDataValidation += eventHandler;
@@ -308,7 +308,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
@@ -319,7 +319,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new DataGridEditEventBinding(grid, @event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
@@ -346,7 +346,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
@@ -357,7 +357,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new DataGridGroupEventBinding(grid, @event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
@@ -383,7 +383,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			if (control.ItemsSource is Xceed.Wpf.DataGrid.DataGridCollectionView dataGridCollectionView)
 			{
 				// The int at offset 56 of the grid is captured by value when the filter object is
@@ -404,7 +404,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventWrapper;
@@ -415,7 +415,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventHandler = new DataGridRowEventBinding(grid, @event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventHandler;
@@ -443,7 +443,7 @@ partial class Module1
 
 			Module1.ekn((CWPFEventHandler*)grid, @event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 	}
 
@@ -458,10 +458,10 @@ partial class Module1
 		*(CWPFWndBase**)((byte*)colorPicker + 36) = wnd;
 		// The wrapper field is stored before the managed control is created, and the control is
 		// stored at offset 28, the slot every other color picker method reads.
-		Module1.cay((NativeControlRef*)((byte*)colorPicker + 28), new allebex.CGLXceedColorPicker());
+		Module1.netFrameworkElement_set((NativeControlRef*)((byte*)colorPicker + 28), new allebex.CGLXceedColorPicker());
 		// The control's Name comes from the native string at offset 24, so a FindNodeByName lookup
 		// will match it.
-		Module1.caw((NativeControlRef*)((byte*)colorPicker + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)colorPicker + 24))));
+		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)colorPicker + 24))));
 		*(sbyte*)((byte*)colorPicker + 40) = 1;
 		return true;
 	}
@@ -474,9 +474,9 @@ partial class Module1
 	internal unsafe static void SetColorPickerLabel (CWPFCGLXceedColorPicker* colorPicker, NativeAtl.NativeString* value)
 	{
 		if (Module1.fjs((NativeAtl.NativeString2*)value))
-			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = null;
+			(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = null;
 		else
-			(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)value)));
+			(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)value)));
 	}
 
 
@@ -485,7 +485,7 @@ partial class Module1
 		uint num = uint.MaxValue;
 		// SelectedColor is nullable; when no colour is selected the method returns uint.MaxValue,
 		// the same sentinel SetSelectedColorRef reads as "no colour".
-		if ((Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor is Color color)
+		if ((Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor is Color color)
 		{
 			// The conversion here passes true and the reverse conversion in SetSelectedColorRef
 			// passes false, so a value read back may not match the value that was set bit for bit.
@@ -504,7 +504,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void SetSelectedColorRef (CWPFCGLXceedColorPicker* colorPicker, uint value)
 	{
-		(Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor = ((value != uint.MaxValue) ? new Color?(Module1.COLORREF2Color(value, false)) : ((Color?)null));
+		(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).SelectedColor = ((value != uint.MaxValue) ? new Color?(Module1.COLORREF2Color(value, false)) : ((Color?)null));
 	}
 
 
@@ -516,7 +516,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
 
 			control.SelectedColorChanged += eventWrapper;
@@ -527,7 +527,7 @@ partial class Module1
 	{
 			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
 
-			var control = Module1.cax((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
+			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventHandler = new ColorPickerEventBinding(colorPicker, @event).OnEvent;
 
 			control.SelectedColorChanged += eventHandler;
@@ -555,8 +555,8 @@ partial class Module1
 		*(CWPFWndBase**)((byte*)comboBox + 36) = wnd;
 		// The control comes from the helper's Create method, not from a constructor, so BindMatrix
 		// later works on a control set up by that helper.
-		Module1.cay((NativeControlRef*)((byte*)comboBox + 28), allebex.CGLXceedMCComboBoxHelper.Create());
-		Module1.caw((NativeControlRef*)((byte*)comboBox + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)comboBox + 24))));
+		Module1.netFrameworkElement_set((NativeControlRef*)((byte*)comboBox + 28), allebex.CGLXceedMCComboBoxHelper.Create());
+		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)comboBox + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)comboBox + 24))));
 		*(sbyte*)((byte*)comboBox + 40) = 1;
 		return true;
 	}
@@ -569,7 +569,7 @@ partial class Module1
 	{
 		// The rows are bound before the matrix pointer is saved, so offset 56 still holds the
 		// previous matrix while the helper runs.
-		allebex.CGLXceedMCComboBoxHelper.BindMatrix(Module1.cax((NativeControlRef*)((byte*)comboBox + 28)), (matrix != null) ? Module1.GetRowsEnumerable(matrix) : null);
+		allebex.CGLXceedMCComboBoxHelper.BindMatrix(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)comboBox + 28)), (matrix != null) ? Module1.GetRowsEnumerable(matrix) : null);
 		*(CWPFMatrixBase**)((byte*)comboBox + 56) = matrix;
 	}
 

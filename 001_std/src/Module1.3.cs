@@ -523,9 +523,9 @@ internal partial class Module1
 	{
 		*(int*)((long)textBlock + 36L) = (int)(nint)wnd;
 		WpfTextBlock* controlRef = (WpfTextBlock*)((long)textBlock + 28L);
-		// The control must be stored before caw reads it back to set the name.
-		cay((NativeControlRef*)controlRef, new CGTextBlock());
-		System.Windows.FrameworkElement frameworkElement = caw((NativeControlRef*)controlRef);
+		// The control must be stored before netFrameworkElement_get reads it back to set the name.
+		netFrameworkElement_set((NativeControlRef*)controlRef, new CGTextBlock());
+		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
 		string name = GetCachedString(new string(fji((NativeString2*)((long)textBlock + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBlock + 40L) = 1;
@@ -535,39 +535,39 @@ internal partial class Module1
 	internal unsafe static void SetTextBlockContent(WpfTextBlock* textBlock, NativeString* value)
 	{
 		string text = GetCachedString(new string(fji((NativeString2*)value)));
-		CGHelper.SetTextBlockText(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock, text);
+		CGHelper.SetTextBlockText(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock, text);
 	}
 
 	internal unsafe static CgTextWrapping GetTextBlockWrapping(WpfTextBlock* textBlock)
 	{
-		return (CgTextWrapping)(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextWrapping;
+		return (CgTextWrapping)(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextWrapping;
 	}
 
 	internal unsafe static void SetTextBlockWrapping(WpfTextBlock* textBlock, CgTextWrapping value)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextWrapping = (System.Windows.TextWrapping)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextWrapping = (System.Windows.TextWrapping)value;
 	}
 
 	internal unsafe static void SetTextBlockAlignment(WpfTextBlock* textBlock, AlignmentMode value)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextAlignment = (System.Windows.TextAlignment)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).TextAlignment = (System.Windows.TextAlignment)value;
 	}
 
 	internal unsafe static void SetTextBlockFontStyle(WpfTextBlock* textBlock, FontStyleKind value)
 	{
 		System.Windows.FontStyle fontStyle = GetFontStyle((CGFontStyle.FontStyleKind)value);
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).FontStyle = fontStyle;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).FontStyle = fontStyle;
 	}
 
 	internal unsafe static void SetTextBlockFontWeight(WpfTextBlock* textBlock, int value)
 	{
 		System.Windows.FontWeight fontWeight = System.Windows.FontWeight.FromOpenTypeWeight(value);
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).FontWeight = fontWeight;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).FontWeight = fontWeight;
 	}
 
 	internal unsafe static void SetTextBlockMonospace(WpfTextBlock* textBlock, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		CGTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
+		CGTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
 		// Switches between two font families found through resource lookup. The control's resource
 		// scope must supply both keys.
 		control.FontFamily = (System.Windows.Media.FontFamily)((System.Windows.FrameworkElement)control).TryFindResource((object)(value ? "CGFontFamilyMonospace" : "CGFontFamily"));
@@ -575,26 +575,26 @@ internal partial class Module1
 
 	internal unsafe static void SetTextBlockFontSize(WpfTextBlock* textBlock, FontSizeMode value)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).CGFontSize = (CGFontSize)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).CGFontSize = (CGFontSize)value;
 	}
 
 	internal unsafe static void SetTextBlockForeground(WpfTextBlock* textBlock, ColorKind value)
 	{
-		CGTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
+		CGTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
 		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		control.Foreground = brush;
 	}
 
 	internal unsafe static void SetTextBlockBackground(WpfTextBlock* textBlock, ColorKind value)
 	{
-		CGTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
+		CGTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
 		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		control.Background = brush;
 	}
 
 	internal unsafe static void ClearTextBlockText(WpfTextBlock* textBlock)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).Text = "";
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock).Text = "";
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -602,12 +602,12 @@ internal partial class Module1
 	{
 		*(int*)((long)textBlock + 36L) = (int)(nint)wnd;
 		CWPFCGLTextBlock* controlRef = (CWPFCGLTextBlock*)((long)textBlock + 28L);
-		cay((NativeControlRef*)controlRef, new CGLTextBlock());
-		System.Windows.FrameworkElement frameworkElement = caw((NativeControlRef*)controlRef);
+		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLTextBlock());
+		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
 		string name = GetCachedString(new string(fji((NativeString2*)((long)textBlock + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBlock + 40L) = 1;
-		CGLTextBlock control = (CGLTextBlock)cax((NativeControlRef*)controlRef);
+		CGLTextBlock control = (CGLTextBlock)netFrameworkElement_get((NativeControlRef*)controlRef);
 		CWPFCGLTextBlock* textField = (CWPFCGLTextBlock*)((long)textBlock + 44L);
 		// An empty text or label string leaves the control's default value in place.
 		if (!fjs((NativeString2*)textField))
@@ -630,36 +630,36 @@ internal partial class Module1
 		// string.
 		if (fjs((NativeString2*)value))
 		{
-			(cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = null;
+			(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = null;
 			return;
 		}
 		string text = GetCachedString(new string(fji((NativeString2*)value)));
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = text;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = text;
 	}
 
 	internal unsafe static void SetLabeledTextBlockContent(CWPFCGLTextBlock* textBlock, NativeString* value)
 	{
 		string text = GetCachedString(new string(fji((NativeString2*)value)));
-		CGHelper.SetTextBlockText(cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock, text);
+		CGHelper.SetTextBlockText(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock, text);
 	}
 
 	internal unsafe static void SetLabeledTextBlockForeground(CWPFCGLTextBlock* textBlock, ColorKind value)
 	{
-		CGLTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
+		CGLTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
 		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		((System.Windows.Controls.Control)control).Foreground = brush;
 	}
 
 	internal unsafe static void SetLabeledTextBlockBackground(CWPFCGLTextBlock* textBlock, ColorKind value)
 	{
-		CGLTextBlock control = (cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
+		CGLTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock);
 		System.Windows.Media.Brush brush = CGHelper.GetCGColor((allebex.CGColor)value);
 		((System.Windows.Controls.Control)control).Background = brush;
 	}
 
 	internal unsafe static void ClearLabeledTextBlockText(CWPFCGLTextBlock* textBlock)
 	{
-		(cax((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).Text = "";
+		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).Text = "";
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -667,8 +667,8 @@ internal partial class Module1
 	{
 		*(int*)((long)label + 36L) = (int)(nint)wnd;
 		WpfLabel* controlRef = (WpfLabel*)((long)label + 28L);
-		cay((NativeControlRef*)controlRef, new CGLabel());
-		System.Windows.FrameworkElement frameworkElement = caw((NativeControlRef*)controlRef);
+		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLabel());
+		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
 		string name = GetCachedString(new string(fji((NativeString2*)((long)label + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)label + 40L) = 1;
@@ -677,7 +677,7 @@ internal partial class Module1
 		if (!fjs((NativeString2*)contentField))
 		{
 			string content = GetCachedString(new string(fji((NativeString2*)contentField)));
-			((ContentControl)cax((NativeControlRef*)controlRef)).Content = content;
+			((ContentControl)netFrameworkElement_get((NativeControlRef*)controlRef)).Content = content;
 		}
 		return true;
 	}
@@ -688,8 +688,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void SetLabelTarget(WpfLabel* label, CWPFFrameworkElement* value)
 	{
-		System.Windows.FrameworkElement frameworkElement = cax((NativeControlRef*)((long)value + 28L));
-		(cax((NativeControlRef*)((long)label + 28L)) as CGLabel).Target = frameworkElement;
+		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((long)value + 28L));
+		(netFrameworkElement_get((NativeControlRef*)((long)label + 28L)) as CGLabel).Target = frameworkElement;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -697,8 +697,8 @@ internal partial class Module1
 	{
 		*(int*)((long)textBox + 36L) = (int)(nint)wnd;
 		WpfLabeledTextBox* controlRef = (WpfLabeledTextBox*)((long)textBox + 28L);
-		cay((NativeControlRef*)controlRef, new CGLTextBox());
-		System.Windows.FrameworkElement frameworkElement = caw((NativeControlRef*)controlRef);
+		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLTextBox());
+		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
 		string name = GetCachedString(new string(fji((NativeString2*)((long)textBox + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBox + 40L) = 1;
@@ -707,7 +707,7 @@ internal partial class Module1
 		WpfLabeledTextBox* labelField = (WpfLabeledTextBox*)((long)textBox + 44L);
 		if (!fjs((NativeString2*)labelField))
 		{
-			CGLTextBox control = (cax((NativeControlRef*)controlRef) as CGLTextBox);
+			CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)controlRef) as CGLTextBox);
 			string label = GetCachedString(new string(fji((NativeString2*)labelField)));
 			control.LabelText = label;
 		}
@@ -719,37 +719,37 @@ internal partial class Module1
 		// An empty native string sets LabelText to null, which removes the label.
 		if (fjs((NativeString2*)value))
 		{
-			(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = null;
+			(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = null;
 			return;
 		}
 		string text = GetCachedString(new string(fji((NativeString2*)value)));
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = text;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = text;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsTextBoxMandatory(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsMandatory;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsMandatory;
 	}
 
 	internal unsafe static void SetTextBoxMandatory(WpfLabeledTextBox* textBox, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsMandatory = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsMandatory = value;
 	}
 
 	internal unsafe static TextClassKind GetTextBoxTextClass(WpfLabeledTextBox* textBox)
 	{
-		return (TextClassKind)(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass;
+		return (TextClassKind)(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass;
 	}
 
 	internal unsafe static void SetTextBoxTextClass(WpfLabeledTextBox* textBox, TextClassKind value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass = (allebex.CGTextClass)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextClass = (allebex.CGTextClass)value;
 	}
 
 	internal unsafe static void SetTextBoxData(WpfLabeledTextBox* textBox, NativeString* value)
 	{
-		CGLTextBox control = (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
+		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
 		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
 		control.Data = cachedString;
 	}
@@ -757,116 +757,116 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsTextBoxReadOnly(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsReadOnly;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsReadOnly;
 	}
 
 	internal unsafe static void SetTextBoxReadOnly(WpfLabeledTextBox* textBox, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsReadOnly = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).IsReadOnly = value;
 	}
 
 	internal unsafe static CgTextWrapping GetTextBoxWrapping(WpfLabeledTextBox* textBox)
 	{
-		return (CgTextWrapping)(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextWrapping;
+		return (CgTextWrapping)(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextWrapping;
 	}
 
 	internal unsafe static void SetTextBoxWrapping(WpfLabeledTextBox* textBox, CgTextWrapping value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextWrapping = (System.Windows.TextWrapping)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).TextWrapping = (System.Windows.TextWrapping)value;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool AcceptsTextBoxReturn(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).AcceptsReturn;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).AcceptsReturn;
 	}
 
 	internal unsafe static void SetTextBoxAcceptsReturn(WpfLabeledTextBox* textBox, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).AcceptsReturn = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).AcceptsReturn = value;
 	}
 
 	internal unsafe static void SetTextBoxHorizontalScrollBar(WpfLabeledTextBox* textBox, CgScrollBarVisibility value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
 	}
 
 	internal unsafe static void SetTextBoxVerticalScrollBar(WpfLabeledTextBox* textBox, CgScrollBarVisibility value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
 	}
 
 	internal unsafe static int GetTextBoxMaxLength(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLength;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLength;
 	}
 
 	internal unsafe static void SetTextBoxMaxLength(WpfLabeledTextBox* textBox, int value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLength = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLength = value;
 	}
 
 	internal unsafe static void SetTextBoxWatermark(WpfLabeledTextBox* textBox, NativeString* value)
 	{
-		CGLTextBox control = (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
+		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
 		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
 		control.Watermark = cachedString;
 	}
 
 	internal unsafe static int GetTextBoxLineCount(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LineCount;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LineCount;
 	}
 
 	internal unsafe static int GetTextBoxCaretIndex(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).CaretIndex;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).CaretIndex;
 	}
 
 	internal unsafe static void SetTextBoxCaretIndex(WpfLabeledTextBox* textBox, int value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).CaretIndex = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).CaretIndex = value;
 	}
 
 	internal unsafe static int GetTextBoxSelectionStart(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionStart;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionStart;
 	}
 
 	internal unsafe static void SetTextBoxSelectionStart(WpfLabeledTextBox* textBox, int value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionStart = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionStart = value;
 	}
 
 	internal unsafe static int GetTextBoxSelectionLength(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionLength;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionLength;
 	}
 
 	internal unsafe static void SetTextBoxSelectionLength(WpfLabeledTextBox* textBox, int value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionLength = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).SelectionLength = value;
 	}
 
 	internal unsafe static void SetTextBoxSelectedText(WpfLabeledTextBox* textBox, NativeString* value)
 	{
-		CGLTextBox control = (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
+		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
 		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
 		((TextBox)control).SelectedText = cachedString;
 	}
 
 	internal unsafe static int GetTextBoxMaxLineLength(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineLength;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineLength;
 	}
 
 	internal unsafe static void SetTextBoxMaxLineLength(WpfLabeledTextBox* textBox, int value)
 	{
-		(cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineLength = value;
+		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineLength = value;
 	}
 
 	internal unsafe static int GetTextBoxMaxLineCount(WpfLabeledTextBox* textBox)
 	{
-		return (cax((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineCount;
+		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineCount;
 	}
 }

@@ -17,7 +17,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetMaxLineCount(WpfLabeledTextBox* wrapper, int value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).MaxLineCount = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).MaxLineCount = value;
     }
 
     /// <summary>
@@ -26,18 +26,18 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetCanUndo(WpfLabeledTextBox* wrapper)
     {
-        return ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).CanUndo;
+        return ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).CanUndo;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetIsUndoEnabled(WpfLabeledTextBox* wrapper)
     {
-        return ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).IsUndoEnabled;
+        return ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).IsUndoEnabled;
     }
 
     internal static unsafe void SetIsUndoEnabled(WpfLabeledTextBox* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).IsUndoEnabled = value;
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).IsUndoEnabled = value;
     }
 
     /// <summary>
@@ -46,29 +46,29 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetDisplayDateStart(WpfLabeledTextBox* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateStart = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateStart = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe void SetDisplayDateEnd(WpfLabeledTextBox* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateEnd = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateEnd = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe void SelectAllDeferred(WpfLabeledTextBox* wrapper)
     {
         // Selection is deferred to Background priority so it runs after pending focus and layout
         // work; selecting immediately could be undone when the box receives focus.
-        Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, (Delegate)new Action<TextBox>(CGHelper.SelectAll), (object)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox));
+        Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, (Delegate)new Action<TextBox>(CGHelper.SelectAll), (object)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox));
     }
 
     internal static unsafe void ClearText(WpfLabeledTextBox* wrapper)
     {
-        ((TextBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).Clear();
+        ((TextBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).Clear();
     }
 
     internal static unsafe void AppendText2(WpfLabeledTextBox* wrapper, NativeString* text)
     {
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).AppendText(GetCachedString(new string(fji((NativeString2*)text))));
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).AppendText(GetCachedString(new string(fji((NativeString2*)text))));
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void GetCaretPosition(WpfLabeledTextBox* wrapper, int* lineIndex, int* columnIndex)
     {
-        CGLTextBox textBox = GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox;
+        CGLTextBox textBox = netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox;
         int caretIndex = ((TextBox)textBox).CaretIndex;
         *lineIndex = ((TextBox)textBox).GetLineIndexFromCharacterIndex(caretIndex);
         // GetLineIndexFromCharacterIndex returns -1 when layout is not yet available, so the line
@@ -94,7 +94,7 @@ internal partial class Module1
 
     internal static unsafe void UndoIfPossible(WpfLabeledTextBox* wrapper)
     {
-        CGLTextBox textBox = GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox;
+        CGLTextBox textBox = netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox;
         // Undo is skipped when nothing can be undone, so calling this on an unchanged box has no
         // effect.
         if (!((TextBoxBase)textBox).CanUndo)
@@ -104,7 +104,7 @@ internal partial class Module1
 
     internal static unsafe void ScrollToEnd2(WpfLabeledTextBox* wrapper)
     {
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).ScrollToEnd();
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).ScrollToEnd();
     }
 
     internal static unsafe void AttachTextChanged(WpfLabeledTextBox* wrapper, NativeChangeEvent* @event)
@@ -112,13 +112,13 @@ internal partial class Module1
         // The handler is registered with the wrapper before the WPF event is hooked, so the native
         // side tracks every binder it owns.
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachTextChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextBoxEventBinder(wrapper, @event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextBoxEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachTextChanged(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* @event)
@@ -133,13 +133,13 @@ internal partial class Module1
     internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachSelectionChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
@@ -155,13 +155,13 @@ internal partial class Module1
     internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachReturnHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
@@ -177,13 +177,13 @@ internal partial class Module1
     internal static unsafe void AttachPreviewKeyDown(WpfLabeledTextBox* wrapper, KeyEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new PreviewKeyDownEventBinder(@event).OnEvent);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new PreviewKeyDownEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachPreviewKeyDown(WpfLabeledTextBox* wrapper, KeyOwnerEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new TextBoxEventBinder3(wrapper, @event).OnEvent);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new TextBoxEventBinder3(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachPreviewKeyDown(NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
@@ -202,8 +202,8 @@ internal partial class Module1
         NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
         // The control must be stored at offset 28 before the name is set, because the name is
         // written through the element fetched back from that slot.
-        SetControl(ptr1, new CGLPasswordBox());
-        GetControlElement(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_set(ptr1, new CGLPasswordBox());
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // The label text for password boxes and date pickers sits at offset 44, while combo boxes
         // keep it at 60, so the offset cannot be shared between the initializers.
@@ -211,7 +211,7 @@ internal partial class Module1
         // The label is only set when the native string is non-empty, which leaves the control's
         // default label in place otherwise.
         if (!fjs(ptr2))
-            (GetControlPtr(ptr1) as CGLPasswordBox).LabelText = GetCachedString(new string(fji(ptr2)));
+            (netFrameworkElement_get(ptr1) as CGLPasswordBox).LabelText = GetCachedString(new string(fji(ptr2)));
         // Always returns true; the result carries no failure information.
         return true;
     }
@@ -221,30 +221,30 @@ internal partial class Module1
         // An empty native label clears the label to null instead of setting an empty string, so a
         // later empty value removes the label entirely.
         if (fjs((NativeString2*)value))
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = (string)null;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = (string)null;
         else
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetIsMandatory(WpfPasswordBoxProxy* wrapper)
     {
-        return (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).IsMandatory;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).IsMandatory;
     }
 
     internal static unsafe void SetIsMandatory(WpfPasswordBoxProxy* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).IsMandatory = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).IsMandatory = value;
     }
 
     internal static unsafe void SetPassword(WpfPasswordBoxProxy* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Password = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Password = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe void SetShowShowButton(WpfPasswordBoxProxy* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).ShowShowButton = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).ShowShowButton = value;
     }
 
     internal static unsafe void AttachPasswordChanged(WpfPasswordBoxProxy* wrapper, NativeRoutedEventSource* @event)
@@ -254,14 +254,14 @@ internal partial class Module1
         // later be removed through AddHandler's counterpart; CLR-event attachments below pass null
         // for both.
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, PasswordBox.PasswordChangedEvent, routedEventHandler);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox)).AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox)).AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
     }
 
     internal static unsafe void AttachPasswordChanged(WpfPasswordBoxProxy* wrapper, NativePasswordBoxEvent* @event)
     {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new PasswordBoxEventBinder(wrapper, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, PasswordBox.PasswordChangedEvent, routedEventHandler);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox)).AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox)).AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
     }
 
     internal static unsafe void AttachPasswordChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
@@ -273,7 +273,7 @@ internal partial class Module1
 
     internal static unsafe void ClearPassword(WpfPasswordBoxProxy* wrapper)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Clear();
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Clear();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -281,12 +281,12 @@ internal partial class Module1
     {
         *(int*)((byte*)wrapper + 36) = (int)wnd;
         NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
-        SetControl(ptr1, new CGLDatePicker());
-        GetControlElement(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_set(ptr1, new CGLDatePicker());
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 44);
         if (!fjs(ptr2))
-            (GetControlPtr(ptr1) as CGLDatePicker).LabelText = GetCachedString(new string(fji(ptr2)));
+            (netFrameworkElement_get(ptr1) as CGLDatePicker).LabelText = GetCachedString(new string(fji(ptr2)));
         return true;
     }
 
@@ -296,46 +296,46 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ClearDatePickerText(CWPFCGLDatePicker* wrapper)
     {
-        ((DatePicker)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).Text = string.Empty;
+        ((DatePicker)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).Text = string.Empty;
     }
 
     internal static unsafe void UndoDatePicker(CWPFCGLDatePicker* wrapper)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Undo();
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Undo();
     }
 
     internal static unsafe void SetDatePickerLabel(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
         if (fjs((NativeString2*)value))
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = (string)null;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = (string)null;
         else
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetDatePickerIsMandatory(CWPFCGLDatePicker* wrapper)
     {
-        return (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).IsMandatory;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).IsMandatory;
     }
 
     internal static unsafe void SetDatePickerIsMandatory(CWPFCGLDatePicker* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).IsMandatory = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).IsMandatory = value;
     }
 
     internal static unsafe void SetDatePickerData(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Data = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Data = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe void SetDatePickerDisplayStart(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateStart(GetCachedString(new string(fji((NativeString2*)value))));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateStart(GetCachedString(new string(fji((NativeString2*)value))));
     }
 
     internal static unsafe void SetDatePickerDisplayEnd(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateEnd(GetCachedString(new string(fji((NativeString2*)value))));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateEnd(GetCachedString(new string(fji((NativeString2*)value))));
     }
 
     /// <summary>
@@ -345,13 +345,13 @@ internal partial class Module1
     internal static unsafe void AttachSelectedDateChanged(CWPFCGLDatePicker* wrapper, DateChangedEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((DatePicker)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new NativeIyDatePickerBinder(@event).OnEvent);
+        ((DatePicker)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new NativeIyDatePickerBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachSelectedDateChanged(CWPFCGLDatePicker* wrapper, DateChangedOwnerEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((DatePicker)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new DatePickerEventBinder(wrapper, @event).OnEvent);
+        ((DatePicker)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new DatePickerEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachSelectedDateChanged(NativeString* name, CWPFDialog* dialog, DateChangedEventPtr* @event)
@@ -365,14 +365,14 @@ internal partial class Module1
     {
         *(int*)((byte*)wrapper + 36) = (int)wnd;
         NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
-        SetControl(ptr1, new CGLComboBox());
-        GetControlElement(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_set(ptr1, new CGLComboBox());
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // Combo box handles keep their label at offset 60 because offset 56 holds the bound matrix
         // pointer written by BindItemsSource.
         NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 60);
         if (!fjs(ptr2))
-            (GetControlPtr(ptr1) as CGLComboBox).LabelText = GetCachedString(new string(fji(ptr2)));
+            (netFrameworkElement_get(ptr1) as CGLComboBox).LabelText = GetCachedString(new string(fji(ptr2)));
         return true;
     }
 
@@ -381,10 +381,10 @@ internal partial class Module1
         // A null matrix removes the ItemsSource binding. The null is still stored at offset 56
         // below, so the handle always records the current source.
         if (matrix == null)
-            BindingOperations.ClearBinding((DependencyObject)GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)), ItemsControl.ItemsSourceProperty);
+            BindingOperations.ClearBinding((DependencyObject)netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)), ItemsControl.ItemsSourceProperty);
         else
         {
-            GetControlElement((NativeControlRef*)((byte*)wrapper + 28)).SetBinding(ItemsControl.ItemsSourceProperty, (BindingBase)new Binding()
+            netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)).SetBinding(ItemsControl.ItemsSourceProperty, (BindingBase)new Binding()
             {
                 // The binding's source is the matrix's row collection, so the list follows changes
                 // in that collection instead of taking a snapshot.
@@ -393,7 +393,7 @@ internal partial class Module1
             // A negative column keeps the existing DisplayMemberPath. Otherwise the column number
             // becomes the path; for example, column 2 gives the path "2".
             if (col >= 0)
-                ((ItemsControl)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DisplayMemberPath = Convert.ToString(col);
+                ((ItemsControl)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DisplayMemberPath = Convert.ToString(col);
         }
         *(int*)((byte*)wrapper + 56) = (int)matrix;
     }
@@ -402,7 +402,7 @@ internal partial class Module1
     {
         // Passing typeof(ComboBoxItem) applies the colour binding to the item containers, not to
         // the combo box itself.
-        BindCGColorToColumn(Control.ForegroundProperty, col, GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)), (object)typeof(ComboBoxItem));
+        BindCGColorToColumn(Control.ForegroundProperty, col, netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)), (object)typeof(ComboBoxItem));
     }
 
     /// <summary>
@@ -411,89 +411,89 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void BindTextAndForeground(ComboBoxHandle* wrapper, CWPFMatrixBase* matrix, int textcol, int foregroundcol)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).BindForegroundColumn(textcol, foregroundcol);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).BindForegroundColumn(textcol, foregroundcol);
         Module1.BindItemsSource(wrapper, matrix, textcol);
     }
 
     internal static unsafe void SetComboBoxLabel(ComboBoxHandle* wrapper, NativeString* value)
     {
         if (fjs((NativeString2*)value))
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = (string)null;
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = (string)null;
         else
-            (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetComboBoxIsMandatory(ComboBoxHandle* wrapper)
     {
-        return (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).IsMandatory;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).IsMandatory;
     }
 
     internal static unsafe void SetComboBoxIsMandatory(ComboBoxHandle* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).IsMandatory = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).IsMandatory = value;
     }
 
     internal static unsafe CGTextClass.TextClassKind GetTextClass(ComboBoxHandle* wrapper)
     {
-        return (CGTextClass.TextClassKind)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass;
+        return (CGTextClass.TextClassKind)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass;
     }
 
     internal static unsafe void SetTextClass(ComboBoxHandle* wrapper, CGTextClass.TextClassKind value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass = (allebex.CGTextClass)value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).TextClass = (allebex.CGTextClass)value;
     }
 
     internal static unsafe void SetComboBoxData(ComboBoxHandle* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Data = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Data = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     internal static unsafe int GetMaxLength(ComboBoxHandle* wrapper)
     {
-        return (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).MaxLength;
+        return (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).MaxLength;
     }
 
     internal static unsafe void SetMaxLength3(ComboBoxHandle* wrapper, int value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).MaxLength = value;
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).MaxLength = value;
     }
 
     internal static unsafe void SetWatermark(ComboBoxHandle* wrapper, NativeString* value)
     {
-        (GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Watermark = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Watermark = GetCachedString(new string(fji((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetIsDropDownOpen(ComboBoxHandle* wrapper)
     {
-        return ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsDropDownOpen;
+        return ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsDropDownOpen;
     }
 
     internal static unsafe void SetIsDropDownOpen(ComboBoxHandle* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsDropDownOpen = value;
+        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsDropDownOpen = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetIsEditable(ComboBoxHandle* wrapper)
     {
-        return ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsEditable;
+        return ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsEditable;
     }
 
     internal static unsafe void SetIsEditable(ComboBoxHandle* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsEditable = value;
+        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).IsEditable = value;
     }
 
     internal static unsafe double GetMaxDropDownHeight(ComboBoxHandle* wrapper)
     {
-        return ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).MaxDropDownHeight;
+        return ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).MaxDropDownHeight;
     }
 
     internal static unsafe void SetMaxDropDownHeight(ComboBoxHandle* wrapper, double value)
     {
-        ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).MaxDropDownHeight = value;
+        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).MaxDropDownHeight = value;
     }
 
     internal static unsafe void AttachComboTextChanged(ComboBoxHandle* wrapper, NativeChangeEvent* @event)
@@ -503,14 +503,14 @@ internal partial class Module1
         // it is caught with AddHandler on the combo box instead of a CLR event. The event is
         // registered for later removal.
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
     }
 
     internal static unsafe void AttachComboTextChanged(ComboBoxHandle* wrapper, ComboTextChangedEventPtr* @event)
     {
         TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new ComboBoxEventBinder(wrapper, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler);
-        ((UIElement)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
     }
 
     internal static unsafe void AttachComboTextChanged(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* @event)
@@ -527,6 +527,6 @@ internal partial class Module1
     internal static unsafe void AttachDropDownClosed(ComboBoxHandle* wrapper, ComboEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((ComboBox)(GetControlPtr((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DropDownClosed += new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
+        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DropDownClosed += new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
     }
 }

@@ -18,7 +18,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachDropDownClosed(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
         cGLComboBox.DropDownClosed += eventHandler;
     }
@@ -36,14 +36,14 @@ internal partial class Module1
 
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
         cGLComboBox.DropDownOpened += eventHandler;
     }
 
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
         cGLComboBox.DropDownOpened += eventHandler;
     }
@@ -56,29 +56,29 @@ internal partial class Module1
     }
 
     internal static unsafe int GetSelectionStart(ComboBoxHandle* a) {
-        return (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).GetSelectionStart();
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).GetSelectionStart();
     }
 
     internal static unsafe void SetSelectionStart(ComboBoxHandle* a, int value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).SetSelectionStart(value);
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).SetSelectionStart(value);
     }
 
     internal static unsafe int GetSelectionLength(ComboBoxHandle* a) {
-        return (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).GetSelectionLength();
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).GetSelectionLength();
     }
 
     internal static unsafe void SetSelectionLength(ComboBoxHandle* a, int value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).SetSelectionLength(value);
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).SetSelectionLength(value);
     }
 
     internal static unsafe void SetSelectedText(ComboBoxHandle* a, NativeString* value) {
-        CGLComboBox cGLComboBox = GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGLComboBox.SetSelectedText(text);
     }
 
     internal static unsafe void ClearItems(ComboBoxHandle* a) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Clear();
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Clear();
     }
 
     /// <summary>
@@ -89,7 +89,7 @@ internal partial class Module1
         ComboBoxItem comboBoxItem = new ComboBoxItem();
         String text2 = GetCachedString(new string(fji((NativeString2 *) text)));
         comboBoxItem.Content = text2;
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items.Add(comboBoxItem);
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items.Add(comboBoxItem);
     }
 
     /// <summary>
@@ -97,7 +97,7 @@ internal partial class Module1
     /// without error. The index is not range checked.
     /// </summary>
     internal static unsafe void SetComboBoxItemText(ComboBoxHandle* a, int index, NativeString* text) {
-        ComboBoxItem comboBoxItem = (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items[index] as ComboBoxItem;
+        ComboBoxItem comboBoxItem = (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items[index] as ComboBoxItem;
         if (comboBoxItem != null) {
             String text2 = GetCachedString(new string(fji((NativeString2 *) text)));
             comboBoxItem.Content = text2;
@@ -114,20 +114,20 @@ internal partial class Module1
     internal static unsafe bool CreateImage(ImageHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ImageHandle* ptr = (ImageHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGImage());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGImage());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetImage(ImageHandle* a, NativeString* value) {
-        CGImage cGImage = GetControl((NativeControlRef *) ((nint) a + 28)) as CGImage;
+        CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
         String image = GetCachedString(new string(fji((NativeString2 *) value)));
         cGImage.Image = image;
     }
 
     internal static unsafe void SetModule(ImageHandle* a, NativeString* value) {
-        CGImage cGImage = GetControl((NativeControlRef *) ((nint) a + 28)) as CGImage;
+        CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
         String module = GetCachedString(new string(Module1.fji((NativeString2 *) value)));
         cGImage.Module = module;
     }
@@ -137,7 +137,7 @@ internal partial class Module1
     /// Stretch's order.
     /// </summary>
     internal static unsafe void SetStretch(ImageHandle* a, CGStretch2 value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGImage).Stretch = (Stretch)value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage).Stretch = (Stretch)value;
     }
 
     /// <summary>
@@ -149,42 +149,42 @@ internal partial class Module1
     internal static unsafe bool CreateButton(ButtonHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ButtonHandle* ptr = (ButtonHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGButton());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGButton());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (GetControl((NativeControlRef *) ptr) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         if (*(Int32 *) ((nint) a + 52) != 0) {
-            (GetControl((NativeControlRef *) ptr) as CGButton).Orientation = (Orientation) (*(Int32 *) ((nint) a + 52));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGButton).Orientation = (Orientation) (*(Int32 *) ((nint) a + 52));
         }
         return true;
     }
 
     internal static unsafe void SetButtonClass(ButtonHandle* a, ButtonClass value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).ButtonClass = (allebex.CGButtonClass)value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).ButtonClass = (allebex.CGButtonClass)value;
     }
 
     internal static unsafe void SetText(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGButton.Text = text;
     }
 
     internal static unsafe void SetText2(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGButton.Text2 = text;
     }
 
     internal static unsafe void SetImage(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGButton.Image = text;
     }
 
     internal static unsafe void SetModule(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGButton.Module = text;
     }
@@ -194,11 +194,11 @@ internal partial class Module1
     /// order.
     /// </summary>
     internal static unsafe void SetOrientation(ButtonHandle* a, CGOrientation2 value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).Orientation = (Orientation)value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).Orientation = (Orientation)value;
     }
 
     internal static unsafe void SetBlinkMode(ButtonHandle* a, CGBlinkMode2 value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).BlinkMode = (CGBlinkMode)value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).BlinkMode = (CGBlinkMode)value;
     }
 
     /// <summary>
@@ -206,40 +206,40 @@ internal partial class Module1
     /// example, 16 gives a 16×16 size.
     /// </summary>
     internal static unsafe void SetImageSize(ButtonHandle* a, double value) {
-        CGButtonContent.SetImageSize(GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton, new System.Windows.Size(value, value));
+        CGButtonContent.SetImageSize(netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton, new System.Windows.Size(value, value));
     }
 
     /// <summary>
     /// The brush is built from the packed 32-bit color value given by the native side.
     /// </summary>
     internal static unsafe void SetBackground(ButtonHandle* a, UInt32 value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGButton).Background = CreateSolidColorBrush(value);
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).Background = CreateSolidColorBrush(value);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateExtButton(ExtButtonHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ExtButtonHandle* ptr = (ExtButtonHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGXButton());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGXButton());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetText(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGXButton.Text = text;
     }
 
     internal static unsafe void SetImage(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGXButton.Image = text;
     }
 
     internal static unsafe void SetModule(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(fji((NativeString2 *) value)));
         cGXButton.Module = text;
     }
@@ -252,7 +252,7 @@ internal partial class Module1
     internal static unsafe void AttachClick(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
         cGXButton.AddHandler(clickEvent, routedEventHandler);
     }
@@ -260,7 +260,7 @@ internal partial class Module1
     internal static unsafe void AttachClick(ExtButtonHandle* a, ButtonEvent* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new ButtonEventBinder(a, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
         cGXButton.AddHandler(clickEvent, routedEventHandler);
     }
@@ -283,14 +283,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachExtButtonClicked(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
         cGXButton.CGXButtonClicked += routedEventHandler;
     }
 
     internal static unsafe void AttachExtButtonClicked(ExtButtonHandle* a, ButtonEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGXButton cGXButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new ButtonEventBinder(a, @event).OnEvent);
         cGXButton.CGXButtonClicked += routedEventHandler;
     }
@@ -306,24 +306,24 @@ internal partial class Module1
     internal static unsafe bool CreateToggleButton(CWPFCGToggleButton* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         CWPFCGToggleButton* ptr = (CWPFCGToggleButton *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGToggleButton());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGToggleButton());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         // A zero button class at offset 48 leaves the toggle button's default class.
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (GetControl((NativeControlRef *) ptr) as CGToggleButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToggleButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         return true;
     }
 
     internal static unsafe void SetImage(CWPFCGToggleButton* a, NativeString* value) {
-        CGToggleButton cGToggleButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
+        CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
         String image = GetCachedString(new string(fji((NativeString2 *) value)));
         cGToggleButton.Image = image;
     }
 
     internal static unsafe void SetModule(CWPFCGToggleButton* a, NativeString* value) {
-        CGToggleButton cGToggleButton = GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
+        CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
         String module = GetCachedString(new string(fji((NativeString2 *) value)));
         cGToggleButton.Module = module;
     }
@@ -336,7 +336,7 @@ internal partial class Module1
     internal static unsafe void SetChecked(CWPFCGToggleButton* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsToggleButtonChecked(a)) {
             Nullable<bool> isChecked = value;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleButton).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton).IsChecked = isChecked;
         }
     }
 
@@ -344,14 +344,14 @@ internal partial class Module1
     internal static unsafe bool CreateCheckBox(CheckBoxHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         CheckBoxHandle* ptr = (CheckBoxHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGCheckBox());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGCheckBox());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         CheckBoxHandle* ptr2 = (CheckBoxHandle *) ((nint) a + 44);
         // The content string at offset 44 is applied only when fjs reports it as not set to be
         // skipped. Otherwise the check box keeps its default content.
         if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (GetControl((NativeControlRef *) ptr) as CGCheckBox).Content = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGCheckBox).Content = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
         }
         return true;
     }
@@ -363,7 +363,7 @@ internal partial class Module1
     internal static unsafe void SetChecked(CheckBoxHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsCheckBoxChecked(a)) {
             Nullable<bool> isChecked = value;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
         }
     }
 
@@ -372,7 +372,7 @@ internal partial class Module1
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsIndeterminate(CheckBoxHandle* a) {
-        return (GetControl((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked == null;
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked == null;
     }
 
     /// <summary>
@@ -383,15 +383,15 @@ internal partial class Module1
         if (value) {
             Nullable<bool> isChecked;
             isChecked = default(Nullable<bool>);
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
         } else {
             Nullable<bool> isChecked2 = false;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked2;
         }
     }
 
     internal static unsafe void SetButtonRight(CheckBoxHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsButtonRight = value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsButtonRight = value;
     }
 
     /// <summary>
@@ -400,13 +400,13 @@ internal partial class Module1
     internal static unsafe void SetChecked(ToggleSwitchHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsToggleSwitchChecked(a)) {
             Nullable<bool> isChecked = value;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsIndeterminate(ToggleSwitchHandle* a) {
-        return (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked == null;
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked == null;
     }
 
     /// <summary>
@@ -416,10 +416,10 @@ internal partial class Module1
         if (value) {
             Nullable<bool> isChecked;
             isChecked = default(Nullable<bool>);
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
         } else {
             Nullable<bool> isChecked2 = false;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
         }
     }
 
@@ -430,24 +430,24 @@ internal partial class Module1
     internal static unsafe void SetState(ToggleSwitchHandle* a, CGToggleButtonState2 value) {
         if (value == CGToggleButtonState2.CGToggleButtonState_Checked) {
             Nullable<bool> isChecked3 = true;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked3;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked3;
         } else if (value == CGToggleButtonState2.CGToggleButtonState_Indeterminate) {
             Nullable<bool> isChecked2;
             isChecked2 = default(Nullable<bool>);
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
         } else {
             Nullable<bool> isChecked = false;
-            (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsThreeState(ToggleSwitchHandle* a) {
-        return (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsThreeState;
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsThreeState;
     }
 
     internal static unsafe void SetThreeState(ToggleSwitchHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
-        (GetControl((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsThreeState = value;
+        (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsThreeState = value;
     }
 
     /// <summary>
@@ -457,16 +457,16 @@ internal partial class Module1
     internal static unsafe bool CreateToolBar(ToolBarHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ToolBarHandle* ptr = (ToolBarHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGToolBar());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGToolBar());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         ToolBarHandle* ptr2 = (ToolBarHandle *) ((nint) a + 60);
         if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (GetControl((NativeControlRef *) ptr) as CGToolBar).Header = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToolBar).Header = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
         }
         // Continue tab navigation lets Tab move out of the toolbar into the next control, so focus
         // does not stay inside the toolbar.
-        KeyboardNavigation.SetTabNavigation(GetControl((NativeControlRef *) ptr), KeyboardNavigationMode.Continue);
+        KeyboardNavigation.SetTabNavigation(netFrameworkElement_get((NativeControlRef *) ptr), KeyboardNavigationMode.Continue);
         return true;
     }
 
@@ -477,7 +477,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AddToolBarItem(ToolBarHandle* a, CWPFFrameworkElement* el) {
         Module1.AddItem((CWPFItemsControl *) a, el);
-        FrameworkElement frameworkElement = GetControl((NativeControlRef *) ((nint) el + 28));
+        FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef *) ((nint) el + 28));
         if (frameworkElement != null) {
             frameworkElement.VerticalAlignment = VerticalAlignment.Stretch;
         }
@@ -492,10 +492,10 @@ internal partial class Module1
     internal static unsafe bool CreateSlider(SliderHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         SliderHandle* ptr = (SliderHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGSlider());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGSlider());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
-        CGSlider cGSlider = GetControl((NativeControlRef *) ptr) as CGSlider;
+        CGSlider cGSlider = netFrameworkElement_get((NativeControlRef *) ptr) as CGSlider;
         cGSlider.Minimum = *(double *) ((nint) a + 48);
         cGSlider.Maximum = *(double *) ((nint) a + 56);
         return true;
@@ -505,13 +505,13 @@ internal partial class Module1
     internal static unsafe bool CreateListBox(ListBoxHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ListBoxHandle* ptr = (ListBoxHandle *) ((nint) a + 28);
-        AssignControl((NativeControlRef *) ptr, new CGLListBox());
-        DerefControl((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_set((NativeControlRef *) ptr, new CGLListBox());
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         // The label at offset 60 is optional, by the same fjs test.
         ListBoxHandle* ptr2 = (ListBoxHandle *) ((nint) a + 60);
         if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (GetControl((NativeControlRef *) ptr) as CGLListBox).LabelText = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGLListBox).LabelText = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
         }
         return true;
     }
@@ -523,15 +523,15 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetDataSource(ListBoxHandle* a, CWPFMatrixBase* matrix, int col) {
         if (matrix == null) {
-            BindingOperations.ClearBinding(GetControl((NativeControlRef *) ((nint) a + 28)), ItemsControl.ItemsSourceProperty);
+            BindingOperations.ClearBinding(netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)), ItemsControl.ItemsSourceProperty);
         } else {
             Binding binding = new Binding();
             binding.Source = Module1.GetRowsRef(matrix);
-            DerefControl((NativeControlRef *) ((nint) a + 28)).SetBinding(ItemsControl.ItemsSourceProperty, binding);
+            netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)).SetBinding(ItemsControl.ItemsSourceProperty, binding);
             // A negative column keeps the current DisplayMemberPath. Otherwise the path is the
             // column number as text, so column 3 binds to the member path "3".
             if (col >= 0) {
-                (GetControl((NativeControlRef *) ((nint) a + 28)) as CGLListBox).DisplayMemberPath = Convert.ToString(col);
+                (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLListBox).DisplayMemberPath = Convert.ToString(col);
             }
         }
         *(Int32 *) ((nint) a + 56) = (Int32)matrix;
@@ -543,7 +543,7 @@ internal partial class Module1
     /// and the method does nothing.
     /// </summary>
     internal static unsafe void SetGroupColumn(ListBoxHandle* a, int col, [MarshalAs(UnmanagedType.U1)]  bool left) {
-        ItemsControl itemsControl = GetControl((NativeControlRef *) ((nint) a + 28)) as ItemsControl;
+        ItemsControl itemsControl = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ItemsControl;
         ICollectionView collectionView = CollectionViewSource.GetDefaultView(itemsControl.ItemsSource);
         if (collectionView != null) {
             // Clearing first means the list is always grouped by one column, the latest one set,
@@ -570,12 +570,12 @@ internal partial class Module1
     }
 
     internal static unsafe void SetForegroundColumn(ListBoxHandle* a, int col) {
-        FrameworkElement frameworkElement = GetControl((NativeControlRef *) ((nint) a + 28));
+        FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28));
         Module1.BindCGColorToColumn(Control.ForegroundProperty, col, frameworkElement, typeof(ListBoxItem));
     }
 
     internal static unsafe void SetBackgroundColumn(ListBoxHandle* a, int col) {
-        FrameworkElement frameworkElement = GetControl((NativeControlRef *) ((nint) a + 28));
+        FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28));
         BindCGListBoxColorToColumn(Control.BackgroundProperty, col, frameworkElement, typeof(ListBoxItem));
     }
 
@@ -585,7 +585,7 @@ internal partial class Module1
     /// use.
     /// </summary>
     internal static unsafe void AddLine(ListBoxHandle* a, NativeString* line) {
-        ItemCollection items = ((GetControl((NativeControlRef *) ((nint) a + 28)) as CGLListBox) as ItemsControl).Items;
+        ItemCollection items = ((netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLListBox) as ItemsControl).Items;
         String text = GetCachedString(new string(fji((NativeString2 *) line)));
         items.Add(text);
     }
@@ -597,7 +597,7 @@ internal partial class Module1
     /// selection. Each index is passed straight to Items[index] with no range check.
     /// </summary>
     internal static unsafe void SetSelectedIndices(ListBoxHandle* a, std.IntVectorBase* vec) {
-        ListBox listBox = GetControl((NativeControlRef *) ((nint) a + 28)) as ListBox;
+        ListBox listBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ListBox;
         listBox.SelectedItems.Clear();
         Int32* ptr = *(Int32 **) vec;
         Int32* ptr2 = *(Int32 **) ((nint) vec + 4);
@@ -618,12 +618,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ScrollIntoView(ListBoxHandle* a, int index) {
         if (index >= 0) {
-            ListBox listBox = GetControl((NativeControlRef *) ((nint) a + 28)) as ListBox;
+            ListBox listBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ListBox;
             listBox.ScrollIntoView(listBox.Items[index]);
         }
     }
 
     internal static unsafe void ScrollToTop(ListBoxHandle* a) {
-        CGHelper.ScrollToTop(GetControl((NativeControlRef *) ((nint) a + 28)) as ListBox);
+        CGHelper.ScrollToTop(netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ListBox);
     }
 }

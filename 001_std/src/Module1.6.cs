@@ -9,27 +9,27 @@ internal partial class Module1
   {
     if (fjs((NativeAtl.NativeString2*)value))
     {
-      (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).LabelText = null;
+      (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).LabelText = null;
       return;
     }
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
-    var listBox = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox);
+    var listBox = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox);
     listBox.LabelText = stringCached;
   }
 
   static internal unsafe bool GetListBoxMandatory(ListBoxHandle* @ref)
   {
-    return (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory;
+    return (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory;
   }
 
   static internal unsafe void SetListBoxMandatory(ListBoxHandle* @ref, bool value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory = value;
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).IsMandatory = value;
   }
 
   static internal unsafe void SetListBoxSelectionMode(ListBoxHandle* @ref, SelectionKind value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).SelectionMode = (System.Windows.Controls.SelectionMode)value;
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).SelectionMode = (System.Windows.Controls.SelectionMode)value;
   }
 
   /// <summary>
@@ -41,9 +41,9 @@ internal partial class Module1
   {
     *(CWPFWndBase**)((nint)@ref + 36) = wnd;
     var wo = (NativeControlRef*)((nint)@ref + 28);
-    // The control must be stored in the reference before caw or cax can read it back below.
-    cay(wo, new allebex.CGLListView());
-    var fe = caw(wo);
+    // The control must be stored in the reference before netFrameworkElement_get can read it back below.
+    netFrameworkElement_set(wo, new allebex.CGLListView());
+    var fe = netFrameworkElement_get(wo);
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
     *(sbyte*)((nint)@ref + 40) = 1;
@@ -51,7 +51,7 @@ internal partial class Module1
     if (fjs(label) == false)
     {
       var stringCached1 = GetCachedString(new string(fji(label)));
-      var listView = (cax(wo) as allebex.CGLListView);
+      var listView = (netFrameworkElement_get(wo) as allebex.CGLListView);
       listView.LabelText = stringCached1;
     }
     return true;
@@ -66,14 +66,14 @@ internal partial class Module1
     if (matrix == null)
     {
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
-      System.Windows.Data.BindingOperations.ClearBinding(cax((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
+      System.Windows.Data.BindingOperations.ClearBinding(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
     }
     else
     {
       var binding = new System.Windows.Data.Binding();
       var rows = GetRowsRef(matrix);
       binding.Source = rows;
-      var element = caw((NativeControlRef*)((nint)@ref + 28));
+      var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
       element.SetBinding(itemsSourceProperty, binding);
     }
@@ -89,14 +89,14 @@ internal partial class Module1
     if (matrix == null)
     {
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
-      System.Windows.Data.BindingOperations.ClearBinding(cax((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
+      System.Windows.Data.BindingOperations.ClearBinding(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
     }
     else
     {
       var binding = new System.Windows.Data.Binding();
       var rows = GetRowsList(matrix);
       binding.Source = rows;
-      var element = caw((NativeControlRef*)((nint)@ref + 28));
+      var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
       element.SetBinding(itemsSourceProperty, binding);
     }
@@ -144,8 +144,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -162,8 +162,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -180,8 +180,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -201,8 +201,8 @@ internal partial class Module1
     var stringCached1 = GetCachedString(new string(fji((NativeAtl.NativeString2*)text2)));
     column.Text2 = stringCached1;
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -224,8 +224,8 @@ internal partial class Module1
       column.Module = stringCached1;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -242,8 +242,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -260,8 +260,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -278,8 +278,8 @@ internal partial class Module1
       column.Header = headerLocal;
     }
     column.DisplayMemberBinding = binding;
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Add(column);
   }
@@ -289,7 +289,7 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void SetGridViewColumnHeader(NativeListViewWrapper* @ref, int column, NativeAtl.NativeString* title)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -302,29 +302,29 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void RefreshGridViewColumnTooltip(NativeListViewWrapper* @ref, int column, NativeAtl.NativeString* tooltip)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
-    AddHeaderTooltipStyle(cax((NativeControlRef*)((nint)@ref + 28)), gridViewColumn, tooltip);
+    AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), gridViewColumn, tooltip);
   }
 
   static internal unsafe void ClearGridViewColumns(NativeListViewWrapper* @ref)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.Clear();
   }
 
   static internal unsafe void RemoveGridViewColumn(NativeListViewWrapper* @ref, int column)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     (view as System.Windows.Controls.GridView).Columns.RemoveAt(column);
   }
 
   static internal unsafe void BindListViewForegroundToColumn(NativeListViewWrapper* @ref, int col)
   {
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var itemType = typeof(System.Windows.Controls.ListViewItem);
     // Item rows take their foreground from matrix column col.
     BindCGColorToColumn(System.Windows.Controls.Control.ForegroundProperty, col, listView, itemType);
@@ -332,14 +332,14 @@ internal partial class Module1
 
   static internal unsafe void BindListViewBackgroundToColumn(NativeListViewWrapper* @ref, int col)
   {
-    var element = cax((NativeControlRef*)((nint)@ref + 28));
+    var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
     var itemType = typeof(System.Windows.Controls.ListViewItem);
     BindCGListBoxColorToColumn(System.Windows.Controls.Control.BackgroundProperty, col, element, itemType);
   }
 
   static internal unsafe void BindListViewToolTipToColumn(NativeListViewWrapper* @ref, int col)
   {
-    var element = cax((NativeControlRef*)((nint)@ref + 28));
+    var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
     var itemType = typeof(System.Windows.Controls.ListViewItem);
     // A null is passed as the last argument of BindPropertyToColumn here, while the colour
     // bindings pass none.
@@ -353,7 +353,7 @@ internal partial class Module1
     // process it.
     var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
     System.Action<System.Windows.Controls.ListView> action;
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     action = allebex.CGHelper.AutoSizeGridViewColumns;
     // Background priority defers sizing until pending layout and rendering are done, so the
     // columns are measured against their realized content.
@@ -366,7 +366,7 @@ internal partial class Module1
     // The column index is packed into an argument array for the two-parameter delegate.
     var args = new object[] { column };
     System.Action<System.Windows.Controls.ListView, int> action;
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     action = allebex.CGHelper.ResizeGridViewColumn;
     dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, action, listView, args);
   }
@@ -380,37 +380,37 @@ internal partial class Module1
   {
     if (fjs((NativeAtl.NativeString2*)value))
     {
-      (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).LabelText = null;
+      (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).LabelText = null;
       return;
     }
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView);
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView);
     listView.LabelText = stringCached;
   }
 
   static internal unsafe bool GetListViewMandatory(NativeListViewWrapper* @ref)
   {
-    return (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory;
+    return (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory;
   }
 
   static internal unsafe void SetListViewMandatory(NativeListViewWrapper* @ref, bool value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory = value;
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).IsMandatory = value;
   }
 
   static internal unsafe void SetListViewSelectionMode(NativeListViewWrapper* @ref, SelectionKind value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).SelectionMode = (System.Windows.Controls.SelectionMode)value;
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).SelectionMode = (System.Windows.Controls.SelectionMode)value;
   }
 
   static internal unsafe void SetListViewKeySearchMember(NativeListViewWrapper* @ref, int value)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).KeySearchMember = value;
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).KeySearchMember = value;
   }
 
   static internal unsafe void SetListViewColumnVisible(NativeListViewWrapper* @ref, int index, bool value)
   {
-    var listView = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
+    var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     // Columns that are not CGGridViewColumn are skipped silently, but an index out of range still
     // throws.
@@ -426,7 +426,7 @@ internal partial class Module1
     // handler.
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
   }
@@ -438,7 +438,7 @@ internal partial class Module1
   {
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
     ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
-    var listView = cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
+    var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
   }
@@ -447,8 +447,8 @@ internal partial class Module1
   {
     *(CWPFWndBase**)((nint)@ref + 36) = wnd;
     var wo = (NativeControlRef*)((nint)@ref + 28);
-    cay(wo, new allebex.CGLDataGrid());
-    var fe = caw(wo);
+    netFrameworkElement_set(wo, new allebex.CGLDataGrid());
+    var fe = netFrameworkElement_get(wo);
     var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
     *(sbyte*)((nint)@ref + 40) = 1;
@@ -456,7 +456,7 @@ internal partial class Module1
     if (fjs(label) == false)
     {
       var stringCached1 = GetCachedString(new string(fji(label)));
-      var dataGrid = (cax(wo) as allebex.CGLDataGrid);
+      var dataGrid = (netFrameworkElement_get(wo) as allebex.CGLDataGrid);
       dataGrid.LabelText = stringCached1;
     }
     return true;
@@ -467,7 +467,7 @@ internal partial class Module1
     if (matrix == null)
     {
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
-      System.Windows.Data.BindingOperations.ClearBinding(cax((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
+      System.Windows.Data.BindingOperations.ClearBinding(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
     }
     else
     {
@@ -479,7 +479,7 @@ internal partial class Module1
       System.Windows.Data.CollectionViewSource collectionViewSource2 = viewSource;
       var sourceView = collectionViewSource2.View;
       System.ComponentModel.ICollectionView collectionView = sourceView;
-      var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+      var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
       // ItemsSource is set directly here rather than by binding. The ClearBinding call in the null
       // branch does not remove a value set this way, so an earlier source can remain when null is
       // passed.
@@ -512,7 +512,7 @@ internal partial class Module1
     // The TextClass is set before the column is added to the grid.
     column.TextClass = (allebex.CGTextClass)tc;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
@@ -541,7 +541,7 @@ internal partial class Module1
     var headerLocal = stringCached;
     column.Header = headerLocal;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
@@ -560,13 +560,13 @@ internal partial class Module1
     var headerLocal = stringCached;
     column.Header = headerLocal;
     ApplyColumnWidth(column, width);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
   static internal unsafe void SetComboBoxColumnItems(CWPFCGLDataGrid* @ref, int colindex, CWPFMatrixBase* items, int itemscol)
   {
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     // Columns that are not combo box columns are ignored, but an index out of range still throws.
     var column = dataGrid.Columns[colindex] as allebex.CGLDataGridComboBoxColumn;
     if (column != null)
@@ -586,20 +586,20 @@ internal partial class Module1
     sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     column.Header = stringCached;
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
   }
 
   static internal unsafe void BindDataGridForegroundToColumn(CWPFCGLDataGrid* @ref, int matrixcol)
   {
-    var element = cax((NativeControlRef*)((nint)@ref + 28));
+    var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
     var rowType = typeof(System.Windows.Controls.DataGridRow);
     BindCGColorToColumn(System.Windows.Controls.Control.ForegroundProperty, matrixcol, element, rowType);
   }
 
   static internal unsafe void BindDataGridBackgroundToColumn(CWPFCGLDataGrid* @ref, int matrixcol)
   {
-    var element = cax((NativeControlRef*)((nint)@ref + 28));
+    var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
     var rowType = typeof(System.Windows.Controls.DataGridRow);
     BindCGListBoxColorToColumn(System.Windows.Controls.Control.BackgroundProperty, matrixcol, element, rowType);
   }
@@ -611,10 +611,10 @@ internal partial class Module1
     if (matrixcol < 0)
     {
       var rowHeaderStyleProperty = System.Windows.Controls.DataGrid.RowHeaderStyleProperty;
-      caw((NativeControlRef*)((nint)@ref + 28)).ClearValue(rowHeaderStyleProperty);
+      netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)).ClearValue(rowHeaderStyleProperty);
       return;
     }
-    var element = caw((NativeControlRef*)((nint)@ref + 28));
+    var element = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28));
     // A new style is built on the theme's row header style so its look is kept and only the
     // content comes from the given matrix column.
     var baseStyle = (System.Windows.Style)element.TryFindResource(typeof(System.Windows.Controls.Primitives.DataGridRowHeader));
@@ -624,13 +624,13 @@ internal partial class Module1
     var setter = new System.Windows.Setter(System.Windows.Controls.ContentControl.ContentProperty, binding);
     var setters = style.Setters;
     setters.Add(setter);
-    var dataGrid = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
+    var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.RowHeaderStyle = style;
   }
 
   static internal unsafe int GetCurrentColumnIndex(CWPFCGLDataGrid* @ref)
   {
-    var currentColumn = (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).CurrentColumn;
+    var currentColumn = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).CurrentColumn;
     // With no current cell, -1 is returned. Otherwise the display index is the column's on-screen
     // position, which can differ from its index in Columns after the user reorders columns.
     if (currentColumn != null)
@@ -642,6 +642,6 @@ internal partial class Module1
 
   static internal unsafe void SetDataGridMaxLength(CWPFCGLDataGrid* @ref, int gridcol, int maxlength)
   {
-    (cax((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).SetMaxLength(gridcol, maxlength);
+    (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).SetMaxLength(gridcol, maxlength);
   }
 }

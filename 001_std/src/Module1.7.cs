@@ -19,7 +19,7 @@ internal partial class Module1
 		{
 			// The managed control is reached through the reference stored at offset 28 of the
 			// native object. Every accessor here relies on that layout.
-			CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+			CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 			ItemCollection items = grid.Items;
 			grid.ScrollIntoView(items[index]);
 		}
@@ -27,7 +27,7 @@ internal partial class Module1
 
 	internal static unsafe void CommitEdit2(CWPFCGLDataGrid* a)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CommitEdit();
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CommitEdit();
 	}
 
 	internal static unsafe void SetLabelText(CWPFCGLDataGrid* a, NativeString* value)
@@ -35,11 +35,11 @@ internal partial class Module1
 		// An empty string clears the label to null rather than to an empty text.
 		if (fjs((NativeString2*)value))
 		{
-			(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).LabelText = null;
+			(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).LabelText = null;
 		}
 		else
 		{
-			CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+			CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 			grid.LabelText = GetCachedString(new string(fji((NativeString2*)value)));
 		}
 	}
@@ -47,33 +47,33 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsMandatory(CWPFCGLDataGrid* a)
 	{
-		return (GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).IsMandatory;
+		return (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).IsMandatory;
 	}
 
 	internal static unsafe void SetIsMandatory(CWPFCGLDataGrid* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).IsMandatory = value;
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).IsMandatory = value;
 	}
 
 	internal static unsafe void SetHorizontalScrollBarVisibility(CWPFCGLDataGrid* a, CgScrollBarVisibility value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).HorizontalScrollBarVisibility = (ScrollBarVisibility)value;
 	}
 
 	internal static unsafe void SetVerticalScrollBarVisibility(CWPFCGLDataGrid* a, CgScrollBarVisibility value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).VerticalScrollBarVisibility = (ScrollBarVisibility)value;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetCanUserAddRows(CWPFCGLDataGrid* a)
 	{
-		return (GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CanUserAddRows;
+		return (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CanUserAddRows;
 	}
 
 	internal static unsafe void SetCanUserAddRows(CWPFCGLDataGrid* a, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CanUserAddRows = value;
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CanUserAddRows = value;
 	}
 
 	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent* @event)
@@ -81,14 +81,14 @@ internal partial class Module1
 		// Plain CLR events register without a routed event or delegate. Only routed events,
 		// attached through AddHandler, pass both.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new NativeJeDataGridBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent2* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new DataGridEventBinder(a, @event).OnEvent);
 	}
 
@@ -107,7 +107,7 @@ internal partial class Module1
 		// registered entry can later be used to detach exactly this handler.
 		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new NativeJgDataGridBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, CGLDataGrid.CGExecutedCommitEditEvent, handler);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
@@ -115,7 +115,7 @@ internal partial class Module1
 	{
 		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new DataGridEventBinder2(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, CGLDataGrid.CGExecutedCommitEditEvent, handler);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
@@ -130,14 +130,14 @@ internal partial class Module1
 	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataGridEvent5* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.CGDataValidation += new CGDataValidationEventHandler(new NativeJiDataGridBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataGridEvent6* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLDataGrid grid = GetControl((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
+		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.CGDataValidation += new CGDataValidationEventHandler(new DataGridEventBinder3(a, @event).OnEvent);
 	}
 
@@ -153,17 +153,17 @@ internal partial class Module1
 	{
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-		SetControl(control, new CGLTreeView());
+		netFrameworkElement_set(control, new CGLTreeView());
 		// The element name comes from the native string at offset 24. Offset 40 is then set to 1
 		// once the control exists.
-		GetFrameworkElement(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		NativeString2* label = (NativeString2*)((nint)a + 60);
 		// The label is only set when the native label string is non-empty, so an empty one keeps
 		// the control's default label.
 		if (!fjs(label))
 		{
-			CGLTreeView treeView = GetControl(control) as CGLTreeView;
+			CGLTreeView treeView = netFrameworkElement_get(control) as CGLTreeView;
 			treeView.LabelText = GetCachedString(new string(fji(label)));
 		}
 		// Initialization always reports success. Failures surface only as exceptions.
@@ -178,7 +178,7 @@ internal partial class Module1
 		bool flag = false;
 		// The old ItemsSource binding is cleared before anything else, so an empty or failing load
 		// never leaves the tree bound to the previous document.
-		BindingOperations.ClearBinding((DependencyObject)GetControl((NativeControlRef*)((nint)a + 28)), ItemsControl.ItemsSourceProperty);
+		BindingOperations.ClearBinding((DependencyObject)netFrameworkElement_get((NativeControlRef*)((nint)a + 28)), ItemsControl.ItemsSourceProperty);
 		// An empty xml string unbinds the tree and stores a null document, so the later path edits
 		// find no document and return false. This branch still returns true.
 		if (fjs((NativeString2*)xml))
@@ -207,7 +207,7 @@ internal partial class Module1
 			{
 				binding.XPath = GetCachedString(new string(fji((NativeString2*)xpath2)));
 			}
-			GetFrameworkElement((NativeControlRef*)((nint)a + 28)).SetBinding(ItemsControl.ItemsSourceProperty, binding);
+			netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).SetBinding(ItemsControl.ItemsSourceProperty, binding);
 			// The document is stored only after the binding is set, and the same instance is kept.
 			// Edits made later through AppendXmlNodes and the other path methods therefore reach
 			// the bound tree.
@@ -347,7 +347,7 @@ internal partial class Module1
 		string nodeName = GetCachedString(new string(fji((NativeString2*)value)));
 		// FindNode matches by name. When no item is found nothing changes, and the current
 		// selection is kept.
-		TreeViewItem item = CGHelper.FindNode(GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView, nodeName) as TreeViewItem;
+		TreeViewItem item = CGHelper.FindNode(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView, nodeName) as TreeViewItem;
 		if (item != null)
 		{
 			item.IsSelected = true;
@@ -359,7 +359,7 @@ internal partial class Module1
 
 	internal static unsafe CWPFFrameworkElement* GetSelectedItem(NativeTreeView* a)
 	{
-		object selectedItem = (GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView).SelectedItem;
+		object selectedItem = (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView).SelectedItem;
 		// The selected item may be a data item from the XML binding rather than a TreeViewItem,
 		// and it may be null when nothing is selected. Both cases are passed through to the
 		// wrapper.
@@ -372,21 +372,21 @@ internal partial class Module1
 		if (!fjs((NativeString2*)value))
 		{
 			string selectedValue = GetCachedString(new string(fji((NativeString2*)value)));
-			CGHelper.SetSelectedValue(GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView, selectedValue);
+			CGHelper.SetSelectedValue(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView, selectedValue);
 		}
 	}
 
 	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new NativeJkTreeViewBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewEvent2* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new TreeViewEventBinder(a, @event).OnEvent);
 	}
 
@@ -403,7 +403,7 @@ internal partial class Module1
 		// Expanded is a routed event that bubbles from each TreeViewItem, so one handler on the
 		// tree covers every node, nested ones included.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.ExpandedEvent, handler);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
 	}
 
@@ -411,7 +411,7 @@ internal partial class Module1
 	{
 		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewEventBinder2(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.ExpandedEvent, handler);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
 	}
 
@@ -427,7 +427,7 @@ internal partial class Module1
 	{
 		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.CollapsedEvent, handler);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);
 	}
 
@@ -435,7 +435,7 @@ internal partial class Module1
 	{
 		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewEventBinder2(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.CollapsedEvent, handler);
-		CGLTreeView treeView = GetControl((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
+		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);
 	}
 
@@ -453,8 +453,8 @@ internal partial class Module1
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
 		// A plain TabControl is stored here, while the accessors below cast to CGTabControl.
-		SetControl(control, new TabControl());
-		GetFrameworkElement(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_set(control, new TabControl());
+		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
@@ -463,7 +463,7 @@ internal partial class Module1
 	{
 		// The indexer throws for an out-of-range index. An item that is not a headered control,
 		// such as a bound data item, is skipped quietly.
-		HeaderedContentControl item = (GetControl((NativeControlRef*)((nint)a + 28)) as CGTabControl).Items[index] as HeaderedContentControl;
+		HeaderedContentControl item = (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl).Items[index] as HeaderedContentControl;
 		if (item != null)
 		{
 			item.Header = GetCachedString(new string(fji((NativeString2*)value)));
@@ -476,7 +476,7 @@ internal partial class Module1
 		// SelectionChanged bubbles, so this handler also receives selection changes from selectors
 		// nested inside tab pages.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, Selector.SelectionChangedEvent, handler);
-		CGTabControl tabControl = GetControl((NativeControlRef*)((nint)a + 28)) as CGTabControl;
+		CGTabControl tabControl = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl;
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);
 	}
 
@@ -484,7 +484,7 @@ internal partial class Module1
 	{
 		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new TabControlEventBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, Selector.SelectionChangedEvent, handler);
-		CGTabControl tabControl = GetControl((NativeControlRef*)((nint)a + 28)) as CGTabControl;
+		CGTabControl tabControl = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl;
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);
 	}
 
@@ -501,8 +501,8 @@ internal partial class Module1
 	{
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-		SetControl(control, new CGPageGrid());
-		GetFrameworkElement(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_set(control, new CGPageGrid());
+		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
@@ -512,7 +512,7 @@ internal partial class Module1
 		// Negative indexes are ignored, as in ScrollToIndex.
 		if (index >= 0)
 		{
-			CGPageGrid pageGrid = GetControl((NativeControlRef*)((nint)a + 28)) as CGPageGrid;
+			CGPageGrid pageGrid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGPageGrid;
 			ItemCollection items = pageGrid.Items;
 			pageGrid.ScrollIntoView(items[index]);
 		}
@@ -523,10 +523,10 @@ internal partial class Module1
 	{
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-		SetControl(control, new CGUniformWrapPanel());
-		GetFrameworkElement(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_set(control, new CGUniformWrapPanel());
+		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
-		CGUniformWrapPanel panel = GetControl(control) as CGUniformWrapPanel;
+		CGUniformWrapPanel panel = netFrameworkElement_get(control) as CGUniformWrapPanel;
 		// The orientation comes from the byte at offset 56: zero means vertical, and any other
 		// value means horizontal.
 		panel.Orientation = *(byte*)((nint)a + 56) == 0 ? Orientation.Vertical : Orientation.Horizontal;
@@ -538,15 +538,15 @@ internal partial class Module1
 	{
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-		SetControl(control, new CGTeeth());
-		GetFrameworkElement(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_set(control, new CGTeeth());
+		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
 
 	internal static unsafe void InvalidateTeeth(NativeTeethControl* a)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Invalidate();
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth).Invalidate();
 	}
 
 	/// <summary>
@@ -555,51 +555,51 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void BeginInitTeeth(NativeTeethControl* a)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).DoBeginInit();
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth).DoBeginInit();
 	}
 
 	internal static unsafe void EndInitTeeth(NativeTeethControl* a)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).DoEndInit();
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth).DoEndInit();
 	}
 
 	internal static unsafe CGGebiss.e GetGebiss(NativeTeethControl* a)
 	{
-		return (CGGebiss.e)(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss;
+		return (CGGebiss.e)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss;
 	}
 
 	internal static unsafe void SetGebiss(NativeTeethControl* a, CGGebiss.e value)
 	{
-		(GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss = (allebex.CGGebiss)value;
+		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth).Gebiss = (allebex.CGGebiss)value;
 	}
 
 	internal static unsafe void SetBefund(NativeTeethControl* a, NativeString* value)
 	{
-		CGTeeth teeth = GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.Befund = GetCachedString(new string(fji((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetCariesSurfaces(NativeTeethControl* a, NativeString* value)
 	{
-		CGTeeth teeth = GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.CariesFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetFlgSurfaces(NativeTeethControl* a, NativeString* value)
 	{
-		CGTeeth teeth = GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.FlgFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetInlaySurfaces(NativeTeethControl* a, NativeString* value)
 	{
-		CGTeeth teeth = GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.InlayFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetAFlgSurfaces(NativeTeethControl* a, NativeString* value)
 	{
-		CGTeeth teeth = GetControl((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.AFlgFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
 	}
 }

@@ -33,7 +33,7 @@ internal partial class Module1
         // into the native object, and every method in this region uses the same offset. If the
         // object found there is not a CGTeeth, "as" returns null and the property assignment below
         // throws a NullReferenceException.
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         // The native string is copied into a new managed string and then passed through
         // GetCachedString, so repeated chart values can share one cached instance. The CGTeeth
         // string setters below all follow this same pattern.
@@ -46,7 +46,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetWkKanele(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string wk_kanaele = GetCachedString(new string(fji((NativeString2*)value)));
         that.WkKanaele = wk_kanaele;
     }
@@ -54,7 +54,7 @@ internal partial class Module1
 
     public static unsafe void SetVital(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string vital = GetCachedString(new string(fji((NativeString2*)value)));
         that.Vital = vital;
     }
@@ -62,21 +62,21 @@ internal partial class Module1
 
     public static unsafe void SetRoe(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string roe = GetCachedString(new string(fji((NativeString2*)value)));
         that.Roe = roe;
     }
 
     public static unsafe void SetP(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string p = GetCachedString(new string(fji((NativeString2*)value)));
         that.P = p;
     }
 
     public static unsafe void SetCp(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string cp = GetCachedString(new string(fji((NativeString2*)value)));
         that.Cp = cp;
     }
@@ -84,7 +84,7 @@ internal partial class Module1
 
     public static unsafe void SetKronenArt(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string kronen_art = GetCachedString(new string(fji((NativeString2*)value)));
         that.KronenArt = kronen_art;
     }
@@ -92,7 +92,7 @@ internal partial class Module1
 
     public static unsafe void SetImplantatArt(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string implantat_art = GetCachedString(new string(fji((NativeString2*)value)));
         that.ImplantatArt = implantat_art;
     }
@@ -100,14 +100,14 @@ internal partial class Module1
 
     public static unsafe void SetZahnstein(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zahnstein = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zahnstein = zahnstein;
     }
 
     public static unsafe void SetApi(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string api = GetCachedString(new string(fji((NativeString2*)value)));
         that.API = api;
     }
@@ -115,7 +115,7 @@ internal partial class Module1
 
     public static unsafe void SetPbi(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string pbi = GetCachedString(new string(fji((NativeString2*)value)));
         that.PBI = pbi;
     }
@@ -123,7 +123,7 @@ internal partial class Module1
 
     public static unsafe void SetZusatz1(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zusatz1 = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zusatz1 = zusatz1;
     }
@@ -131,7 +131,7 @@ internal partial class Module1
 
     public static unsafe void SetZusatz2(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zusatz2 = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zusatz2 = zusatz2;
     }
@@ -139,7 +139,7 @@ internal partial class Module1
 
     public static unsafe void SetZusatz3(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zusatz3 = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zusatz3 = zusatz3;
     }
@@ -147,7 +147,7 @@ internal partial class Module1
 
     public static unsafe void SetZusatz4(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zusatz4 = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zusatz4 = zusatz4;
     }
@@ -155,7 +155,7 @@ internal partial class Module1
 
     public static unsafe void SetZusatz5(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zusatz5 = GetCachedString(new string(fji((NativeString2*)value)));
         that.Zusatz5 = zusatz5;
     }
@@ -163,7 +163,7 @@ internal partial class Module1
 
     public static unsafe void SetLageMes(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_mes = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageMes = lage_mes;
     }
@@ -171,7 +171,7 @@ internal partial class Module1
 
     public static unsafe void SetLageOcc(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_occ = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageOcc = lage_occ;
     }
@@ -179,7 +179,7 @@ internal partial class Module1
 
     public static unsafe void SetLageDis(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_dis = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageDis = lage_dis;
     }
@@ -187,7 +187,7 @@ internal partial class Module1
 
     public static unsafe void SetLageVes(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_ves = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageVes = lage_ves;
     }
@@ -195,7 +195,7 @@ internal partial class Module1
 
     public static unsafe void SetLageLin(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_lin = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageLin = lage_lin;
     }
@@ -203,7 +203,7 @@ internal partial class Module1
 
     public static unsafe void SetLageZha(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lage_zha = GetCachedString(new string(fji((NativeString2*)value)));
         that.LageZha = lage_zha;
     }
@@ -211,7 +211,7 @@ internal partial class Module1
 
     public static unsafe void SetKcBefund(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string kc_befund = GetCachedString(new string(fji((NativeString2*)value)));
         that.KcBefund = kc_befund;
     }
@@ -223,7 +223,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetTaschenTiefeD(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_d = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeD = taschen_tiefe_d;
     }
@@ -231,7 +231,7 @@ internal partial class Module1
 
     public static unsafe void SetTaschenTiefeM(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_m = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeM = taschen_tiefe_m;
     }
@@ -239,7 +239,7 @@ internal partial class Module1
 
     public static unsafe void SetTaschenTiefeF(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_f = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeF = taschen_tiefe_f;
     }
@@ -247,7 +247,7 @@ internal partial class Module1
 
     public static unsafe void SetTaschenTiefeO(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_o = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeO = taschen_tiefe_o;
     }
@@ -259,7 +259,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetTaschenTiefeD2(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_d = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeD2 = taschen_tiefe_d;
     }
@@ -267,7 +267,7 @@ internal partial class Module1
 
     public static unsafe void SetTaschenTiefeM2(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string taschen_tiefe_m = GetCachedString(new string(fji((NativeString2*)value)));
         that.TaschenTiefeM2 = taschen_tiefe_m;
     }
@@ -275,7 +275,7 @@ internal partial class Module1
 
     public static unsafe void SetLockerungsGrad(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lockerungs_grad = GetCachedString(new string(fji((NativeString2*)value)));
         that.LockerungsGrad = lockerungs_grad;
     }
@@ -283,7 +283,7 @@ internal partial class Module1
 
     public static unsafe void SetLockerungsGrad2(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string lockerungs_grad = GetCachedString(new string(fji((NativeString2*)value)));
         that.LockerungsGrad2 = lockerungs_grad;
     }
@@ -291,7 +291,7 @@ internal partial class Module1
 
     public static unsafe void SetZahnHalsHoehe(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zahn_hals_hoehe = GetCachedString(new string(fji((NativeString2*)value)));
         that.ZahnHalsHoehe = zahn_hals_hoehe;
     }
@@ -299,7 +299,7 @@ internal partial class Module1
 
     public static unsafe void SetFurkation(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string furkation = GetCachedString(new string(fji((NativeString2*)value)));
         that.Furkation = furkation;
     }
@@ -307,7 +307,7 @@ internal partial class Module1
 
     public static unsafe void SetRezession(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string rezession = GetCachedString(new string(fji((NativeString2*)value)));
         that.Rezession = rezession;
     }
@@ -315,7 +315,7 @@ internal partial class Module1
 
     public static unsafe void SetBehGeplant(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string beh_geplant = GetCachedString(new string(fji((NativeString2*)value)));
         that.BehGeplant = beh_geplant;
     }
@@ -323,7 +323,7 @@ internal partial class Module1
 
     public static unsafe void SetBOP(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string bop = GetCachedString(new string(fji((NativeString2*)value)));
         that.BOP = bop;
     }
@@ -331,7 +331,7 @@ internal partial class Module1
 
     public static unsafe void SetNischen(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string nischen = GetCachedString(new string(fji((NativeString2*)value)));
         that.Nischen = nischen;
     }
@@ -339,7 +339,7 @@ internal partial class Module1
 
     public static unsafe void SetApiPbi(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string apipbi = GetCachedString(new string(fji((NativeString2*)value)));
         that.APIPBI = apipbi;
     }
@@ -347,7 +347,7 @@ internal partial class Module1
 
     public static unsafe void SetTextbefund(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string textbefund = GetCachedString(new string(fji((NativeString2*)value)));
         that.Textbefund = textbefund;
     }
@@ -355,7 +355,7 @@ internal partial class Module1
 
     public static unsafe void SetZahnHalsHoehe2(NativeTeethControl* a, NativeString* value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         string zahn_hals_hoehe = GetCachedString(new string(fji((NativeString2*)value)));
         that.ZahnHalsHoehe2 = zahn_hals_hoehe;
     }
@@ -367,7 +367,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool GetTaschenDiff(NativeTeethControl* a)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         return that.TaschenDiff;
     }
 
@@ -377,7 +377,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetTaschenDiff(NativeTeethControl* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         that.TaschenDiff = value;
     }
 
@@ -387,14 +387,14 @@ internal partial class Module1
     /// </summary>
     public static unsafe float GetTTSchwelle(NativeTeethControl* a)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         return that.TTSchwelle;
     }
 
 
     public static unsafe void SetTTSchwelle(NativeTeethControl* a, float value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         that.TTSchwelle = value;
     }
 
@@ -404,14 +404,14 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool GetTaschenTiefenVerlauf(NativeTeethControl* a)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         return that.TaschenTiefenVerlauf;
     }
 
 
     public static unsafe void SetTaschenTiefenVerlauf(NativeTeethControl* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         that.TaschenTiefenVerlauf = value;
     }
 
@@ -425,7 +425,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe int GetSelectedToothIndex(NativeTeethControl* a)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         // SelectedItem can be null or another type; "as" turns both cases into null, so they are
         // handled by the check below.
         CGTooth t = that.SelectedItem as CGTooth;
@@ -445,7 +445,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetSelectedToothIndex(NativeTeethControl* a, int value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         // On a miss, TryGetValue sets t to null, so the null check below also covers keys that are
@@ -470,7 +470,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe CGToothSector.ToothSectorIndex GetToothSector(NativeTeethControl* a, int index)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -491,7 +491,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetToothSector(NativeTeethControl* a, int index, CGToothSector.ToothSectorIndex value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -510,7 +510,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe uint GetVisibleToothSectors(NativeTeethControl* a, int index)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -528,7 +528,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetVisibleToothSectors(NativeTeethControl* a, int index, uint value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -546,7 +546,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetToothToolTip(NativeTeethControl* a, int index, NativeString* @value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -566,7 +566,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetToothBackground(NativeTeethControl* a, int index, CGColor.ColorKind value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         CGTooth t = default(CGTooth);
         t = null;
         that.Teeth.TryGetValue(index, out t);
@@ -584,7 +584,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void SetSelectionMode(NativeTeethControl* a, CGSelectionMode.SelectionKind value)
     {
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         that.SelectionMode = (System.Windows.Controls.SelectionMode)(value);
     }
 
@@ -600,7 +600,7 @@ internal partial class Module1
         // subscription is made. The teeth pointer is cast directly to the handler type.
         SetEventHandler((CWPFEventHandler*)a, _event, null, null);
 
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         NativeIyDatePickerBinder e = new NativeIyDatePickerBinder(_event);
         // Each call adds another subscription, so binding twice delivers every event twice.
         that.SelectionChanged += e.OnEvent;
@@ -615,7 +615,7 @@ internal partial class Module1
     {
         SetEventHandler((CWPFEventHandler*)a, _event, null, null);
 
-        CGTeeth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTeeth;
+        CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         TeethEventBinder e = new TeethEventBinder(a, _event);
         that.SelectionChanged += e.OnEvent;
     }
@@ -644,10 +644,10 @@ internal partial class Module1
     {
         *(CWPFWndBase**)((nint)a + 36) = wnd;
         // The managed object must be stored in the control reference at offset 28 before
-        // GetFrameworkElement can read it back.
+        // netFrameworkElement_get can read it back.
         NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-        SetManagedObject(control, new CGTooth());
-        FrameworkElement element = GetFrameworkElement(control);
+        netFrameworkElement_set(control, new CGTooth());
+        FrameworkElement element = netFrameworkElement_get(control);
         // The element name comes from the native string 24 bytes into the tooth object.
         element.Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
         *(sbyte*)((nint)a + 40) = 1;
@@ -661,13 +661,13 @@ internal partial class Module1
     /// </summary>
     public static unsafe int GetTooth(NativeTooth* a)
     {
-        return (GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Tooth;
+        return (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Tooth;
     }
 
 
     public static unsafe void SetTooth(NativeTooth* a, int value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Tooth = value;
     }
 
@@ -678,13 +678,13 @@ internal partial class Module1
     /// </summary>
     public static unsafe sbyte GetBefund(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Befund;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Befund;
     }
 
 
     public static unsafe void SetBefund(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Befund = (char)(value);
     }
 
@@ -695,156 +695,156 @@ internal partial class Module1
     /// </summary>
     public static unsafe sbyte GetCariesFlaeche(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).CariesFlaeche;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).CariesFlaeche;
     }
 
 
     public static unsafe void SetCariesFlaeche(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.CariesFlaeche = (char)(value);
     }
 
 
     public static unsafe sbyte GetFlgFlaeche(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).FlgFlaeche;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).FlgFlaeche;
     }
 
 
     public static unsafe void SetFlgFlaeche(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.FlgFlaeche = (char)(value);
     }
 
 
     public static unsafe sbyte GetInlayFlaeche(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).InlayFlaeche;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).InlayFlaeche;
     }
 
 
     public static unsafe void SetInlayFlaeche(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.InlayFlaeche = (char)(value);
     }
 
 
     public static unsafe sbyte GetAFlgFlaeche(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).AFlgFlaeche;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).AFlgFlaeche;
     }
 
 
     public static unsafe void SetAFlgFlaeche(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.AFlgFlaeche = (char)(value);
     }
 
 
     public static unsafe sbyte GetWfKanal(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).WfKanal;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).WfKanal;
     }
 
 
     public static unsafe void SetWfKanal(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.WfKanal = (char)(value);
     }
 
 
     public static unsafe sbyte GetWkKanal(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).WkKanal;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).WkKanal;
     }
 
 
     public static unsafe void SetWkKanal(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.WkKanal = (char)(value);
     }
 
 
     public static unsafe sbyte GetVital(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Vital;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Vital;
     }
 
 
     public static unsafe void SetVital(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Vital = (char)(value);
     }
 
 
     public static unsafe sbyte GetRoe(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Roe;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Roe;
     }
 
 
     public static unsafe void SetRoe(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Roe = (char)(value);
     }
 
 
     public static unsafe sbyte GetP(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).P;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).P;
     }
 
 
     public static unsafe void SetP(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.P = (char)(value);
     }
 
 
     public static unsafe sbyte GetCp(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Cp;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Cp;
     }
 
 
     public static unsafe void SetCp(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Cp = (char)(value);
     }
 
 
     public static unsafe sbyte GetKronenArt(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).KronenArt;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).KronenArt;
     }
 
 
     public static unsafe void SetKronenArt(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.KronenArt = (char)(value);
     }
 
 
     public static unsafe sbyte GetImplantatArt(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).ImplantatArt;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).ImplantatArt;
     }
 
 
     public static unsafe void SetImplantatArt(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.ImplantatArt = (char)(value);
     }
 
@@ -856,105 +856,105 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool GetZahnstein(NativeTooth* a)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         return that.Zahnstein;
     }
 
 
     public static unsafe void SetZahnstein(NativeTooth* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zahnstein = value;
     }
 
 
     public static unsafe sbyte GetApi(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).API;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).API;
     }
 
 
     public static unsafe void SetApi(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.API = (char)(value);
     }
 
 
     public static unsafe sbyte GetPbi(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).PBI;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).PBI;
     }
 
 
     public static unsafe void SetPbi(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.PBI = (char)(value);
     }
 
 
     public static unsafe sbyte GetZusatz1(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz1;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz1;
     }
 
 
     public static unsafe void SetZusatz1(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zusatz1 = (char)(value);
     }
 
 
     public static unsafe sbyte GetZusatz2(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz2;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz2;
     }
 
 
     public static unsafe void SetZusatz2(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zusatz2 = (char)(value);
     }
 
 
     public static unsafe sbyte GetZusatz3(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz3;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz3;
     }
 
 
     public static unsafe void SetZusatz3(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zusatz3 = (char)(value);
     }
 
 
     public static unsafe sbyte GetZusatz4(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz4;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz4;
     }
 
 
     public static unsafe void SetZusatz4(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zusatz4 = (char)(value);
     }
 
 
     public static unsafe sbyte GetZusatz5(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz5;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).Zusatz5;
     }
 
 
     public static unsafe void SetZusatz5(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.Zusatz5 = (char)(value);
     }
 
@@ -965,59 +965,59 @@ internal partial class Module1
     /// </summary>
     public static unsafe sbyte GetLageMes(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).LageMes;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).LageMes;
     }
 
 
     public static unsafe void SetLageMes(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.LageMes = (char)(value);
     }
 
 
     public static unsafe sbyte GetLageOcc(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).LageOcc;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).LageOcc;
     }
 
 
     public static unsafe void SetLageOcc(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.LageOcc = (char)(value);
     }
 
 
     public static unsafe sbyte GetLageDis(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).LageDis;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).LageDis;
     }
 
 
     public static unsafe void SetLageDis(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.LageDis = (char)(value);
     }
 
 
     public static unsafe sbyte GetLageVes(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).LageVes;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).LageVes;
     }
 
 
     public static unsafe void SetLageVes(NativeTooth* a, sbyte value)
     {
-        CGTooth that = GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth;
+        CGTooth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth;
         that.LageVes = (char)(value);
     }
 
 
     public static unsafe sbyte GetLageLin(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as CGTooth).LageLin;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTooth).LageLin;
     }
 
     #endregion CGTooth

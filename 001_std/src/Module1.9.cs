@@ -16,22 +16,22 @@ internal partial class Module1
 {
     internal static unsafe void SetToothFirst(NativeTooth* a, sbyte value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageLin = (char)value;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageLin = (char)value;
     }
 
     internal static unsafe sbyte GetToothFirst(NativeTooth* a)
     {
-        return (sbyte)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha;
+        return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha;
     }
 
     internal static unsafe void SetToothSecond(NativeTooth* a, sbyte value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha = (char)value;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha = (char)value;
     }
 
     internal static unsafe void SetToothBackground(NativeTooth* a, CGColor.ColorKind value)
     {
-        ((Control)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth)).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
+        ((Control)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth)).Background = allebex.CGHelper.GetCGColor((allebex.CGColor)value);
     }
 
     /// <summary>
@@ -44,8 +44,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         NativeRuler* control = (NativeRuler*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new allebex.CGTeeth());
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
+        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGTeeth());
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -57,8 +57,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         NativeDraw* control = (NativeDraw*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new NativeDrawRef(a));
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
+        netFrameworkElement_set((NativeControlRef*)control, new NativeDrawRef(a));
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -67,7 +67,7 @@ internal partial class Module1
 
     internal static unsafe void SetDrawFocusable(NativeDraw* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as NativeDrawRef).Focusable = value;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as NativeDrawRef).Focusable = value;
     }
 
     internal static unsafe void AttachDrawEvent(NativeDraw* a, NativeEventSource2* @event)
@@ -80,17 +80,17 @@ internal partial class Module1
 
     internal static unsafe void PlayMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Play();
+        ((MediaElement)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Play();
     }
 
     internal static unsafe void PauseMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Pause();
+        ((MediaElement)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Pause();
     }
 
     internal static unsafe void StopMedia(CWPFCGMediaElement* a)
     {
-        ((MediaElement)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Stop();
+        ((MediaElement)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement)).Stop();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -98,8 +98,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGMediaElement* control = (CWPFCGMediaElement*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new allebex.CGMediaElement());
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
+        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGMediaElement());
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -108,20 +108,20 @@ internal partial class Module1
 
     internal static unsafe void SetMediaSource(CWPFCGMediaElement* a, NativeAtl.NativeString* value)
     {
-        allebex.CGMediaElement media = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement;
+        allebex.CGMediaElement media = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement;
         Uri source = new Uri(GetCachedString(new string(fji((NativeAtl.NativeString2*)value))));
         ((MediaElement)media).Source = source;
     }
 
     internal static unsafe uint GetPickerColorRef(CWPFCGHSVColorPicker* a)
     {
-        return Color2COLORREF((GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color, false);
+        return Color2COLORREF((netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color, false);
     }
 
     internal static unsafe void SetPickerColor(CWPFCGHSVColorPicker* a, uint value)
     {
         Color color = COLORREF2Color(value, false);
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color = color;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGHSVColorPicker).Color = color;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -129,8 +129,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGHSVColorPicker* picker = (CWPFCGHSVColorPicker*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)picker, new allebex.CGHSVColorPicker());
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)picker);
+        netFrameworkElement_set((NativeControlRef*)picker, new allebex.CGHSVColorPicker());
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)picker);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -150,7 +150,7 @@ internal partial class Module1
             if (border != null)
             {
                 new allebex.CGIndexMarker();
-                ((Decorator)border).Child = (UIElement)GetManagedObject((NativeControlRef*)((nint)a + 28));
+                ((Decorator)border).Child = (UIElement)netFrameworkElement_get((NativeControlRef*)((nint)a + 28));
             }
         }
     }
@@ -158,21 +158,21 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsMenuItemChecked(CWPFCGIndexMarker* a, int index)
     {
-        MenuItem item = (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index);
+        MenuItem item = (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index);
         // A hidden item counts as unchecked even if IsChecked is set.
         return item.Visibility == Visibility.Visible && item.IsChecked;
     }
 
     internal static unsafe void SetMenuItemChecked(CWPFCGIndexMarker* a, int index, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index).IsChecked = value;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker).GetMenuItem(index).IsChecked = value;
     }
 
     internal static unsafe void AddIndexMarkerClickHandler(CWPFCGIndexMarker* a, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, MenuItem.ClickEvent, handler);
-        allebex.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
+        allebex.CGIndexMarker marker = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
@@ -181,7 +181,7 @@ internal partial class Module1
     {
         RoutedEventHandler handler = new RoutedEventHandler(new IndexMarkerEventBinder(a, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, MenuItem.ClickEvent, handler);
-        allebex.CGIndexMarker marker = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
+        allebex.CGIndexMarker marker = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
@@ -202,8 +202,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGIndexMarker* control = (CWPFCGIndexMarker*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new allebex.CGIndexMarker());
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
+        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGIndexMarker());
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -212,17 +212,17 @@ internal partial class Module1
 
     internal static unsafe int GetTrafficSelectedIndex(CWPFCGTrafficLight* a)
     {
-        return ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex;
+        return ((Selector)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex;
     }
 
     internal static unsafe void SetTrafficSelectedIndex(CWPFCGTrafficLight* a, int value)
     {
-        ((Selector)(GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex = value;
+        ((Selector)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex = value;
     }
 
     internal static unsafe void SetTrafficOrientation(CWPFCGTrafficLight* a, CGOrientation.CGOrientation2 value)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight).Orientation = (Orientation)value;
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight).Orientation = (Orientation)value;
     }
 
     internal static unsafe void AddTrafficLightSelectionChangedHandler(CWPFCGTrafficLight* a, DateChangedEventPtr* @event)
@@ -230,7 +230,7 @@ internal partial class Module1
         // Registered with no routed event or handler because the handler is attached with += on
         // SelectionChanged, not through AddHandler.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
-        allebex.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
+        allebex.CGTrafficLight trafficLight = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
         SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeIyDatePickerBinder(@event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
@@ -238,7 +238,7 @@ internal partial class Module1
     internal static unsafe void AddTrafficLightSelectionChangedHandler(CWPFCGTrafficLight* a, NativeSelectionEventSourceAlt* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
-        allebex.CGTrafficLight trafficLight = GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
+        allebex.CGTrafficLight trafficLight = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
         SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new TrafficLightEventBinder(a, @event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
@@ -256,8 +256,8 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGTrafficLight* control = (CWPFCGTrafficLight*)((nint)a + 28);
-        SetManagedObject((NativeControlRef*)control, new allebex.CGTrafficLight());
-        FrameworkElement element = GetFrameworkElement((NativeControlRef*)control);
+        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGTrafficLight());
+        FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
@@ -266,7 +266,7 @@ internal partial class Module1
 
     internal static unsafe void RefreshCalculator(CWPFCGCalculator* a)
     {
-        (GetManagedObject((NativeControlRef*)((nint)a + 28)) as allebex.CGCalculator).OnChangeTarget();
+        (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGCalculator).OnChangeTarget();
     }
 
     internal static unsafe void ShowIconToolTip(CWPFCGIconToolTip* a, NativeAtl.NativeString* text, CWPFFrameworkElement* placementtarget, NativeAtl.NativeString* title, int timeout)
@@ -274,7 +274,7 @@ internal partial class Module1
         FrameworkElement target;
         if (placementtarget != null)
         {
-            target = GetManagedObject((NativeControlRef*)((nint)placementtarget + 28));
+            target = netFrameworkElement_get((NativeControlRef*)((nint)placementtarget + 28));
         }
         else
         {
@@ -304,9 +304,9 @@ internal partial class Module1
     {
         CWPFCGIconToolTip* toolTip = (CWPFCGIconToolTip*)((nint)a + 28);
         // Does nothing if no tooltip has been shown yet.
-        if ((object)GetManagedObject((NativeControlRef*)toolTip) != null)
+        if ((object)netFrameworkElement_get((NativeControlRef*)toolTip) != null)
         {
-            (GetManagedObject((NativeControlRef*)toolTip) as ToolTip).IsOpen = false;
+            (netFrameworkElement_get((NativeControlRef*)toolTip) as ToolTip).IsOpen = false;
         }
     }
 
@@ -330,11 +330,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ShowToolTipCore(CWPFCGIconToolTip* a, NativeAtl.NativeString* text, UIElement placementtarget, NativeAtl.NativeString* title, int timeout)
     {
-        if ((object)GetManagedObject((NativeControlRef*)((nint)a + 28)) == null)
+        if ((object)netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) == null)
         {
-            SetManagedObject((NativeControlRef*)((nint)a + 28), new ToolTip());
+            netFrameworkElement_set((NativeControlRef*)((nint)a + 28), new ToolTip());
         }
-        ToolTip toolTip = GetManagedObject((NativeControlRef*)((nint)a + 28)) as ToolTip;
+        ToolTip toolTip = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as ToolTip;
         allebex.CGIconToolTipContent content = new allebex.CGIconToolTipContent();
         toolTip.Content = content;
         string titleText = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
@@ -901,13 +901,13 @@ internal partial class Module1
 
     internal static unsafe void BringElementIntoView(CWPFFrameworkElement* a)
     {
-        GetFrameworkElement((NativeControlRef*)((nint)a + 28)).BringIntoView();
+        netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).BringIntoView();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool FocusElement(CWPFFrameworkElement* a)
     {
-        return GetFrameworkElement((NativeControlRef*)((nint)a + 28)).Focus();
+        return netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).Focus();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -916,11 +916,11 @@ internal partial class Module1
         // prev selects the previous element in tab order; otherwise the next.
         FocusNavigationDirection direction = prev ? FocusNavigationDirection.Previous : FocusNavigationDirection.Next;
         TraversalRequest request = new TraversalRequest(direction);
-        return GetFrameworkElement((NativeControlRef*)((nint)a + 28)).MoveFocus(request);
+        return netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).MoveFocus(request);
     }
 
     internal static unsafe void InvalidateElementVisual(CWPFFrameworkElement* a)
     {
-        GetFrameworkElement((NativeControlRef*)((nint)a + 28)).InvalidateVisual();
+        netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).InvalidateVisual();
     }
 }

@@ -24,7 +24,7 @@ internal partial class Module1 {
 		// Clears the wait cursor set inside the loop, even when no pass needed to wait.
 		System.Windows.Input.Mouse.OverrideCursor = null;
 
-		var model = (cax(&a->m_Plot) as allebex.CGPlot).Model;
+		var model = (netFrameworkElement_get(&a->m_Plot) as allebex.CGPlot).Model;
 
 		// Keeps the on-screen background so it can be restored once the image is written.
 		OxyPlot.OxyColor background = model.Background;
@@ -610,20 +610,20 @@ internal partial class Module1 {
 
 	internal static unsafe bool InitializeXceedDataGrid(CWPFCGLXceedDataGrid* a, CWPFWndBase* wnd) {
 		a->m_Base1.m_Wnd = wnd;
-		cay(&a->m_Base0, new allebex.CGLXceedDataGrid());
+		netFrameworkElement_set(&a->m_Base0, new allebex.CGLXceedDataGrid());
 		// The control is named after the layout id so it can be found by name later.
-		caw(&a->m_Base0).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_Base1.m_LayoutId)));
+		netFrameworkElement_get(&a->m_Base0).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_Base1.m_LayoutId)));
 		a->m_Base1.m_IsVisible = true;
 		// An empty label text leaves the control's default label in place.
 		if (!fjs((NativeAtl.NativeString2*)&a->m_LabelText)) {
-			(cax(&a->m_Base0) as allebex.CGLXceedDataGrid).LabelText = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_LabelText)));
+			(netFrameworkElement_get(&a->m_Base0) as allebex.CGLXceedDataGrid).LabelText = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_LabelText)));
 		}
 		// Always reports success.
 		return true;
 	}
 
 	internal static unsafe void BindDataGrid(CWPFCGLXceedDataGrid* a, CWPFMatrixBase* matrix, NativeAtl.NativeString* groupby) {
-		allebex.CGLXceedDataGrid cglxceedDataGrid = cax(&a->m_Base0) as allebex.CGLXceedDataGrid;
+		allebex.CGLXceedDataGrid cglxceedDataGrid = netFrameworkElement_get(&a->m_Base0) as allebex.CGLXceedDataGrid;
 		// Any edit in progress is cancelled before the items source is replaced.
 		allebex.CGLXceedDataGrid.SafeCancelEdit(cglxceedDataGrid);
 		// A null matrix unbinds the grid and forgets the last bound matrix.
