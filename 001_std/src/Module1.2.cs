@@ -718,7 +718,7 @@ internal partial class Module1
 
     unsafe internal static void TextBoxVectorTidy(NativeTextBoxVector* a)
     {
-        cdq(a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeTextBoxVector* TextBoxVectorConstruct(NativeTextBoxVector* a)
@@ -746,12 +746,12 @@ internal partial class Module1
 
     unsafe internal static void TextBlockVectorPushBack(NativeTextBlockVector* a, WpfTextBlock** _Val)
     {
-        ccb(a, _Val);
+        cbu(a, _Val);
     }
 
     unsafe internal static void TextBlockVectorTidy(NativeTextBlockVector* a)
     {
-        cds(a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeTextBlockVector* TextBlockVectorConstruct(NativeTextBlockVector* a)
@@ -779,12 +779,12 @@ internal partial class Module1
 
     unsafe internal static void GridVectorPushBack(NativeGridVector* a, CWPFGrid** _Val)
     {
-        cci(a, _Val);
+        cbu(a, _Val);
     }
 
     unsafe internal static void GridVectorTidy(NativeGridVector* a)
     {
-        cdu(a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeGridVector* GridVectorConstruct(NativeGridVector* a)
@@ -812,12 +812,12 @@ internal partial class Module1
 
     unsafe internal static void CheckBoxVectorPushBack(NativeCheckBoxVector* a, CheckBoxHandle** _Val)
     {
-        ccr(a, _Val);
+        cbu(a, _Val);
     }
 
     unsafe internal static void CheckBoxVectorTidy(NativeCheckBoxVector* a)
     {
-        cdw(a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeCheckBoxVector* CheckBoxVectorConstruct(NativeCheckBoxVector* a)
@@ -851,12 +851,12 @@ internal partial class Module1
 
     unsafe internal static void ButtonVectorPushBack(NativeButtonVector* a, ButtonHandle** _Val)
     {
-        ccz(a, _Val);
+        cbu(a, _Val);
     }
 
     unsafe internal static void ButtonVectorTidy(NativeButtonVector* a)
     {
-        cdy(a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeButtonVector* ButtonVectorConstruct(NativeButtonVector* a)
@@ -874,7 +874,7 @@ internal partial class Module1
 
     unsafe internal static void SizedBufferTidy(NativeSizedBuffer* a)
     {
-        ceq((NativeBitVector*)a);
+        TidyVector(a);
     }
 
     unsafe internal static NativeString* ColumnIndexVectorAt(ColumnIndexVector* a, uint _Pos)
@@ -896,7 +896,7 @@ internal partial class Module1
         {
             return ColumnIndexVectorEmplaceBackUnchecked(a, b);
         }
-        return cfk(a, (NativeString*)(int)last, b);
+        return EmplaceReallocate(a, (NativeString*)(int)last, b);
     }
 
     unsafe internal static NativeString* ColumnIndexVectorEmplaceBackUnchecked(ColumnIndexVector* a, NativeString* b)
@@ -968,7 +968,7 @@ internal partial class Module1
 
     unsafe internal static void BitVectorTidy(NativeBitVector* a)
     {
-        ceq(a);
+        TidyVector(a);
     }
 
     unsafe internal static void ColumnIndexVectorDestroyRange(ColumnIndexVector* a, NativeString* _First, NativeString* _Last)
@@ -1019,4 +1019,45 @@ internal partial class Module1
     {
     }
 
+    [DllImport("user32.dll")]
+    unsafe internal static extern WindowHandle* GetWindow(WindowHandle* hWnd, uint uCmd);
+
+    [DllImport("user32.dll")]
+    unsafe internal static extern int UpdateWindow(WindowHandle* hWnd);
+
+    [DllImport("user32.dll")]
+    unsafe internal static extern int EnableWindow(WindowHandle* hWnd, int bEnable);
+
+    [DllImport("user32.dll")]
+    unsafe internal static extern WindowHandle* SetActiveWindow(WindowHandle* hWnd);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CTaskbarProgress_EndProgress", CallingConvention = CallingConvention.Cdecl)]
+    unsafe internal static extern void fkk(CTaskbarProgress* progress);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_CreateContent", CallingConvention = CallingConvention.Cdecl)]
+    unsafe internal static extern CWPFFrameworkElement* eds(CWPFDialog* dialog);
+
+    /// <summary>
+    /// Appends one 4-byte element. A full vector first moves to a buffer grown by half.
+    /// </summary>
+    unsafe internal static void cbu(void* a, void* _Val)
+    {
+        if (*(int*)((byte*)a + 4) == *(int*)((byte*)a + 8))
+        {
+            var capacity = GrowCapacity4((StdVectorPtr*)a, (uint)(*(int*)((byte*)a + 4) - *(int*)a >> 2) + 1u);
+            MoveToBuffer(a, AllocatePointerArray(null, capacity), capacity * 4u);
+        }
+        var last = *(int*)((byte*)a + 4);
+        *(int*)last = *(int*)_Val;
+        *(int*)((byte*)a + 4) = last + 4;
+    }
+
+    /// <summary>
+    /// Releases the strings, then frees the buffer.
+    /// </summary>
+    unsafe internal static void ceb(ColumnIndexVector* a)
+    {
+        DestroyElements(a);
+        TidyVector(a);
+    }
 }

@@ -869,4 +869,95 @@ internal partial class Module1
 	{
 		return (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).MaxLineCount;
 	}
+
+	[DllImport("user32.dll")]
+	internal static extern int PostMessageA(int hWnd, uint Msg, uint wParam, int lParam);
+
+	[DllImport("user32.dll")]
+	internal unsafe static extern int PostMessageA(WindowHandle* hWnd, uint Msg, uint wParam, int lParam);
+
+	[DllImport("user32.dll")]
+	internal unsafe static extern int DispatchMessageA(tagMSG* lpMsg);
+
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern long _time64(nint timer);
+
+	[DllImport("cgwpfcpp.dll", EntryPoint = "AfxThrowMemoryException", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern void AfxThrowMemoryException();
+
+	[DllImport("cgwpfcpp.dll", EntryPoint = "AfxThrowOleException", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern void AfxThrowOleException(int sc);
+
+	[DllImport("cgwpfcpp.dll", EntryPoint = "CWPFParamBox_Bind", CallingConvention = CallingConvention.Cdecl)]
+	internal unsafe static extern void cgt(NativeString* name, CWPFParamBox* paramBox, ParamCallback method);
+
+	[DllImport("cgwpfcpp.dll", EntryPoint = "COleDataObject_Release", CallingConvention = CallingConvention.Cdecl)]
+	internal unsafe static extern void fkl(COleDataObject* dataObject);
+
+	/// <summary>
+	/// The native program's clean-up at exit.
+	/// </summary>
+	[DllImport("cgwpfcpp.dll", EntryPoint = "OnExit", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern void cik();
+
+	/// <summary>
+	/// Runs func when the process ends.
+	/// </summary>
+	internal unsafe static int _atexit_m(delegate*<void> func)
+	{
+		IntPtr pointer = (IntPtr)func;
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => ((delegate*<void>)pointer)();
+		return 0;
+	}
+
+	/// <summary>
+	/// Resizes past the capacity: the elements move to a buffer grown by half, and the new ones are
+	/// filled with *_Val.
+	/// </summary>
+	internal unsafe static void cgy(NativeBitVector* vector, uint _Newsize, uint* _Val)
+	{
+		uint size = (uint)(*(int*)((long)vector + 4L) - *(int*)(nint)vector >> 2);
+		uint capacity = ComputeGrownUIntCapacity(vector, _Newsize);
+		MoveToBuffer(vector, AllocateUIntBuffer((NativeBitReference*)vector, capacity), capacity * 4u);
+		*(int*)((long)vector + 4L) = (int)(nint)che((uint*)(*(int*)((long)vector + 4L)), _Newsize - size, _Val, (NativeBitReference*)vector);
+	}
+
+	internal unsafe static uint* che(uint* _First, uint _Count, uint* _Val, NativeBitReference* _Al)
+	{
+		for (uint index = 0u; index < _Count; index++)
+		{
+			_First[index] = *_Val;
+		}
+		return _First + _Count;
+	}
+
+	/// <summary>
+	/// Constructs copies of [_First, _Last) in the raw memory at _Dest and returns the end of the
+	/// copies.
+	/// </summary>
+	internal unsafe static NativeString* chg(NativeString* _First, NativeString* _Last, NativeString* _Dest, std.du* _Al)
+	{
+		for (; _First != _Last; _First++, _Dest++)
+		{
+			fjd(_Dest, _First);
+		}
+		return _Dest;
+	}
+
+	/// <summary>
+	/// Empties the vector and gives it a fresh buffer for at least count elements, grown by half.
+	/// </summary>
+	internal unsafe static void chn(NativeBitVector* vector, uint count)
+	{
+		uint capacity = ComputeGrownUIntCapacity(vector, count);
+		TidyVector(vector);
+		ReallocateUIntBuffer(vector, capacity);
+	}
+
+	internal unsafe static void chp(ColumnIndexVector* vector, uint count)
+	{
+		uint capacity = ComputeGrownCapacityForStrings(vector, count);
+		ceb(vector);
+		ReallocateStringBuffer(vector, capacity);
+	}
 }

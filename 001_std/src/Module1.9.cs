@@ -422,7 +422,7 @@ internal partial class Module1
         {
             return AppendElementAtEnd(a, value);
         }
-        return EmplaceReallocate(a, end, value);
+        return EmplaceReallocate(a, (NativeAtl.NativeString*)end, value);
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe NativeAtl.NativeString* AppendElementAtEnd(std.ColumnIndexVector* a, NativeAtl.NativeString* value)
     {
-        ConstructElement(*(int*)((nint)a + 4), value);
+        fjd((NativeAtl.NativeString*)*(int*)((nint)a + 4), value);
         int position = *(int*)((nint)a + 4);
         *(int*)((nint)a + 4) = position + 4;
         return (NativeAtl.NativeString*)position;
@@ -549,7 +549,7 @@ internal partial class Module1
         uint pointer = (uint)(*(int*)a);
         if (pointer != 0u)
         {
-            FreeMemory(pointer);
+            FreeMemory((void*)pointer);
         }
     }
 
@@ -666,7 +666,7 @@ internal partial class Module1
         // Counts above 1073741823 would overflow count * 4 in a uint, so they throw instead.
         if (count > 1073741823u)
         {
-            ThrowLengthError();
+            bwf();
         }
         uint bytes = count * 4u;
         void* memory;
@@ -693,7 +693,7 @@ internal partial class Module1
         // count throws.
         if (count > 214748364u)
         {
-            ThrowLengthError();
+            bwf();
         }
         uint bytes = count * 20u;
         void* memory;
@@ -736,7 +736,7 @@ internal partial class Module1
     {
         if (count > 1073741823u)
         {
-            ThrowLengthError();
+            bwf();
         }
         uint bytes = count * 4u;
         void* memory;
@@ -922,5 +922,54 @@ internal partial class Module1
     internal static unsafe void InvalidateElementVisual(CWPFFrameworkElement* a)
     {
         netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).InvalidateVisual();
+    }
+
+    /// <summary>
+    /// The native side creates the element in the window if it is not created yet, and tells
+    /// whether it belongs to that window.
+    /// </summary>
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFFrameworkElement_AttachTo", CallingConvention = CallingConvention.Cdecl)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern unsafe bool AttachToDialog(CWPFFrameworkElement* el, CWPFWndBase* wnd);
+
+    [DllImport("kernel32.dll")]
+    internal static extern unsafe int CreateDirectoryA(sbyte* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes);
+
+    /// <summary>
+    /// The event's arguments handle at offset 4 is freed with the event.
+    /// </summary>
+    internal static unsafe void ReleaseEvent(CWPFEvent* a)
+    {
+        FreeEventArgsHandle((EventArgsHandle*)((nint)a + 4));
+    }
+
+    /// <summary>
+    /// The vector is full: it moves to a buffer grown by half before the string is copied in.
+    /// </summary>
+    internal static unsafe NativeAtl.NativeString* EmplaceReallocate(std.ColumnIndexVector* a, NativeAtl.NativeString* position, NativeAtl.NativeString* value)
+    {
+        uint capacity = ComputeGrownCapacityForStrings(a, (uint)((nint)position - *(int*)a >> 2) + 1u);
+        MoveToBuffer(a, AllocateStringBuffer((std.du*)a, capacity), capacity * 4u);
+        return AppendElementAtEnd(a, value);
+    }
+
+    internal static unsafe void ResizeReallocate(std.IntVectorBase* a, uint newSize, std._Value_init_tag* value)
+    {
+        uint size = (uint)(*(int*)((nint)a + 4) - *(int*)a >> 2);
+        uint capacity = GrowCapacityFor(a, newSize);
+        MoveToBuffer(a, AllocateIntBuffer((std.IntVector*)a, capacity), capacity * 4u);
+        *(int*)((nint)a + 4) = (int)ValueConstructRange((int*)*(int*)((nint)a + 4), newSize - size, (std.IntVector*)a);
+    }
+
+    /// <summary>
+    /// Value-initialises count ints at first and returns the end of them.
+    /// </summary>
+    internal static unsafe int* ValueConstructRange(int* first, uint count, std.IntVector* allocator)
+    {
+        for (uint index = 0u; index < count; index++)
+        {
+            first[index] = 0;
+        }
+        return first + count;
     }
 }

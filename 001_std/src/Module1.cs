@@ -295,7 +295,7 @@ internal partial class Module1 {
         }
     }
     internal static unsafe void ClearSortCache(std.NativeBuffer* buffer) {
-        buw((std.NativeBufferBase*)buffer);
+        TidyVector(buffer);
     }
     internal static unsafe void SortByLastColumn(CListViewMatrixSort* sort) {
         // An empty matrix gives -1 and nothing is sorted.
@@ -470,14 +470,14 @@ internal partial class Module1 {
         }
     }
     internal static unsafe void ClearBuffer(std.IntVectorBase* vector) {
-        buu(vector);
+        TidyVector(vector);
     }
     internal static unsafe void ReserveSortItems(std.SortItemVectorBase* vector, uint _Newcapacity) {
         // Sort items are 40 bytes. 107374182 = 4294967295 / 40, the largest count whose byte size
         // fits in 32 bits.
         if (_Newcapacity > (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 40)) {
             if (_Newcapacity > 107374182u) {
-                buy();
+                but();
             }
             bva(vector, _Newcapacity);
         }
@@ -731,7 +731,7 @@ internal partial class Module1 {
         return (byte)found != 0;
     }
     internal static unsafe void ClearStringVector(std.StringVector* vector) {
-        bxh(vector);
+        ceb((ColumnIndexVector*)vector);
     }
     /// <summary>
     /// The source pointers are zeroed, so only the target owns the buffer afterwards. The target's
@@ -751,12 +751,12 @@ internal partial class Module1 {
         return target;
     }
     internal static unsafe void SetDataRowValue(CWPFDataRow* row, int col, sbyte* value) {
-        System.Data.DataRow dataRow = bzm((DataRowHandle*)((nint)row + 4));
+        System.Data.DataRow dataRow = GetDataRow((DataRowHandle*)((nint)row + 4));
         string text = GetCachedString(new string(value));
         dataRow[col] = (object)text;
     }
     internal static unsafe void SetDataRowViewValue(CWPFDataRowView* rowView, int col, sbyte* value) {
-        System.Data.DataRowView dataRowView = bzd((DataRowViewHandle*)((nint)rowView + 4));
+        System.Data.DataRowView dataRowView = GetDataRowView((DataRowViewHandle*)((nint)rowView + 4));
         string text = GetCachedString(new string(value));
         dataRowView[col] = (object)text;
     }
@@ -764,7 +764,7 @@ internal partial class Module1 {
     /// The flag at offset 4 marks the load phase. It is set only after BeginLoadData succeeded.
     /// </summary>
     internal static unsafe void BeginDataTableLoad(CWPFDataTable* table) {
-        bzh((DataTableHandle*)table).BeginLoadData();
+        GetDataTable((DataTableHandle*)table).BeginLoadData();
         *(sbyte*)((nint)table + 4) = 1;
     }
     /// <summary>
@@ -773,15 +773,15 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void EndDataTableLoad(CWPFDataTable* table) {
         *(sbyte*)((nint)table + 4) = 0;
-        bzh((DataTableHandle*)table).AcceptChanges();
-        bzh((DataTableHandle*)table).EndLoadData();
+        GetDataTable((DataTableHandle*)table).AcceptChanges();
+        GetDataTable((DataTableHandle*)table).EndLoadData();
     }
     internal static unsafe int GetRowCount(CWPFDataTable* table) {
-        return bzh((DataTableHandle*)table).Rows.Count;
+        return GetDataTable((DataTableHandle*)table).Rows.Count;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsTableEmpty(CWPFDataTable* table) {
-        return (byte)(bzh((DataTableHandle*)table).Rows.Count == 0 ? 1 : 0) != 0;
+        return (byte)(GetDataTable((DataTableHandle*)table).Rows.Count == 0 ? 1 : 0) != 0;
     }
     internal static unsafe void SetPrimaryKeyColumns(CWPFDataTable* table, std.ColumnIndexVector* columns) {
         uint index;
@@ -792,14 +792,14 @@ internal partial class Module1 {
         last = (uint)(*(int*)((nint)columns + 4));
         // An empty column list removes the primary key instead of setting an empty array.
         if ((byte)(first == (int)last ? 1 : 0) != 0) {
-            bzh((DataTableHandle*)table).PrimaryKey = (System.Data.DataColumn[])null;
+            GetDataTable((DataTableHandle*)table).PrimaryKey = (System.Data.DataColumn[])null;
         } else {
             count = (int)last - first >> 2;
             keyColumns = new System.Data.DataColumn[count];
             index = 0u;
             if (0u < (uint)count) {
                 do {
-                    System.Data.DataColumnCollection tableColumns = bzh((DataTableHandle*)table).Columns;
+                    System.Data.DataColumnCollection tableColumns = GetDataTable((DataTableHandle*)table).Columns;
                     System.Data.DataColumn column;
                     // Each entry is a column name, looked up by name in the table.
                     string columnName = GetCachedString(new string(fji((NativeAtl.NativeString2*)((int)(index * 4u) + *(int*)columns))));
@@ -808,34 +808,34 @@ internal partial class Module1 {
                     index = index + 1u;
                 } while (index < (uint)(*(int*)((nint)columns + 4) - *(int*)columns >> 2));
             }
-            bzh((DataTableHandle*)table).PrimaryKey = keyColumns;
+            GetDataTable((DataTableHandle*)table).PrimaryKey = keyColumns;
         }
     }
     internal static unsafe void SetDefaultViewSort(CWPFDataTable* table, NativeAtl.NativeString* sort) {
-        System.Data.DataView view = bzh((DataTableHandle*)table).DefaultView;
+        System.Data.DataView view = GetDataTable((DataTableHandle*)table).DefaultView;
         string sortText = GetCachedString(new string(fji((NativeAtl.NativeString2*)sort)));
         view.Sort = sortText;
     }
     internal static unsafe int GetRowIndex(CWPFDataTable* table, CWPFDataRow* row) {
-        System.Data.DataRowCollection rows = bzh((DataTableHandle*)table).Rows;
-        System.Data.DataRow dataRow = bzn((DataRowHandle*)((nint)row + 4));
+        System.Data.DataRowCollection rows = GetDataTable((DataTableHandle*)table).Rows;
+        System.Data.DataRow dataRow = GetDataRow((DataRowHandle*)((nint)row + 4));
         return rows.IndexOf(dataRow);
     }
     internal static unsafe System.Data.DataTable GetDataTable(CWPFDataTable* table) {
-        return bzi((DataTableHandle*)table);
+        return GetDataTable((DataTableHandle*)table);
     }
     internal static unsafe void ClearDataView(CWPFDataView* view) {
         bzb((DataViewHandle*)view);
     }
     internal static unsafe int GetDataViewCount(CWPFDataView* view) {
-        return byz((DataViewHandle*)view).Count;
+        return GetDataView((DataViewHandle*)view).Count;
     }
     internal static unsafe void AddDataTable(CWPFDataSet* dataSet, NativeAtl.NativeString* name, CWPFDataTable* table) {
         System.Data.DataTableCollection tables = GetDataSetFromHandle((DataSetHandle*)dataSet).Tables;
         System.Data.DataTable added;
         string tableName = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
         added = tables.Add(tableName);
-        bzj((DataTableHandle*)table, added);
+        SetDataTable((DataTableHandle*)table, added);
     }
     internal static unsafe void ClearDataSetConstraints(CWPFDataSet* dataSet) {
         // Constraints of every table are cleared, then the relations of the data set.
@@ -906,5 +906,257 @@ internal partial class Module1 {
         System.IntPtr pointer = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
         *(int*)handle = (int)pointer.ToPointer();
         return handle;
+    }
+
+    [DllImport("ucrtbase.dll", EntryPoint = "malloc", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void* @new(uint size);
+    [DllImport("ucrtbase.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void delete(void* p);
+    internal static unsafe void delete(void* p, uint size) {
+        delete(p);
+    }
+    [DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void* memmove(void* dest, void* src, uint count);
+    [DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void _invalid_parameter_noinfo_noreturn();
+    [DllImport("msvcp140.dll", EntryPoint = "?_Xbad_alloc@std@@YAXXZ", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void bwf();
+    [DllImport("msvcp140.dll", EntryPoint = "?_Xlength_error@std@@YAXPBD@Z", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void _Xlength_error([MarshalAs(UnmanagedType.LPStr)] string message);
+    internal static void but() {
+        _Xlength_error("vector too long");
+    }
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CDialog_Create", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe int bsm(CDialog* dialog, sbyte* lpszTemplateName, NativeWindow* pParentWnd);
+    // The list view sort's own members in the native program: sort by two columns, sort by a
+    // column pair, a column's vector index, and the conversions of type codes '3', '4' and '5'.
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_Sort", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void btv(CListViewMatrixSort* sort, int nColMatrix, [MarshalAs(UnmanagedType.U1)] bool ascending, int nColMatrix2, [MarshalAs(UnmanagedType.U1)] bool ascending2);
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_SortColumns", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void btt(CListViewMatrixSort* sort, int nColMatrix, int nColMatrix2);
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_GetVectorIndex", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe int bub(CListViewMatrixSort* sort, int nColMatrix);
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue3", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void bug(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, long* nVal);
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue4", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void buh(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue5", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void bui(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
+    /// <summary>
+    /// A native string points to its characters. Before them stand the string manager (-16), the
+    /// length (-12), the allocated length (-8) and the reference count (-4).
+    /// </summary>
+    internal static unsafe sbyte* fji(NativeAtl.NativeString2* s) {
+        return *(sbyte**)s;
+    }
+    internal static unsafe int fjj(NativeAtl.NativeString2* s) {
+        return *(int*)(fji(s) - 12);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool fjs(NativeAtl.NativeString2* s) {
+        return fjj(s) == 0;
+    }
+    internal static string GetCachedString(string s) {
+        return string.Intern(s);
+    }
+    internal static unsafe int fjn(NativeAtl.NativeString* s, sbyte ch, int start) {
+        sbyte* chars = fji((NativeAtl.NativeString2*)s);
+        for (int i = start; i < fjj((NativeAtl.NativeString2*)s); i++) {
+            if (chars[i] == ch) {
+                return i;
+            }
+        }
+        return -1;
+    }
+    /// <summary>
+    /// Like strcmp: the bytes are compared unsigned up to the first difference.
+    /// </summary>
+    internal static unsafe int CompareNativeStrings(NativeAtl.NativeString* s, sbyte* psz) {
+        byte* left = (byte*)fji((NativeAtl.NativeString2*)s);
+        byte* right = (byte*)psz;
+        while (*left == *right && *left != 0) {
+            left++;
+            right++;
+        }
+        return *left - *right;
+    }
+    /// <summary>
+    /// Copy construction shares the characters and counts one more reference.
+    /// </summary>
+    internal static unsafe NativeAtl.NativeString* fjd(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
+        sbyte* chars = fji((NativeAtl.NativeString2*)source);
+        System.Threading.Interlocked.Increment(ref *(int*)(chars - 4));
+        *(sbyte**)target = chars;
+        return target;
+    }
+    /// <summary>
+    /// The last reference gives the characters back to their string manager (vtable slot 1, Free).
+    /// </summary>
+    internal static unsafe void ReleaseNativeObject(NativeAtl.NativeString* s) {
+        int* data = (int*)fji((NativeAtl.NativeString2*)s) - 4;
+        if (System.Threading.Interlocked.Decrement(ref data[3]) <= 0) {
+            void* manager = (void*)data[0];
+            ((delegate* unmanaged[Thiscall]<void*, void*, void>)(*(void***)manager)[1])(manager, data);
+        }
+    }
+    internal static unsafe void fjx(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
+        if (fji((NativeAtl.NativeString2*)target) != fji((NativeAtl.NativeString2*)source)) {
+            ReleaseNativeObject(target);
+            fjd(target, source);
+        }
+    }
+    /// <summary>
+    /// A null source assigns the empty string.
+    /// </summary>
+    internal static unsafe void fjx(NativeAtl.NativeString* target, sbyte* source) {
+        int length = 0;
+        while (source != null && source[length] != 0) {
+            length++;
+        }
+        sbyte* chars = PrepareNativeString(target, length);
+        memmove(chars, source, (uint)length);
+        *(int*)(chars - 12) = length;
+        chars[length] = 0;
+    }
+    internal static unsafe void fjq(NativeAtl.NativeString* s, sbyte ch) {
+        int length = fjj((NativeAtl.NativeString2*)s);
+        sbyte* chars = PrepareNativeString(s, length + 1);
+        chars[length] = ch;
+        *(int*)(chars - 12) = length + 1;
+        chars[length + 1] = 0;
+    }
+    internal static unsafe void fjr(NativeAtl.NativeString2* s, int index, sbyte ch) {
+        PrepareNativeString((NativeAtl.NativeString*)s, fjj(s))[index] = ch;
+    }
+    /// <summary>
+    /// Before a write the string needs characters of its own with room for length of them. Shared
+    /// or too short characters are copied into a block from the same string manager (vtable slot
+    /// 0, Allocate), and the old block loses a reference.
+    /// </summary>
+    internal static unsafe sbyte* PrepareNativeString(NativeAtl.NativeString* s, int length) {
+        int* data = (int*)fji((NativeAtl.NativeString2*)s) - 4;
+        if (data[3] > 1 || data[2] < length) {
+            void* manager = (void*)data[0];
+            int* copy = (int*)((delegate* unmanaged[Thiscall]<void*, int, int, void*>)(*(void***)manager)[0])(manager, length, 1);
+            if (copy == null) {
+                AfxThrowMemoryException();
+            }
+            copy[1] = data[1] < length ? data[1] : length;
+            memmove(copy + 4, data + 4, (uint)copy[1]);
+            *((sbyte*)(copy + 4) + copy[1]) = 0;
+            ReleaseNativeObject(s);
+            *(sbyte**)s = (sbyte*)(copy + 4);
+        }
+        return fji((NativeAtl.NativeString2*)s);
+    }
+    /// <summary>
+    /// Blocks of 4096 bytes or more came from AllocateAligned, which keeps the raw pointer in the
+    /// four bytes before the block.
+    /// </summary>
+    internal static unsafe void Deallocate(void* memory, uint bytes) {
+        if (bytes >= 4096u) {
+            memory = (void*)*(int*)((nint)memory - 4);
+        }
+        delete(memory, bytes);
+    }
+    /// <summary>
+    /// Frees a vector's buffer (first, last and end at 0, 4 and 8) and leaves it empty. The
+    /// elements need no destruction.
+    /// </summary>
+    internal static unsafe void TidyVector(void* vector) {
+        int first = *(int*)vector;
+        if (first != 0) {
+            Deallocate((void*)first, (uint)(*(int*)((nint)vector + 8) - first));
+            *(int*)vector = 0;
+            *(int*)((nint)vector + 4) = 0;
+            *(int*)((nint)vector + 8) = 0;
+        }
+    }
+    /// <summary>
+    /// Moves a vector's elements to the start of buffer, a block of bytes bytes, and frees the old
+    /// buffer.
+    /// </summary>
+    internal static unsafe void MoveToBuffer(void* vector, void* buffer, uint bytes) {
+        int first = *(int*)vector;
+        int used = *(int*)((nint)vector + 4) - first;
+        memmove(buffer, (void*)first, (uint)used);
+        TidyVector(vector);
+        *(int*)vector = (int)buffer;
+        *(int*)((nint)vector + 4) = (int)buffer + used;
+        *(int*)((nint)vector + 8) = (int)buffer + (int)bytes;
+    }
+    internal static unsafe void buv(std.IntVectorBase* vector, uint _Newcapacity) {
+        MoveToBuffer(vector, AllocateIntBuffer((std.IntVector*)vector, _Newcapacity), _Newcapacity * 4u);
+    }
+    internal static unsafe void bva(std.SortItemVectorBase* vector, uint _Newcapacity) {
+        MoveToBuffer(vector, AllocateSortItems((std.SortItemVector*)vector, _Newcapacity), _Newcapacity * 40u);
+    }
+    /// <summary>
+    /// The vector is full: it moves to a buffer grown by half before the item is copied in.
+    /// </summary>
+    internal static unsafe CListViewMatrixSortItem* bvk(std.SortItemVectorBase* vector, CListViewMatrixSortItem* position, CListViewMatrixSortItem* item) {
+        uint capacity = GrowItemCapacity(vector, (uint)(((nint)position - *(int*)vector) / 40) + 1u);
+        bva(vector, capacity);
+        return AppendSortItemSlow(vector, item);
+    }
+    /// <summary>
+    /// Copy construction of a sort item into raw memory: as CopySortItem, with the strings
+    /// constructed instead of assigned.
+    /// </summary>
+    internal static unsafe CListViewMatrixSortItem* btg(CListViewMatrixSortItem* target, CListViewMatrixSortItem* source) {
+        *(int*)target = *(int*)source;
+        *(long*)((nint)target + 8) = *(long*)((nint)source + 8);
+        fjd((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
+        *(long*)((nint)target + 24) = *(long*)((nint)source + 24);
+        fjd((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
+        return target;
+    }
+    internal static unsafe void buz(std.SortItemVectorBase* vector) {
+        for (int item = *(int*)vector; item != *(int*)((nint)vector + 4); item += 40) {
+            ReleaseNativeObject((NativeAtl.NativeString*)(item + 16));
+            ReleaseNativeObject((NativeAtl.NativeString*)(item + 32));
+        }
+        TidyVector(vector);
+    }
+    /// <summary>
+    /// Orders three sort items (median of three), swapping whole 40-byte items.
+    /// </summary>
+    internal static unsafe void bwb(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
+        if (CompareSortItems(_Pred.m_This, _Mid, _First)) {
+            SwapSortItems(_Mid, _First);
+        }
+        if (CompareSortItems(_Pred.m_This, _Last, _Mid)) {
+            SwapSortItems(_Last, _Mid);
+            if (CompareSortItems(_Pred.m_This, _Mid, _First)) {
+                SwapSortItems(_Mid, _First);
+            }
+        }
+    }
+    internal static unsafe void SwapSortItems(CListViewMatrixSortItem* left, CListViewMatrixSortItem* right) {
+        for (int offset = 0; offset < 40; offset += 4) {
+            int value = *(int*)((nint)left + offset);
+            *(int*)((nint)left + offset) = *(int*)((nint)right + offset);
+            *(int*)((nint)right + offset) = value;
+        }
+    }
+    /// <summary>
+    /// A data row is copied into the slot at last: its first word as it is, its row handle as a new
+    /// handle to the same row.
+    /// </summary>
+    internal static unsafe CWPFDataRow* byr(std.DataRowVector* vector, CWPFDataRow* row) {
+        int last = *(int*)((nint)vector + 4);
+        *(int*)last = *(int*)row;
+        CopyDataRowHandle((DataRowHandle*)(last + 4), (DataRowHandle*)((nint)row + 4));
+        *(int*)((nint)vector + 4) = last + 8;
+        return (CWPFDataRow*)last;
+    }
+    internal static unsafe CWPFDataRow* bzu(std.DataRowVector* vector, CWPFDataRow* position, CWPFDataRow* row) {
+        uint capacity = DataRowVectorCalculateGrowth(vector, (uint)((nint)position - *(int*)vector >> 3) + 1u);
+        MoveToBuffer(vector, NativeRowVectorAllocate((NativeRowVector*)vector, capacity), capacity * 8u);
+        return byr(vector, row);
+    }
+    internal static unsafe void bzb(DataViewHandle* a) {
+        GetDataView(a)?.Dispose();
+        SetDataView(a, null);
     }
 }

@@ -209,6 +209,30 @@ internal unsafe struct NativeHwndHost
     [FieldOffset(40)] public bool bNameSet;
 }
 
+/// <summary>
+/// The row comparison as the sort algorithms pass a large function object: a pointer to the
+/// std::function (impl pointer at 36, its vtable's call entry third).
+/// </summary>
+internal unsafe struct LessPredicate
+{
+    public std.NativeFormatter* m_Fn;
+}
+
+/// <summary>
+/// A pointer to a member function of the dialog.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal struct ParamCallback { }
+
+/// <summary>
+/// The host's callbacks into the native program; the patient choice comes first.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+internal unsafe struct SWPFWorkflowCallbacks
+{
+    [FieldOffset(0)] public delegate* unmanaged[Cdecl]<int> PatWahl;
+}
+
 [StructLayout(LayoutKind.Explicit)]
 internal unsafe struct CWPFAxHost
 {
@@ -375,7 +399,6 @@ internal struct KeyComparer { }
 internal struct KeyElementSource { }
 internal struct KeyEventPtr { }
 internal struct KeyOwnerEventPtr { }
-internal struct LessPredicate { }
 internal struct ListBoxHandle { }
 internal struct MatrixBaseHandle { }
 internal struct MouseButtonElementSource { }
@@ -481,7 +504,6 @@ internal struct NativeXmlHandle { }
 internal struct NodeAllocator2 { }
 internal struct NodeCacheRefHandle { }
 internal struct NodeValueHeader { }
-internal struct ParamCallback { }
 internal struct PenHandleSlot { }
 internal struct ProxyBuffer { }
 internal struct RoutedEventHandleSlot { }
@@ -502,7 +524,6 @@ internal struct StdVectorRowRef { }
 internal struct StdVectorVoid { }
 internal struct StrictRangeHolder { }
 internal struct StringListArrayHandle { }
-internal struct SWPFWorkflowCallbacks { }
 internal struct tagMSG { }
 internal struct ToggleSwitchHandle { }
 internal struct ToolBarHandle { }
@@ -538,7 +559,13 @@ namespace k.__l5
 
 namespace n.__l2
 {
-    internal struct cd { }
+    /// <summary>
+    /// The sort items' comparison, which holds the sort object it compares for.
+    /// </summary>
+    internal unsafe struct cd
+    {
+        public CListViewMatrixSort* m_This;
+    }
 }
 
 namespace std

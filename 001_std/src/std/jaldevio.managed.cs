@@ -16,6 +16,19 @@ internal partial class NativeHwndHostWrapper : System.Windows.Interop.HwndHost
     {
     }
 
+    protected override unsafe System.Runtime.InteropServices.HandleRef BuildWindowCore(System.Runtime.InteropServices.HandleRef hwndParent)
+    {
+        // The native owner creates its window as a child of the host's parent.
+        m_Wnd = Module1.NativeHwndHost_BuildWindowCore(m_Owner, (WindowHandle*)hwndParent.Handle);
+        return new System.Runtime.InteropServices.HandleRef(this, (System.IntPtr)m_Wnd);
+    }
+
+    protected override unsafe void DestroyWindowCore(System.Runtime.InteropServices.HandleRef hwnd)
+    {
+        Module1.NativeHwndHost_DestroyWindowCore(m_Owner, (WindowHandle*)hwnd.Handle);
+        m_Wnd = null;
+    }
+
     protected override unsafe void OnWindowPositionChanged(System.Windows.Rect rcBoundingBox)
     {
         base.OnWindowPositionChanged(rcBoundingBox);
@@ -308,6 +321,11 @@ internal partial class CWorkflowCallbacksRef : allebex.Workflow.IWorkflowCallbac
     public unsafe CWorkflowCallbacksRef(SWPFWorkflowCallbacks* callbacks)
     {
         m_Callbacks = callbacks;
+    }
+
+    public unsafe int PatWahl()
+    {
+        return m_Callbacks->PatWahl();
     }
 }
 
