@@ -12,8 +12,56 @@ internal partial class CWPFDialogRef : WndRef
     private bool m_PostponeOnContentRendered;
     private System.Windows.Interop.HwndSourceHook m_Hook;
 
+    public unsafe CWPFDialogRef(CWPFDialog* owner)
+    {
+        m_Owner = owner;
+        m_Changed = new System.Collections.Generic.HashSet<object>();
+    }
+
     private void ReleaseManaged()
     {
+    }
+
+    /// <summary>
+    /// The native dialog initialises itself on its window. A content rendering reported meanwhile
+    /// is passed on once that is done.
+    /// </summary>
+    private unsafe void OnSourceInitialized(object sender, EventArgs e)
+    {
+        m_InOnSourceInitialized = true;
+        Module1.CWPFDialog_OnSourceInitialized(m_Owner, (global::WindowHandle*)new System.Windows.Interop.WindowInteropHelper(m_Window).Handle);
+        m_InOnSourceInitialized = false;
+        m_IsInitialized = true;
+        if (m_PostponeOnContentRendered)
+        {
+            m_PostponeOnContentRendered = false;
+            OnContentRendered(sender, e);
+        }
+    }
+
+    private unsafe void OnContentRendered(object sender, EventArgs e)
+    {
+        if (m_InOnSourceInitialized)
+        {
+            m_PostponeOnContentRendered = true;
+            return;
+        }
+        Module1.CWPFDialog_OnContentRendered(m_Owner);
+    }
+
+    private unsafe void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+    {
+        e.Cancel = Module1.CWPFDialog_OnClosing(m_Owner);
+    }
+
+    /// <summary>
+    /// The handlers registered on the dialog are removed from the window before the native dialog
+    /// learns that it is closed.
+    /// </summary>
+    private unsafe void OnClosed(object sender, EventArgs e)
+    {
+        Module1.ReleaseEventHandlers(&m_Owner->_eventHadler, m_Window);
+        Module1.CWPFDialog_OnClosed(m_Owner);
     }
 
     /// <summary>
@@ -282,7 +330,7 @@ internal partial class CWPFDialogRef : WndRef
     private unsafe void AddEventHandler(System.Windows.RoutedEvent routedevent, Delegate @delegate)
     {
         // The offset into the native owner object must match the native layout of CWPFDialog.
-        Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)m_Owner + 152), 0, routedevent, @delegate);
+        Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)m_Owner + 152), null, routedevent, @delegate);
         m_Window.AddHandler(routedevent, @delegate);
     }
 

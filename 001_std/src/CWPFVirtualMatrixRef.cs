@@ -4,6 +4,7 @@ using System.Collections;
 public partial class CWPFVirtualMatrixRef : System.Collections.IList
 {
     private int m_Count;
+    private global::CWPFMatrixRef m_Matrix;
 
     public CWPFVirtualMatrixRef(global::CWPFMatrixRef matrix)
     {

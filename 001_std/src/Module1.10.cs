@@ -436,7 +436,7 @@ internal partial class Module1
 	{
 		// The source is registered with the element's native handler list before WPF is
 		// subscribed, so the native side knows about it by the time the first event can arrive.
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -448,7 +448,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachGotKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -461,7 +461,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachGotKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -469,7 +469,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachLostKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -477,7 +477,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachLostKeyboardFocusFromSource(CWPFFrameworkElement* a, KeyboardFocusElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -485,7 +485,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachLostKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
@@ -493,7 +493,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyDown(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -501,7 +501,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyDownFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -509,7 +509,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -517,7 +517,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyUp(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -525,7 +525,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyUpFromSource(CWPFFrameworkElement* a, KeyElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -533,7 +533,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachKeyUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
@@ -541,7 +541,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -549,7 +549,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -557,7 +557,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -569,7 +569,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachPreviewMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -577,7 +577,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachPreviewMouseDownFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -585,7 +585,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachPreviewMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -593,7 +593,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseUp(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -601,7 +601,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseUpFromSource(CWPFFrameworkElement* a, MouseButtonElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -609,7 +609,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
@@ -617,7 +617,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseMove(CWPFFrameworkElement* a, MouseMoveEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
@@ -625,7 +625,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseMoveFromSource(CWPFFrameworkElement* a, MouseMoveElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder4 binder = new FrameworkElementEventBinder4(a, @event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
@@ -633,7 +633,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachMouseMoveToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseMoveEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
@@ -641,18 +641,18 @@ internal partial class Module1
 	}
 	/// <summary>
 	/// CGDragStarted is a routed event, so it is attached with AddHandler. The event and delegate
-	/// are also passed to ekn, which is not the case for the plain CLR events.
+	/// are also passed to RegisterEventHandler, which is not the case for the plain CLR events.
 	/// </summary>
 	internal static unsafe void AttachDragStarted(CWPFFrameworkElement* a, DragStartedEventSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
-		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragStartedFromSource(CWPFFrameworkElement* a, DragStartedElementSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
-		ekn((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	/// <summary>
@@ -662,13 +662,13 @@ internal partial class Module1
 	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		((System.Windows.UIElement) obj).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -676,7 +676,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragEnterFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -684,7 +684,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragEnterToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -692,7 +692,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragOver(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -700,7 +700,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragOverFromSource(CWPFFrameworkElement* a, DragElementSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -708,7 +708,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragOverToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
@@ -716,7 +716,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragLeave(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
-		ekn((CWPFEventHandler*)a, @event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;

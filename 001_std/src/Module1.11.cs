@@ -483,7 +483,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetContentElementIfVisible(CWPFContentControl* control, CWPFFrameworkElement* element)
     {
-        if (IsElementVisible(element, *(int*)((byte*)control + ContentFlagsOffset)))
+        if (AttachToDialog(element, (CWPFWndBase*)*(int*)((byte*)control + ContentFlagsOffset)))
         {
             ContentControl target = netFrameworkElement_get(ElementRef(control)) as ContentControl;
             FrameworkElement content = netFrameworkElement_get(ElementRef(element));
@@ -795,5 +795,52 @@ internal partial class Module1
             target.Children.Clear();
         }
         ClearChildCollection(ChildCollection(panel), false);
+    }
+
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
+    internal static extern unsafe int ShowWindow(WindowHandle* hWnd, int nCmdShow);
+
+    /// <summary>
+    /// The native side empties the child list and, with del, deletes the children.
+    /// </summary>
+    [System.Runtime.InteropServices.DllImport("cgwpfcpp.dll", EntryPoint = "NativeChildCollection_Clear", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    internal static extern unsafe void ClearChildCollection(std.NativeChildCollection* children, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool del);
+
+    /// <summary>
+    /// The handler list keeps the native event, which it owns from then on, and the routed handler
+    /// added for it, so that ReleaseEventHandlers can remove that handler again.
+    /// </summary>
+    internal static unsafe void RegisterEventHandler(CWPFEventHandler* handler, void* @event, RoutedEvent routedEvent, Delegate @delegate)
+    {
+        cbu(&handler->m_Events, &@event);
+        if (routedEvent != null)
+        {
+            List<KeyValuePair<RoutedEvent, Delegate>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
+            if (handlers == null)
+            {
+                handlers = new List<KeyValuePair<RoutedEvent, Delegate>>();
+                SetRoutedEventHandlers(&handler->m_Handlers, handlers);
+            }
+            handlers.Add(new KeyValuePair<RoutedEvent, Delegate>(routedEvent, @delegate));
+        }
+    }
+
+    /// <summary>
+    /// Removes the routed handlers registered on the list from the element they were added to.
+    /// </summary>
+    internal static unsafe void ReleaseEventHandlers(CWPFEventHandler* handler, FrameworkElement element)
+    {
+        List<KeyValuePair<RoutedEvent, Delegate>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
+        if (handlers != null)
+        {
+            if (element != null)
+            {
+                foreach (KeyValuePair<RoutedEvent, Delegate> entry in handlers)
+                {
+                    element.RemoveHandler(entry.Key, entry.Value);
+                }
+            }
+            SetRoutedEventHandlers(&handler->m_Handlers, null);
+        }
     }
 }

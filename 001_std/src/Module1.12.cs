@@ -56,7 +56,7 @@ internal partial class Module1
     {
         // The child is attached only when it belongs to the same window as this border. Otherwise
         // the call does nothing, silently.
-        if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
+        if (AttachToDialog(el, (CWPFWndBase*)*(int*)((byte*)a + 36)))
         {
             (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Border).Child = netFrameworkElement_get((NativeControlRef*)((byte*)el + 28)) as UIElement;
         }
@@ -111,7 +111,7 @@ internal partial class Module1
     internal static unsafe void SetPopupChild(WpfPopupNative* a, CWPFFrameworkElement* el)
     {
         // As with Border, a child from another window is ignored.
-        if (BelongsToWindow(el, *(int*)((byte*)a + 36)))
+        if (AttachToDialog(el, (CWPFWndBase*)*(int*)((byte*)a + 36)))
         {
             (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Popup).Child = netFrameworkElement_get((NativeControlRef*)((byte*)el + 28)) as UIElement;
         }
@@ -682,5 +682,13 @@ internal partial class Module1
             v4.Children.Add(v8);
             (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Button).Content = v4;
         }
+    }
+    /// <summary>
+    /// Typed or pasted text is let into the box only when the native (ANSI) string that the box's
+    /// text ends up in can hold every character of it.
+    /// </summary>
+    internal static bool fbj(TextBox textBox, string currentText, string text)
+    {
+        return text != null && System.Text.Encoding.Default.GetString(System.Text.Encoding.Default.GetBytes(text)) == text;
     }
 }

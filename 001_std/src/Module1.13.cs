@@ -45,12 +45,12 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Assigns IsChecked only when the value differs from what dty reports, so a matching value
+	/// Assigns IsChecked only when the value differs from what IsToggleButtonChecked reports, so a matching value
 	/// leaves the control untouched.
 	/// </summary>
 	internal static void SetRadioButtonCheckedValue(CWPFRadioButton* a, bool value)
 	{
-		if (value != dty(a))
+		if (value != IsToggleButtonChecked(a))
 		{
 			(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool> (value);
 		}
@@ -172,15 +172,15 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Registers the handler with ekn before attaching it to the control. The same delegate
-	/// instance goes to both, so anything ekn keeps refers to the handler that is actually
+	/// Registers the handler with RegisterEventHandler before attaching it to the control. The same delegate
+	/// instance goes to both, so anything RegisterEventHandler keeps refers to the handler that is actually
 	/// attached.
 	/// </summary>
 	internal static void BindExpandedEvent(CWPFExpander* a, NativeRoutedEventSource* @event)
 	{	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 		
-		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
 		
 		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
@@ -197,7 +197,7 @@ internal unsafe partial class Module1
 	{	
 		System.Windows.RoutedEventHandler h = new ExpanderEventBinder(a, @event).OnEvent;
 		
-		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, h);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, h);
 		
 		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
@@ -216,7 +216,7 @@ internal unsafe partial class Module1
 	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 	
-		ekn((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
+		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
 		
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
 
@@ -232,7 +232,7 @@ internal unsafe partial class Module1
 	{	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 		
-		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
 		
 		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
@@ -245,7 +245,7 @@ internal unsafe partial class Module1
 	{	
 		System.Windows.RoutedEventHandler h = new ExpanderEventBinder(a, @event).OnEvent;
 		
-		ekn((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, h);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, h);
 		
 		System.Windows.Controls.Expander cs_button = netFrameworkElement_get(&a->_o) as System.Windows.Controls.Expander;
 		
@@ -262,7 +262,7 @@ internal unsafe partial class Module1
 	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 	
-		ekn((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
+		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
 		
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
 
@@ -720,12 +720,12 @@ internal unsafe partial class Module1
 
 
     /// <summary>
-    /// Registers with ekn without a routed event or delegate, then attaches through the Click CLR
+    /// Registers with RegisterEventHandler without a routed event or delegate, then attaches through the Click CLR
     /// event instead of AddHandler.
     /// </summary>
     internal static void BindClickEvent(CWPFMenuItem* a, NativeRoutedEventSource* @event)
     {
-		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
 		
 		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem;
 		
@@ -736,7 +736,7 @@ internal unsafe partial class Module1
     
     internal static void BindClickEvent(CWPFMenuItem* a, NativeClickCallback* @event)
     {	
-		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
 		
 		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem;
 		
@@ -747,11 +747,11 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The name must resolve to a MenuItem within the dialog. Otherwise the cast yields null and
-    /// subscribing to Click throws after ekn has run.
+    /// subscribing to Click throws after RegisterEventHandler has run.
     /// </summary>
     internal static void BindClickEvent(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {	
-		ekn((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, null, null);
 		
 		System.Windows.Controls.MenuItem cs_mi = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.MenuItem;
 		
@@ -798,7 +798,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void BindPreviewKeyDownEvent(CWPFAxHost* a, KeyEventPtr* @event)
     {		
-		ekn((CWPFEventHandler*)a, (void*)@event, null, null);
+		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
 		CWPFAxHostRef cs_axh = GetAxHostRefFromHandle((AxControlHolder*)&a->_host);
 		
 		System.Windows.Forms.Integration.WindowsFormsHost cs_axh_container = netFrameworkElement_get(&a->_o) as System.Windows.Forms.Integration.WindowsFormsHost;
@@ -870,4 +870,38 @@ internal unsafe partial class Module1
 	{
 		return PostMessageA(GetHwndHostWindow(a), message, wParam, lParam);
 	}	
+
+	[System.Runtime.InteropServices.DllImport("user32.dll")]
+	internal static extern int SendMessageA(int hWnd, uint Msg, uint wParam, int lParam);
+
+	[System.Runtime.InteropServices.DllImport("user32.dll")]
+	internal static extern int SendMessageA(WindowHandle* hWnd, uint Msg, uint wParam, int lParam);
+
+	[System.Runtime.InteropServices.DllImport("user32.dll")]
+	internal static extern int DestroyWindow(WindowHandle* hWnd);
+
+	[System.Runtime.InteropServices.DllImport("user32.dll")]
+	internal static extern int MoveWindow(WindowHandle* hWnd, int X, int Y, int nWidth, int nHeight, int bRepaint);
+
+	/// <summary>
+	/// The native host creates its window as a child of parent and returns it.
+	/// </summary>
+	[System.Runtime.InteropServices.DllImport("cgwpfcpp.dll", EntryPoint = "NativeHwndHost_BuildWindowCore", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern WindowHandle* NativeHwndHost_BuildWindowCore(NativeHwndHost* a, WindowHandle* parent);
+
+	[System.Runtime.InteropServices.DllImport("cgwpfcpp.dll", EntryPoint = "NativeHwndHost_DestroyWindowCore", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern void NativeHwndHost_DestroyWindowCore(NativeHwndHost* a, WindowHandle* wnd);
+
+	/// <summary>
+	/// Destroys the toolbar collection, a vector of toolbar pointers; with dealloc the 12-byte
+	/// vector object is freed as well.
+	/// </summary>
+	internal static void ech(std.NativeFlagSlot* a, bool dealloc)
+	{
+		TidyVector(a);
+		if (dealloc)
+		{
+			delete(a, 12u);
+		}
+	}
 }

@@ -183,9 +183,9 @@ internal unsafe partial class Module1
 
     internal static void AddChildToInkCanvas(CWPFInkCanvas*self, CWPFFrameworkElement*el)
     {
-        // The child is added only when PrepareChildElement succeeds, and it is checked against
+        // The child is added only when AttachToDialog succeeds, and it is checked against
         // this canvas's owning window at offset 36.
-        if (PrepareChildElement(el, (CWPFWndBase*)*(Int32*)((SByte*)self + 36)))
+        if (AttachToDialog(el, (CWPFWndBase*)*(Int32*)((SByte*)self + 36)))
         {
             UIElement uIElement = netFrameworkElement_get((NativeControlRef*)((SByte*)el + 28));
             // Setting all four edges to 0 anchors the child to every side of the InkCanvas.
@@ -605,5 +605,36 @@ internal unsafe partial class Module1
         GCHandle handle = (GCHandle)new IntPtr(*(Int32*)t);
         handle.Free();
         *(Int32*)t = 0;
+    }
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFPanel_RemoveChild", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void RemovePanelChild(CWPFPanel*self, CWPFFrameworkElement*el);
+
+    internal static object ConvertFromNativeString(NativeAtl.NativeString* value, System.ComponentModel.TypeConverter converter)
+    {
+        return converter.ConvertFromInvariantString(GetCachedString(new string(fji((NativeAtl.NativeString2*)value))));
+    }
+
+    /// <summary>
+    /// The definitions are lists such as "Auto,*,120", one GridLength per row or column.
+    /// </summary>
+    internal static void InitGridDefinitions(CWPFGrid*self, NativeAtl.NativeString* rows, NativeAtl.NativeString* columns, Boolean shared)
+    {
+        Grid grid = netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Grid;
+        GridLengthConverter converter = new GridLengthConverter();
+        if (!fjs((NativeAtl.NativeString2*)rows))
+        {
+            foreach (string height in new string(fji((NativeAtl.NativeString2*)rows)).Split(','))
+            {
+                AddRowDefinition(grid, (ValueType)converter.ConvertFromInvariantString(height));
+            }
+        }
+        if (!fjs((NativeAtl.NativeString2*)columns))
+        {
+            foreach (string width in new string(fji((NativeAtl.NativeString2*)columns)).Split(','))
+            {
+                AddColumnDefinition(grid, (ValueType)converter.ConvertFromInvariantString(width));
+            }
+        }
     }
 }

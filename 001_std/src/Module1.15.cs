@@ -73,7 +73,7 @@ unsafe internal partial class Module1
 
     internal static void DestroyBuffer(std.NativeChildCollection* collection)
     {
-        ecd(collection);
+        TidyVector(collection);
     }
 
     /// <summary>
@@ -432,7 +432,7 @@ unsafe internal partial class Module1
 
     /// <summary>
     /// Both branches resolve the same managed element, so add and remove are symmetric. HashSet
-    /// ignores duplicate adds and removing an absent element. eij always runs after the set
+    /// ignores duplicate adds and removing an absent element. OnDialogChanged always runs after the set
     /// changes, even when the set itself did not change.
     /// </summary>
     internal static void SetElementChanged(CWPFDialog* dialog, CWPFFrameworkElement* el, bool @add)
@@ -449,7 +449,7 @@ unsafe internal partial class Module1
             FrameworkElement element = netFrameworkElement_get((NativeControlRef*)((byte*)el + FrameworkElementControlOffset));
             changed.Remove(element);
         }
-        eij(dialog);
+        OnDialogChanged(dialog);
     }
 
     internal static bool IsElementChanged(CWPFDialog* dialog, CWPFFrameworkElement* el)
@@ -510,7 +510,7 @@ unsafe internal partial class Module1
 
     internal static void ResetWindowLayout(CWPFDialog* dialog)
     {
-        ecw(GetDialogWindow(dialog), 0);
+        ecv(GetDialogWindow(dialog), 0);
     }
 
     /// <summary>
@@ -951,77 +951,77 @@ unsafe internal partial class Module1
     internal static void AddCGButtonClickedHandler(CWPFDialog* dialog, NativeEmojiPickerEvent* @event)
     {
         allebex.CGButtonClickedEventHandler handler = new allebex.CGButtonClickedEventHandler(new NativeEmojiEventBinding(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGButton.CGButtonClickedEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGButton.CGButtonClickedEvent, handler);
         GetDialogWindow(dialog).AddHandler(allebex.CGButton.CGButtonClickedEvent, handler);
     }
 
     internal static void AddStylusSystemGestureHandler(CWPFDialog* dialog, NativeFrameworkEvent18* @event)
     {
         StylusSystemGestureEventHandler handler = new StylusSystemGestureEventHandler(new NativeMwFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.StylusSystemGestureEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.StylusSystemGestureEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.StylusSystemGestureEvent, handler);
     }
 
     internal static void AddManipulationStartingHandler(CWPFDialog* dialog, NativeEmojiSelectionEvent* @event)
     {
         EventHandler<ManipulationStartingEventArgs> handler = new EventHandler<ManipulationStartingEventArgs>(new NativeEmojiSelectionEventBinding(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationStartingEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationStartingEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationStartingEvent, handler);
     }
 
     internal static void AddManipulationDeltaHandler(CWPFDialog* dialog, NativeEmojiPopupEvent* @event)
     {
         EventHandler<ManipulationDeltaEventArgs> handler = new EventHandler<ManipulationDeltaEventArgs>(new NativeEmojiPopupEventBinding(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationDeltaEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationDeltaEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationDeltaEvent, handler);
     }
 
     internal static void AddManipulationCompletedHandler(CWPFDialog* dialog, NativeEmojiCommitEvent* @event)
     {
         EventHandler<ManipulationCompletedEventArgs> handler = new EventHandler<ManipulationCompletedEventArgs>(new NativeEmojiCommitEventBinding(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationCompletedEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationCompletedEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationCompletedEvent, handler);
     }
 
     internal static void AddMouseDownHandler(CWPFDialog* dialog, MouseButtonEventSource* @event)
     {
         MouseButtonEventHandler handler = new MouseButtonEventHandler(new NativeGcFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.MouseDownEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.MouseDownEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.MouseDownEvent, handler);
     }
 
     internal static void AddAutoExpandingHandler(CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGWindow.CGIsAutoExpandingEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGWindow.CGIsAutoExpandingEvent, handler);
         GetDialogWindow(dialog).AddHandler(allebex.CGWindow.CGIsAutoExpandingEvent, handler);
     }
 
     internal static void AddDragEnterHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
         DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragEnterEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragEnterEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragEnterEvent, handler);
     }
 
     internal static void AddDragOverHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
         DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragOverEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragOverEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragOverEvent, handler);
     }
 
     internal static void AddDragLeaveHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
         DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragLeaveEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragLeaveEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragLeaveEvent, handler);
     }
 
     internal static void AddDropHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
         DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
-        ekn((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DropEvent, handler);
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DropEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DropEvent, handler);
     }
 
@@ -1041,7 +1041,7 @@ unsafe internal partial class Module1
 
     internal static void HandleCGButtonClicked(CWPFDialog* dialog, CWPFCGButtonClickedEvent* args)
     {
-        eii(dialog, GetButtonClass(args));
+        OnDialogClick(dialog, GetButtonClass(args));
     }
 
     internal static bool HasWindow(CWPFDialog* dialog)
@@ -1113,6 +1113,97 @@ unsafe internal partial class Module1
 
     internal static void NoOpDialogHook56(CWPFDialog* dialog, sbyte* sMsg, int lMsg)
     {
+    }
+    [DllImport("kernel32.dll")]
+    private static extern IntPtr GetModuleHandleA(string lpModuleName);
+
+    [DllImport("kernel32.dll")]
+    private static extern IntPtr GetProcAddress(IntPtr hModule, string lpProcName);
+
+    /// <summary>
+    /// The dialog icons are variables of the native module; these are their addresses.
+    /// </summary>
+    private static readonly void* __imp_CGDIALOGICON = (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICON");
+    private static readonly void* __imp_CGDIALOGICONSMALL = (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICONSMALL");
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "AfxGetMainWnd", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern NativeWindow* AfxGetMainWnd();
+
+    /// <summary>
+    /// Hands an event to the native sink it was bound for.
+    /// </summary>
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFEvent_Dispatch", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void eks(CWPFEvent* e);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnChanged", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void OnDialogChanged(CWPFDialog* dialog);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnClick", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void OnDialogClick(CWPFDialog* dialog, ButtonClass bc);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnSourceInitialized", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void CWPFDialog_OnSourceInitialized(CWPFDialog* dialog, WindowHandle* hwnd);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnContentRendered", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void CWPFDialog_OnContentRendered(CWPFDialog* dialog);
+
+    /// <summary>
+    /// True when the native dialog refuses to close.
+    /// </summary>
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnClosing", CallingConvention = CallingConvention.Cdecl)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool CWPFDialog_OnClosing(CWPFDialog* dialog);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnClosed", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void CWPFDialog_OnClosed(CWPFDialog* dialog);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_Construct", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern CWPFDialog* edf(CWPFDialog* memory);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_GetThisClass", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern CRuntimeClass* fll();
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnEnd", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void eic(CWPFDialog* dialog);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_Show", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void fle(NativeWindow* dialog, [MarshalAs(UnmanagedType.U1)] bool flag1, [MarshalAs(UnmanagedType.U1)] bool flag2);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_ShowOwned", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void flf(NativeWindow* dialog, NativeWindow* pAlternateOwner);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_RunModalLoop", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern int flh(NativeWindow* dialog);
+
+    /// <summary>
+    /// Frees the node tree (24-byte nodes) and its head.
+    /// </summary>
+    internal static void ejq(std.NodeSink* sink, std.NodeAllocator* allocator)
+    {
+        std.ListNode* head = *(std.ListNode**)sink;
+        DestroyNodes(sink, allocator, *(std.ListNode**)((byte*)head + 4));
+        delete(head, 24u);
+    }
+
+    /// <summary>
+    /// Makes the element and its logical descendants measure anew; level is the depth of the walk.
+    /// Template parts such as the button tray are not logical children and are reset on their own.
+    /// </summary>
+    internal static void ecv(FrameworkElement element, int level)
+    {
+        if (element != null)
+        {
+            element.InvalidateMeasure();
+            foreach (object child in LogicalTreeHelper.GetChildren(element))
+            {
+                ecv(child as FrameworkElement, level + 1);
+            }
+        }
+    }
+
+    internal static Vector TransformToDevice(Window window, Vector point)
+    {
+        return PresentationSource.FromVisual(window).CompositionTarget.TransformToDevice.Transform(point);
     }
 }
 #pragma warning restore 1591

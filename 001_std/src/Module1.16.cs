@@ -388,7 +388,7 @@ internal partial class Module1
     internal unsafe static CWPFFrameworkElement* GetTreeViewItemForEvent(CWPFRoutedEvent* el, NativeTreeView* treeview)
     {
         var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as RoutedEventArgs;
-        return cwd(treeview, args.OriginalSource);
+        return CreateFrameworkElementWrapper(treeview, args.OriginalSource);
     }
 
     internal unsafe static int GetEditedCellColumnIndex(CWPFExecutedCommitEditEvent* el)
@@ -888,4 +888,40 @@ internal partial class Module1
     }
 
     #endregion
+    [DllImport("kernel32.dll")]
+    internal static extern void ExitProcess(uint uExitCode);
+
+    /// <summary>
+    /// The element's binding path is the matrix column, its data context the row.
+    /// </summary>
+    internal unsafe static bool DoGetClickRowAndCol(Binding binding, FrameworkElement element, CWPFMatrixBase* matrix, int* row, int* col)
+    {
+        if (binding == null)
+        {
+            return false;
+        }
+        *col = Convert.ToInt32(binding.Path.Path);
+        *row = IndexOfRowRef(matrix, element.DataContext as CWPFMatrixRowRef);
+        return true;
+    }
+
+    /// <summary>
+    /// A grid column sorts by its binding path, the matrix column; the row's item is the row.
+    /// </summary>
+    internal unsafe static bool DoGetClickRowAndCol(DataGridRow dataGridRow, DataGridColumn column, CWPFMatrixBase* matrix, int* row, int* col)
+    {
+        *col = Convert.ToInt32(column.SortMemberPath);
+        *row = IndexOfRowRef(matrix, dataGridRow.Item as CWPFMatrixRowRef);
+        return 0 <= *row;
+    }
+
+    /// <summary>
+    /// A grid cell's field name is the matrix column; the cell counts only for a row of the matrix.
+    /// </summary>
+    internal unsafe static bool DoGetClickRowAndCol(Xceed.Wpf.DataGrid.Cell cell, CWPFMatrixBase* matrix, int* row, int* col)
+    {
+        *col = Convert.ToInt32(cell.ParentColumn.FieldName);
+        *row = IndexOfRowRef(matrix, cell.DataContext as CWPFMatrixRowRef);
+        return 0 <= *row;
+    }
 }

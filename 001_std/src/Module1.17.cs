@@ -440,7 +440,7 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void ClearBuffer(StdVectorPtr* a)
     {
-        TidyPointerVector(a);
+        TidyVector(a);
     }
 
     internal static unsafe void InitRange(StdVectorRowRef* a, DoublePair* _First, DoublePair* _Last)
@@ -488,7 +488,7 @@ internal unsafe partial class Module1 {
     internal static unsafe DoublePair* AllocateElements16(StdVectorElements16* a, uint _Count)
     {
         if(_Count > 268435455u)
-            ThrowLengthError();
+            bwf();
 
         uint num = _Count*16u;
         return (DoublePair*)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
@@ -507,7 +507,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void** AllocatePointerArray(StdVectorPointers* a, uint _Count)
     {
         if(_Count > 1073741823u)
-            ThrowLengthError();
+            bwf();
 
         uint num = _Count << 2;
         return (void**)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
@@ -833,4 +833,181 @@ internal unsafe partial class Module1 {
         gcHandle.Free();
         *(int*)a = 0;
     }
+    [DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern int _stricmp(sbyte* string1, sbyte* string2);
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "AfxGetStringManager", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern void* AfxGetStringManager();
+
+    /// <summary>
+    /// Destroys a std::function: its callable (the impl pointer at 36) deletes itself through
+    /// vtable slot 4, and frees its memory unless it lives inside the function object.
+    /// </summary>
+    internal static unsafe void TidyTreeNodes(StdTreeNode* a)
+    {
+        void* impl = *(void**)((byte*)a + 36);
+        if (impl != null)
+        {
+            ((delegate* unmanaged[Thiscall]<void*, byte, void>)(*(void***)impl)[4])(impl, (byte)(impl != a ? 1 : 0));
+            *(void**)((byte*)a + 36) = null;
+        }
+    }
+
+    /// <summary>
+    /// Frees the tree's nodes and its head.
+    /// </summary>
+    internal static unsafe void TidyTree(StdTreeBase* a, NodeAllocator2* allocator)
+    {
+        StdTreeLink* head = *(StdTreeLink**)a;
+        DestroyTree(a, allocator, *(StdTreeLink**)((byte*)head + 4));
+        delete(head, 24u);
+    }
+
+    /// <summary>
+    /// A new row is an array of columns strings, each an empty string (the string manager's nil
+    /// data, vtable slot 3) until the first count of strs are assigned to it. As with new[], the
+    /// count stands in the word before the array.
+    /// </summary>
+    internal static unsafe NativeAtl.NativeString* BuildRow(CWPFMatrixBase* a, int columns, NativeAtl.NativeString* strs, int count)
+    {
+        int* block = (int*)@new((uint)(columns + 1) * 4u);
+        *block = columns;
+        NativeAtl.NativeString* row = (NativeAtl.NativeString*)(block + 1);
+        void* manager = AfxGetStringManager();
+        for (int col = 0; col < columns; col++)
+        {
+            *(sbyte**)(row + col) = (sbyte*)((int*)((delegate* unmanaged[Thiscall]<void*, void*>)(*(void***)manager)[3])(manager) + 4);
+            if (col < count)
+            {
+                fjx(row + col, strs + col);
+            }
+        }
+        return row;
+    }
+
+    internal static unsafe NativeAtl.NativeString* BuildRow(CWPFMatrixBase* a, int columns, ColumnIndexVector* strs)
+    {
+        return BuildRow(a, columns, (NativeAtl.NativeString*)*(int*)strs, *(int*)((byte*)strs + 4) - *(int*)strs >> 2);
+    }
+
+    /// <summary>
+    /// The strings are taken up to the first null pointer.
+    /// </summary>
+    internal static unsafe NativeAtl.NativeString* BuildRow(CWPFMatrixBase* a, int columns, sbyte** strs)
+    {
+        NativeAtl.NativeString* row = BuildRow(a, columns, null, 0);
+        for (int col = 0; col < columns && strs[col] != null; col++)
+        {
+            fjx(row + col, strs[col]);
+        }
+        return row;
+    }
+
+    /// <summary>
+    /// Deletes a row made by BuildRow: its strings are released and, with bit 0 of flags, the
+    /// array is freed.
+    /// </summary>
+    internal static unsafe void flp(NativeAtl.NativeString* row, uint flags)
+    {
+        int* block = (int*)row - 1;
+        for (int col = 0; col < *block; col++)
+        {
+            ReleaseNativeObject(row + col);
+        }
+        if ((flags & 1u) != 0u)
+        {
+            delete(block);
+        }
+    }
+
+    /// <summary>
+    /// The row is appended to the native rows and, unless the rows object is detached, shown.
+    /// </summary>
+    internal static unsafe void AddRow(CWPFMatrixBase* a, NativeAtl.NativeString* strs)
+    {
+        cbu((byte*)a + 4, &strs);
+        CWPFMatrixRef rows = GetRowMatrix((HandleSlot*)((byte*)a + 16));
+        if (!rows.m_Detached)
+        {
+            rows.Add(new CWPFMatrixRowRef(strs));
+        }
+    }
+
+    /// <summary>
+    /// A matrix row refers to the strings of the row.
+    /// </summary>
+    internal static unsafe void flo(CWPFMatrixRow* b, CWPFMatrixBase* a, int row)
+    {
+        *(int*)b = *(int*)(*(int*)((byte*)a + 4) + row * 4);
+    }
+
+    internal static unsafe int IndexOfValue(StdStringIndex* a, sbyte* value, int col)
+    {
+        for (int index = 0; index < *(int*)((byte*)a + 4) - *(int*)a >> 2; index++)
+        {
+            if (CompareNativeStrings((NativeAtl.NativeString*)*(int*)(*(int*)a + index * 4) + col, value) == 0)
+            {
+                return index;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// Deletes the native rows; the buffer stays.
+    /// </summary>
+    internal static unsafe void ClearDetached(CWPFMatrixBase* a)
+    {
+        for (int row = *(int*)((byte*)a + 4); row != *(int*)((byte*)a + 8); row += 4)
+        {
+            flp((NativeAtl.NativeString*)*(int*)row, 3u);
+        }
+        *(int*)((byte*)a + 8) = *(int*)((byte*)a + 4);
+    }
+
+    /// <summary>
+    /// Fills the rows object from the native rows again after DetachRows and attaches it.
+    /// </summary>
+    internal static unsafe void ReattachRows(CWPFMatrixBase* a)
+    {
+        CWPFMatrixRef rows = GetRowMatrix((HandleSlot*)((byte*)a + 16));
+        rows.m_Detached = false;
+        for (int row = *(int*)((byte*)a + 4); row != *(int*)((byte*)a + 8); row += 4)
+        {
+            rows.Add(new CWPFMatrixRowRef((NativeAtl.NativeString*)*(int*)row));
+        }
+    }
+
+    /// <summary>
+    /// The rows object stops reporting changes, then the rows are deleted and their buffer freed.
+    /// </summary>
+    internal static unsafe void DestroyMatrixBase(CWPFMatrixBase* a)
+    {
+        GetRowMatrix((HandleSlot*)((byte*)a + 16)).m_Destructing = true;
+        ClearOrDetach(a);
+        TidyVector((byte*)a + 4);
+    }
+
+    /// <summary>
+    /// Sorts the row pointers with less by the merge sort, which keeps equal rows in their order and
+    /// so also serves a sort that need not.
+    /// </summary>
+    internal static unsafe void SortIndex(StdStringIndex* a, NativeFormatter* less, [MarshalAs(UnmanagedType.U1)] bool stable)
+    {
+        NativeAtl.NativeString** first = *(NativeAtl.NativeString***)a;
+        int count = (int)(*(NativeAtl.NativeString***)((byte*)a + 4) - first);
+        int capacity = count - count / 2;
+        NativeAtl.NativeString** buffer = (NativeAtl.NativeString**)@new((uint)capacity * 4u);
+        LessPredicate predicate;
+        predicate.m_Fn = less;
+        MergeSortRecursive(first, first + count, count, buffer, capacity, predicate);
+        delete(buffer);
+    }
+
+    internal static unsafe void DoSetInsertionRowContent(Xceed.Wpf.DataGrid.InsertionRow row, int index, NativeAtl.NativeString* value)
+    {
+        row.Cells[index].Content = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+    }
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFMatrixBase_RequestRows", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void RequestRows(CWPFMatrixBase* a, int index);
 }

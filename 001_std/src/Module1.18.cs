@@ -25,7 +25,7 @@ internal partial class Module1
 
      internal static unsafe void DisposeVector(StdStringIndex* vector)
      {
-          evn(vector);
+          TidyVector(vector);
      }
 
      internal static unsafe void SwapVectorHeaders(StdIndexVector* left, StdIndexVector* right)
@@ -621,7 +621,8 @@ internal partial class Module1
                pieSeries.InsideLabelPosition = 0.8;
                if (labeloutside)
                {
-                    pieSeries.LabelPlacement = LabelPlacement.Outside;
+                    pieSeries.OutsideLabelFormat = pieSeries.InsideLabelFormat;
+                    pieSeries.InsideLabelFormat = null;
                }
 
                if (ring)
@@ -830,5 +831,258 @@ internal partial class Module1
           }
 
           return true;
+     }
+     [DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl)]
+     internal static extern unsafe void __std_reverse_trivially_swappable_4(void* first, void* last);
+
+     /// <summary>
+     /// Calls the row comparison: the std::function's callable (impl pointer at 36) through the call
+     /// entry of its vtable (slot 2), with pointers to the two rows.
+     /// </summary>
+     internal static unsafe bool InvokeLess(LessPredicate predicate, NativeString** left, NativeString** right)
+     {
+          void* impl = *(void**)((byte*)predicate.m_Fn + 36);
+          return ((delegate* unmanaged[Thiscall]<void*, NativeString**, NativeString**, byte>)(*(void***)impl)[2])(impl, left, right) != 0;
+     }
+
+     internal static unsafe void SwapRows(NativeString** left, NativeString** right)
+     {
+          NativeString* row = *left;
+          *left = *right;
+          *right = row;
+     }
+
+     /// <summary>
+     /// Insertion sort; returns last.
+     /// </summary>
+     internal static unsafe NativeString** ews(NativeString** first, NativeString** last, LessPredicate predicate)
+     {
+          for (NativeString** next = first + 1; next < last; next++)
+          {
+               NativeString* row = *next;
+               NativeString** hole = next;
+               for (; hole != first && InvokeLess(predicate, &row, hole - 1); hole--)
+               {
+                    *hole = *(hole - 1);
+               }
+               *hole = row;
+          }
+          return last;
+     }
+
+     /// <summary>
+     /// Sorts count rows that fit the buffer: runs of 32 by insertion, then merged in pairs into
+     /// the buffer and back until one run is left in place.
+     /// </summary>
+     internal static unsafe void eyd(NativeString** first, NativeString** last, int count, NativeString** tempBuffer, LessPredicate predicate)
+     {
+          InsertionSortChunks(first, last, count, predicate);
+          if (count > 32)
+          {
+               MergeChunks(first, tempBuffer, 32, count, predicate);
+               for (int chunk = 64; ; chunk <<= 2)
+               {
+                    MergeChunks(tempBuffer, first, chunk, count, predicate);
+                    if (count <= chunk << 1)
+                    {
+                         return;
+                    }
+                    MergeChunks(first, tempBuffer, chunk << 1, count, predicate);
+               }
+          }
+     }
+
+     /// <summary>
+     /// Merges each pair of neighbouring runs of chunk rows from source into destination. On equal
+     /// rows the left run goes first.
+     /// </summary>
+     internal static unsafe void MergeChunks(NativeString** source, NativeString** destination, int chunk, int count, LessPredicate predicate)
+     {
+          for (int start = 0; start < count; start += chunk << 1)
+          {
+               NativeString** left = source + start;
+               NativeString** mid = source + Math.Min(start + chunk, count);
+               NativeString** right = mid;
+               NativeString** end = source + Math.Min(start + (chunk << 1), count);
+               while (left != mid || right != end)
+               {
+                    *destination++ = right != end && (left == mid || InvokeLess(predicate, right, left)) ? *right++ : *left++;
+               }
+          }
+     }
+
+     /// <summary>
+     /// Merges two sorted runs in place. Rows already in place at the front of the left run and at
+     /// the back of the right run are left out, a run of one row is rotated into place, and the rest
+     /// goes to MergeWithBuffer.
+     /// </summary>
+     internal static unsafe void eye(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity, LessPredicate predicate)
+     {
+          if (mid == last)
+          {
+               return;
+          }
+          for (; ; first++, count1--)
+          {
+               if (first == mid)
+               {
+                    return;
+               }
+               if (InvokeLess(predicate, mid, first))
+               {
+                    break;
+               }
+          }
+          NativeString** highest = mid - 1;
+          do
+          {
+               last--;
+               count2--;
+               if (mid == last)
+               {
+                    RotateRanges(first, mid, last + 1);
+                    return;
+               }
+          } while (!InvokeLess(predicate, last, highest));
+          last++;
+          count2++;
+          if (count1 == 1)
+          {
+               RotateRanges(first, mid, last);
+               return;
+          }
+          MergeWithBuffer(first, mid, last, count1, count2, tempBuffer, capacity, predicate);
+     }
+
+     /// <summary>
+     /// Median of three: orders the rows at first, mid and last.
+     /// </summary>
+     internal static unsafe void eyq(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
+     {
+          if (InvokeLess(predicate, mid, first))
+          {
+               SwapRows(mid, first);
+          }
+          if (InvokeLess(predicate, last, mid))
+          {
+               SwapRows(last, mid);
+               if (InvokeLess(predicate, mid, first))
+               {
+                    SwapRows(mid, first);
+               }
+          }
+     }
+
+     /// <summary>
+     /// Merges with the left run moved to the buffer.
+     /// </summary>
+     internal static unsafe void eyu(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
+     {
+          NativeString** left = tempBuffer;
+          NativeString** leftEnd = tempBuffer;
+          for (NativeString** row = first; row != mid; row++)
+          {
+               *leftEnd++ = *row;
+          }
+          while (left != leftEnd)
+          {
+               *first++ = mid != last && InvokeLess(predicate, mid, left) ? *mid++ : *left++;
+          }
+     }
+
+     /// <summary>
+     /// Merges from the back with the right run moved to the buffer.
+     /// </summary>
+     internal static unsafe void eyv(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
+     {
+          NativeString** rightEnd = tempBuffer;
+          for (NativeString** row = mid; row != last; row++)
+          {
+               *rightEnd++ = *row;
+          }
+          while (rightEnd != tempBuffer)
+          {
+               *--last = mid != first && InvokeLess(predicate, rightEnd - 1, mid - 1) ? *--mid : *--rightEnd;
+          }
+     }
+
+     /// <summary>
+     /// The first row in [first, last) that is not less than *value.
+     /// </summary>
+     internal static unsafe NativeString** eyx(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
+     {
+          for (int count = (int)(last - first); count > 0; )
+          {
+               int half = count >> 1;
+               if (InvokeLess(predicate, first + half, value))
+               {
+                    first += half + 1;
+                    count -= half + 1;
+               }
+               else
+               {
+                    count = half;
+               }
+          }
+          return first;
+     }
+
+     /// <summary>
+     /// The first row in [first, last) that *value is less than.
+     /// </summary>
+     internal static unsafe NativeString** eyy(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
+     {
+          for (int count = (int)(last - first); count > 0; )
+          {
+               int half = count >> 1;
+               if (!InvokeLess(predicate, value, first + half))
+               {
+                    first += half + 1;
+                    count -= half + 1;
+               }
+               else
+               {
+                    count = half;
+               }
+          }
+          return first;
+     }
+
+     /// <summary>
+     /// Rotates [first, last) at mid through the buffer when one side fits it; returns the new
+     /// place of the row that was at first.
+     /// </summary>
+     internal static unsafe NativeString** eyz(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity)
+     {
+          if (count1 == 0)
+          {
+               return last;
+          }
+          if (count2 == 0)
+          {
+               return first;
+          }
+          if (count1 <= count2 && count1 <= capacity)
+          {
+               NativeString** bufferEnd = CopyRangeForward(first, mid, tempBuffer);
+               NativeString** newMid = CopyRangeForward(mid, last, first);
+               CopyRangeForward(tempBuffer, bufferEnd, newMid);
+               return newMid;
+          }
+          if (count2 <= capacity)
+          {
+               NativeString** bufferEnd = CopyRangeForward(mid, last, tempBuffer);
+               MoveRangeBackward(first, mid, last);
+               return CopyRangeForward(tempBuffer, bufferEnd, first);
+          }
+          return RotateRanges(first, mid, last);
+     }
+
+     /// <summary>
+     /// The control's thickness, where it is set (not NaN), replaces the model's.
+     /// </summary>
+     internal static OxyThickness fao(OxyThickness current, Thickness value)
+     {
+          return new OxyThickness(double.IsNaN(value.Left) ? current.Left : value.Left, double.IsNaN(value.Top) ? current.Top : value.Top, double.IsNaN(value.Right) ? current.Right : value.Right, double.IsNaN(value.Bottom) ? current.Bottom : value.Bottom);
      }
 }

@@ -611,21 +611,21 @@ internal unsafe partial class Module1
    {
       // The native event is registered with the handler list before the grid subscription is
       // added.
-      AddEventFunc((CWPFEventHandler*)a, @event, null, null);
+      RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
       var grid = a->WPF<CGLXceedDataGrid>();
       grid.SelectionChanged += new DataGridSelectionChangedEventHandler(new NativeDataGridEventBinding(@event).OnEvent);
    }
 
    internal static void SubscribeSourcedSelectionChanged(CWPFCGLXceedDataGrid* a, NativeDataGridSelectionEvent* @event)
    {
-      AddEventFunc((CWPFEventHandler*)a, @event, null, null);
+      RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
       var grid = a->WPF<CGLXceedDataGrid>();
       grid.SelectionChanged += new DataGridSelectionChangedEventHandler(new DataGridEventBinding(a, @event).OnEvent);
    }
 
    internal static void SubscribeDialogSelectionChanged(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridEvent7* @event)
    {
-      AddEventFunc(&dialog->_eventHadler, @event, null, null);
+      RegisterEventHandler(&dialog->_eventHadler, @event, null, null);
       // If no element with this name is a grid, the cast gives null and the subscription below
       // throws.
       var grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLXceedDataGrid;
@@ -637,7 +637,7 @@ internal unsafe partial class Module1
       var handler = new CancelRoutedEventHandler(new NativeDataGridSortEventBinding(@event).OnEvent);
       // The same delegate is registered with the routed event, so the handler list holds the exact
       // instance that was added to the grid.
-      AddEventFunc((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
+      RegisterEventHandler((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
       var grid = a->WPF<CGLXceedDataGrid>();
       grid.AddHandler(Cell.EditBeginningEvent, handler);
    }
@@ -645,8 +645,26 @@ internal unsafe partial class Module1
    internal static void SubscribeSourcedEditBeginning(CWPFCGLXceedDataGrid* a, NativeDataGridFilterEvent* @event)
    {
       var handler = new CancelRoutedEventHandler(new DataGridSortEventBinding(a, @event).OnEvent);
-      AddEventFunc((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
+      RegisterEventHandler((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
       var grid = a->WPF<CGLXceedDataGrid>();
       grid.AddHandler(Cell.EditBeginningEvent, handler);
+   }
+   [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+   internal static extern uint GetTickCount();
+
+   /// <summary>
+   /// Shows idx of count in the native progress box; false when the user cancelled.
+   /// </summary>
+   [System.Runtime.InteropServices.DllImport("cgwpfcpp.dll", EntryPoint = "WPFCGUpdateProgressBox2", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static extern bool WPFCGUpdateProgressBox2(int idx, int count);
+
+   /// <summary>
+   /// Constructs the native row around a new handle to dataRow.
+   /// </summary>
+   internal static CWPFDataRow* InitDataRow(CWPFDataRow* a, System.Data.DataRow dataRow)
+   {
+      SetDataRow(AllocDataRowHandle((DataRowHandle*)((byte*)a + 4)), dataRow);
+      return a;
    }
 }

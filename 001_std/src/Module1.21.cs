@@ -16,12 +16,12 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindCellEditBeginning (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
-		// The handler is created once and the same delegate is both registered with ekn and
+		// The handler is created once and the same delegate is both registered with RegisterEventHandler and
 		// attached to the control, so both sides hold the same instance.
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new NativeDataGridSortEventBinding(@event).OnEvent;
-		// ekn runs before the control is looked up, so the registration is made even when the name
+		// RegisterEventHandler runs before the control is looked up, so the registration is made even when the name
 		// lookup then fails.
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
@@ -36,7 +36,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
@@ -51,7 +51,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
@@ -61,7 +61,7 @@ partial class Module1
 	internal unsafe static void BindCellEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
@@ -72,7 +72,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
@@ -83,7 +83,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
@@ -93,7 +93,7 @@ partial class Module1
 	internal unsafe static void BindCellEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
@@ -104,7 +104,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
@@ -115,7 +115,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
@@ -125,7 +125,7 @@ partial class Module1
 	internal unsafe static void BindCellEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
@@ -136,7 +136,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
@@ -147,7 +147,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
@@ -157,7 +157,7 @@ partial class Module1
 	internal unsafe static void BindRowEditBeginning (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
@@ -168,7 +168,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
@@ -179,7 +179,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
@@ -189,7 +189,7 @@ partial class Module1
 	internal unsafe static void BindRowEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
@@ -200,7 +200,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
@@ -211,7 +211,7 @@ partial class Module1
 	{
 			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
@@ -221,7 +221,7 @@ partial class Module1
 	internal unsafe static void BindRowEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
@@ -232,7 +232,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
@@ -243,7 +243,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
@@ -253,7 +253,7 @@ partial class Module1
 	internal unsafe static void BindRowEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
@@ -261,13 +261,13 @@ partial class Module1
 
 
 	/// <summary>
-	/// Events that are plain CLR events, not routed events, are registered with ekn using a null
+	/// Events that are plain CLR events, not routed events, are registered with RegisterEventHandler using a null
 	/// routed event and a null handler. Only the subscription with += on the control attaches the
 	/// handler.
 	/// </summary>
 	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataGridEvent5* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			// The handler is built after the control lookup, so a failed cast throws at the +=
@@ -280,7 +280,7 @@ partial class Module1
 
 	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataGridGroupEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			allebex.CGDataValidationEventHandler eventHandler = new DataGridSelectionEventBinding(grid, @event).OnEvent;
@@ -291,7 +291,7 @@ partial class Module1
 
 	internal unsafe static void BindCGDataValidation (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridEvent5* @event)
 	{
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
@@ -306,7 +306,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeDataGridScrollEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
@@ -317,7 +317,7 @@ partial class Module1
 
 	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeDataGridResizeEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new DataGridEditEventBinding(grid, @event).OnEvent;
@@ -328,7 +328,7 @@ partial class Module1
 
 	internal unsafe static void BindInitializingInsertionRow (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridScrollEvent* @event)
 	{
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
@@ -344,7 +344,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeDataGridRowEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
@@ -355,7 +355,7 @@ partial class Module1
 
 	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeDataGridRowSelectEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new DataGridGroupEventBinding(grid, @event).OnEvent;
@@ -366,7 +366,7 @@ partial class Module1
 
 	internal unsafe static void BindNewItemCommitted (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridRowEvent* @event)
 	{
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
@@ -377,11 +377,11 @@ partial class Module1
 
 	/// <summary>
 	/// The filter is applied only when ItemsSource is a DataGridCollectionView; otherwise the
-	/// method returns silently without setting a filter, though ekn has already recorded the event.
+	/// method returns silently without setting a filter, though RegisterEventHandler has already recorded the event.
 	/// </summary>
 	internal unsafe static void BindFilter (CWPFCGLXceedDataGrid* grid, NativeFilterEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			if (control.ItemsSource is Xceed.Wpf.DataGrid.DataGridCollectionView dataGridCollectionView)
@@ -402,7 +402,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindPreviewMouseDoubleClick (CWPFCGLXceedDataGrid* grid, MouseButtonEventSource* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
@@ -413,7 +413,7 @@ partial class Module1
 
 	internal unsafe static void BindPreviewMouseDoubleClick (CWPFCGLXceedDataGrid* grid, NativeDataGridRowChangeEvent* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)grid, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			MouseButtonEventHandler eventHandler = new DataGridRowEventBinding(grid, @event).OnEvent;
@@ -424,7 +424,7 @@ partial class Module1
 
 	internal unsafe static void BindPreviewMouseDoubleClick (NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
@@ -441,7 +441,7 @@ partial class Module1
 	{
 			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
 
-			Module1.ekn((CWPFEventHandler*)grid, @event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
+			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			control.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
@@ -509,12 +509,12 @@ partial class Module1
 
 
 	/// <summary>
-	/// The colour picker registers with ekn through its own pointer, the same way grid overloads
+	/// The colour picker registers with RegisterEventHandler through its own pointer, the same way grid overloads
 	/// do.
 	/// </summary>
 	internal unsafe static void BindSelectedColorChanged (CWPFCGLXceedColorPicker* colorPicker, NativeColorChangedSource* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)colorPicker, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
@@ -525,7 +525,7 @@ partial class Module1
 
 	internal unsafe static void BindSelectedColorChanged (CWPFCGLXceedColorPicker* colorPicker, NativeColorChangedGridSource* @event)
 	{
-			Module1.ekn((CWPFEventHandler*)colorPicker, @event, null, null);
+			Module1.RegisterEventHandler((CWPFEventHandler*)colorPicker, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
 			RoutedPropertyChangedEventHandler<Color?> eventHandler = new ColorPickerEventBinding(colorPicker, @event).OnEvent;
@@ -536,7 +536,7 @@ partial class Module1
 
 	internal unsafe static void BindSelectedColorChanged (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeColorChangedSource* @event)
 	{
-		Module1.ekn((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedColorPicker;
 		RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;

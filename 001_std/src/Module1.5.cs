@@ -361,7 +361,7 @@ internal partial class Module1
     /// current value again triggers no Checked or Unchecked handlers.
     /// </summary>
     internal static unsafe void SetChecked(CheckBoxHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
-        if (value != IsCheckBoxChecked(a)) {
+        if (value != IsToggleButtonChecked(a)) {
             Nullable<bool> isChecked = value;
             (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
         }
@@ -398,7 +398,7 @@ internal partial class Module1
     /// Same change-only write as for the check box and the toggle button.
     /// </summary>
     internal static unsafe void SetChecked(ToggleSwitchHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
-        if (value != IsToggleSwitchChecked(a)) {
+        if (value != IsToggleButtonChecked(a)) {
             Nullable<bool> isChecked = value;
             (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
         }
@@ -626,4 +626,14 @@ internal partial class Module1
     internal static unsafe void ScrollToTop(ListBoxHandle* a) {
         CGHelper.ScrollToTop(netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ListBox);
     }
+
+    /// <summary>
+    /// A null (indeterminate) state differs from both true and false.
+    /// </summary>
+    internal static unsafe bool? IsToggleButtonChecked(void* a) {
+        return (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ToggleButton).IsChecked;
+    }
+
+    [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFItemsControl_AddItem", CallingConvention = CallingConvention.Cdecl)]
+    internal static extern unsafe void AddItem(CWPFItemsControl* a, CWPFFrameworkElement* el);
 }

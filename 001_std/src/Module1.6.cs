@@ -421,11 +421,11 @@ internal partial class Module1
 
   static internal unsafe void SubscribeListViewClick(NativeListViewWrapper* @ref, NativeRoutedEventSource* @event)
   {
-    // The handler is first passed to ekn with the event source, and then attached to the list view
+    // The handler is first passed to RegisterEventHandler with the event source, and then attached to the list view
     // for ButtonBase.ClickEvent. Because Click bubbles, clicks on buttons inside rows reach this
     // handler.
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-    ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
+    RegisterEventHandler((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
     var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
@@ -437,7 +437,7 @@ internal partial class Module1
   static internal unsafe void SubscribeListViewClickDuplicate(NativeListViewWrapper* @ref, NativeRoutedEventSource* @event)
   {
     var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-    ekn((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
+    RegisterEventHandler((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
     var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
     listView.AddHandler(clickEvent, eventhandler);
@@ -643,5 +643,14 @@ internal partial class Module1
   static internal unsafe void SetDataGridMaxLength(CWPFCGLDataGrid* @ref, int gridcol, int maxlength)
   {
     (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid).SetMaxLength(gridcol, maxlength);
+  }
+  /// <summary>
+  /// Frees the node tree (20-byte nodes) and its head.
+  /// </summary>
+  static internal unsafe void dgv(std.NativeTreeDestroyer* a, std.NativeTreeAllocator* allocator)
+  {
+    var head = (std.NativeTreeNode*)*(int*)a;
+    DestroyTreeNodes(a, allocator, (std.NativeTreeNode*)*(int*)((nint)head + 4));
+    delete((void*)head, 20u);
   }
 }

@@ -602,4 +602,29 @@ internal partial class Module1
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
 		teeth.AFlgFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
 	}
+	/// <summary>
+	/// Finds the native item whose tree view item holds source (a data item, or an element inside
+	/// an item), searching the child lists at offset 44 depth first; null when none does.
+	/// </summary>
+	internal static unsafe CWPFFrameworkElement* CreateFrameworkElementWrapper(void* a, object source)
+	{
+		TreeViewItem item = CGHelper.FindAncestorOrSelf<TreeViewItem>(source as DependencyObject);
+		if (item == null)
+		{
+			return null;
+		}
+		for (CWPFFrameworkElement** child = (CWPFFrameworkElement**)*(int*)((byte*)a + 44); child != (CWPFFrameworkElement**)*(int*)((byte*)a + 48); child++)
+		{
+			if (netFrameworkElement_get((NativeControlRef*)((byte*)*child + 28)) == item)
+			{
+				return *child;
+			}
+			CWPFFrameworkElement* found = CreateFrameworkElementWrapper(*child, item);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
 }

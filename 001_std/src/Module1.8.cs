@@ -598,7 +598,7 @@ internal partial class Module1
     {
         // The native teeth object is registered as the event handler before the managed
         // subscription is made. The teeth pointer is cast directly to the handler type.
-        SetEventHandler((CWPFEventHandler*)a, _event, null, null);
+        RegisterEventHandler((CWPFEventHandler*)a, _event, null, null);
 
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         NativeIyDatePickerBinder e = new NativeIyDatePickerBinder(_event);
@@ -613,7 +613,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void BindSelectionChanged(NativeTeethControl* a, NativeEventSource* _event)
     {
-        SetEventHandler((CWPFEventHandler*)a, _event, null, null);
+        RegisterEventHandler((CWPFEventHandler*)a, _event, null, null);
 
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
         TeethEventBinder e = new TeethEventBinder(a, _event);
@@ -628,7 +628,7 @@ internal partial class Module1
     /// </summary>
     public static unsafe void BindSelectionChanged(NativeString* @name, CWPFDialog* dialog, DateChangedEventPtr* _event)
     {
-        SetEventHandler((CWPFEventHandler*)((nint)dialog + 152), _event, null, null);
+        RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), _event, null, null);
         CGTeeth that = FindNodeByName((CWPFWndBase*)dialog, name) as CGTeeth;
         NativeIyDatePickerBinder e = new NativeIyDatePickerBinder(_event);
         that.SelectionChanged += e.OnEvent;

@@ -660,6 +660,11 @@ internal partial class Module1 {
     internal static CGTheme.CGThemeKind GetCGTheme() {
         return (CGTheme.CGThemeKind)allebex.CGHelper.Theme;
     }
+    // The assembly-resolve handler is registered (xs), the scale factor (xt), the host's owner
+    // window (xv).
+    internal static bool xs;
+    internal static double xt;
+    internal static unsafe WindowHandle* xv;
     internal static double GetScaleFactor() {
         return xt;
     }
@@ -709,8 +714,8 @@ internal partial class Module1 {
         allebex.CGData.SetDefaultYear(year);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool GetInitializedFlag() {
-        return xu;
+    internal static unsafe bool GetInitializedFlag() {
+        return xv != null;
     }
     internal static unsafe void SetOwnerWindowHandle(WindowHandle* wnd) {
         xv = wnd;
@@ -731,7 +736,7 @@ internal partial class Module1 {
         return (byte)found != 0;
     }
     internal static unsafe void ClearStringVector(std.StringVector* vector) {
-        ceb((ColumnIndexVector*)vector);
+        ceb((std.ColumnIndexVector*)vector);
     }
     /// <summary>
     /// The source pointers are zeroed, so only the target owns the buffer afterwards. The target's

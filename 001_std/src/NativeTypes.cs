@@ -29,6 +29,17 @@ internal struct CWPFNodeCache
     [FieldOffset(0)] public NodeCacheRefHandle m_Cache;
 }
 
+/// <summary>
+/// The handler list at the start of an element (and at 152 in a dialog): after its vtable the
+/// handle to the routed handlers added for its events, then the native events it owns.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+internal struct CWPFEventHandler
+{
+    [FieldOffset(4)] public RoutedEventHandleSlot m_Handlers;
+    [FieldOffset(8)] public StdVectorPtr m_Events;
+}
+
 [StructLayout(LayoutKind.Explicit)]
 internal struct CWPFDialog
 {
@@ -312,7 +323,6 @@ internal struct CWPFEmojiPickedEvent { }
 internal struct CWPFEmojiPicker { }
 internal struct CWPFEmojiTextBlock { }
 internal struct CWPFEvent { }
-internal struct CWPFEventHandler { }
 internal struct CWPFExecutedCommitEditEvent { }
 internal struct CWPFFilterEvent { }
 internal struct CWPFFilterEvent2 { }

@@ -656,4 +656,89 @@ internal partial class Module1 {
 		// Recorded only after the grid is bound to the new view.
 		a->m_BindMatrix = matrix;
 	}
+	[DllImport("kernel32.dll")]
+	internal static extern unsafe uint ExpandEnvironmentStringsA(sbyte* lpSrc, sbyte* lpDst, uint nSize);
+
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern unsafe void* malloc(uint size);
+
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern unsafe void free(void* memblock);
+
+	[DllImport("kernel32.dll")]
+	internal static extern uint GetCurrentThreadId();
+
+	[DllImport("user32.dll")]
+	internal static extern unsafe uint GetWindowThreadProcessId(WindowHandle* hWnd, uint* lpdwProcessId);
+
+	[DllImport("user32.dll")]
+	internal static extern unsafe WindowHandle* GetForegroundWindow();
+
+	[DllImport("user32.dll")]
+	internal static extern int AttachThreadInput(uint idAttach, uint idAttachTo, int fAttach);
+
+	[DllImport("user32.dll")]
+	internal static extern unsafe int SetForegroundWindow(WindowHandle* hWnd);
+
+	[DllImport("user32.dll")]
+	internal static extern unsafe WindowHandle* SetFocus(WindowHandle* hWnd);
+
+	[DllImport("user32.dll")]
+	internal static extern unsafe HICON__* LoadIconA(HINSTANCE__* hInstance, nint lpIconName);
+
+	[DllImport("gdi32.dll")]
+	internal static extern unsafe int DeleteObject(void* ho);
+
+	[DllImport("kernel32.dll")]
+	internal static extern unsafe int DeleteFileA(sbyte* lpFileName);
+
+	[DllImport("kernel32.dll")]
+	internal static extern void Sleep(uint dwMilliseconds);
+
+	/// <summary>
+	/// The native program's code for the Windows version it runs on.
+	/// </summary>
+	[DllImport("cgwpfcpp.dll", EntryPoint = "GetWindowsVersion", CallingConvention = CallingConvention.Cdecl)]
+	internal static extern int fbb(int a, int b, int c, int d);
+
+	internal static unsafe bool FileExists(NativeAtl.NativeString* path) {
+		return System.IO.File.Exists(new string(fji((NativeAtl.NativeString2*)path)));
+	}
+
+	/// <summary>
+	/// Assigns count characters at ptr. Up to capacity 15 they sit inside the object; beyond it the
+	/// string gets a block grown by half, of at least count | 15 characters.
+	/// </summary>
+	internal static unsafe std.ax* fbt(std.ax* a, sbyte* ptr, uint count) {
+		uint capacity = a->m_Text.m_Res;
+		sbyte* data = 16U <= capacity ? a->m_Text.m_Bx.m_Ptr : (sbyte*)a;
+		if (count > capacity) {
+			uint grown = Math.Max(count | 15U, capacity + capacity / 2U);
+			sbyte* block = (sbyte*)(grown + 1U >= 4096U ? AllocateAligned(grown + 1U) : @new(grown + 1U));
+			memmove(block, ptr, count);
+			if (16U <= capacity) {
+				Deallocate(data, capacity + 1U);
+			}
+			a->m_Text.m_Bx.m_Ptr = block;
+			a->m_Text.m_Res = grown;
+			data = block;
+		} else {
+			memmove(data, ptr, count);
+		}
+		a->m_Text.m_Size = count;
+		data[count] = 0;
+		return a;
+	}
+
+	/// <summary>
+	/// Compares like memcmp over the shorter length; then the shorter string is the smaller.
+	/// </summary>
+	internal static unsafe int fca(sbyte* left, uint leftSize, sbyte* right, uint rightSize) {
+		for (uint index = 0U; index < leftSize && index < rightSize; index++) {
+			if (left[index] != right[index]) {
+				return (byte)left[index] < (byte)right[index] ? -1 : 1;
+			}
+		}
+		return leftSize < rightSize ? -1 : leftSize > rightSize ? 1 : 0;
+	}
 }

@@ -46,7 +46,7 @@ namespace Xceed.Wpf.DataGrid
         public static readonly RoutedEvent EditEndedEvent = EventManager.RegisterRoutedEvent("EditEnded", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(Row));
 
         internal DataGridControl Grid;
-        internal readonly List<Cell> Cells = new List<Cell>();
+        public readonly List<Cell> Cells = new List<Cell>();
 
         public event CancelRoutedEventHandler EditEnding { add { AddHandler(EditEndingEvent, value); } remove { RemoveHandler(EditEndingEvent, value); } }
 

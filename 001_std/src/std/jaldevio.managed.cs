@@ -251,6 +251,7 @@ internal class NativeEmojiCommitEventBinding
 
 internal partial class CWPFMatrixRowRefEnumerator : System.Collections.IEnumerator
 {
+    private readonly CWPFMatrixRowRef m_RowRef;
     private int m_Column;
 
     public CWPFMatrixRowRefEnumerator(CWPFMatrixRowRef rowref)
@@ -289,7 +290,7 @@ namespace std
         [System.Runtime.CompilerServices.SpecialName]
         public static unsafe void Format(NativeFormatter* formatter)
         {
-            Module1.evh((StdTreeNode*)formatter);
+            Module1.TidyTreeNodes((StdTreeNode*)formatter);
         }
     }
 }
@@ -301,6 +302,11 @@ internal partial class LabelFormatterRef
     {
         // The implicit conversion wraps Run as a Func taking a double and returning a string.
         return new System.Func<double, string>(Run);
+    }
+
+    public string Run(double value)
+    {
+        return value.ToString(System.Globalization.CultureInfo.CurrentCulture);
     }
 }
 
@@ -497,6 +503,7 @@ internal class CheckComboBoxEventBinding
 public partial class CWPFMatrixRowRef : System.Dynamic.DynamicObject, System.ComponentModel.INotifyPropertyChanged, System.Collections.IEnumerable
 {
     private System.ComponentModel.PropertyChangedEventHandler m_PropertyChanged;
+    internal unsafe NativeAtl.NativeString* m_Row;
 
     public unsafe CWPFMatrixRowRef(NativeAtl.NativeString* row)
     {
@@ -623,12 +630,32 @@ public partial class CWPFMatrixRowRef : System.Dynamic.DynamicObject, System.Com
     {
         return new CWPFMatrixRowRefEnumerator(this);
     }
+
+    /// <summary>
+    /// Writes the cell's native string (a null value writes the empty string) and reports the
+    /// change.
+    /// </summary>
+    public unsafe void SetCellValue(int col, string value)
+    {
+        if (m_Row != null)
+        {
+            System.IntPtr text = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(value);
+            Module1.fjx((NativeAtl.NativeString*)((byte*)m_Row + col * 4), (sbyte*)text);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(text);
+            NotifyPropertyChanged(col);
+        }
+    }
 }
 
 [System.Reflection.DefaultMember("Item")]
 [System.Runtime.InteropServices.ComVisible(false)]
 public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCollection<CWPFMatrixRowRef>
 {
+    private unsafe CWPFMatrixBase* m_Owner;
+    private int m_Columns;
+    internal bool m_Detached;
+    internal bool m_Destructing;
+
     /// <summary>
     /// m_Destructing starts false, so collection changes are raised from construction on.
     /// m_Detached starts false, so ClearItems notifies the owner.
@@ -644,6 +671,24 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
     public int Columns()
     {
         return m_Columns;
+    }
+
+    /// <summary>
+    /// A new item is a row of m_Columns empty strings, which the grid fills before it is committed
+    /// or cancelled.
+    /// </summary>
+    public unsafe void OnCreatingNewItem(object sender, Xceed.Wpf.DataGrid.DataGridCreatingNewItemEventArgs e)
+    {
+        e.NewItem = new CWPFMatrixRowRef(Module1.BuildRow(m_Owner, m_Columns, null, 0));
+        e.Handled = true;
+    }
+
+    /// <summary>
+    /// The native owner loads rows up to index; they arrive through AddRow.
+    /// </summary>
+    public unsafe void RequestRows(int index)
+    {
+        Module1.RequestRows(m_Owner, index);
     }
 
     /// <summary>
@@ -705,7 +750,7 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
         // The owner is told about the clear only while the collection is still attached to it.
         if (!m_Detached)
         {
-            Module1.eui(m_Owner);
+            Module1.ClearDetached(m_Owner);
         }
         System.GC.KeepAlive(this);
     }
