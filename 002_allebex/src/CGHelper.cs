@@ -21,6 +21,9 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Xml;
+using CefSharp;
+using CefSharp.Wpf;
+using Xceed.Wpf.DataGrid;
 
 namespace allebex
 {
@@ -483,6 +486,24 @@ namespace allebex
             textBox.SelectAll();
         }
 
+        /// <summary>
+        /// Edits item (a data item or the insertion row) in column; a null column leaves the
+        /// choice of cell to the grid. A refused edit is ignored.
+        /// </summary>
+        public static void XceedBeginEdit(DataGridControl grid, object item, ColumnBase column)
+        {
+            try
+            {
+                grid.CurrentItem = item;
+                if (column != null)
+                    grid.CurrentColumn = column;
+                grid.BeginEdit();
+            }
+            catch (DataGridException)
+            {
+            }
+        }
+
         #endregion
 
         #region Input and windows
@@ -649,6 +670,31 @@ namespace allebex
         public static string GetCefRootCachePath()
         {
             return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "allebex", "Cef");
+        }
+
+        /// <summary>
+        /// Once per process; each browser keeps its cache below the root cache path.
+        /// </summary>
+        public static void InitCefSharp()
+        {
+            if (!Cef.IsInitialized)
+                Cef.Initialize(new CefSettings { RootCachePath = GetCefRootCachePath() });
+        }
+
+        public static void DeInitCefSharp()
+        {
+            if (Cef.IsInitialized)
+                Cef.Shutdown();
+        }
+
+        public static void SetCefBrowserCachePath(ChromiumWebBrowser browser, string path)
+        {
+            browser.RequestContext = new RequestContext(new RequestContextSettings { CachePath = path });
+        }
+
+        public static void CefEvaluateScript(ChromiumWebBrowser browser, string script)
+        {
+            browser.ExecuteScriptAsync(script);
         }
 
         #endregion
