@@ -18,6 +18,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Media.Media3D;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Xml;
@@ -53,7 +54,7 @@ namespace allebex
         // The visual parent, or the logical one where the visual tree ends (popups, content elements).
         private static DependencyObject GetParent(DependencyObject d)
         {
-            DependencyObject parent = (d is Visual || d is System.Windows.Media.Media3D.Visual3D) ? VisualTreeHelper.GetParent(d) : null;
+            DependencyObject parent = (d is Visual || d is Visual3D) ? VisualTreeHelper.GetParent(d) : null;
             return parent ?? LogicalTreeHelper.GetParent(d);
         }
 
@@ -71,7 +72,7 @@ namespace allebex
                 yield return d;
                 foreach (DependencyObject child in LogicalTreeHelper.GetChildren(d).OfType<DependencyObject>())
                     stack.Push(child);
-                if (d is Visual || d is System.Windows.Media.Media3D.Visual3D)
+                if (d is Visual || d is Visual3D)
                 {
                     for (int i = VisualTreeHelper.GetChildrenCount(d) - 1; i >= 0; i--)
                         stack.Push(VisualTreeHelper.GetChild(d, i));
