@@ -132,6 +132,11 @@ namespace allebex
             return container == null ? null : control.ItemContainerGenerator.ItemFromContainer(container);
         }
 
+        public static CGButton FindCGButton(DependencyObject root, CGButtonClass buttonClass)
+        {
+            return GetDescendants(root).OfType<CGButton>().FirstOrDefault(b => b.ButtonClass == buttonClass);
+        }
+
         public static bool IsEqualOrChild(UIElement parent, UIElement element)
         {
             return parent == element || parent.IsAncestorOf(element);
@@ -231,6 +236,11 @@ namespace allebex
             {
                 return null;
             }
+        }
+
+        public static void SetMenuItemImageIcon(MenuItem menuItem, string image, string module = null)
+        {
+            menuItem.Icon = new CGImage { Module = module, Image = image };
         }
 
         public static void SetMenuItemRectangleIcon(MenuItem menuItem, Brush brush)
@@ -382,6 +392,28 @@ namespace allebex
                 }
             }
             return hasErrors;
+        }
+
+        /// <summary>
+        /// A cell template of factory's element; with backgroundMemberPath it stands in a border
+        /// whose background is the row's colour in that member.
+        /// </summary>
+        public static DataTemplate CreateGridViewColumnTemplate(GridViewColumn column, FrameworkElementFactory factory, string backgroundMemberPath = null)
+        {
+            DataTemplate template = new DataTemplate();
+            if (string.IsNullOrEmpty(backgroundMemberPath))
+            {
+                template.VisualTree = factory;
+            }
+            else
+            {
+                FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+                border.SetBinding(Border.BackgroundProperty, new Binding(backgroundMemberPath) { Converter = new CGColorConverter() });
+                border.AppendChild(factory);
+                template.VisualTree = border;
+            }
+            template.Seal();
+            return template;
         }
 
         public static void AutoSizeGridViewColumns(ListView listView)
