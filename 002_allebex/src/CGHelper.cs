@@ -175,7 +175,7 @@ namespace allebex
         public static void SetCGColor(CGColor color, Color value)
         {
             if (m_CGColors == null)
-                m_CGColors = new Brush[(int)CGColor.Befund_XX_Schemakreuz + 1];
+                m_CGColors = new Brush[Enum.GetValues(typeof(CGColor)).Length];
             SolidColorBrush brush = new SolidColorBrush(value);
             brush.Freeze();
             m_CGColors[(int)color] = brush;
