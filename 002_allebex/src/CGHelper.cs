@@ -18,9 +18,13 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Media.Media3D;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Xml;
+using CefSharp;
+using CefSharp.Wpf;
+using Xceed.Wpf.DataGrid;
 
 namespace allebex
 {
@@ -50,7 +54,7 @@ namespace allebex
         // The visual parent, or the logical one where the visual tree ends (popups, content elements).
         private static DependencyObject GetParent(DependencyObject d)
         {
-            DependencyObject parent = (d is Visual || d is System.Windows.Media.Media3D.Visual3D) ? VisualTreeHelper.GetParent(d) : null;
+            DependencyObject parent = (d is Visual || d is Visual3D) ? VisualTreeHelper.GetParent(d) : null;
             return parent ?? LogicalTreeHelper.GetParent(d);
         }
 
@@ -68,7 +72,7 @@ namespace allebex
                 yield return d;
                 foreach (DependencyObject child in LogicalTreeHelper.GetChildren(d).OfType<DependencyObject>())
                     stack.Push(child);
-                if (d is Visual || d is System.Windows.Media.Media3D.Visual3D)
+                if (d is Visual || d is Visual3D)
                 {
                     for (int i = VisualTreeHelper.GetChildrenCount(d) - 1; i >= 0; i--)
                         stack.Push(VisualTreeHelper.GetChild(d, i));
@@ -126,6 +130,11 @@ namespace allebex
         {
             DependencyObject container = FindAncestorOrSelf<T>(control.InputHitTest(point) as DependencyObject) as DependencyObject;
             return container == null ? null : control.ItemContainerGenerator.ItemFromContainer(container);
+        }
+
+        public static CGButton FindCGButton(DependencyObject root, CGButtonClass buttonClass)
+        {
+            return GetDescendants(root).OfType<CGButton>().FirstOrDefault(b => b.ButtonClass == buttonClass);
         }
 
         public static bool IsEqualOrChild(UIElement parent, UIElement element)
@@ -227,6 +236,11 @@ namespace allebex
             {
                 return null;
             }
+        }
+
+        public static void SetMenuItemImageIcon(MenuItem menuItem, string image, string module = null)
+        {
+            menuItem.Icon = new CGImage { Module = module, Image = image };
         }
 
         public static void SetMenuItemRectangleIcon(MenuItem menuItem, Brush brush)
@@ -380,6 +394,28 @@ namespace allebex
             return hasErrors;
         }
 
+        /// <summary>
+        /// A cell template of factory's element; with backgroundMemberPath it stands in a border
+        /// whose background is the row's colour in that member.
+        /// </summary>
+        public static DataTemplate CreateGridViewColumnTemplate(GridViewColumn column, FrameworkElementFactory factory, string backgroundMemberPath = null)
+        {
+            DataTemplate template = new DataTemplate();
+            if (string.IsNullOrEmpty(backgroundMemberPath))
+            {
+                template.VisualTree = factory;
+            }
+            else
+            {
+                FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+                border.SetBinding(Border.BackgroundProperty, new Binding(backgroundMemberPath) { Converter = new CGColorConverter() });
+                border.AppendChild(factory);
+                template.VisualTree = border;
+            }
+            template.Seal();
+            return template;
+        }
+
         public static void AutoSizeGridViewColumns(ListView listView)
         {
             GridView view = listView.View as GridView;
@@ -481,6 +517,24 @@ namespace allebex
         public static void SelectAll(TextBox textBox)
         {
             textBox.SelectAll();
+        }
+
+        /// <summary>
+        /// Edits item (a data item or the insertion row) in column; a null column leaves the
+        /// choice of cell to the grid. A refused edit is ignored.
+        /// </summary>
+        public static void XceedBeginEdit(DataGridControl grid, object item, ColumnBase column)
+        {
+            try
+            {
+                grid.CurrentItem = item;
+                if (column != null)
+                    grid.CurrentColumn = column;
+                grid.BeginEdit();
+            }
+            catch (DataGridException)
+            {
+            }
         }
 
         #endregion
@@ -649,6 +703,31 @@ namespace allebex
         public static string GetCefRootCachePath()
         {
             return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "allebex", "Cef");
+        }
+
+        /// <summary>
+        /// Once per process; each browser keeps its cache below the root cache path.
+        /// </summary>
+        public static void InitCefSharp()
+        {
+            if (!Cef.IsInitialized)
+                Cef.Initialize(new CefSettings { RootCachePath = GetCefRootCachePath() });
+        }
+
+        public static void DeInitCefSharp()
+        {
+            if (Cef.IsInitialized)
+                Cef.Shutdown();
+        }
+
+        public static void SetCefBrowserCachePath(ChromiumWebBrowser browser, string path)
+        {
+            browser.RequestContext = new RequestContext(new RequestContextSettings { CachePath = path });
+        }
+
+        public static void CefEvaluateScript(ChromiumWebBrowser browser, string script)
+        {
+            browser.ExecuteScriptAsync(script);
         }
 
         #endregion
