@@ -37,6 +37,12 @@ namespace allebex
             }
         }
         //----------------------------------------------------------------------
+        // The theme style holds the parts looked up in DoInit.
+        static CGPageGrid()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(CGPageGrid), new FrameworkPropertyMetadata(typeof(CGPageGrid)));
+        }
+        //----------------------------------------------------------------------
         // Constructor
         public CGPageGrid()
         {
