@@ -1123,8 +1123,8 @@ unsafe internal partial class Module1
     /// <summary>
     /// The dialog icons are variables of the native module; these are their addresses.
     /// </summary>
-    private static readonly void* __imp_CGDIALOGICON = (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICON");
-    private static readonly void* __imp_CGDIALOGICONSMALL = (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICONSMALL");
+    private static void* __imp_CGDIALOGICON => (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICON");
+    private static void* __imp_CGDIALOGICONSMALL => (void*)GetProcAddress(GetModuleHandleA("cgwpfcpp.dll"), "CGDIALOGICONSMALL");
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "AfxGetMainWnd", CallingConvention = CallingConvention.Cdecl)]
     internal static extern NativeWindow* AfxGetMainWnd();
