@@ -5,6 +5,8 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using allebex;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+
 internal partial class Module1 {
     internal static unsafe void FreeMemory(void* p) {
         delete(p);
