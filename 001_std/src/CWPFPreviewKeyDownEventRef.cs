@@ -13,4 +13,9 @@ internal class CWPFPreviewKeyDownEventRef
         m_Event = @event;
         m_Visual = visual;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Forms.PreviewKeyDownEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, Module1.CreateKeyEventArgs(args, m_Visual));
+    }
 }

@@ -400,6 +400,27 @@ internal unsafe partial class Module1 {
         return a;
     }
 
+    /// <summary>
+    /// The binders' OnEvent: while eks runs the native sink, the event's args slot at offset 4
+    /// holds a handle to args, so the readers above see them and the sink's answers (Handled,
+    /// Cancel, Effects, Result, ...) land in args. The slot then gets its former value back.
+    /// </summary>
+    internal static unsafe void DispatchEvent(void* a, global::System.EventArgs args)
+    {
+        int saved = *(int*)((byte*)a + 4);
+        global::System.Runtime.InteropServices.GCHandle gcHandle = global::System.Runtime.InteropServices.GCHandle.Alloc(args);
+        *(int*)((byte*)a + 4) = (int)((global::System.IntPtr)gcHandle).ToPointer();
+        try
+        {
+            eks((CWPFEvent*)a);
+        }
+        finally
+        {
+            gcHandle.Free();
+            *(int*)((byte*)a + 4) = saved;
+        }
+    }
+
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>> GetRoutedEventHandlers(RoutedEventHandleSlot* a)
     {

@@ -388,7 +388,7 @@ partial class Module1
 			{
 				// The int at offset 56 of the grid is captured by value when the filter object is
 				// built, so a later change to that field does not reach this filter.
-				var filterEvent2Ref = new CWPFFilterEvent2Ref(@event, *(int*)((byte*)grid + 56));
+				var filterEvent2Ref = new CWPFFilterEvent2Ref(@event, (CWPFMatrixBase*)*(int*)((byte*)grid + 56));
 				// Assigning Filter replaces any filter set earlier on the view rather than
 				// combining with it.
 				dataGridCollectionView.Filter = filterEvent2Ref.Filter;

@@ -472,7 +472,7 @@ internal partial class Module1
 
 	internal static unsafe void AddSelectionChangedHandler(CWPFCGTabControl* a, NativePendingEvent* @event)
 	{
-		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJnTabControlBinder(@event).OnEvent);
+		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJpTabBinder(@event).OnEvent);
 		// SelectionChanged bubbles, so this handler also receives selection changes from selectors
 		// nested inside tab pages.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, Selector.SelectionChangedEvent, handler);
@@ -490,7 +490,7 @@ internal partial class Module1
 
 	internal static unsafe void AddSelectionChangedHandler(NativeString* name, CWPFDialog* dialog, NativePendingEvent* @event)
 	{
-		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJnTabControlBinder(@event).OnEvent);
+		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJpTabBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, Selector.SelectionChangedEvent, handler);
 		CGTabControl tabControl = FindNodeByName((CWPFWndBase*)dialog, name) as CGTabControl;
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);

@@ -10,6 +10,11 @@ internal class NativeItSourceBinder
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.TextChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native labeled text box to its native text event sink.
@@ -24,6 +29,11 @@ internal class TextBoxEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.TextChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeGhSourceBinder
 {
@@ -32,6 +42,11 @@ internal class NativeGhSourceBinder
     public unsafe NativeGhSourceBinder(NativeRoutedEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class TextBoxEventBinder2
@@ -43,6 +58,11 @@ internal class TextBoxEventBinder2
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -56,6 +76,11 @@ internal class PreviewKeyDownEventBinder
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class TextBoxEventBinder3
 {
@@ -66,6 +91,11 @@ internal class TextBoxEventBinder3
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -81,6 +111,11 @@ internal class PasswordBoxEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeIyDatePickerBinder
 {
@@ -89,6 +124,11 @@ internal class NativeIyDatePickerBinder
     public unsafe NativeIyDatePickerBinder(DateChangedEventPtr* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -104,6 +144,11 @@ internal class DatePickerEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects the native combo box to its text-changed sink.
@@ -118,6 +163,11 @@ internal class ComboBoxEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.TextChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeJbComboBoxBinder
 {
@@ -126,6 +176,11 @@ internal class NativeJbComboBoxBinder
     public unsafe NativeJbComboBoxBinder(ComboEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -141,6 +196,11 @@ internal class ComboBoxEventBinder2
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects the native extended button to its click sink.
@@ -155,6 +215,11 @@ internal class ButtonEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeJeDataGridBinder
 {
@@ -163,6 +228,11 @@ internal class NativeJeDataGridBinder
     public unsafe NativeJeDataGridBinder(NativeDataGridEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.DataGridBeginningEditEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -179,6 +249,11 @@ internal class DataGridEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.DataGridBeginningEditEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeJgDataGridBinder
 {
@@ -187,6 +262,11 @@ internal class NativeJgDataGridBinder
     public unsafe NativeJgDataGridBinder(NativeDataGridEvent3* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, allebex.CGExecutedCommitEditEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class DataGridEventBinder2
@@ -199,6 +279,11 @@ internal class DataGridEventBinder2
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, allebex.CGExecutedCommitEditEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeJiDataGridBinder
 {
@@ -207,6 +292,11 @@ internal class NativeJiDataGridBinder
     public unsafe NativeJiDataGridBinder(NativeDataGridEvent5* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, allebex.CGDataValidationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class DataGridEventBinder3
@@ -219,6 +309,11 @@ internal class DataGridEventBinder3
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, allebex.CGDataValidationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeJkTreeViewBinder
 {
@@ -227,6 +322,11 @@ internal class NativeJkTreeViewBinder
     public unsafe NativeJkTreeViewBinder(NativeTreeViewEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -242,6 +342,11 @@ internal class TreeViewEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class TreeViewEventBinder2
 {
@@ -252,5 +357,10 @@ internal class TreeViewEventBinder2
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }

@@ -3,11 +3,16 @@
 /// </summary>
 internal class NativeJpTabBinder
 {
-    private unsafe NativeTabEvent* m_Event;
+    private unsafe NativePendingEvent* m_Event;
 
-    public unsafe NativeJpTabBinder(NativeTabEvent* @event)
+    public unsafe NativeJpTabBinder(NativePendingEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -16,11 +21,16 @@ internal class NativeJpTabBinder
 internal class TabControlEventBinder
 {
     private unsafe CWPFCGTabControl* m_Element;
-    private unsafe NativeTabControlEvent2* m_Event;
+    private unsafe NativeTabControlEvent* m_Event;
 
-    public unsafe TabControlEventBinder(CWPFCGTabControl* element, NativeTabControlEvent2* @event)
+    public unsafe TabControlEventBinder(CWPFCGTabControl* element, NativeTabControlEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }

@@ -10,6 +10,11 @@ internal class NativeMhFrameworkBinder
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Each numbered FrameworkElementEventBinder connects a native framework element to one event sink.
@@ -26,6 +31,11 @@ internal class FrameworkElementEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Key event sink for a framework element.
@@ -40,6 +50,11 @@ internal class FrameworkElementEventBinder2
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Mouse button event sink.
@@ -51,6 +66,11 @@ internal class NativeGcFrameworkBinder
     public unsafe NativeGcFrameworkBinder(MouseButtonEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -66,6 +86,11 @@ internal class FrameworkElementEventBinder3
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Mouse move event sink.
@@ -77,6 +102,11 @@ internal class NativeMlFrameworkBinder
     public unsafe NativeMlFrameworkBinder(MouseMoveEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -92,6 +122,11 @@ internal class FrameworkElementEventBinder4
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Drag-started event sink.
@@ -103,6 +138,11 @@ internal class NativeMnFrameworkBinder
     public unsafe NativeMnFrameworkBinder(DragStartedEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, allebex.CGDragStartedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -118,6 +158,11 @@ internal class FrameworkElementEventBinder5
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, allebex.CGDragStartedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Drag and drop event sink.
@@ -129,6 +174,11 @@ internal class NativeGeFrameworkBinder
     public unsafe NativeGeFrameworkBinder(DragEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.DragEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -144,6 +194,11 @@ internal class FrameworkElementEventBinder6
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.DragEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeMqFrameworkBinder
 {
@@ -152,6 +207,11 @@ internal class NativeMqFrameworkBinder
     public unsafe NativeMqFrameworkBinder(NativeFrameworkEvent12* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.SizeChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class FrameworkElementEventBinder7
@@ -164,6 +224,11 @@ internal class FrameworkElementEventBinder7
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.SizeChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeMsFrameworkBinder
 {
@@ -172,6 +237,11 @@ internal class NativeMsFrameworkBinder
     public unsafe NativeMsFrameworkBinder(NativeFrameworkEvent14* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.ToolTipEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class FrameworkElementEventBinder8
@@ -184,6 +254,11 @@ internal class FrameworkElementEventBinder8
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.ToolTipEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Context menu event sink.
@@ -195,6 +270,11 @@ internal class NativeMuFrameworkBinder
     public unsafe NativeMuFrameworkBinder(NativeContextMenuEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.ContextMenuEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -210,6 +290,11 @@ internal class FrameworkElementEventBinder9
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.ContextMenuEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeMwFrameworkBinder
 {
@@ -218,6 +303,11 @@ internal class NativeMwFrameworkBinder
     public unsafe NativeMwFrameworkBinder(NativeFrameworkEvent18* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.StylusSystemGestureEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 internal class FrameworkElementEventBinder10
@@ -229,6 +319,11 @@ internal class FrameworkElementEventBinder10
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.StylusSystemGestureEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -244,6 +339,11 @@ internal class ControlEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native selector to its selection sink.
@@ -258,6 +358,11 @@ internal class SelectorEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 internal class NativeNbEventBinder
 {
@@ -266,6 +371,11 @@ internal class NativeNbEventBinder
     public unsafe NativeNbEventBinder(NativeEvent20* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<double> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -281,6 +391,11 @@ internal class RangeBaseEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<double> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native button base to its click sink.
@@ -294,6 +409,11 @@ internal class ButtonBaseEventBinder
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -309,6 +429,11 @@ internal class MenuBaseEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native text box to its change sink.
@@ -322,6 +447,11 @@ internal class TextBoxEventBinder4
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.TextChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -337,6 +467,11 @@ internal class TextBoxEventBinder5
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.KeyEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native rich text box to its change sink.
@@ -350,6 +485,11 @@ internal class RichTextBoxEventBinder
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.TextChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>
@@ -365,6 +505,11 @@ internal class ExpanderEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects a native menu item to its click callback.
@@ -378,6 +523,11 @@ internal class MenuItemEventBinder
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 /// <summary>

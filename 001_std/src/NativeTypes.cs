@@ -464,8 +464,6 @@ internal struct NativeSelectionEventSourceAlt { }
 internal struct NativeSelectionSource { }
 internal struct NativeSizedBuffer { }
 internal struct NativeTabControlEvent { }
-internal struct NativeTabControlEvent2 { }
-internal struct NativeTabEvent { }
 internal struct NativeTeethControl { }
 internal struct NativeTextBlockVector { }
 internal struct NativeTextBoxEvent { }

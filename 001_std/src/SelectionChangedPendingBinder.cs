@@ -28,6 +28,11 @@ internal class SelectionChangedPendingBinder : CWPFPendingOperationRef
         }
     }
 
+    private unsafe void InvokeOnEvent(object sender, SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
+
     protected override void Dispose(bool disposing)
     {
         if (disposing)
@@ -62,6 +67,11 @@ internal class TabSelectionChangedPendingBinder : CWPFPendingOperationRef
             DispatcherPriority priority = allebex.CGHelper.CGDispatcherPriority;
             m_PendingOperation = dispatcher.BeginInvoke(priority, invoke, sender, arguments);
         }
+    }
+
+    private unsafe void InvokeOnEvent(object sender, SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 
     protected override void Dispose(bool disposing)

@@ -12,6 +12,11 @@ internal class TeethEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects the HSV colour picker to its colour-change sink.
@@ -40,6 +45,11 @@ internal class IndexMarkerEventBinder
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 /// <summary>
 /// Connects the traffic light to its selection sink.
@@ -53,5 +63,10 @@ internal class TrafficLightEventBinder
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }

@@ -78,6 +78,11 @@ internal class NativeHwndEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.InkCanvasStrokeCollectedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class InkCanvasEventBinding
@@ -88,6 +93,11 @@ internal class InkCanvasEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.InkCanvasStrokeCollectedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -100,6 +110,11 @@ internal class InkCanvasStrokeEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeInkEventBinding
@@ -108,6 +123,11 @@ internal class NativeInkEventBinding
     public unsafe NativeInkEventBinding(NativeInkEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -120,6 +140,11 @@ internal class WebBrowserEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeWebBrowserEventBinding
@@ -128,6 +153,11 @@ internal class NativeWebBrowserEventBinding
     public unsafe NativeWebBrowserEventBinding(NativeNavigatingEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigatingCancelEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -139,6 +169,11 @@ internal class WebBrowserNavigationEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigatingCancelEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -167,6 +202,11 @@ internal class NativeNewWindowEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, CefSharp.JavascriptMessageReceivedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class CefWebControlEventBinding
@@ -178,6 +218,11 @@ internal class CefWebControlEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, CefSharp.JavascriptMessageReceivedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeCefEventBinding
@@ -186,6 +231,11 @@ internal class NativeCefEventBinding
     public unsafe NativeCefEventBinding(NativeCefLoadEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -198,6 +248,11 @@ internal class EmojiPickerEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiEventBinding
@@ -206,6 +261,11 @@ internal class NativeEmojiEventBinding
     public unsafe NativeEmojiEventBinding(NativeEmojiPickerEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, allebex.CGButtonClickedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -216,6 +276,11 @@ internal class NativeEmojiSelectionEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationStartingEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiPopupEventBinding
@@ -225,6 +290,11 @@ internal class NativeEmojiPopupEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationDeltaEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiCommitEventBinding
@@ -233,6 +303,11 @@ internal class NativeEmojiCommitEventBinding
     public unsafe NativeEmojiCommitEventBinding(NativeEmojiCommitEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationCompletedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -318,6 +393,11 @@ internal class NativeDataGridEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridSelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class DataGridEventBinding
@@ -329,6 +409,11 @@ internal class DataGridEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridSelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridSortEventBinding
@@ -337,6 +422,11 @@ internal class NativeDataGridSortEventBinding
     public unsafe NativeDataGridSortEventBinding(NativeCancelEditSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.CancelRoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -349,6 +439,11 @@ internal class DataGridSortEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.CancelRoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class DataGridFilterEventBinding
@@ -359,6 +454,11 @@ internal class DataGridFilterEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -371,6 +471,11 @@ internal class DataGridSelectionEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, allebex.CGDataValidationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridScrollEventBinding
@@ -379,6 +484,11 @@ internal class NativeDataGridScrollEventBinding
     public unsafe NativeDataGridScrollEventBinding(NativeDataGridScrollEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -391,6 +501,11 @@ internal class DataGridEditEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridResizeEventBinding
@@ -399,6 +514,11 @@ internal class NativeDataGridResizeEventBinding
     public unsafe NativeDataGridResizeEventBinding(NativeDataGridRowEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridItemEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -411,6 +531,11 @@ internal class DataGridGroupEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridItemEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class CWPFFilterEvent2Ref
@@ -422,6 +547,18 @@ internal class CWPFFilterEvent2Ref
         m_Event = @event;
         m_BindMatrix = bindmatrix;
     }
+
+    /// <summary>
+    /// The grid's filter predicate. The sink reads the item's row in the bound matrix at offset 8
+    /// and answers through the FilterEventArgs (SetFilterAccepted), whose constructor is internal.
+    /// </summary>
+    public unsafe bool Filter(object item)
+    {
+        var args = (System.Windows.Data.FilterEventArgs)System.Activator.CreateInstance(typeof(System.Windows.Data.FilterEventArgs), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { item }, null);
+        *(int*)((byte*)m_Event + 8) = Module1.FindMatrixRowIndex(m_BindMatrix, item);
+        Module1.DispatchEvent(m_Event, args);
+        return args.Accepted;
+    }
 }
 
 internal class NativeFilterEventBinding
@@ -430,6 +567,11 @@ internal class NativeFilterEventBinding
     public unsafe NativeFilterEventBinding(MouseButtonEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -442,6 +584,11 @@ internal class DataGridRowEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridRowEventBinding
@@ -450,6 +597,11 @@ internal class NativeDataGridRowEventBinding
     public unsafe NativeDataGridRowEventBinding(NativeColorChangedSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<System.Windows.Media.Color?> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -461,6 +613,11 @@ internal class ColorPickerEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<System.Windows.Media.Color?> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
