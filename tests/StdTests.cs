@@ -1,7 +1,15 @@
+extern alias bridge;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Xunit;
+using CListViewMatrixSort = bridge::CListViewMatrixSort;
+using CListViewMatrixSortItem = bridge::CListViewMatrixSortItem;
+using CStringVergleichMitUmlauten = bridge::CStringVergleichMitUmlauten;
+using LessPredicate = bridge::LessPredicate;
+using Module1 = bridge::Module1;
+using NativeAtl = bridge::NativeAtl;
+using std = bridge::std;
 
 // The bridge reads native objects on a 32-bit layout; these tests lay out only what reads the same
 // on 64 bits: bytes, ints and longs at their offsets, and pointers where the code reads a pointer.
@@ -68,8 +76,8 @@ public unsafe class StdTests
     [InlineData("abc", "ABC", 0)]
     [InlineData("Äpfel", "aepfel", 0)]
     [InlineData("Bär", "Baer", 0)]
-    [InlineData("Bär", "Bar", 1)]
-    [InlineData("Bär", "Bas", -1)]
+    [InlineData("Bär", "Bad", 1)]
+    [InlineData("Bär", "Bar", -1)]
     [InlineData("Ma", "Mas", -1)]
     public void CompareGermanStringsSlowPathMapsBytesFirst(string left, string right, int expected)
     {
