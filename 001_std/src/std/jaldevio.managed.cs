@@ -91,6 +91,11 @@ internal class NativeHwndEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.InkCanvasStrokeCollectedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class InkCanvasEventBinding
@@ -101,6 +106,11 @@ internal class InkCanvasEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Controls.InkCanvasStrokeCollectedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -113,6 +123,11 @@ internal class InkCanvasStrokeEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeInkEventBinding
@@ -121,6 +136,11 @@ internal class NativeInkEventBinding
     public unsafe NativeInkEventBinding(NativeInkEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -133,6 +153,11 @@ internal class WebBrowserEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeWebBrowserEventBinding
@@ -141,6 +166,11 @@ internal class NativeWebBrowserEventBinding
     public unsafe NativeWebBrowserEventBinding(NativeNavigatingEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigatingCancelEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -152,6 +182,11 @@ internal class WebBrowserNavigationEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Navigation.NavigatingCancelEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -180,6 +215,11 @@ internal class NativeNewWindowEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, CefSharp.JavascriptMessageReceivedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class CefWebControlEventBinding
@@ -191,6 +231,11 @@ internal class CefWebControlEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, CefSharp.JavascriptMessageReceivedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeCefEventBinding
@@ -199,6 +244,11 @@ internal class NativeCefEventBinding
     public unsafe NativeCefEventBinding(NativeCefLoadEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -211,6 +261,11 @@ internal class EmojiPickerEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.EventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiEventBinding
@@ -219,6 +274,11 @@ internal class NativeEmojiEventBinding
     public unsafe NativeEmojiEventBinding(NativeEmojiPickerEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, allebex.CGButtonClickedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -229,6 +289,11 @@ internal class NativeEmojiSelectionEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationStartingEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiPopupEventBinding
@@ -238,6 +303,11 @@ internal class NativeEmojiPopupEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationDeltaEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeEmojiCommitEventBinding
@@ -246,6 +316,11 @@ internal class NativeEmojiCommitEventBinding
     public unsafe NativeEmojiCommitEventBinding(NativeEmojiCommitEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.ManipulationCompletedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -342,6 +417,11 @@ internal class NativeDataGridEventBinding
     {
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridSelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class DataGridEventBinding
@@ -353,6 +433,11 @@ internal class DataGridEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridSelectionChangedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridSortEventBinding
@@ -361,6 +446,11 @@ internal class NativeDataGridSortEventBinding
     public unsafe NativeDataGridSortEventBinding(NativeCancelEditSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.CancelRoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -373,6 +463,11 @@ internal class DataGridSortEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.CancelRoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class DataGridFilterEventBinding
@@ -383,6 +478,11 @@ internal class DataGridFilterEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -395,6 +495,11 @@ internal class DataGridSelectionEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, allebex.CGDataValidationEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridScrollEventBinding
@@ -403,6 +508,11 @@ internal class NativeDataGridScrollEventBinding
     public unsafe NativeDataGridScrollEventBinding(NativeDataGridScrollEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -415,6 +525,11 @@ internal class DataGridEditEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridResizeEventBinding
@@ -423,6 +538,11 @@ internal class NativeDataGridResizeEventBinding
     public unsafe NativeDataGridResizeEventBinding(NativeDataGridRowEvent* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridItemEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -435,6 +555,11 @@ internal class DataGridGroupEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, Xceed.Wpf.DataGrid.DataGridItemEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class CWPFFilterEvent2Ref
@@ -446,6 +571,18 @@ internal class CWPFFilterEvent2Ref
         m_Event = @event;
         m_BindMatrix = bindmatrix;
     }
+
+    /// <summary>
+    /// The grid's filter predicate. The sink reads the item's row in the bound matrix at offset 8
+    /// and answers through the FilterEventArgs (SetFilterAccepted), whose constructor is internal.
+    /// </summary>
+    public unsafe bool Filter(object item)
+    {
+        var args = (System.Windows.Data.FilterEventArgs)System.Activator.CreateInstance(typeof(System.Windows.Data.FilterEventArgs), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { item }, null);
+        *(int*)((byte*)m_Event + 8) = Module1.FindMatrixRowIndex(m_BindMatrix, item);
+        Module1.DispatchEvent(m_Event, args);
+        return args.Accepted;
+    }
 }
 
 internal class NativeFilterEventBinding
@@ -454,6 +591,11 @@ internal class NativeFilterEventBinding
     public unsafe NativeFilterEventBinding(MouseButtonEventSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -466,6 +608,11 @@ internal class DataGridRowEventBinding
         m_Element = element;
         m_Event = @event;
     }
+
+    public unsafe void OnEvent(object sender, System.Windows.Input.MouseButtonEventArgs args)
+    {
+        Module1.DispatchEvent(m_Event, args);
+    }
 }
 
 internal class NativeDataGridRowEventBinding
@@ -474,6 +621,11 @@ internal class NativeDataGridRowEventBinding
     public unsafe NativeDataGridRowEventBinding(NativeColorChangedSource* @event)
     {
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<System.Windows.Media.Color?> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
@@ -485,6 +637,11 @@ internal class ColorPickerEventBinding
     {
         m_Element = element;
         m_Event = @event;
+    }
+
+    public unsafe void OnEvent(object sender, System.Windows.RoutedPropertyChangedEventArgs<System.Windows.Media.Color?> args)
+    {
+        Module1.DispatchEvent(m_Event, args);
     }
 }
 
