@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using allebex;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("host")]
 
 internal partial class Module1 {
     internal static unsafe void FreeMemory(void* p) {
