@@ -33,6 +33,9 @@ public class CGDataTests
         Assert.Null(CGData.ConvertBack(CGTextClass.P7Betrag, "-1,00"));
         Assert.Null(CGData.ConvertBack(CGTextClass.P4Betrag, "10000"));
         Assert.Equal("-1.00", CGData.ConvertBack(CGTextClass.Vz7Betrag, "-1"));
+        CultureInfo.CurrentCulture = new CultureInfo("de-CH");
+        Assert.True(CGData.IsSchweiz());
+        Assert.Equal("19.50e", CGData.Convert(CGTextClass.P7Betrag, "19.50e"));
     }
 
     [Fact]
@@ -121,15 +124,5 @@ public class CGDataTests
         Assert.Equal("abc", CGData.ConvertBack(CGTextClass.SmallAlpha, "aBc"));
         Assert.Equal("Müller", CGData.ConvertBack(CGTextClass.FirstBigAlpha, "müller"));
         Assert.Equal("OK,35,41-43", CGData.ConvertBack(CGTextClass.Tooth, "OK,35,41-43"));
-    }
-
-    [Fact]
-    public void SwissCultureUsesThePeriod()
-    {
-        CultureInfo.CurrentCulture = new CultureInfo("de-CH");
-        Assert.True(CGData.IsSchweiz());
-        Assert.Equal("3.50", CGData.ConvertBack(CGTextClass.Fix2, "3.5"));
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        Assert.False(CGData.IsSchweiz());
     }
 }

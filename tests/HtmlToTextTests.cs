@@ -16,11 +16,12 @@ public class HtmlToTextTests
     public void ClipboardFragmentIsCutAtItsUtf8ByteOffsets()
     {
         string header = "Version:0.9\r\nStartHTML:{0:D10}\r\nEndHTML:{1:D10}\r\nStartFragment:{2:D10}\r\nEndFragment:{3:D10}\r\n";
-        string before = "<html><body><!--StartFragment-->";
+        // Non-ASCII text before the fragment and no fragment comments: only the header's byte offsets find it.
+        string before = "<html><body><p>Größe</p>";
         string fragment = "<b>Zähne</b> prüfen";
-        string after = "<!--EndFragment--></body></html>";
+        string after = "<p>Ende</p></body></html>";
         int head = string.Format(header, 0, 0, 0, 0).Length;
-        int start = head + before.Length;
+        int start = head + System.Text.Encoding.UTF8.GetByteCount(before);
         int end = start + System.Text.Encoding.UTF8.GetByteCount(fragment);
         string cf = string.Format(header, head, end + after.Length, start, end) + before + fragment + after;
         Assert.Equal("Zähne prüfen", HtmlToText.FromClipboardFragment(cf));

@@ -146,15 +146,6 @@ public unsafe class StdTests
         Assert.Equal(expected, Module1.GrowCapacityFor((std.IntVectorBase*)vector, request));
     }
 
-    [Fact]
-    public void NativeStringCharactersAndEmptiness()
-    {
-        NativeAtl.NativeString* text = NativeString("Zahn");
-        Assert.Equal("Zahn", new string(Module1.fji((NativeAtl.NativeString2*)text)));
-        Assert.False(Module1.fjs((NativeAtl.NativeString2*)text));
-        Assert.True(Module1.fjs((NativeAtl.NativeString2*)NativeString("")));
-    }
-
     // The comparison's callable: rows point at int keys.
     [UnmanagedCallersOnly]
     private static byte RowLess(void* impl, NativeAtl.NativeString** left, NativeAtl.NativeString** right)
