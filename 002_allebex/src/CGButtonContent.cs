@@ -16,13 +16,13 @@ namespace allebex
     public class CGButtonContent
     {
         #region Properties and event
-        public static readonly DependencyProperty ButtonClassProperty = DependencyProperty.Register("ButtonClass", typeof(CGButtonClass), typeof(CGButtonContent), new FrameworkPropertyMetadata(CGButtonClass.None));
-        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
-        public static readonly DependencyProperty Text2Property = DependencyProperty.Register("Text2", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
-        public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
-        public static readonly DependencyProperty ModuleProperty = DependencyProperty.Register("Module", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
-        public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register("Orientation", typeof(Orientation), typeof(CGButtonContent), new FrameworkPropertyMetadata(Orientation.Horizontal, OnContentChanged));
-        public static readonly DependencyProperty ImageSizeProperty = DependencyProperty.Register("ImageSize", typeof(Size), typeof(CGButtonContent), new FrameworkPropertyMetadata(Size.Empty, OnContentChanged));
+        public static readonly DependencyProperty ButtonClassProperty = DependencyProperty.RegisterAttached("ButtonClass", typeof(CGButtonClass), typeof(CGButtonContent), new FrameworkPropertyMetadata(CGButtonClass.None));
+        public static readonly DependencyProperty TextProperty = DependencyProperty.RegisterAttached("Text", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
+        public static readonly DependencyProperty Text2Property = DependencyProperty.RegisterAttached("Text2", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
+        public static readonly DependencyProperty ImageProperty = DependencyProperty.RegisterAttached("Image", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
+        public static readonly DependencyProperty ModuleProperty = DependencyProperty.RegisterAttached("Module", typeof(string), typeof(CGButtonContent), new FrameworkPropertyMetadata(null, OnContentChanged));
+        public static readonly DependencyProperty OrientationProperty = DependencyProperty.RegisterAttached("Orientation", typeof(Orientation), typeof(CGButtonContent), new FrameworkPropertyMetadata(Orientation.Horizontal, OnContentChanged));
+        public static readonly DependencyProperty ImageSizeProperty = DependencyProperty.RegisterAttached("ImageSize", typeof(Size), typeof(CGButtonContent), new FrameworkPropertyMetadata(Size.Empty, OnContentChanged));
         public static readonly RoutedEvent CGButtonClickedEvent = EventManager.RegisterRoutedEvent("CGButtonClicked", RoutingStrategy.Bubble, typeof(CGButtonClickedEventHandler), typeof(CGButtonContent));
 
         /// <summary>
@@ -37,9 +37,10 @@ namespace allebex
 
         /// <summary>
         /// The control name that stands for each button class, indexed by its value; None has none.
-        /// Example: Save gives "CGBITBTN_SAVE", CTRL_S gives "CGBITBTN_CTRL_S".
+        /// Example: Save gives "CGBITBTN_SAVE", CTRL_S gives "CGBITBTN_CTRL_S". The native classes
+        /// past Minimize, Cancel (58) and the commands SAVE_AS, OPEN and FIND (59 to 61), have none.
         /// </summary>
-        public static readonly string[] Names = Enum.GetNames(typeof(CGButtonClass)).Select(n => n == "None" ? null : "CGBITBTN_" + n.ToUpperInvariant()).ToArray();
+        public static readonly string[] Names = Enum.GetNames(typeof(CGButtonClass)).Select(n => n == "None" ? null : "CGBITBTN_" + n.ToUpperInvariant()).Concat(new string[4]).ToArray();
 
         private static FontFamily m_SymbolFont;
         #endregion

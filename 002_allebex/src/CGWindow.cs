@@ -52,12 +52,13 @@ namespace allebex
         private bool m_IsExpanded = true;
 
         /// <summary>
-        /// The context menu holds the item "closemnu"; a dialog hooks CLOSECMDBINDING to it.
+        /// The context menu holds the item "closemnu", which closes the dialog through CLOSECMDBINDING.
         /// </summary>
         public CGWindow()
         {
             ContextMenu = new ContextMenu();
             ContextMenu.Items.Add(new MenuItem { Name = "closemnu", Header = "Schließen" });
+            ((MenuItem)ContextMenu.Items[0]).Click += CLOSECMDBINDING;
         }
 
         #region Properties
@@ -88,8 +89,12 @@ namespace allebex
         }
         #endregion
 
+        /// <summary>
+        /// Marks the click handled, so a dialog that hooks this handler to "closemnu" too closes once.
+        /// </summary>
         public void CLOSECMDBINDING(object sender, RoutedEventArgs e)
         {
+            e.Handled = true;
             Close();
         }
 
