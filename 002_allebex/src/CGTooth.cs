@@ -40,7 +40,7 @@ namespace allebex
         public static readonly DependencyProperty ZahnsteinProperty = DependencyProperty.Register("Zahnstein", typeof(bool), typeof(CGTooth));
         public static readonly DependencyProperty SelectedToothSectorProperty = DependencyProperty.Register("SelectedToothSector", typeof(CGToothSector), typeof(CGTooth), new FrameworkPropertyMetadata(CGToothSector.None));
 
-        private int m_VisibleToothSectors;
+        public static readonly DependencyProperty VisibleToothSectorsProperty = DependencyProperty.Register("VisibleToothSectors", typeof(int), typeof(CGTooth));
 
         static CGTooth()
         {
@@ -88,12 +88,12 @@ namespace allebex
         /// </summary>
         public int GetVisibleToothSectors()
         {
-            return m_VisibleToothSectors;
+            return (int)GetValue(VisibleToothSectorsProperty);
         }
 
         public void SetVisibleToothSectors(int value)
         {
-            m_VisibleToothSectors = value;
+            SetValue(VisibleToothSectorsProperty, value);
         }
     }
 }
