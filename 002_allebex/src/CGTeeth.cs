@@ -61,7 +61,8 @@ namespace allebex
         public Dictionary<int, CGTooth> Teeth { get; private set; }
 
         /// <summary>
-        /// Only the four-row chart shows the milk teeth (slots 32 to 51).
+        /// Only the four-row chart shows the milk teeth (slots 32 to 51); the PAR charts show the
+        /// PAR findings on each tooth.
         /// </summary>
         public CGGebiss Gebiss
         {
@@ -72,6 +73,10 @@ namespace allebex
                 for (int i = 32; i < NumTeeth; i++)
                 {
                     Teeth[s_Teeth[i]].Visibility = value == CGGebiss.Vierzeilig ? Visibility.Visible : Visibility.Collapsed;
+                }
+                foreach (CGTooth tooth in Teeth.Values)
+                {
+                    tooth.Par = value == CGGebiss.PAR || value == CGGebiss.ZweizeiligMitPAR;
                 }
             }
         }
@@ -103,26 +108,26 @@ namespace allebex
         public string LageVes { get { return GetFinding(CGTooth.LageVesProperty); } set { SetFinding(CGTooth.LageVesProperty, value); } }
         public string LageLin { get { return GetFinding(CGTooth.LageLinProperty); } set { SetFinding(CGTooth.LageLinProperty, value); } }
         public string LageZha { get { return GetFinding(CGTooth.LageZhaProperty); } set { SetFinding(CGTooth.LageZhaProperty, value); } }
+        public string TaschenTiefeD { get { return GetFinding(CGTooth.TaschenTiefeDProperty); } set { SetFinding(CGTooth.TaschenTiefeDProperty, value); } }
+        public string TaschenTiefeM { get { return GetFinding(CGTooth.TaschenTiefeMProperty); } set { SetFinding(CGTooth.TaschenTiefeMProperty, value); } }
+        public string TaschenTiefeF { get { return GetFinding(CGTooth.TaschenTiefeFProperty); } set { SetFinding(CGTooth.TaschenTiefeFProperty, value); } }
+        public string TaschenTiefeO { get { return GetFinding(CGTooth.TaschenTiefeOProperty); } set { SetFinding(CGTooth.TaschenTiefeOProperty, value); } }
+        public string TaschenTiefeD2 { get { return GetFinding(CGTooth.TaschenTiefeD2Property); } set { SetFinding(CGTooth.TaschenTiefeD2Property, value); } }
+        public string TaschenTiefeM2 { get { return GetFinding(CGTooth.TaschenTiefeM2Property); } set { SetFinding(CGTooth.TaschenTiefeM2Property, value); } }
+        public string LockerungsGrad { get { return GetFinding(CGTooth.LockerungsGradProperty); } set { SetFinding(CGTooth.LockerungsGradProperty, value); } }
+        public string LockerungsGrad2 { get { return GetFinding(CGTooth.LockerungsGrad2Property); } set { SetFinding(CGTooth.LockerungsGrad2Property, value); } }
+        public string ZahnHalsHoehe { get { return GetFinding(CGTooth.ZahnHalsHoeheProperty); } set { SetFinding(CGTooth.ZahnHalsHoeheProperty, value); } }
+        public string ZahnHalsHoehe2 { get { return GetFinding(CGTooth.ZahnHalsHoehe2Property); } set { SetFinding(CGTooth.ZahnHalsHoehe2Property, value); } }
+        public string Furkation { get { return GetFinding(CGTooth.FurkationProperty); } set { SetFinding(CGTooth.FurkationProperty, value); } }
+        public string Rezession { get { return GetFinding(CGTooth.RezessionProperty); } set { SetFinding(CGTooth.RezessionProperty, value); } }
+        public string BehGeplant { get { return GetFinding(CGTooth.BehGeplantProperty); } set { SetFinding(CGTooth.BehGeplantProperty, value); } }
+        public string BOP { get { return GetFinding(CGTooth.BOPProperty); } set { SetFinding(CGTooth.BOPProperty, value); } }
+        public string Nischen { get { return GetFinding(CGTooth.NischenProperty); } set { SetFinding(CGTooth.NischenProperty, value); } }
+        public string APIPBI { get { return GetFinding(CGTooth.APIPBIProperty); } set { SetFinding(CGTooth.APIPBIProperty, value); } }
 
         // Findings and settings without a tooth counterpart are kept on the chart.
         public string KcBefund { get; set; }
         public string Textbefund { get; set; }
-        public string TaschenTiefeD { get; set; }
-        public string TaschenTiefeM { get; set; }
-        public string TaschenTiefeF { get; set; }
-        public string TaschenTiefeO { get; set; }
-        public string TaschenTiefeD2 { get; set; }
-        public string TaschenTiefeM2 { get; set; }
-        public string LockerungsGrad { get; set; }
-        public string LockerungsGrad2 { get; set; }
-        public string ZahnHalsHoehe { get; set; }
-        public string ZahnHalsHoehe2 { get; set; }
-        public string Furkation { get; set; }
-        public string Rezession { get; set; }
-        public string BehGeplant { get; set; }
-        public string BOP { get; set; }
-        public string Nischen { get; set; }
-        public string APIPBI { get; set; }
         public bool TaschenDiff { get; set; }
         public float TTSchwelle { get; set; }
         public bool TaschenTiefenVerlauf { get; set; }

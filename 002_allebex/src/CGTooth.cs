@@ -37,7 +37,24 @@ namespace allebex
         public static readonly DependencyProperty LageVesProperty = Finding("LageVes");
         public static readonly DependencyProperty LageLinProperty = Finding("LageLin");
         public static readonly DependencyProperty LageZhaProperty = Finding("LageZha");
+        public static readonly DependencyProperty TaschenTiefeDProperty = Finding("TaschenTiefeD");
+        public static readonly DependencyProperty TaschenTiefeMProperty = Finding("TaschenTiefeM");
+        public static readonly DependencyProperty TaschenTiefeFProperty = Finding("TaschenTiefeF");
+        public static readonly DependencyProperty TaschenTiefeOProperty = Finding("TaschenTiefeO");
+        public static readonly DependencyProperty TaschenTiefeD2Property = Finding("TaschenTiefeD2");
+        public static readonly DependencyProperty TaschenTiefeM2Property = Finding("TaschenTiefeM2");
+        public static readonly DependencyProperty LockerungsGradProperty = Finding("LockerungsGrad");
+        public static readonly DependencyProperty LockerungsGrad2Property = Finding("LockerungsGrad2");
+        public static readonly DependencyProperty ZahnHalsHoeheProperty = Finding("ZahnHalsHoehe");
+        public static readonly DependencyProperty ZahnHalsHoehe2Property = Finding("ZahnHalsHoehe2");
+        public static readonly DependencyProperty FurkationProperty = Finding("Furkation");
+        public static readonly DependencyProperty RezessionProperty = Finding("Rezession");
+        public static readonly DependencyProperty BehGeplantProperty = Finding("BehGeplant");
+        public static readonly DependencyProperty BOPProperty = Finding("BOP");
+        public static readonly DependencyProperty NischenProperty = Finding("Nischen");
+        public static readonly DependencyProperty APIPBIProperty = Finding("APIPBI");
         public static readonly DependencyProperty ZahnsteinProperty = DependencyProperty.Register("Zahnstein", typeof(bool), typeof(CGTooth));
+        public static readonly DependencyProperty ParProperty = DependencyProperty.Register("Par", typeof(bool), typeof(CGTooth));
         public static readonly DependencyProperty SelectedToothSectorProperty = DependencyProperty.Register("SelectedToothSector", typeof(CGToothSector), typeof(CGTooth), new FrameworkPropertyMetadata(CGToothSector.None));
 
         public static readonly DependencyProperty VisibleToothSectorsProperty = DependencyProperty.Register("VisibleToothSectors", typeof(int), typeof(CGTooth));
@@ -79,7 +96,24 @@ namespace allebex
         public char LageVes { get { return (char)GetValue(LageVesProperty); } set { SetValue(LageVesProperty, value); } }
         public char LageLin { get { return (char)GetValue(LageLinProperty); } set { SetValue(LageLinProperty, value); } }
         public char LageZha { get { return (char)GetValue(LageZhaProperty); } set { SetValue(LageZhaProperty, value); } }
+        public char TaschenTiefeD { get { return (char)GetValue(TaschenTiefeDProperty); } set { SetValue(TaschenTiefeDProperty, value); } }
+        public char TaschenTiefeM { get { return (char)GetValue(TaschenTiefeMProperty); } set { SetValue(TaschenTiefeMProperty, value); } }
+        public char TaschenTiefeF { get { return (char)GetValue(TaschenTiefeFProperty); } set { SetValue(TaschenTiefeFProperty, value); } }
+        public char TaschenTiefeO { get { return (char)GetValue(TaschenTiefeOProperty); } set { SetValue(TaschenTiefeOProperty, value); } }
+        public char TaschenTiefeD2 { get { return (char)GetValue(TaschenTiefeD2Property); } set { SetValue(TaschenTiefeD2Property, value); } }
+        public char TaschenTiefeM2 { get { return (char)GetValue(TaschenTiefeM2Property); } set { SetValue(TaschenTiefeM2Property, value); } }
+        public char LockerungsGrad { get { return (char)GetValue(LockerungsGradProperty); } set { SetValue(LockerungsGradProperty, value); } }
+        public char LockerungsGrad2 { get { return (char)GetValue(LockerungsGrad2Property); } set { SetValue(LockerungsGrad2Property, value); } }
+        public char ZahnHalsHoehe { get { return (char)GetValue(ZahnHalsHoeheProperty); } set { SetValue(ZahnHalsHoeheProperty, value); } }
+        public char ZahnHalsHoehe2 { get { return (char)GetValue(ZahnHalsHoehe2Property); } set { SetValue(ZahnHalsHoehe2Property, value); } }
+        public char Furkation { get { return (char)GetValue(FurkationProperty); } set { SetValue(FurkationProperty, value); } }
+        public char Rezession { get { return (char)GetValue(RezessionProperty); } set { SetValue(RezessionProperty, value); } }
+        public char BehGeplant { get { return (char)GetValue(BehGeplantProperty); } set { SetValue(BehGeplantProperty, value); } }
+        public char BOP { get { return (char)GetValue(BOPProperty); } set { SetValue(BOPProperty, value); } }
+        public char Nischen { get { return (char)GetValue(NischenProperty); } set { SetValue(NischenProperty, value); } }
+        public char APIPBI { get { return (char)GetValue(APIPBIProperty); } set { SetValue(APIPBIProperty, value); } }
         public bool Zahnstein { get { return (bool)GetValue(ZahnsteinProperty); } set { SetValue(ZahnsteinProperty, value); } }
+        public bool Par { get { return (bool)GetValue(ParProperty); } set { SetValue(ParProperty, value); } }
         public CGToothSector SelectedToothSector { get { return (CGToothSector)GetValue(SelectedToothSectorProperty); } set { SetValue(SelectedToothSectorProperty, value); } }
         #endregion
 
