@@ -1,6 +1,7 @@
 // Stand-in for Xceed DataGrid for WPF (Xceed.Wpf.DataGrid): DataGridCollectionView, a WPF
 // ListCollectionView whose new items come from its CreatingNewItem handlers (or the source's
-// IBindingList.AddNew) and are committed or cancelled through its handlers.
+// IBindingList.AddNew) and are committed or cancelled through its handlers; it follows a source that
+// tells its changes through IBindingList.ListChanged (a DataView).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
+using System.Windows;
 using System.Windows.Data;
 
 namespace Xceed.Wpf.DataGrid
@@ -77,10 +79,13 @@ namespace Xceed.Wpf.DataGrid
     {
         private object m_NewItem;
         private Row m_NewItemRow;
+        private bool m_ListChanged;
 
         internal DataGridCollectionViewBase(IList list)
             : base(list)
         {
+            if (list is IBindingList bindingList)
+                WeakEventManager<IBindingList, ListChangedEventArgs>.AddHandler(bindingList, "ListChanged", OnListChanged);
         }
 
         public event EventHandler<DataGridCreatingNewItemEventArgs> CreatingNewItem;
@@ -115,6 +120,8 @@ namespace Xceed.Wpf.DataGrid
             m_NewItemRow = row;
             var e = new DataGridCreatingNewItemEventArgs();
             CreatingNewItem?.Invoke(this, e);
+            // IsAddingNew from here on: the ItemAdded of the source's AddNew waits for the commit.
+            m_NewItem = row;
             m_NewItem = e.Handled ? e.NewItem : (SourceCollection as IBindingList)?.AddNew();
             return m_NewItem;
         }
@@ -129,6 +136,21 @@ namespace Xceed.Wpf.DataGrid
             CancelingNewItem?.Invoke(this, e);
             if (!e.Handled)
                 (item as IEditableObject)?.CancelEdit();
+        }
+
+        /// <summary>
+        /// Shows the source's rows anew when rows come, go or move, and not while an item is edited or
+        /// added: a change then waits for the next one after the edit. A changed value reaches the
+        /// cells through the item itself.
+        /// </summary>
+        private void OnListChanged(object sender, ListChangedEventArgs e)
+        {
+            m_ListChanged |= e.ListChangedType != ListChangedType.ItemChanged;
+            if (m_ListChanged && !IsAddingNew && !IsEditingItem)
+            {
+                m_ListChanged = false;
+                Refresh();
+            }
         }
     }
 
