@@ -174,6 +174,11 @@ namespace Xceed.Wpf.DataGrid
         private Button m_Toggle;
         private StackPanel m_Details;
 
+        static DataRow()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DataRow), new FrameworkPropertyMetadata(typeof(DataRow)));
+        }
+
         internal DataRow()
         {
         }
@@ -342,6 +347,11 @@ namespace Xceed.Wpf.DataGrid
     {
         private static readonly DataTemplate s_TextEditor = CreateTextEditor();
         private static readonly ValidationRule s_ErrorRule = new ExceptionValidationRule();
+
+        static DataCell()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DataCell), new FrameworkPropertyMetadata(typeof(DataCell)));
+        }
 
         internal DataCell(Row row, ColumnBase column)
             : base(row, column)
