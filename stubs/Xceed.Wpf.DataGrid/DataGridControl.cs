@@ -305,6 +305,9 @@ namespace Xceed.Wpf.DataGrid
             {
                 return;
             }
+            // An EditEnding handler that cancels keeps that edit open (a cell in edit is in the edited row).
+            if (root.EditRow != null && !Equals(root.EditRow.Item, item) || root.EditCell != null && root.EditCell.ParentColumn != column)
+                return;
             object old = m_CurrentItem;
             Row oldRow = GetRow(old);
             m_CurrentItem = item;
@@ -360,6 +363,9 @@ namespace Xceed.Wpf.DataGrid
                 return false;
             object item = Items[index];
             SetCurrent(item, CurrentColumn);
+            // A refused move keeps the edit, the selection and the focus where they are.
+            if (!Equals(CurrentItem, item))
+                return true;
             SelectedItem = item;
             BringItemIntoView(item);
             GetRow(item)?.Cells.FirstOrDefault(c => c.ParentColumn == CurrentColumn)?.Focus();
