@@ -14,10 +14,16 @@ internal static unsafe class Program
     private static void Main()
     {
         Module1.WPFCGSetAssemblyResolveHander();
+        // The application outlives each dialog; the parts find allebex's theme keys through its resources.
+        var application = new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+        application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/allebex;component/Themes/Generic.xaml") });
         Module1.SetCGColorValue((CGColor.ColorKind)allebex.CGColor.Karteireiter_Background0, 0x00E0C0A0u);
         Module1.SetScaleFactor(1.0);
 
         CWPFDialog* dialog = (CWPFDialog*)Module1.CreateDialogObject();
+        // The native constructor leaves these handle slots to its managed caller.
+        Module1.AllocNodeCacheHandle(&((CWPFWndBase*)dialog)->m_Wnd);
+        Module1.AllocRoutedEventHandlers(&dialog->_eventHadler.m_Handlers);
         var dialogRef = new CWPFDialogRef(dialog) { m_Window = new sollelia.z1prax.diaMandant() };
         Module1.SetWndRefTarget(&((CWPFWndBase*)dialog)->m_Wnd, dialogRef);
 
