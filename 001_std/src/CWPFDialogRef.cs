@@ -31,6 +31,17 @@ internal partial class CWPFDialogRef : WndRef
         m_InOnSourceInitialized = true;
         Module1.CWPFDialog_OnSourceInitialized(m_Owner, (global::WindowHandle*)new System.Windows.Interop.WindowInteropHelper(m_Window).Handle);
         m_InOnSourceInitialized = false;
+        // Edits and touches are followed once per window, from when the native dialog has
+        // initialised, so what it sets up meanwhile does not count as an edit.
+        if (!m_IsInitialized)
+        {
+            AddEventHandler(System.Windows.Controls.Primitives.TextBoxBase.TextChangedEvent, new System.Windows.Controls.TextChangedEventHandler(OnTextChanged));
+            AddEventHandler(System.Windows.Controls.PasswordBox.PasswordChangedEvent, new System.Windows.RoutedEventHandler(OnPasswordChanged));
+            AddEventHandler(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, new System.Windows.Controls.SelectionChangedEventHandler(OnSelectionChanged));
+            AddEventHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler(OnClick));
+            AddEventHandler(System.Windows.UIElement.TouchUpEvent, new System.EventHandler<System.Windows.Input.TouchEventArgs>(OnTouchUp));
+            AddEventHandler(System.Windows.UIElement.StylusUpEvent, new System.Windows.Input.StylusEventHandler(OnStylusUp));
+        }
         m_IsInitialized = true;
         if (m_PostponeOnContentRendered)
         {

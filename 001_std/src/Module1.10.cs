@@ -656,14 +656,14 @@ internal partial class Module1
 		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	/// <summary>
-	/// Here registration runs before the name lookup. A lookup that fails still leaves the handler
-	/// registered with the dialog.
+	/// Here registration runs after the name lookup but before the cast. A lookup that fails still
+	/// leaves the handler registered with the dialog.
 	/// </summary>
 	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
-		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value, obj as System.Windows.UIElement);
 		((System.Windows.UIElement) obj).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)

@@ -777,8 +777,8 @@ internal partial class Module1
     internal static unsafe void AttachMenuClickToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
-        RegisterEventHandler(DialogEventHandler(dialog), @event, MenuItem.ClickEvent, handler);
         MenuBase target = FindNodeByName((CWPFWndBase*)dialog, name) as MenuBase;
+        RegisterEventHandler(DialogEventHandler(dialog), @event, MenuItem.ClickEvent, handler, target);
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         target.AddHandler(clickEvent, handler);
     }
@@ -808,20 +808,24 @@ internal partial class Module1
 
     /// <summary>
     /// The handler list keeps the native event, which it owns from then on, and the routed handler
-    /// added for it, so that ReleaseEventHandlers can remove that handler again.
+    /// added for it with the element it was added to (null for the element that ReleaseEventHandlers
+    /// is given), so that ReleaseEventHandlers can remove that handler again.
     /// </summary>
-    internal static unsafe void RegisterEventHandler(CWPFEventHandler* handler, void* @event, RoutedEvent routedEvent, Delegate @delegate)
+    internal static unsafe void RegisterEventHandler(CWPFEventHandler* handler, void* @event, RoutedEvent routedEvent, Delegate @delegate, UIElement? element = null)
     {
-        cbu(&handler->m_Events, &@event);
+        if (@event != null)
+        {
+            cbu(&handler->m_Events, &@event);
+        }
         if (routedEvent != null)
         {
-            List<KeyValuePair<RoutedEvent, Delegate>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
+            List<Tuple<RoutedEvent, Delegate, UIElement>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
             if (handlers == null)
             {
-                handlers = new List<KeyValuePair<RoutedEvent, Delegate>>();
+                handlers = new List<Tuple<RoutedEvent, Delegate, UIElement>>();
                 SetRoutedEventHandlers(&handler->m_Handlers, handlers);
             }
-            handlers.Add(new KeyValuePair<RoutedEvent, Delegate>(routedEvent, @delegate));
+            handlers.Add(Tuple.Create(routedEvent, @delegate, element));
         }
     }
 
@@ -830,14 +834,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ReleaseEventHandlers(CWPFEventHandler* handler, FrameworkElement element)
     {
-        List<KeyValuePair<RoutedEvent, Delegate>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
+        List<Tuple<RoutedEvent, Delegate, UIElement>> handlers = GetRoutedEventHandlers(&handler->m_Handlers);
         if (handlers != null)
         {
             if (element != null)
             {
-                foreach (KeyValuePair<RoutedEvent, Delegate> entry in handlers)
+                foreach (Tuple<RoutedEvent, Delegate, UIElement> entry in handlers)
                 {
-                    element.RemoveHandler(entry.Key, entry.Value);
+                    (entry.Item3 ?? element).RemoveHandler(entry.Item1, entry.Item2);
                 }
             }
             SetRoutedEventHandlers(&handler->m_Handlers, null);

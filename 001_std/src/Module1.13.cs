@@ -216,9 +216,8 @@ internal unsafe partial class Module1
 	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 	
-		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
-		
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
+		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d, cs_expander);
 
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.ExpandedEvent;
 		
@@ -262,9 +261,8 @@ internal unsafe partial class Module1
 	
 		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
 	
-		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
-		
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
+		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d, cs_expander);
 
 		System.Windows.RoutedEvent cs_event = System.Windows.Controls.Expander.CollapsedEvent;
 		

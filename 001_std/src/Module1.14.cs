@@ -303,8 +303,9 @@ internal unsafe partial class Module1
     internal static void AttachStrokeErasedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-        RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, InkCanvas.StrokeErasedEvent, handler);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
+        InkCanvas inkCanvas = FindNodeByName((CWPFWndBase*)dialog, name) as InkCanvas;
+        RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, InkCanvas.StrokeErasedEvent, handler, inkCanvas);
+        inkCanvas.AddHandler(InkCanvas.StrokeErasedEvent, handler);
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateVideoCapture(CWPFVideoCaptureElement*self, CWPFWndBase*wnd)

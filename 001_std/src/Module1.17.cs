@@ -422,17 +422,17 @@ internal unsafe partial class Module1 {
     }
 
     [global::System.Security.SecuritySafeCritical]
-    internal static unsafe System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>> GetRoutedEventHandlers(RoutedEventHandleSlot* a)
+    internal static unsafe System.Collections.Generic.List<System.Tuple<System.Windows.RoutedEvent, System.Delegate, System.Windows.UIElement>> GetRoutedEventHandlers(RoutedEventHandleSlot* a)
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
         object value = gcHandle.Target;
-        return (System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>>)value;
+        return (System.Collections.Generic.List<System.Tuple<System.Windows.RoutedEvent, System.Delegate, System.Windows.UIElement>>)value;
     }
 
     [global::System.Diagnostics.DebuggerStepThrough()]
     [global::System.Security.SecurityCritical]
-    internal static unsafe RoutedEventHandleSlot* SetRoutedEventHandlers(RoutedEventHandleSlot* a, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Windows.RoutedEvent, System.Delegate>> t)
+    internal static unsafe RoutedEventHandleSlot* SetRoutedEventHandlers(RoutedEventHandleSlot* a, System.Collections.Generic.List<System.Tuple<System.Windows.RoutedEvent, System.Delegate, System.Windows.UIElement>> t)
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);

@@ -11,7 +11,7 @@ partial class Module1
 
 	/// <summary>
 	/// Binding by name registers the handler with the dialog's handler list at offset 152, not with
-	/// a grid object. The control is then looked up by name, so the name must match a node in this
+	/// a grid object. The control is looked up by name, so the name must match a node in this
 	/// dialog or the AddHandler call meets a null control.
 	/// </summary>
 	internal unsafe static void BindCellEditBeginning (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
@@ -19,11 +19,11 @@ partial class Module1
 		// The handler is created once and the same delegate is both registered with RegisterEventHandler and
 		// attached to the control, so both sides hold the same instance.
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new NativeDataGridSortEventBinding(@event).OnEvent;
-		// RegisterEventHandler runs before the control is looked up, so the registration is made even when the name
-		// lookup then fails.
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		// RegisterEventHandler runs before AddHandler and records the control, so the registration is made even when the
+		// name lookup fails, and closing the dialog removes the handler from the control.
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBeginningEvent, eventHandler);
 	}
 
@@ -61,9 +61,9 @@ partial class Module1
 	internal unsafe static void BindCellEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper);
 	}
 
@@ -93,9 +93,9 @@ partial class Module1
 	internal unsafe static void BindCellEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper);
 	}
 
@@ -125,9 +125,9 @@ partial class Module1
 	internal unsafe static void BindCellEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper);
 	}
 
@@ -157,9 +157,9 @@ partial class Module1
 	internal unsafe static void BindRowEditBeginning (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper);
 	}
 
@@ -189,9 +189,9 @@ partial class Module1
 	internal unsafe static void BindRowEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper);
 	}
 
@@ -221,9 +221,9 @@ partial class Module1
 	internal unsafe static void BindRowEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
 		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper);
 	}
 
@@ -253,9 +253,9 @@ partial class Module1
 	internal unsafe static void BindRowEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
-		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
+		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper, control);
 		control.AddHandler(Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper);
 	}
 

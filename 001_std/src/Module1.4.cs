@@ -267,8 +267,9 @@ internal partial class Module1
     internal static unsafe void AttachPasswordChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, PasswordBox.PasswordChangedEvent, routedEventHandler);
-        ((UIElement)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLPasswordBox)).AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
+        UIElement passwordBox = FindNodeByName((CWPFWndBase*)dialog, name) as CGLPasswordBox;
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, PasswordBox.PasswordChangedEvent, routedEventHandler, passwordBox);
+        passwordBox.AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
     }
 
     internal static unsafe void ClearPassword(WpfPasswordBoxProxy* wrapper)
@@ -516,8 +517,9 @@ internal partial class Module1
     internal static unsafe void AttachComboTextChanged(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* @event)
     {
         TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
-        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler);
-        ((UIElement)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
+        UIElement comboBox = FindNodeByName((CWPFWndBase*)dialog, name) as CGLComboBox;
+        RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler, comboBox);
+        comboBox.AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
     }
 
     /// <summary>

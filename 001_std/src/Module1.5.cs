@@ -271,8 +271,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachClick(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-        RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
         CGXButton cGXButton = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
+        RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, ButtonBase.ClickEvent, routedEventHandler, cGXButton);
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
         cGXButton.AddHandler(clickEvent, routedEventHandler);
     }

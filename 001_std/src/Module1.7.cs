@@ -122,8 +122,8 @@ internal partial class Module1
 	internal static unsafe void AddCommitEditHandler(NativeString* name, CWPFDialog* dialog, NativeDataGridEvent3* @event)
 	{
 		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new NativeJgDataGridBinder(@event).OnEvent);
-		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, CGLDataGrid.CGExecutedCommitEditEvent, handler);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
+		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, CGLDataGrid.CGExecutedCommitEditEvent, handler, grid);
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
@@ -418,8 +418,8 @@ internal partial class Module1
 	internal static unsafe void AddExpandedHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.ExpandedEvent, handler);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
+		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.ExpandedEvent, handler, treeView);
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
 	}
 
@@ -442,8 +442,8 @@ internal partial class Module1
 	internal static unsafe void AddCollapsedHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
-		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.CollapsedEvent, handler);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
+		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.CollapsedEvent, handler, treeView);
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);
 	}
 
@@ -491,8 +491,8 @@ internal partial class Module1
 	internal static unsafe void AddSelectionChangedHandler(NativeString* name, CWPFDialog* dialog, NativePendingEvent* @event)
 	{
 		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJpTabBinder(@event).OnEvent);
-		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, Selector.SelectionChangedEvent, handler);
 		CGTabControl tabControl = FindNodeByName((CWPFWndBase*)dialog, name) as CGTabControl;
+		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, Selector.SelectionChangedEvent, handler, tabControl);
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);
 	}
 

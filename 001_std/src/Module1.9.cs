@@ -189,10 +189,10 @@ internal partial class Module1
     internal static unsafe void AddIndexMarkerClickHandler(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        allebex.CGIndexMarker marker = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGIndexMarker;
         // The dialog's handler list sits at offset 152. Handlers are registered there because the
         // marker is found by name rather than held by its own wrapper.
-        RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), (void*)@event, MenuItem.ClickEvent, handler);
-        allebex.CGIndexMarker marker = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGIndexMarker;
+        RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), (void*)@event, MenuItem.ClickEvent, handler, marker);
         RoutedEvent clickEvent = MenuItem.ClickEvent;
         ((UIElement)marker).AddHandler(clickEvent, handler);
     }
