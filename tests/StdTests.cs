@@ -163,9 +163,13 @@ public unsafe class StdTests
     }
 
     // 100 rows with repeated keys, sorted through a std::function-like comparison (callable at 36,
-    // call entry in vtable slot 2): ascending, and rows with equal keys keep their order.
-    [Fact]
-    public void MergeSortOrdersRowsStably()
+    // call entry in vtable slot 2): ascending, and rows with equal keys keep their order. A buffer
+    // for half the rows sorts the halves in it; with an empty one (a buffered step would call the
+    // C runtime's memmove) the sort recurses and merges by splitting and rotating (eyx, eyy, eyz).
+    [Theory]
+    [InlineData(50)]
+    [InlineData(0)]
+    public void MergeSortOrdersRowsStably(int capacity)
     {
         const int count = 100;
         int* keys = (int*)Alloc(count * sizeof(int));
@@ -183,8 +187,8 @@ public unsafe class StdTests
         *(void**)(function + 36) = impl;
         LessPredicate predicate;
         predicate.m_Fn = (std.NativeFormatter*)function;
-        var buffer = (NativeAtl.NativeString**)Alloc(count / 2 * sizeof(void*));
-        Module1.MergeSortRecursive(rows, rows + count, count, buffer, count / 2, predicate);
+        var buffer = (NativeAtl.NativeString**)Alloc(capacity * sizeof(void*));
+        Module1.MergeSortRecursive(rows, rows + count, count, buffer, capacity, predicate);
         for (int i = 1; i < count; i++)
         {
             int previous = *(int*)rows[i - 1];

@@ -496,7 +496,11 @@ internal partial class Module1
 
      internal static unsafe void SwapRangeElements(NativeString** first, NativeString** last)
      {
-          __std_reverse_trivially_swappable_4(first, last);
+          // Reverses the range in place, swapping inward from both ends.
+          for (; first < --last; first++)
+          {
+               SwapRows(first, last);
+          }
      }
 
      internal static void ApplyCachedFontSettings(FrameworkElement parent, PlotElement element)
@@ -832,8 +836,6 @@ internal partial class Module1
 
           return true;
      }
-     [DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl)]
-     internal static extern unsafe void __std_reverse_trivially_swappable_4(void* first, void* last);
 
      /// <summary>
      /// Calls the row comparison: the std::function's callable (impl pointer at 36) through the call
