@@ -1000,6 +1000,17 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
+    /// The managed steps of the native matrix's constructor, which the host calls when it creates a
+    /// matrix: the rows object of columns columns goes into a new handle at 16, and the virtual rows
+    /// get their handle at 20.
+    /// </summary>
+    internal static unsafe void ConstructMatrixBase(CWPFMatrixBase* a, int columns)
+    {
+        SetMatrixRef(CreateHandleSlot((HandleSlot*)((byte*)a + 16)), new CWPFMatrixRef(a, columns));
+        AllocVirtualRowRef((VirtualRowRefHandleSlot*)((byte*)a + 20));
+    }
+
+    /// <summary>
     /// The rows object stops reporting changes, then the rows are deleted and their buffer freed.
     /// </summary>
     internal static unsafe void DestroyMatrixBase(CWPFMatrixBase* a)
