@@ -605,9 +605,18 @@ internal unsafe partial class Module1 {
         AddRow(a, strs2);
     }
 
+    /// <summary>
+    /// The row leaves the shown rows and the native rows, and its strings are released; the removed
+    /// row reads null from then on, as after ClearItems.
+    /// </summary>
     internal static unsafe void RemoveRowAt(CWPFMatrixBase* a, int row)
     {
-        GetRowMatrix((HandleSlot*)((byte*)a + 16)).RemoveAt(row);
+        CWPFMatrixRef rows = GetRowMatrix((HandleSlot*)((byte*)a + 16));
+        rows[row].m_Row = null;
+        rows.RemoveAt(row);
+        NativeAtl.NativeString** first = *(NativeAtl.NativeString***)((byte*)a + 4) + row;
+        flp(*first, 3u);
+        *(NativeAtl.NativeString***)((byte*)a + 8) = CopyRangeForward(first + 1, *(NativeAtl.NativeString***)((byte*)a + 8), first);
     }
 
     internal static unsafe CWPFMatrixRow* GetRowAt(CWPFMatrixBase* a, CWPFMatrixRow* b, int row)
@@ -639,7 +648,7 @@ internal unsafe partial class Module1 {
         if (num >= *(int*)((byte*)right + 4) - *(int*)right >> 2) {
             return false;
         }
-        GetRowMatrix((HandleSlot*)((byte*)a + 16)).RemoveAt(num);
+        RemoveRowAt(a, num);
         return true;
     }
 

@@ -849,13 +849,15 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
     }
 
     /// <summary>
-    /// Appends the committed row here and reports it as the last item. With 5 items after Add,
-    /// Index is 4 and NewCount is 5. Handled stops the grid from inserting the item itself.
+    /// Appends the committed row to the owner's native rows (as AddRow does) and here, and reports
+    /// it as the last item. With 5 items after Add, Index is 4 and NewCount is 5. Handled stops the
+    /// grid from inserting the item itself.
     /// </summary>
-    public void OnCommittingNewItem(object sender, Xceed.Wpf.DataGrid.DataGridCommittingNewItemEventArgs e)
+    public unsafe void OnCommittingNewItem(object sender, Xceed.Wpf.DataGrid.DataGridCommittingNewItemEventArgs e)
     {
-        // The as-cast yields null when the item is not a CWPFMatrixRowRef.
         CWPFMatrixRowRef row = e.Item as CWPFMatrixRowRef;
+        NativeAtl.NativeString* nativeRow = row.m_Row;
+        Module1.cbu((byte*)m_Owner + 4, &nativeRow);
         Add(row);
         e.Index = Count - 1;
         e.NewCount = Count;
