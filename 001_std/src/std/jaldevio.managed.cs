@@ -343,10 +343,13 @@ internal partial class CWPFMatrixRowRefEnumerator : System.Collections.IEnumerat
     public virtual object Current => m_RowRef[m_Column];
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public virtual bool MoveNext()
+    public virtual unsafe bool MoveNext()
     {
         m_Column = m_Column + 1;
-        return true;
+        // The row's column count stands in the word before its strings (BuildRow); a row without
+        // native storage has none.
+        NativeAtl.NativeString* row = m_RowRef.m_Row;
+        return row != null && m_Column < *((int*)row - 1);
     }
 
     public virtual void Reset()
