@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
 using allebex;
 using Xunit;
 
@@ -23,5 +27,45 @@ public class CGHelperTests
     public void BussUndBettagIsTheWednesdayBefore23November(int year, int day)
     {
         Assert.Equal(new DateTime(year, 11, day), CGHelper.BussUndBettag(year));
+    }
+
+    // A grid row as std's CWPFMatrixRowRef: TryGetMember reads column "n" (an empty cell as null),
+    // while its enumerator passes column 0 with the first MoveNext.
+    private class MatrixRow : DynamicObject, IEnumerable
+    {
+        private readonly string[] m_Cells = { "A\tB", "X", "" };
+
+        public override bool TryGetMember(GetMemberBinder binder, out object result)
+        {
+            string cell = m_Cells[Convert.ToInt32(binder.Name)];
+            result = cell == "" ? null : cell;
+            return true;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_Cells.Skip(1).GetEnumerator();
+        }
+    }
+
+    // The combo lists and text blocks in grids read the column that the binding path reads.
+    [Theory]
+    [InlineData(0, "A\tB")]
+    [InlineData(2, "")]
+    public void GetFromEnumerableReadsTheRowsColumnAtIndex(int index, string expected)
+    {
+        Assert.Equal(expected, CGHelper.GetFromEnumerable(new MatrixRow(), index));
+    }
+
+    private static IEnumerable<string> Letters()
+    {
+        yield return "a";
+        yield return "b";
+    }
+
+    [Fact]
+    public void GetFromEnumerableStepsAPlainEnumerableToIndex()
+    {
+        Assert.Equal("b", CGHelper.GetFromEnumerable(Letters(), 1));
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Dynamic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -254,6 +255,14 @@ namespace allebex
         /// </summary>
         public static void SetTextBlockText(TextBlock textBlock, string text)
         {
+            if (!SetTextBlockInlines(textBlock, text))
+                textBlock.Text = text;
+        }
+
+        // Shows the inline tags of text in textBlock; false (textBlock untouched) where it carries
+        // none that parse.
+        private static bool SetTextBlockInlines(TextBlock textBlock, string text)
+        {
             if (text != null && text.IndexOf('<') >= 0)
             {
                 try
@@ -261,21 +270,25 @@ namespace allebex
                     Span span = (Span)XamlReader.Parse("<Span xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\">" + text + "</Span>");
                     textBlock.Inlines.Clear();
                     textBlock.Inlines.Add(span);
-                    return;
+                    return true;
                 }
                 catch (XamlParseException)
                 {
                 }
             }
-            textBlock.Text = text;
+            return false;
         }
 
+        /// <summary>
+        /// Plain text reaches the part through the template's {TemplateBinding Text}: a local Text
+        /// there would cut that binding, so only formatted text is set on the part.
+        /// </summary>
         public static void SetTextBlockText(CGLTextBlock textBlock, string text)
         {
             textBlock.Text = text;
             TextBlock part = textBlock.GetTextBlock();
             if (part != null)
-                SetTextBlockText(part, text);
+                SetTextBlockInlines(part, text);
         }
 
         /// <summary>
@@ -367,10 +380,15 @@ namespace allebex
         }
 
         /// <summary>
-        /// The element at index; steps only that far, as a row's enumerator may never end.
+        /// The element at index. A grid row (a DynamicObject, whose enumerator stands on column 0
+        /// before the first MoveNext) gives the column that the binding path "index" reads, an
+        /// empty cell as ""; other enumerables are stepped only that far.
         /// </summary>
         public static object GetFromEnumerable(IEnumerable enumerable, int index)
         {
+            object value;
+            if (enumerable is DynamicObject row && row.TryGetMember(new TrivialGetMemberBinder(index.ToString()), out value))
+                return value ?? "";
             return enumerable.Cast<object>().ElementAt(index);
         }
 
@@ -457,13 +475,16 @@ namespace allebex
             }
         }
 
-        // An item's value under path: an XPath for XML nodes, a column index for rows.
+        // An item's value under path: an XPath for XML nodes, a column index for rows, the shown
+        // content for item containers (a ComboBoxItem's ToString carries its type name).
         private static string GetItemValue(object item, string path)
         {
             if (item is XmlNode node)
                 return (string.IsNullOrEmpty(path) ? node : node.SelectSingleNode(path))?.InnerText;
             if (item is IEnumerable row && !(item is string) && int.TryParse(path, out int column))
                 return GetFromEnumerable(row, column)?.ToString();
+            if (item is ContentControl container)
+                return container.Content?.ToString();
             return item?.ToString();
         }
 
@@ -527,6 +548,17 @@ namespace allebex
         {
             try
             {
+                // The insertion row is no item of the grid, so the edit begins on the row itself,
+                // or on its cell in column.
+                if (item is InsertionRow row)
+                {
+                    Cell cell = row.Cells.FirstOrDefault(c => c.ParentColumn == column);
+                    if (cell != null)
+                        cell.BeginEdit();
+                    else
+                        row.BeginEdit();
+                    return;
+                }
                 grid.CurrentItem = item;
                 if (column != null)
                     grid.CurrentColumn = column;

@@ -92,7 +92,7 @@ namespace Xceed.Wpf.DataGrid
                 (cell as DataCell)?.Update();
         }
 
-        internal bool BeginEdit()
+        public bool BeginEdit()
         {
             DataGridControl root = Grid.Root;
             if (root.EditRow == this)
@@ -298,6 +298,11 @@ namespace Xceed.Wpf.DataGrid
 
         public ColumnBase ParentColumn { get; }
 
+        // Only a data cell has an edit.
+        public virtual void BeginEdit()
+        {
+        }
+
         internal virtual void ApplyColumn()
         {
             MinWidth = ParentColumn.MinWidth;
@@ -374,7 +379,7 @@ namespace Xceed.Wpf.DataGrid
                 ClearValue(BackgroundProperty);
         }
 
-        internal void BeginEdit()
+        public override void BeginEdit()
         {
             DataGridControl root = Grid.Root;
             if (root.EditCell == this || root.ReadOnly || ParentColumn.ReadOnly)
