@@ -1025,9 +1025,27 @@ internal unsafe partial class Module1 {
         delete(buffer);
     }
 
+    /// <summary>
+    /// While the row takes its initial content, the grid's cell validation lets every cell pass.
+    /// </summary>
     internal static unsafe void DoSetInsertionRowContent(Xceed.Wpf.DataGrid.InsertionRow row, int index, NativeAtl.NativeString* value)
     {
-        row.Cells[index].Content = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+        allebex.CGLXceedDataGrid grid = allebex.CGHelper.FindParent<allebex.CGLXceedDataGrid>(row);
+        if (grid != null)
+        {
+            grid.AusnahmeFuerInitializingInsertionRow = true;
+        }
+        try
+        {
+            row.Cells[index].Content = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+        }
+        finally
+        {
+            if (grid != null)
+            {
+                grid.AusnahmeFuerInitializingInsertionRow = false;
+            }
+        }
     }
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFMatrixBase_RequestRows", CallingConvention = CallingConvention.Cdecl)]
     internal static extern unsafe void RequestRows(CWPFMatrixBase* a, int index);
