@@ -52,6 +52,12 @@ namespace allebex
             CGLTextBox.UpdateSource(this, TextProperty, DataProperty);
         }
 
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            CGLTextBox.InitPopupButton(this, AddLogicalChild, RemoveLogicalChild);
+        }
+
         public void Clear()
         {
             Items.Clear();

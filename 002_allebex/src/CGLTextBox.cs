@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,7 +16,6 @@ namespace allebex
     public class CGLTextBox : TextBox
     {
         private CGData m_CGData;
-        private ToggleButton m_PopupButton;
 
         static CGLTextBox()
         {
@@ -191,50 +191,59 @@ namespace allebex
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            m_PopupButton = Template.FindName("PART_PopupButton", this) as ToggleButton;
-            if (m_PopupButton != null)
-            {
-                m_PopupButton.Checked += OnPopupButtonChecked;
-            }
+            InitPopupButton(this, AddLogicalChild, RemoveLogicalChild);
         }
 
         /// <summary>
-        /// The button shows for the classes of CGTextClassToCalculatorVisibilityConverter: tooth
-        /// classes get the tooth chart, date classes the calendar, the number classes the
-        /// calculator.
+        /// The template's PART_PopupButton of c (a CGLTextBox or CGLComboBox) shows for the classes
+        /// of CGTextClassToCalculatorVisibilityConverter: tooth classes get the tooth chart, date
+        /// classes the calendar, the number classes the calculator. While open, the popup is a
+        /// logical child of c (only c may call its AddLogicalChild), so its content finds the
+        /// window, where the calculator adds its key handler.
         /// </summary>
-        private void OnPopupButtonChecked(object sender, RoutedEventArgs e)
+        internal static void InitPopupButton(Control c, Action<object> addlogicalchild, Action<object> removelogicalchild)
         {
-            Popup popup;
-            switch (TextClass)
+            ToggleButton button = c.Template.FindName("PART_PopupButton", c) as ToggleButton;
+            if (button == null)
             {
-                case CGTextClass.Tooth:
-                case CGTextClass.ToothMilk:
-                    popup = new CGPopupTeeth(this);
-                    break;
-                case CGTextClass.DateDDMMYYYY:
-                case CGTextClass.DateDDMMYY:
-                case CGTextClass.DateDDMM:
-                case CGTextClass.BirthdayDDMMYYYY:
-                    // The calendar starts from Data, so the typed text goes there first.
-                    UpdateSource();
-                    popup = new CGPopupCalendar(this, DisplayDateStart, DisplayDateEnd);
-                    break;
-                default:
-                    popup = new CGPopupCalculator(this);
-                    break;
+                return;
             }
-            popup.PlacementTarget = this;
-            popup.StaysOpen = false;
-            // While the popup is open the button takes no clicks, so the click that closes the
-            // popup does not open it again.
-            m_PopupButton.IsHitTestVisible = false;
-            popup.Closed += (s, a) =>
+            button.Checked += (sender, e) =>
             {
-                m_PopupButton.IsChecked = false;
-                m_PopupButton.IsHitTestVisible = true;
+                CGLTextBox t = c as CGLTextBox;
+                Popup popup;
+                switch ((CGTextClass)c.GetValue(TextClassProperty))
+                {
+                    case CGTextClass.Tooth:
+                    case CGTextClass.ToothMilk:
+                        popup = new CGPopupTeeth(c);
+                        break;
+                    case CGTextClass.DateDDMMYYYY:
+                    case CGTextClass.DateDDMMYY:
+                    case CGTextClass.DateDDMM:
+                    case CGTextClass.BirthdayDDMMYYYY:
+                        // The calendar starts from Data, so the typed text goes there first.
+                        UpdateSource(c, t != null ? TextProperty : ComboBox.TextProperty, DataProperty);
+                        popup = new CGPopupCalendar(c, t?.DisplayDateStart, t?.DisplayDateEnd, t != null);
+                        break;
+                    default:
+                        popup = new CGPopupCalculator(c);
+                        break;
+                }
+                addlogicalchild(popup);
+                popup.PlacementTarget = c;
+                popup.StaysOpen = false;
+                // While the popup is open the button takes no clicks, so the click that closes the
+                // popup does not open it again.
+                button.IsHitTestVisible = false;
+                popup.Closed += (s, a) =>
+                {
+                    removelogicalchild(popup);
+                    button.IsChecked = false;
+                    button.IsHitTestVisible = true;
+                };
+                popup.IsOpen = true;
             };
-            popup.IsOpen = true;
         }
 
         #endregion
