@@ -17,6 +17,12 @@ public unsafe class StdTests
 {
     private static readonly Encoding Latin1 = Encoding.Latin1;
 
+    // The C runtime that std imports as ucrtbase.dll is the C library here.
+    static StdTests()
+    {
+        NativeLibrary.SetDllImportResolver(typeof(Module1).Assembly, (name, assembly, path) => name == "ucrtbase.dll" ? NativeLibrary.Load("libc.so.6") : IntPtr.Zero);
+    }
+
     private static byte* Alloc(int bytes)
     {
         byte* p = (byte*)Marshal.AllocHGlobal(bytes);
@@ -155,11 +161,11 @@ public unsafe class StdTests
 
     // 100 rows with repeated keys, sorted through a std::function-like comparison (callable at 36,
     // call entry in vtable slot 2): ascending, and rows with equal keys keep their order. A buffer
-    // for half the rows sorts the halves in it; with an empty one (a buffered step would call the
-    // C runtime's memmove) the sort recurses and merges by splitting and rotating (eyx, eyy, eyz).
+    // for half the rows sorts the halves in it; with a smaller one the sort recurses and merges by
+    // splitting and rotating (eyx, eyy, eyz), through the buffer where a part fits it.
     [Theory]
     [InlineData(50)]
-    [InlineData(0)]
+    [InlineData(10)]
     public void MergeSortOrdersRowsStably(int capacity)
     {
         const int count = 100;
