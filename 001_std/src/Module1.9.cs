@@ -98,7 +98,7 @@ internal partial class Module1
     {
         *(int*)((nint)a + 36) = (int)wnd;
         CWPFCGMediaElement* control = (CWPFCGMediaElement*)((nint)a + 28);
-        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGMediaElement());
+        netFrameworkElement_set((NativeControlRef*)control, new allebex.CGMediaElement { LoadedBehavior = MediaState.Manual });
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;

@@ -318,7 +318,9 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void ApplyLayoutScale(CWPFWndBase* a, double scale) {
-		System.Windows.FrameworkElement @object = GetWindowRefFromHandle(&a->m_Wnd).m_Content;
+		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
+		// A window takes no transform; a dialog's content is scaled in its place.
+		System.Windows.FrameworkElement @object = (root as System.Windows.Window)?.Content as System.Windows.FrameworkElement ?? root;
 		// A LayoutTransform changes the measured size, so surrounding layout reflows. A scale of
 		// 1.5 draws the content at 150%.
 		System.Windows.Media.ScaleTransform value = new System.Windows.Media.ScaleTransform(scale, scale);

@@ -24,6 +24,7 @@ internal static unsafe class Program
         // The native constructor leaves these handle slots to its managed caller.
         Module1.AllocNodeCacheHandle(&((CWPFWndBase*)dialog)->m_Wnd);
         Module1.AllocRoutedEventHandlers(&dialog->_eventHadler.m_Handlers);
+        Module1.SetNodeCacheTarget(Module1.AllocNodeCacheRefHandle(&((CWPFWndBase*)dialog)->m_Cache.m_Cache), new CWPFNodeCacheRef());
         var dialogRef = new CWPFDialogRef(dialog) { m_Window = new sollelia.z1prax.diaMandant() };
         Module1.SetWndRefTarget(&((CWPFWndBase*)dialog)->m_Wnd, dialogRef);
 

@@ -7,5 +7,9 @@ namespace sollelia.zt.z1stddia
 {
     public partial class DIA_ZEGUTACHTEN10B : CGWindow
     {
+        public DIA_ZEGUTACHTEN10B()
+        {
+            InitializeComponent();
+        }
     }
 }

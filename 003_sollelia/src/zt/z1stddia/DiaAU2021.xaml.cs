@@ -16,6 +16,7 @@ namespace sollelia.zt.z1stddia
 	{
 		public DiaAU2021()
 		{
+			InitializeComponent();
 		}
 	}
 }

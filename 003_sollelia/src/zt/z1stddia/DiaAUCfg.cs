@@ -16,6 +16,7 @@ namespace sollelia.zt.z1stddia
         /// </summary>
         public DiaAUCfg()
         {
+            InitializeComponent();
         }
     }
 }

@@ -17,6 +17,7 @@ namespace sollelia.zt.z1stddia
         /// </summary>
         public DiaAUMed()
         {
+            InitializeComponent();
         }
     }
 }

@@ -18,6 +18,7 @@ namespace sollelia.zt.z1stddia
 	{
 		public DiaERezept()
 		{
+			InitializeComponent();
 		}
 	}
 }

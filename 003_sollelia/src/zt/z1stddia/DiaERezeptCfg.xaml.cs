@@ -14,6 +14,7 @@ namespace sollelia.zt.z1stddia
 	{
 		public DiaERezeptCfg()
 		{
+			InitializeComponent();
 		}
 	}
 }

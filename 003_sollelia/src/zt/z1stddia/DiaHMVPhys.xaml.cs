@@ -6,6 +6,7 @@ namespace sollelia.zt.z1stddia
         {
         public DiaHMVPhys()
             {
+                InitializeComponent();
             }
         }
     }

@@ -15,6 +15,7 @@ namespace sollelia.zt.z1stddia
         /// </summary>
         public DiaRezeptMed()
         {
+            InitializeComponent();
         }
     }
 }

@@ -7,5 +7,9 @@ namespace sollelia.zt.z1stddia
 {
     public partial class DiaUeberweisung2 : CGWindow
     {
+        public DiaUeberweisung2()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -7,5 +7,9 @@ namespace sollelia.zt.z1stddia
 {
     public partial class DiaUeberweisung3 : CGWindow
     {
+        public DiaUeberweisung3()
+        {
+            InitializeComponent();
+        }
     }
 }
