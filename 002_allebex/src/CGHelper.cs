@@ -476,7 +476,8 @@ namespace allebex
         }
 
         // An item's value under path: an XPath for XML nodes, a column index for rows, the shown
-        // content for item containers (a ComboBoxItem's ToString carries its type name).
+        // content for item containers (a ComboBoxItem's ToString carries its type name), the header
+        // text for tree items (a header panel holds an image and the text beside it).
         private static string GetItemValue(object item, string path)
         {
             if (item is XmlNode node)
@@ -485,6 +486,8 @@ namespace allebex
                 return GetFromEnumerable(row, column)?.ToString();
             if (item is ContentControl container)
                 return container.Content?.ToString();
+            if (item is TreeViewItem treeItem)
+                return treeItem.Header is Panel panel ? panel.Children.OfType<TextBlock>().FirstOrDefault()?.Text : treeItem.Header?.ToString();
             return item?.ToString();
         }
 

@@ -10,16 +10,29 @@ namespace allebex {
     using System.Windows.Media;
 
     /// <summary>
-    /// Base for the grid columns below; adds IsVisible, which defaults to true.
+    /// Base for the grid columns below; adds IsVisible, which defaults to true. A hidden column
+    /// has width 0, so its header and cells take no room; shown again, it gets back its width.
     /// </summary>
     public class CGGridViewColumn : GridViewColumn {
+        private double visibleWidth;
         public CGGridViewColumn() {
         }
         public bool IsVisible {
             get { return (bool)GetValue(IsVisibleProperty); }
             set { SetValue(IsVisibleProperty, value); }
         }
-        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(CGGridViewColumn), new PropertyMetadata(true));
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(CGGridViewColumn), new PropertyMetadata(true, OnIsVisibleChanged));
+        private static void OnIsVisibleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            CGGridViewColumn column = (CGGridViewColumn)d;
+            if ((bool)e.NewValue) {
+                column.Width = column.visibleWidth;
+            }
+            else {
+                // NaN (automatic width) is kept as well and comes back as automatic width.
+                column.visibleWidth = column.Width;
+                column.Width = 0;
+            }
+        }
     }
 
     /// <summary>

@@ -55,10 +55,14 @@ namespace allebex {
             }
         }
         /// <summary>
-        /// Every item is wrapped in a CGListBoxItem instead of the default ListBoxItem.
+        /// Every item is wrapped in a CGListBoxItem instead of the default ListBoxItem. A style keyed
+        /// by ListBoxItem applies to that exact type only, so the container takes it by reference
+        /// (the row style std puts into the list's resources, else the default one).
         /// </summary>
         protected override DependencyObject GetContainerForItemOverride() {
-            return new CGListBoxItem();
+            CGListBoxItem item = new CGListBoxItem();
+            item.SetResourceReference(StyleProperty, typeof(ListBoxItem));
+            return item;
         }
     }
 }

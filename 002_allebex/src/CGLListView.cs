@@ -36,6 +36,10 @@ namespace allebex {
         {
 		// Read once here; when true, OnApplyTemplate skips the template and all scroll handlers.
 		inDesignMode = DesignerProperties.GetIsInDesignMode(this);
+		// Each list has its own GridView for the columns std adds. Setting View makes ListView
+		// take the GridView's style key, so the key is set back for the theme's template.
+		View = new GridView();
+		DefaultStyleKey = typeof(CGLListView);
         }
         public string LabelText {
             get { return (string)GetValue(LabelTextProperty); }
