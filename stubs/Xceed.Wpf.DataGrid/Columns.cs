@@ -103,7 +103,7 @@ namespace Xceed.Wpf.DataGrid
         }
     }
 
-    public class MergedColumnCollection : Collection<MergedColumn>
+    public class MergedColumnCollection : ObservableCollection<MergedColumn>
     {
     }
 
@@ -112,7 +112,7 @@ namespace Xceed.Wpf.DataGrid
         public MergedColumnCollection MergedColumns { get; } = new MergedColumnCollection();
     }
 
-    public class MergedHeaderCollection : Collection<MergedHeader>
+    public class MergedHeaderCollection : ObservableCollection<MergedHeader>
     {
     }
 

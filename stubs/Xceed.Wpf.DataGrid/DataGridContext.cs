@@ -78,11 +78,20 @@ namespace Xceed.Wpf.DataGrid
             (Grid?.GetRow(item) as DataRow)?.UpdateDetails();
         }
 
+        /// <summary>
+        /// A configuration for each child relation of the table that has none, with a column for each
+        /// column of the relation's child table; the detail grids show these columns.
+        /// </summary>
         internal static void AddDetailConfigurations(DetailConfigurationCollection confs, DataTable table)
         {
             foreach (DataRelation relation in table.ChildRelations)
                 if (!confs.Any(c => c.RelationName == relation.RelationName))
-                    confs.Add(new DetailConfiguration { RelationName = relation.RelationName });
+                {
+                    var conf = new DetailConfiguration { RelationName = relation.RelationName };
+                    foreach (DataColumn column in relation.ChildTable.Columns)
+                        conf.Columns.Add(new Column { FieldName = column.ColumnName, Title = column.ColumnName });
+                    confs.Add(conf);
+                }
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Xceed DataGrid for WPF (Xceed.Wpf.DataGrid): DataGridControl, a WPF ItemsControl
-// that shows its items as rows of cells under a header row, with a current cell, one selected item,
-// cell editing, expandable details and a CSV copy to the clipboard.
+// that shows its items as rows of cells under a header row (groups under a header with their value),
+// with a current cell, one selected item, cell editing, expandable details and a CSV copy to the
+// clipboard.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using Xceed.Wpf.DataGrid.Export;
 using Xceed.Wpf.DataGrid.Views;
@@ -76,6 +78,7 @@ namespace Xceed.Wpf.DataGrid
 
     public class DataGridControl : ItemsControl
     {
+        private static readonly GroupStyle s_GroupStyle = CreateGroupStyle();
         internal readonly HashSet<Row> Rows = new HashSet<Row>();
         internal readonly DataGridContext Context;
         internal Row EditRow;
@@ -338,6 +341,8 @@ namespace Xceed.Wpf.DataGrid
         private void Initialize()
         {
             CollectionChangedEventManager.AddHandler(Columns, OnColumnsChanged);
+            CollectionChangedEventManager.AddHandler(MergedHeaders, OnMergedHeadersChanged);
+            GroupStyle.Add(s_GroupStyle);
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Copy, OnCopy));
             CommandBindings.Add(new CommandBinding(DataGridCommands.ToggleDetailExpansion, (sender, e) => Context.ToggleDetails(e.Parameter)));
         }
@@ -345,6 +350,23 @@ namespace Xceed.Wpf.DataGrid
         private void OnColumnsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             foreach (Row row in Rows.ToList())
+                row.Build();
+        }
+
+        private void OnMergedHeadersChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+                foreach (MergedHeader header in e.NewItems)
+                    CollectionChangedEventManager.AddHandler(header.MergedColumns, OnMergedColumnsChanged);
+            OnMergedColumnsChanged(sender, e);
+        }
+
+        /// <summary>
+        /// The header row shows the merged columns anew when a merged header or its columns change.
+        /// </summary>
+        private void OnMergedColumnsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (Row row in Rows.OfType<HeaderRow>())
                 row.Build();
         }
 
@@ -370,6 +392,15 @@ namespace Xceed.Wpf.DataGrid
             BringItemIntoView(item);
             GetRow(item)?.Cells.FirstOrDefault(c => c.ParentColumn == CurrentColumn)?.Focus();
             return true;
+        }
+
+        private static GroupStyle CreateGroupStyle()
+        {
+            var name = new FrameworkElementFactory(typeof(TextBlock));
+            name.SetBinding(TextBlock.TextProperty, new Binding("Name"));
+            name.SetValue(TextBlock.FontWeightProperty, FontWeights.Bold);
+            name.SetValue(TextBlock.PaddingProperty, new Thickness(2));
+            return new GroupStyle { HeaderTemplate = new DataTemplate { VisualTree = name } };
         }
     }
 }

@@ -1,11 +1,12 @@
 // Stand-in for Xceed DataGrid for WPF (Xceed.Wpf.DataGrid): rows and cells. A row lays out one cell
-// per column of its grid; a data row also shows the details of its item. Editing goes cell by cell
-// within a row and raises the Row and Cell edit events; a cell writes its value to the item when its
-// edit ends.
+// per column of its grid; the header row also shows the titles of the merged columns over the columns
+// they span, and a data row the details of its item. Editing goes cell by cell within a row and raises
+// the Row and Cell edit events; a cell writes its value to the item when its edit ends.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -190,6 +191,8 @@ namespace Xceed.Wpf.DataGrid
             m_Toggle = new Button { Command = DataGridCommands.ToggleDetailExpansion, CommandParameter = Item, Width = 16 };
             line.Children.Add(m_Toggle);
             m_Details = new StackPanel { Margin = new Thickness(16, 0, 0, 0) };
+            // The line leaves the row before it joins the panel: an element has one logical parent.
+            Content = null;
             Content = new StackPanel { Children = { line, m_Details } };
             UpdateDetails();
         }
@@ -271,6 +274,40 @@ namespace Xceed.Wpf.DataGrid
         internal override Cell CreateCell(ColumnBase column)
         {
             return new HeaderCell(this, column);
+        }
+
+        /// <summary>
+        /// With merged columns, the header cells stand in the lower row of a grid, and the title of
+        /// each merged column spans, above them, the columns that its ChildColumnNames lists (field
+        /// names separated by commas).
+        /// </summary>
+        internal override void Build()
+        {
+            base.Build();
+            List<MergedColumn> merged = Grid.MergedHeaders.SelectMany(h => h.MergedColumns).ToList();
+            if (merged.Count == 0)
+                return;
+            var line = (StackPanel)Content;
+            line.Children.Clear();
+            var table = new System.Windows.Controls.Grid { RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto } } };
+            foreach (Cell cell in Cells)
+            {
+                table.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                cell.SetValue(System.Windows.Controls.Grid.RowProperty, 1);
+                cell.SetValue(System.Windows.Controls.Grid.ColumnProperty, table.Children.Add(cell));
+            }
+            foreach (MergedColumn column in merged)
+            {
+                string[] names = column.ChildColumnNames.Split(',').Select(n => n.Trim()).ToArray();
+                int[] spanned = Cells.Where(c => names.Contains(c.ParentColumn.FieldName)).Select(c => Cells.IndexOf(c)).ToArray();
+                if (spanned.Length == 0)
+                    continue;
+                var title = new HeaderCell(this, column) { HorizontalAlignment = column.CellHorizontalContentAlignment };
+                title.SetValue(System.Windows.Controls.Grid.ColumnProperty, spanned.Min());
+                title.SetValue(System.Windows.Controls.Grid.ColumnSpanProperty, spanned.Max() - spanned.Min() + 1);
+                table.Children.Add(title);
+            }
+            Content = table;
         }
     }
 
