@@ -617,13 +617,16 @@ internal partial class Module1
             v5 = ((TextDecorationCollection)v6).Clone();
             if (yes)
             {
-                // All members of td are added, but removal below only drops td[0]. The two stay
-                // symmetric only while each decoration collection passed in holds a single entry.
                 v5.Add((IEnumerable<TextDecoration>)td);
             }
             else
             {
-                v5.Remove(td[0]);
+                // The clone holds copies, so td's entries are matched by their location (underline,
+                // strikethrough ...), not by reference.
+                foreach (TextDecoration v7 in v5.Where(x => td.Any(t => t.Location == x.Location)).ToList())
+                {
+                    v5.Remove(v7);
+                }
             }
 
             v4.ApplyPropertyValue(Inline.TextDecorationsProperty, v5);

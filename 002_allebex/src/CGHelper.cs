@@ -96,9 +96,15 @@ namespace allebex
             return child == null ? null : FindAncestorOrSelf<T>(GetParent(child));
         }
 
+        // The logical parent, or the templated parent where a template's root has none.
+        private static DependencyObject GetLogicalParent(DependencyObject d)
+        {
+            return LogicalTreeHelper.GetParent(d) ?? (d as FrameworkElement)?.TemplatedParent;
+        }
+
         public static T FindLogicalParent<T>(DependencyObject child) where T : class
         {
-            for (DependencyObject d = child == null ? null : LogicalTreeHelper.GetParent(child); d != null; d = LogicalTreeHelper.GetParent(d))
+            for (DependencyObject d = child == null ? null : GetLogicalParent(child); d != null; d = GetLogicalParent(d))
             {
                 if (d is T t)
                     return t;
@@ -145,7 +151,7 @@ namespace allebex
 
         public static bool IsTextBox(UIElement element)
         {
-            return element is TextBoxBase || element is PasswordBox;
+            return element is TextBoxBase || element is PasswordBox || element is CGLPasswordBox || (element is CGLComboBox comboBox && comboBox.IsEditable);
         }
 
         #endregion
@@ -280,15 +286,11 @@ namespace allebex
         }
 
         /// <summary>
-        /// Plain text reaches the part through the template's {TemplateBinding Text}: a local Text
-        /// there would cut that binding, so only formatted text is set on the part.
+        /// The control shows its Text in its part, formatted or plain (CGLTextBlock.OnTextChanged).
         /// </summary>
         public static void SetTextBlockText(CGLTextBlock textBlock, string text)
         {
             textBlock.Text = text;
-            TextBlock part = textBlock.GetTextBlock();
-            if (part != null)
-                SetTextBlockInlines(part, text);
         }
 
         /// <summary>

@@ -20,10 +20,11 @@ namespace allebex
 
         static CGLTextBlock()
         {
-            // Registered without metadata, so Text and LabelText default to null and the enums to
-            // their zero value.
+            // Text and LabelText default to null and the enums to their zero value; a change of
+            // Text is shown in the part at once.
             TextProperty = DependencyProperty.Register("Text",
-                                                       typeof(string), typeof(CGLTextBlock));
+                                                       typeof(string), typeof(CGLTextBlock),
+                                                       new PropertyMetadata(new PropertyChangedCallback(OnTextChanged)));
             TextWrappingProperty = DependencyProperty.Register("TextWrapping",
                                                                typeof(TextWrapping), typeof(CGLTextBlock));
             TextAlignmentProperty = DependencyProperty.Register("TextAlignment",
@@ -40,6 +41,13 @@ namespace allebex
             // Makes WPF look up the theme style keyed by this type; without it the ContentControl
             // style applies and PART_ContentHost is never created.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(CGLTextBlock), new FrameworkPropertyMetadata(typeof(CGLTextBlock)));
+        }
+
+        // Shows the latest Text in the part, formatted or plain, set there directly: an Inlines
+        // change sets the part's own Text, which cuts the template's {TemplateBinding Text}.
+        private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as CGLTextBlock).ShowText();
         }
 
         #endregion
@@ -86,6 +94,20 @@ namespace allebex
             // Returns null when the template has no PART_ContentHost or that part is not a
             // TextBlock.
             return Template.FindName("PART_ContentHost", this) as TextBlock;
+        }
+
+        // Text set before the template was applied.
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            ShowText();
+        }
+
+        private void ShowText()
+        {
+            TextBlock part = GetTemplateChild("PART_ContentHost") as TextBlock;
+            if (part != null)
+                CGHelper.SetTextBlockText(part, Text);
         }
     }
 

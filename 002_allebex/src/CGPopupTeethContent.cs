@@ -240,7 +240,8 @@ namespace allebex
 
 		private void TeethToScreen()
 		{
-			for(int i = 0; i < NumTeeth; i++)
+			// Before OnLoaded the buttons are not found yet; OnLoaded shows the teeth then.
+			for(int i = 0; i < NumTeeth && m_ToothButtons[i] != null; i++)
 			{
 				m_ToothButtons[i].IsChecked = m_Teeth[i];
 			}

@@ -45,6 +45,7 @@ namespace allebex
         /// appending to the result.
         /// </summary>
         bool            m_Calculated;
+        Window          m_Window;
         
         enum Operator { None, Add, Sub, Mul, Div, Percent }
 
@@ -89,6 +90,7 @@ namespace allebex
         {
             InitializeComponent();
             Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
         }
 	
         /// <summary>
@@ -110,9 +112,15 @@ namespace allebex
             }
             OnChangeTarget();
             // Registered on the window with handledEventsToo, so keys reach the calculator even
-            // when the focused field already handled them. Loaded can fire again, which would add
-            // the handler a second time.
-            Window.GetWindow(this).AddHandler(PreviewKeyDownEvent, new KeyEventHandler(this.CGCalculator_KeyDown), true);
+            // when the focused field already handled them. Unloaded removes it again, so a closed
+            // calculator no longer edits its field.
+            m_Window = Window.GetWindow(this);
+            m_Window.AddHandler(PreviewKeyDownEvent, new KeyEventHandler(this.CGCalculator_KeyDown), true);
+        }
+
+        void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            m_Window.RemoveHandler(PreviewKeyDownEvent, new KeyEventHandler(this.CGCalculator_KeyDown));
         }
 
         static private void OnChangeTarget(DependencyObject d, DependencyPropertyChangedEventArgs e)

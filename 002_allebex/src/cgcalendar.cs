@@ -10,6 +10,11 @@ namespace allebex
     /// </summary>
     internal class CGCalendar : Calendar
     {
+        static CGCalendar()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(CGCalendar), new FrameworkPropertyMetadata(typeof(CGCalendar)));
+        }
+
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             Button b = CGHelper.FindAncestorOrSelf<Button>(e.OriginalSource as UIElement);
