@@ -589,9 +589,9 @@ internal partial class Module1
         object v5 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
         // UnsetValue means the selection spans runs with different decorations, and that case
         // reports false. Only td[0] is tested, so a multi-entry collection is judged by its first
-        // entry alone.
+        // entry alone; it is matched by location, as a cloned collection holds copies.
         if (v5 != DependencyProperty.UnsetValue &&
-            ((TextDecorationCollection)v5).Contains(td[0]))
+            ((TextDecorationCollection)v5).Any(x => x.Location == td[0].Location))
         {
             result = 1;
         }
