@@ -452,8 +452,7 @@ internal partial class Module1
 	{
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
-		// A plain TabControl is stored here, while the accessors below cast to CGTabControl.
-		netFrameworkElement_set(control, new TabControl());
+		netFrameworkElement_set(control, new CGTabControl());
 		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
