@@ -1,6 +1,6 @@
 // Stand-in for Xceed DataGrid for WPF (Xceed.Wpf.DataGrid): columns, merged headers and detail
 // configurations. A column sizes its cells (MinWidth, MaxWidth, Width, Visible) and knows the cells
-// that are shown for it.
+// that are made for it.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -228,6 +228,16 @@ namespace Xceed.Wpf.DataGrid
             }
         }
 
+        protected override void ClearContainerForItemOverride(DependencyObject element, object item)
+        {
+            base.ClearContainerForItemOverride(element, item);
+            if (element is Row row)
+            {
+                Rows.Remove(row);
+                row.ClearCells();
+            }
+        }
+
         /// <summary>
         /// A DataGridCollectionView brings a column for each item property that has none, and a
         /// DataView a detail configuration for each child relation of its table.
@@ -242,6 +252,9 @@ namespace Xceed.Wpf.DataGrid
                         Columns.Add(new Column { FieldName = property.Name, Title = property.Name });
                 if (view.SourceCollection is DataView table)
                     DataGridContext.AddDetailConfigurations(DetailConfigurations, table.Table);
+                // Rows made before the configurations came show the detail toggle now.
+                foreach (DataRow row in Rows.OfType<DataRow>())
+                    row.UpdateDetails();
             }
         }
 

@@ -73,7 +73,8 @@ namespace Xceed.Wpf.DataGrid
 
         internal virtual void Build()
         {
-            Cells.Clear();
+            ClearCells();
+            Grid.Rows.Add(this);
             var line = new StackPanel { Orientation = Orientation.Horizontal };
             line.SetBinding(HeightProperty, new Binding("View.ContainerHeight") { Source = Grid.Root });
             foreach (ColumnBase column in Grid.Columns)
@@ -115,7 +116,9 @@ namespace Xceed.Wpf.DataGrid
             Flush();
             EndItemEdit();
             root.EditRow = null;
-            RaiseEvent(new RoutedEventArgs(EditEndedEvent, this));
+            // A commit that moves the item (regrouped, or sorted by a DataView) replaces its row, and
+            // the old one is no longer under the grid: the grid raises the event then.
+            (root.IsAncestorOf(this) ? (UIElement)this : root).RaiseEvent(new RoutedEventArgs(EditEndedEvent, this));
         }
 
         internal void CancelEdit()
@@ -124,6 +127,16 @@ namespace Xceed.Wpf.DataGrid
             root.EditCell?.CancelEdit();
             CancelItemEdit();
             root.EditRow = null;
+        }
+
+        /// <summary>
+        /// Takes the row's cells out of their columns, when it builds new ones or leaves its grid.
+        /// </summary>
+        internal void ClearCells()
+        {
+            foreach (Cell cell in Cells)
+                cell.ParentColumn.Cells.Remove(cell);
+            Cells.Clear();
         }
 
         /// <summary>
@@ -148,11 +161,17 @@ namespace Xceed.Wpf.DataGrid
                 view.CommitEdit();
         }
 
+        /// <summary>
+        /// An item that cannot restore its values (no IEditableObject) keeps them, and the view's
+        /// edit ends all the same.
+        /// </summary>
         internal virtual void CancelItemEdit()
         {
             var view = Grid.ItemsSource as IEditableCollectionView;
             if (view != null && view.IsEditingItem && view.CanCancelEdit)
                 view.CancelEdit();
+            else if (view != null && view.IsEditingItem)
+                view.CommitEdit();
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
@@ -334,6 +353,7 @@ namespace Xceed.Wpf.DataGrid
             ParentRow = row;
             ParentColumn = column;
             Padding = new Thickness(2, 0, 2, 0);
+            column.Cells.Add(this);
             Loaded += (sender, e) => { if (!column.Cells.Contains(this)) column.Cells.Add(this); };
             Unloaded += (sender, e) => column.Cells.Remove(this);
         }
