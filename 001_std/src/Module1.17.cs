@@ -402,10 +402,10 @@ internal unsafe partial class Module1 {
 
     /// <summary>
     /// The binders' OnEvent: while eks runs the native sink, the event's args slot at offset 4
-    /// holds a handle to args, so the readers (GetEventArgs) see them and the sink's answers
+    /// holds a handle to args, so the readers (GetEventArgs, GetDrawingContext) see them and the sink's answers
     /// (Handled, Cancel, Effects, Result, ...) land in args. The slot then gets its old value back.
     /// </summary>
-    internal static unsafe void DispatchEvent(void* a, global::System.EventArgs args)
+    internal static unsafe void DispatchEvent(void* a, object args)
     {
         int saved = *(int*)((byte*)a + 4);
         global::System.Runtime.InteropServices.GCHandle gcHandle = global::System.Runtime.InteropServices.GCHandle.Alloc(args);

@@ -43,6 +43,19 @@ internal class NativeDrawRef : System.Windows.FrameworkElement, system.IDisposab
         return new System.Windows.Media.PointHitTestResult(this, hitPoint);
     }
 
+    /// <summary>
+    /// The native render event that AttachDrawEvent keeps at offset 44 draws through the drawing
+    /// context, which its readers take from the event's slot at offset 4.
+    /// </summary>
+    protected override unsafe void OnRender(DrawingContext drawingContext)
+    {
+        int @event = *(int*)((byte*)m_Owner + 44);
+        if (@event != 0)
+        {
+            Module1.DispatchEvent((void*)@event, drawingContext);
+        }
+    }
+
     protected override void OnIsKeyboardFocusedChanged(System.Windows.DependencyPropertyChangedEventArgs e)
     {
       // Redraw on focus gain or loss, since no focus outline is drawn for it.

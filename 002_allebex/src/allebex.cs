@@ -272,6 +272,13 @@ namespace allebex
             // because committing the row raises CellEditEnding again for the same cell.
             if (!isManualEditCommit && e.EditAction == DataGridEditAction.Commit)
             {
+                // A handler that refuses the entry leaves a message in Result; the cell stays in edit mode.
+                if (!string.IsNullOrEmpty(InvokeDataValidation(e.EditingElement as Control)))
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
                 // Set before CommitEdit and cleared after it, so both this method and
                 // OnExecutedCommitEdit ignore the commit this block starts itself.
                 isManualEditCommit = true;
