@@ -471,9 +471,9 @@ internal partial class Module1
 
 	internal static unsafe void AddSelectionChangedHandler(CWPFCGTabControl* a, NativePendingEvent* @event)
 	{
-		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJpTabBinder(@event).OnEvent);
-		// SelectionChanged bubbles, so this handler also receives selection changes from selectors
-		// nested inside tab pages.
+		// SelectionChanged bubbles from selectors nested inside tab pages; the binder passes on only
+		// the tab control's own changes.
+		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new SelectionChangedPendingBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, Selector.SelectionChangedEvent, handler);
 		CGTabControl tabControl = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl;
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);
@@ -481,7 +481,7 @@ internal partial class Module1
 
 	internal static unsafe void AddSelectionChangedHandler(CWPFCGTabControl* a, NativeTabControlEvent* @event)
 	{
-		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new TabControlEventBinder(a, @event).OnEvent);
+		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new TabSelectionChangedPendingBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, Selector.SelectionChangedEvent, handler);
 		CGTabControl tabControl = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl;
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);
@@ -489,7 +489,7 @@ internal partial class Module1
 
 	internal static unsafe void AddSelectionChangedHandler(NativeString* name, CWPFDialog* dialog, NativePendingEvent* @event)
 	{
-		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeJpTabBinder(@event).OnEvent);
+		SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new SelectionChangedPendingBinder(@event).OnEvent);
 		CGTabControl tabControl = FindNodeByName((CWPFWndBase*)dialog, name) as CGTabControl;
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, Selector.SelectionChangedEvent, handler, tabControl);
 		tabControl.AddHandler(Selector.SelectionChangedEvent, handler);

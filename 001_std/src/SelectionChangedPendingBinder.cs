@@ -10,6 +10,11 @@ internal class SelectionChangedPendingBinder : CWPFPendingOperationRef
 {
     private unsafe NativePendingEvent* m_Event;
 
+    public unsafe SelectionChangedPendingBinder(NativePendingEvent* @event)
+    {
+        m_Event = @event;
+    }
+
     public void OnEvent(object sender, SelectionChangedEventArgs args)
     {
         // Only changes raised by the bound control itself are handled, not ones bubbling up from
@@ -53,6 +58,12 @@ internal class TabSelectionChangedPendingBinder : CWPFPendingOperationRef
 {
     private unsafe CWPFCGTabControl* m_Element;
     private unsafe NativeTabControlEvent* m_Event;
+
+    public unsafe TabSelectionChangedPendingBinder(CWPFCGTabControl* element, NativeTabControlEvent* @event)
+    {
+        m_Element = element;
+        m_Event = @event;
+    }
 
     public void OnEvent(object sender, SelectionChangedEventArgs args)
     {
