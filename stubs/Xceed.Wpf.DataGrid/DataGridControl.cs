@@ -158,7 +158,8 @@ namespace Xceed.Wpf.DataGrid
                 m_SelectedItem = value;
                 old?.Update();
                 GetRow(value)?.Update();
-                OnSelectionChanged(new DataGridSelectionChangedEventArgs());
+                // A detail grid's selection is reported by the grid that holds it.
+                Root.OnSelectionChanged(new DataGridSelectionChangedEventArgs());
             }
         }
 
@@ -386,7 +387,7 @@ namespace Xceed.Wpf.DataGrid
         private void OnCopy(object sender, ExecutedRoutedEventArgs e)
         {
             var data = new DataObject();
-            foreach (KeyValuePair<string, CsvClipboardExporter> exporter in ClipboardExporters)
+            foreach (KeyValuePair<string, CsvClipboardExporter> exporter in Root.ClipboardExporters)
                 data.SetData(exporter.Key, exporter.Value.Export(this));
             Clipboard.SetDataObject(data, true);
         }
