@@ -467,7 +467,7 @@ internal partial class Module1
     if (matrix == null)
     {
       var itemsSourceProperty = System.Windows.Controls.ItemsControl.ItemsSourceProperty;
-      System.Windows.Data.BindingOperations.ClearBinding(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), itemsSourceProperty);
+      netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)).ClearValue(itemsSourceProperty);
     }
     else
     {
@@ -480,9 +480,6 @@ internal partial class Module1
       var sourceView = collectionViewSource2.View;
       System.ComponentModel.ICollectionView collectionView = sourceView;
       var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
-      // ItemsSource is set directly here rather than by binding. The ClearBinding call in the null
-      // branch does not remove a value set this way, so an earlier source can remain when null is
-      // passed.
       dataGrid.ItemsSource = collectionView;
     }
     *(CWPFMatrixBase**)((nint)@ref + 56) = matrix;
