@@ -61,6 +61,11 @@ namespace allebex {
     /// </summary>
     private static bool contextMenuOpen=false;
 
+    static CGDragDrop() {
+      EventManager.RegisterClassHandler(typeof(ContextMenu), ContextMenu.OpenedEvent, new RoutedEventHandler(ContextMenuOpened));
+      EventManager.RegisterClassHandler(typeof(ContextMenu), ContextMenu.ClosedEvent, new RoutedEventHandler(ContextMenuClosed));
+    }
+
     /// <summary>
     /// Private constructor sets defaults, used to make individual copies for each DND enabled control.
     /// </summary>
