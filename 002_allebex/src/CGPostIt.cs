@@ -60,6 +60,11 @@ namespace allebex
 			TheExpander.Expanded += new RoutedEventHandler(OnExpanded);
 			TheExpander.Collapsed += new RoutedEventHandler(OnCollapsed);
 			TheExpander.IsExpanded = IsExpanded;
+			// The expander starts collapsed, so a note restored collapsed raises no Collapsed.
+			if (!IsExpanded)
+			{
+				OnCollapsed(TheExpander, null);
+			}
 			if (WithPat)
 			{
 				(Template.FindName("PatImage", this) as CGImage).Visibility = Visibility.Visible;
