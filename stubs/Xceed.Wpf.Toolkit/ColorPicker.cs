@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
@@ -13,8 +14,15 @@ namespace Xceed.Wpf.Toolkit
 
         public ColorPicker()
         {
+            // The items are brushes drawn as swatches by the item template, so the closed box shows
+            // the selected one too.
+            var swatch = new FrameworkElementFactory(typeof(Rectangle));
+            swatch.SetValue(WidthProperty, 16.0);
+            swatch.SetValue(HeightProperty, 16.0);
+            swatch.SetBinding(Shape.FillProperty, new Binding());
+            ItemTemplate = new DataTemplate { VisualTree = swatch };
             foreach (var p in typeof(Colors).GetProperties())
-                Items.Add(new Rectangle { Width = 16, Height = 16, Fill = new SolidColorBrush((Color)p.GetValue(null, null)), ToolTip = p.Name });
+                Items.Add(new SolidColorBrush((Color)p.GetValue(null, null)));
         }
 
         public event RoutedPropertyChangedEventHandler<Color?> SelectedColorChanged;
@@ -30,7 +38,11 @@ namespace Xceed.Wpf.Toolkit
                     return;
                 Color? old = m_SelectedColor;
                 m_SelectedColor = value;
-                SelectedItem = Items.OfType<Rectangle>().FirstOrDefault(r => ((SolidColorBrush)r.Fill).Color == value);
+                SolidColorBrush brush = Items.OfType<SolidColorBrush>().FirstOrDefault(b => b.Color == value);
+                // A colour outside the named ones joins the list.
+                if (brush == null && value.HasValue)
+                    Items.Add(brush = new SolidColorBrush(value.Value));
+                SelectedItem = brush;
                 SelectedColorChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<Color?>(old, value));
             }
         }
@@ -38,8 +50,8 @@ namespace Xceed.Wpf.Toolkit
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            if (SelectedItem is Rectangle r)
-                SelectedColor = ((SolidColorBrush)r.Fill).Color;
+            if (SelectedItem is SolidColorBrush brush)
+                SelectedColor = brush.Color;
         }
     }
 }
