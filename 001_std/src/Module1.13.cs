@@ -374,8 +374,8 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Same rules as the progress bar: 0 and 100 are treated as "not set", and Minimum is applied
-	/// before Maximum.
+	/// Min 0 is treated as "not set", and a max equal to the scroll bar's own default is left
+	/// as is. Minimum is applied before Maximum.
 	/// </summary>
 	internal static bool CreateScrollBar(CWPFScrollBar* a, CWPFWndBase* wnd)
 	{
@@ -401,7 +401,7 @@ internal unsafe partial class Module1
 
 		// if the user of the API didn't set the max, we shouldn't try to
 		double max = a->_max;
-		if (max != 100)
+		if (max != cs_scrollBar.Maximum)
 		{			
 			cs_scrollBar.Maximum = max;
 		}
