@@ -262,15 +262,15 @@ internal partial class Module1 {
         fjx((NativeAtl.NativeString*)((nint)sort + 1328), sDataTypes);
     }
     /// <summary>
-    /// Pads the data-type string with '1' until its length is at least col, then sets position col.
+    /// Pads the data-type string with '1' until its length is greater than col, then sets position col.
     /// So a new column defaults to type '1'.
     /// </summary>
     internal static unsafe void SetColumnDataType(CListViewMatrixSort* sort, int col, sbyte DataType) {
         CListViewMatrixSort* dataTypes = (CListViewMatrixSort*)((nint)sort + 1328);
-        if (fjj((NativeAtl.NativeString2*)dataTypes) < col) {
+        if (fjj((NativeAtl.NativeString2*)dataTypes) <= col) {
             do {
                 fjq((NativeAtl.NativeString*)dataTypes, (sbyte)49);
-            } while (fjj((NativeAtl.NativeString2*)dataTypes) < col);
+            } while (fjj((NativeAtl.NativeString2*)dataTypes) <= col);
         }
         fjr((NativeAtl.NativeString2*)dataTypes, col, DataType);
     }
