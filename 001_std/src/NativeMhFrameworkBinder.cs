@@ -544,10 +544,15 @@ internal class CWPFAxHostRef : System.Windows.Forms.AxHost
     }
 
     /// <summary>
-    /// Clears the pointer so native code no longer sees it after disposal.
+    /// Releases the control's IDispatch and clears the pointer so native code no longer sees it
+    /// after disposal.
     /// </summary>
     private unsafe void ReleaseOcx()
     {
+        if (m_Ocx != null)
+        {
+            System.Runtime.InteropServices.Marshal.Release(new System.IntPtr(m_Ocx));
+        }
         m_Ocx = null;
     }
 
@@ -559,12 +564,14 @@ internal class CWPFAxHostRef : System.Windows.Forms.AxHost
     {
         System.IntPtr dispatch = System.Runtime.InteropServices.Marshal.GetIDispatchForObject(GetOcx());
 
+        ReleaseOcx();
         m_Ocx = (IDispatch*)dispatch.ToPointer();
     }
 
     /// <summary>
-    /// The pointer is cleared before base disposal tears down the control, and the finally block
-    /// makes sure base disposal always runs.
+    /// Dispose releases the pointer before base disposal tears down the control, and the finally
+    /// block makes sure base disposal always runs. The finalizer does not release it: the control
+    /// belongs to the UI thread's apartment, not to the finalizer thread.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
