@@ -40,7 +40,7 @@ internal partial class Module1 {
 
 		System.Windows.Media.Imaging.BitmapSource image = exporter.ExportToBitmap(model);
 
-		System.Windows.Media.Imaging.BmpBitmapEncoder encoder = new System.Windows.Media.Imaging.BmpBitmapEncoder();
+		System.Windows.Media.Imaging.PngBitmapEncoder encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
 		encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(image));
 
 		// FileMode.Create truncates or creates the target, so whatever the delete loop left behind
