@@ -332,8 +332,8 @@ internal partial class CWPFMatrixRowRefEnumerator : System.Collections.IEnumerat
     public CWPFMatrixRowRefEnumerator(CWPFMatrixRowRef rowref)
     {
         m_RowRef = rowref;
-        // Enumeration starts at column 0. Reset returns to it.
-        m_Column = 0;
+        // Enumeration starts before column 0, so the first MoveNext reaches it. Reset returns there.
+        m_Column = -1;
     }
 
     /// <summary>
@@ -354,7 +354,7 @@ internal partial class CWPFMatrixRowRefEnumerator : System.Collections.IEnumerat
 
     public virtual void Reset()
     {
-        m_Column = 0;
+        m_Column = -1;
     }
 }
 
