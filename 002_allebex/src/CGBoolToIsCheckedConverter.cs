@@ -37,7 +37,7 @@ namespace allebex
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
-      return value.ToString();
+      return value == null ? null : value.ToString();
     }
   }
 }
