@@ -68,8 +68,8 @@ namespace allebex {
         /// </summary>
         static byte[] Pixels = null;
         /// <summary>
-        /// Keyed by Image only, so later controls with the same key reuse the first control's brush
-        /// and size.
+        /// Keyed by Image, size and solid brush, so later controls with the same key reuse the
+        /// first control's drawing.
         /// </summary>
         static Dictionary<string, DrawingImage> m_Images = new Dictionary<string, DrawingImage>();
 
@@ -127,23 +127,26 @@ namespace allebex {
                 img.Source = image2;
             } else if ((CGHelper.Theme == CGTheme.Kaskade) && !string.IsNullOrEmpty(image) && CGButtonContent.GetSymbol(image, out char symbol, out bool large)) {
                 DrawingImage ret = null;
-                if (!m_Images.TryGetValue(image, out ret)) {
-                    // First time this Image has been drawn, build the DrawingImage to display.
+                Brush brush = CGButtonContent.GetImageBrush(img, image);
+                if (brush == null)
+                    brush = img.TryFindResource("Image_Normal_Foreground") as Brush;
+
+                double fontSize = large ? 21 : CGButtonContent.DefaultImageSize;
+                // Only a locally set ImageSize overrides the default. ReadLocalValue ignores
+                // styled or inherited values.
+                object val = img.ReadLocalValue(CGButtonContent.ImageSizeProperty);
+                if (val is Size size)
+                    fontSize = size.Height;
+                // Other brush types have no distinguishing text, so only solid colours are cached.
+                bool cacheable = brush == null || brush is SolidColorBrush;
+                string key = image + "|" + fontSize + "|" + brush + "|" + (brush == null ? 1d : brush.Opacity);
+                if (!cacheable || !m_Images.TryGetValue(key, out ret)) {
+                    // First time this Image, brush and size have been drawn, build the DrawingImage to display.
                     DrawingGroup dg = new DrawingGroup();
                     var dc = dg.Open();
                     bool fat = DrawFat(image);
                     Typeface typeface = new Typeface(CGButtonContent.GetSymbolFont(), FontStyles.Normal, fat ? FontWeights.Normal : FontWeights.DemiBold, FontStretches.Normal);
 
-                    Brush brush = CGButtonContent.GetImageBrush(img, image);
-                    if (brush == null)
-                        brush = img.TryFindResource("Image_Normal_Foreground") as Brush;
-
-                    double fontSize = large ? 21 : CGButtonContent.DefaultImageSize;
-                    // Only a locally set ImageSize overrides the default. ReadLocalValue ignores
-                    // styled or inherited values.
-                    object val = img.ReadLocalValue(CGButtonContent.ImageSizeProperty);
-                    if (val is Size size)
-                        fontSize = size.Height;
                     FormattedText ft = CGHelper.GetFormattedText(symbol.ToString(), brush, typeface, fontSize);
                     if (fat) {
                         Pen pen = new Pen(brush, 0.7) { LineJoin = PenLineJoin.Round };
@@ -156,7 +159,8 @@ namespace allebex {
                     ret = new DrawingImage(dg);
                     if (ret.CanFreeze)
                         ret.Freeze();
-                    m_Images.Add(image, ret);
+                    if (cacheable)
+                        m_Images[key] = ret;
                 }
                 img.Source = ret;
             } else {
