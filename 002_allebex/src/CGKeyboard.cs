@@ -391,10 +391,10 @@ namespace allebex
 		/// </summary>
 		private void PressAlt(Int32 vk)
 		{
-			keybd_event(VK_RMENU, 0, 0, 0);
+			keybd_event(VK_RMENU, 0, KEYEVENTF_EXTENDEDKEY, 0);
 			keybd_event((Byte)vk, 0, 0, 0);
 			keybd_event((Byte)vk, 0, KEYEVENTF_KEYUP, 0);
-			keybd_event(VK_RMENU, 0, KEYEVENTF_KEYUP, 0);
+			keybd_event(VK_RMENU, 0, KEYEVENTF_EXTENDEDKEY | KEYEVENTF_KEYUP, 0);
 			UnShift();
 		}
 		#endregion Private Funktionen
