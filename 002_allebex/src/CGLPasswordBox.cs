@@ -106,6 +106,11 @@ namespace allebex
       {
         pw.Clear();
       }
+      TextBox tx = GetTXBox();
+      if (tx != null)
+      {
+        tx.Clear();
+      }
     }
 
     public override void OnApplyTemplate()
