@@ -322,19 +322,20 @@ namespace allebex
                         {
                             int t = Items.Count;
                             int s = Items.IndexOf(CurrentItem);
+                            int n = s < 0 ? t + 1 : t;
                             // When there is no current item, IndexOf returns -1, so the search is
                             // counted from the start of the list.
                             if (s < 0)
-                                s = 0;
+                                s = t - 1;
                             // The binder is built only once, on the first dynamic row, and reused
                             // for every row after it.
                             TrivialGetMemberBinder tgmb = null;
-                            for (int i = 1; i < t; i++)
+                            for (int i = 1; i < n; i++)
                             {
                                 // This wraps around the item list. Because i starts at 1, the
                                 // current row itself is never tested. For example, with t=5 and
-                                // s=3 the rows tried are 4, 0, 1, 2. With one item or none, the
-                                // loop does not run.
+                                // s=3 the rows tried are 4, 0, 1, 2. With no items, or one item
+                                // that is current, the loop does not run.
                                 int j = (i + s) % t;
                                 object o = Items[j];
                                 string value = null;
