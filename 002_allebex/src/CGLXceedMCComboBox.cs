@@ -38,11 +38,11 @@ namespace allebex
 
     public static void BindMatrix(FrameworkElement combo, IEnumerable en)
     {
-      // A null source only clears a binding on ItemsSource; a value that was set directly is left
-      // in place.
+      // A null source clears both a binding on ItemsSource and a value that was set directly.
       if (en == null)
       {
         BindingOperations.ClearBinding(combo, MultiColumnComboBox.ItemsSourceProperty);
+        combo.ClearValue(MultiColumnComboBox.ItemsSourceProperty);
         return;
       }
       // Wraps the rows in a grid collection view; throws if the element is not a
