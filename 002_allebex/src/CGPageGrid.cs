@@ -63,6 +63,8 @@ namespace allebex
         //----------------------------------------------------------------------
         private void DoInit()
         {
+            if (Template == null)
+                return;
             // obtain the ManipulationGrid object
             m_ManipulationGrid =
                 Template.FindName("ManipulationGrid", this) as Grid;
@@ -99,13 +101,14 @@ namespace allebex
         private static void OnPageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CGPageGrid obj = (CGPageGrid)d;
-            // A Page set before Loaded (for example from XAML or a binding) runs DoInit early so
-            // the radio buttons exist before one is checked.
+            // A Page set before Loaded (for example from XAML or a binding) runs DoInit early; if
+            // the matching button does not exist yet, CreateButtons checks it later.
             if (obj.m_RadioPanel == null)
                 obj.DoInit();
 
             // set the children(object of radio) of m_RadioPanel according to Page
-            (obj.m_RadioPanel.Children[(int)e.NewValue] as RadioButton).IsChecked = true;
+            if (obj.m_RadioPanel != null && (int)e.NewValue < obj.m_RadioPanel.Children.Count)
+                (obj.m_RadioPanel.Children[(int)e.NewValue] as RadioButton).IsChecked = true;
         }
         //----------------------------------------------------------------------
         // Create multi-RadioButton objects as children of the m_RadioPanel. 
