@@ -93,6 +93,7 @@ namespace allebex
                 CGLComboBox c = (CGLComboBox)m_Target;
                 date = c.Data;
             }
+            TheCalendar.SelectedDatesChanged -= new EventHandler<SelectionChangedEventArgs>(OnChanged);
             if (! string.IsNullOrEmpty(date))
             {
                 try
@@ -104,8 +105,8 @@ namespace allebex
                     CGHelper.CGWPFTrace("CGPopupCalendar.OnOpened", ex, null);
                 }
             }
-            // Added on every open, and so also when the selection above is set before this point,
-            // it does not close the popup at once.
+            // Taken off before the selection above is set and added after it, so setting it does not
+            // close the popup at once and each open adds the handler once.
             TheCalendar.SelectedDatesChanged += new EventHandler<SelectionChangedEventArgs>(OnChanged);
         }
         //----------------------------------------------------------------------
