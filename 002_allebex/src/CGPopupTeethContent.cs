@@ -241,9 +241,12 @@ namespace allebex
 		private void TeethToScreen()
 		{
 			// Before OnLoaded the buttons are not found yet; OnLoaded shows the teeth then.
-			for(int i = 0; i < NumTeeth && m_ToothButtons[i] != null; i++)
+			for(int i = 0; i < NumTeeth; i++)
 			{
-				m_ToothButtons[i].IsChecked = m_Teeth[i];
+				if(m_ToothButtons[i] != null)
+				{
+					m_ToothButtons[i].IsChecked = m_Teeth[i];
+				}
 			}
 		}
 
