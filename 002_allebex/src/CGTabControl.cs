@@ -28,6 +28,7 @@ namespace allebex
             // Syncing selection with the current item routes every tab switch through the view's
             // CurrentChanging, which is what makes the switch cancellable.
             IsSynchronizedWithCurrentItem = true;
+            Items.CurrentChanging -= new System.ComponentModel.CurrentChangingEventHandler(Items_CurrentChanging);
             Items.CurrentChanging += new System.ComponentModel.CurrentChangingEventHandler(Items_CurrentChanging);
         }
 
