@@ -29,8 +29,8 @@ public class CGHelperTests
         Assert.Equal(new DateTime(year, 11, day), CGHelper.BussUndBettag(year));
     }
 
-    // A grid row as std's CWPFMatrixRowRef: TryGetMember reads column "n" (an empty cell as null),
-    // while its enumerator passes column 0 with the first MoveNext.
+    // A grid row read as std's CWPFMatrixRowRef: TryGetMember reads column "n" (an empty cell as
+    // null); this enumerator passes column 0, so a read through it would show.
     private class MatrixRow : DynamicObject, IEnumerable
     {
         private readonly string[] m_Cells = { "A\tB", "X", "" };

@@ -6,6 +6,7 @@ using Xunit;
 using CListViewMatrixSort = bridge::CListViewMatrixSort;
 using CListViewMatrixSortItem = bridge::CListViewMatrixSortItem;
 using CStringVergleichMitUmlauten = bridge::CStringVergleichMitUmlauten;
+using CWPFMatrixRowRef = bridge::CWPFMatrixRowRef;
 using LessPredicate = bridge::LessPredicate;
 using Module1 = bridge::Module1;
 using NativeAtl = bridge::NativeAtl;
@@ -137,6 +138,20 @@ public unsafe class StdTests
         Assert.True(Module1.CompareSortItems(sorter, SortItem(5, "Bein"), SortItem(5, "Arm")));
     }
 
+    // A column past the data types (string at 1328, one reference, room for 8) pads them with
+    // '1' and then takes its own type: "12" with '5' at column 4 gives "12115".
+    [Fact]
+    public void ColumnDataTypeForANewColumnLengthensTheTypes()
+    {
+        byte* sort = Alloc(1400);
+        sbyte* types = *(sbyte**)NativeString("12");
+        *(int*)(types - 8) = 8;
+        *(int*)(types - 4) = 1;
+        *(sbyte**)(sort + 1328) = types;
+        Module1.SetColumnDataType((CListViewMatrixSort*)sort, 4, (sbyte)'5');
+        Assert.Equal("12115", new string(types, 0, *(int*)(types - 12)));
+    }
+
     // Capacity is (end - first) / 4; it grows by half, to the request if larger, and stops at the
     // largest count of 4-byte elements.
     [Theory]
@@ -192,5 +207,20 @@ public unsafe class StdTests
             int current = *(int*)rows[i];
             Assert.True(previous < current || previous == current && rows[i - 1] < rows[i], $"row {i}");
         }
+    }
+
+    // A row as BuildRow lays it out, its column count in the word before its cells: enumerating
+    // it starts at column 0.
+    [Fact]
+    public void RowEnumerationStartsAtColumnZero()
+    {
+        byte* block = Alloc(4 + sizeof(void*));
+        *(int*)block = 1;
+        var row = (NativeAtl.NativeString*)(block + 4);
+        *(void**)row = *(void**)NativeString("Meier");
+        var cells = new CWPFMatrixRowRef(row).GetEnumerator();
+        Assert.True(cells.MoveNext());
+        Assert.Equal("Meier", cells.Current);
+        Assert.False(cells.MoveNext());
     }
 }
