@@ -177,7 +177,7 @@ public unsafe class StdTests
     // 100 rows with repeated keys, sorted through a std::function-like comparison (callable at 36,
     // call entry in vtable slot 2): ascending, and rows with equal keys keep their order. A buffer
     // for half the rows sorts the halves in it; with a smaller one the sort recurses and merges by
-    // splitting and rotating (eyx, eyy, eyz), through the buffer where a part fits it.
+    // splitting and rotating (LowerBound, UpperBound, RotateWithBuffer), through the buffer where a part fits it.
     [Theory]
     [InlineData(50)]
     [InlineData(10)]

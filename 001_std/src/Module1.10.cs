@@ -23,7 +23,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe uint StartDrag(CWPFFrameworkElement* a, uint effects, NativeAtl.NativeString* data)
 	{
-		string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)data)));
+		string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)data)));
 		DataObject dataObject = new DataObject(DataFormats.Text, text);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
 		allebex.DragAdorner dragAdorner = null;
@@ -177,7 +177,7 @@ internal partial class Module1
 				// UpdateLayout forces the new arrangement to apply at once, so PrintVisual renders
 				// the page-sized layout and not the stale one.
 				netFrameworkElement_get((NativeControlRef*)item).UpdateLayout();
-				string text = ConvertToCachedString(fji((NativeAtl.NativeString2*)jobname));
+				string text = ConvertToCachedString(GetNativeStringChars((NativeAtl.NativeString2*)jobname));
 				FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)item);
 				printDialog.PrintVisual(frameworkElement, text);
 				// The previous offset and size are restored here so the element returns to its

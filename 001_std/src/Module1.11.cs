@@ -55,7 +55,7 @@ internal partial class Module1
     /// </summary>
     private static unsafe string ToManagedString(NativeAtl.NativeString* value)
     {
-        return GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+        return GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
     }
 
     /// <summary>
@@ -815,7 +815,7 @@ internal partial class Module1
     {
         if (@event != null)
         {
-            cbu(&handler->m_Events, &@event);
+            PushBackPointer(&handler->m_Events, &@event);
         }
         if (routedEvent != null)
         {

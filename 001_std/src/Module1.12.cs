@@ -47,7 +47,7 @@ internal partial class Module1
         netFrameworkElement_set((NativeControlRef*)ptr, new Border());
         // The name comes from the native string at offset 24. A value that isn't a valid WPF name
         // makes the Name setter throw.
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -103,7 +103,7 @@ internal partial class Module1
         *(int*)((byte*)a + 36) = (int)wnd;
         WpfPopupNative* ptr = (WpfPopupNative*)((byte*)a + 28);
         netFrameworkElement_set((NativeControlRef*)ptr, new Popup());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -165,7 +165,7 @@ internal partial class Module1
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFSeparator* ptr = (CWPFSeparator*)((byte*)a + 28);
         netFrameworkElement_set((NativeControlRef*)ptr, new Separator());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         // A nonzero byte at offset 44 selects the vertical style. When the resource can't be
         // found, TryFindResource returns null and the default style stays in place.
@@ -186,7 +186,7 @@ internal partial class Module1
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFTextBox* ptr = (CWPFTextBox*)((byte*)a + 28);
         netFrameworkElement_set((NativeControlRef*)ptr, new TextBox());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -194,7 +194,7 @@ internal partial class Module1
     internal static unsafe void SetTextBoxText(CWPFTextBox* a, NativeString* value)
     {
         TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
-        v1.Text = GetCachedString(new string(fji((NativeString2*)value)));
+        v1.Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -269,7 +269,7 @@ internal partial class Module1
     internal static unsafe void SetTextBoxSelectedText(CWPFTextBox* a, NativeString* value)
     {
         TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
-        v1.SelectedText = GetCachedString(new string(fji((NativeString2*)value)));
+        v1.SelectedText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SelectAllTextBox(CWPFTextBox* a)
@@ -335,24 +335,24 @@ internal partial class Module1
         *(int*)((byte*)a + 36) = (int)wnd;
         CWPFRichTextBox* ptr = (CWPFRichTextBox*)((byte*)a + 28);
         netFrameworkElement_set((NativeControlRef*)ptr, new RichTextBox());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetRichTextBoxRtf(CWPFRichTextBox* a, NativeString* value)
     {
-        // When fjs reports the native string as empty, the document text is cleared instead of
+        // When IsNativeStringEmpty reports the native string as empty, the document text is cleared instead of
         // being loaded. An empty stream would otherwise be passed to the RTF reader, which expects
         // a formatted header.
-        if (fjs((NativeString2*)value))
+        if (IsNativeStringEmpty((NativeString2*)value))
         {
             GetRichTextBoxRange(a).Text = "";
         }
         else
         {
             System.Text.Encoding v9 = Encoding.UTF8;
-            string v10 = GetCachedString(new string(fji((NativeString2*)value)));
+            string v10 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
             MemoryStream v11 = new MemoryStream(v9.GetBytes(v10));
             try
             {
@@ -377,7 +377,7 @@ internal partial class Module1
         TextSelection v1 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         if (v1 != null)
         {
-            sbyte* v2 = fji((NativeString2*)value);
+            sbyte* v2 = GetNativeStringChars((NativeString2*)value);
             v1.Text = GetCachedString(new string(v2));
         }
     }
@@ -500,7 +500,7 @@ internal partial class Module1
         TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         // The family name is passed as a string, and the selection converts it to a FontFamily
         // when it applies it.
-        v2.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(fji((NativeString2*)value))));
+        v2.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(GetNativeStringChars((NativeString2*)value))));
     }
 
     internal static unsafe double GetRichTextBoxFontSize(CWPFRichTextBox* a)
@@ -649,15 +649,15 @@ internal partial class Module1
         CWPFButton* ptr = (CWPFButton*)((byte*)a + 28);
         netFrameworkElement_set((NativeControlRef*)ptr, new Button());
         // The name string is read once and then reused for Name.
-        string v6 = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        string v6 = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         netFrameworkElement_get((NativeControlRef*)ptr).Name = v6;
         *((sbyte*)a + 40) = 1;
         CWPFButton* ptr2 = (CWPFButton*)((byte*)a + 44);
         // The caption at offset 44 is set only when it is not empty. An empty caption leaves
         // Content null.
-        if (!(fjs((NativeString2*)ptr2)))
+        if (!(IsNativeStringEmpty((NativeString2*)ptr2)))
         {
-            string v10 = GetCachedString(new string(fji((NativeString2*)ptr2)));
+            string v10 = GetCachedString(new string(GetNativeStringChars((NativeString2*)ptr2)));
             (netFrameworkElement_get((NativeControlRef*)ptr) as Button).Content = ((object)v10);
         }
 
@@ -675,7 +675,7 @@ internal partial class Module1
             TextBlock v6 = new TextBlock();
             // The caption text at offset 44 goes above the image in a vertical stack. Any earlier
             // Content is replaced.
-            v6.Text = GetCachedString(new string(fji((NativeString2*)((byte*)a + 44))));
+            v6.Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 44))));
             v6.TextAlignment = TextAlignment.Center;
             v4.Children.Add(v6);
             Image v8 = new Image();
@@ -690,7 +690,7 @@ internal partial class Module1
     /// Typed or pasted text is let into the box only when the native (ANSI) string that the box's
     /// text ends up in can hold every character of it.
     /// </summary>
-    internal static bool fbj(TextBox textBox, string currentText, string text)
+    internal static bool IsAnsiRepresentable(TextBox textBox, string currentText, string text)
     {
         return text != null && System.Text.Encoding.Default.GetString(System.Text.Encoding.Default.GetBytes(text)) == text;
     }

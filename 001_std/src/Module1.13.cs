@@ -16,7 +16,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement rb = netFrameworkElement_get(o);
 		
-		rb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		rb.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		// This flag is raised only after Name has been assigned, so it never claims a name that
 		// the control lacks.
@@ -26,17 +26,17 @@ internal unsafe partial class Module1
 		
 		// if the user of the API didn't set the content, we shouldn't try to
 		NativeAtl.NativeString* content = &a->_content;
-		if (!fjs((NativeAtl.NativeString2*)content))
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)content))
 		{
-			cs_rb.Content = GetCachedString(new string(fji((NativeAtl.NativeString2*)content)));
+			cs_rb.Content = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)content)));
 		}
 
 		// In WPF, radio buttons that share a GroupName uncheck one another. When no group is
 		// applied here, exclusivity falls back to buttons that share the same parent.
 		NativeAtl.NativeString* group = &a->_group;
-		if (!fjs((NativeAtl.NativeString2*)group))
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)group))
 		{
-			sbyte* pText = (sbyte*) fji((NativeAtl.NativeString2*)group);
+			sbyte* pText = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)group);
 
 			cs_rb.GroupName = GetCachedString(new string(pText));
 		}
@@ -137,16 +137,16 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement e = netFrameworkElement_get(o);
 		
-		e.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		e.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
 		NativeAtl.NativeString* header = &a->_header;
 		// if the user of the API didn't set the header, we shouldn't try to
-		if (!fjs((NativeAtl.NativeString2*)header))
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)header))
 		{
 			System.Windows.Controls.Expander ce = netFrameworkElement_get(o) as System.Windows.Controls.Expander;
-			ce.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
+			ce.Header = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)header)));
 		}
 		
 		return true;
@@ -278,16 +278,16 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement gb = netFrameworkElement_get(o);
 		
-		gb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		gb.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
 		NativeAtl.NativeString* header = &a->_header;
 		// if the user of the API didn't set the header, we shouldn't try to
-		if (!fjs((NativeAtl.NativeString2*)header))
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)header))
 		{
 			System.Windows.Controls.GroupBox cs_gb = netFrameworkElement_get(o) as System.Windows.Controls.GroupBox;
-			cs_gb.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
+			cs_gb.Header = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)header)));
 		}
 		
 		return true;
@@ -315,7 +315,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement bt = netFrameworkElement_get(o);
 		
-		bt.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		bt.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
@@ -329,7 +329,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void ClearToolBarTrayState(CWPFToolBarTray* a)
 	{
-		ech((std.NativeFlagSlot*)&a->m_toolbarCollection, false);
+		DestroyToolbarCollection((std.NativeFlagSlot*)&a->m_toolbarCollection, false);
 		DisposeContentElement((CWPFFrameworkElement*)a);
 	}
 	
@@ -347,7 +347,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement pb = netFrameworkElement_get(o);
 		
-		pb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		pb.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
@@ -386,7 +386,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement s = netFrameworkElement_get(o);
 		
-		s.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		s.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
@@ -434,7 +434,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement sv = netFrameworkElement_get(o);
 		
-		sv.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		sv.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 		
@@ -494,7 +494,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement cs_sb = netFrameworkElement_get(o);
 		
-		cs_sb.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		cs_sb.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
@@ -515,13 +515,13 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement tree = netFrameworkElement_get(o);
 		
-		tree.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		tree.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 
 		// without an image the header is plain text
 		NativeAtl.NativeString* header = &a->_header;
-		if (!fjs((NativeAtl.NativeString2*)&a->_image))
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)&a->_image))
 		{
 			System.Windows.Controls.StackPanel sp = new System.Windows.Controls.StackPanel();
 			sp.Orientation = System.Windows.Controls.Orientation.Horizontal;
@@ -531,14 +531,14 @@ internal unsafe partial class Module1
 			NativeAtl.NativeString* module = &a->_module;
 			
 			// The module is optional. When it is absent, the image is resolved without one.
-			if (!fjs((NativeAtl.NativeString2*)module))
+			if (!IsNativeStringEmpty((NativeAtl.NativeString2*)module))
 			{
-				sbyte* pModule = (sbyte*) fji((NativeAtl.NativeString2*)module);
+				sbyte* pModule = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)module);
 	
 				cs_image.Module = GetCachedString(new string(pModule));
 			}
 			
-			sbyte* pImage = (sbyte*) fji((NativeAtl.NativeString2*)&a->_image);
+			sbyte* pImage = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)&a->_image);
 			
 			cs_image.Image = GetCachedString(new string(pImage));
 
@@ -546,7 +546,7 @@ internal unsafe partial class Module1
 
 			System.Windows.Controls.TextBlock cs_tb = new System.Windows.Controls.TextBlock();
 			
-			sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)header);
+			sbyte* pHeader = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)header);
 			
 			cs_tb.Text = GetCachedString(new string(pHeader));
 
@@ -559,7 +559,7 @@ internal unsafe partial class Module1
 		else
 		{
 			System.Windows.Controls.TreeViewItem item = netFrameworkElement_get(o) as System.Windows.Controls.TreeViewItem;
-			item.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
+			item.Header = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)header)));
 		}
 		
 		return true;
@@ -593,12 +593,12 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void SetTreeViewItemHeader(CWPFTreeViewItem* a, NativeAtl.NativeString* value)
 	{
-		if (fjs((NativeAtl.NativeString2*)&a->_image))
+		if (IsNativeStringEmpty((NativeAtl.NativeString2*)&a->_image))
 		{
 			NativeAtl.NativeString* header = &a->_header;
-			fjx(header, value);			
+			AssignNativeString(header, value);			
 			System.Windows.Controls.TreeViewItem item = netFrameworkElement_get(&a->_o) as System.Windows.Controls.TreeViewItem;			
-			item.Header = GetCachedString(new string(fji((NativeAtl.NativeString2*)header)));
+			item.Header = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)header)));
 		}
 		else
 		{			
@@ -609,8 +609,8 @@ internal unsafe partial class Module1
 				if (tb != null)
 				{
 					NativeAtl.NativeString* header = &a->_header;
-					fjx(header, value);
-					sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)header);				
+					AssignNativeString(header, value);
+					sbyte* pHeader = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)header);				
 					tb.Text = GetCachedString(new string(pHeader));
 				}				
 			}
@@ -632,8 +632,8 @@ internal unsafe partial class Module1
 			if (cs_image != null)
 			{
 				NativeAtl.NativeString* image = &a->_image;
-				fjx(image, value);
-				sbyte* pImage = (sbyte*) fji((NativeAtl.NativeString2*)image);
+				AssignNativeString(image, value);
+				sbyte* pImage = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)image);
 
 				cs_image.Image = GetCachedString(new string(pImage));
 			}			
@@ -652,13 +652,13 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement tabitem = netFrameworkElement_get(o);
 		
-		tabitem.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		tabitem.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
 		System.Windows.Controls.TabItem cs_tabitem = netFrameworkElement_get(o) as System.Windows.Controls.TabItem;
 		
-		sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)&a->_header);
+		sbyte* pHeader = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)&a->_header);
 		
 		cs_tabitem.Header = GetCachedString(new string(pHeader));
 		
@@ -677,8 +677,8 @@ internal unsafe partial class Module1
 
 	internal static void SetMenuItemImageIcon(CWPFMenuItem* a, NativeAtl.NativeString* image, NativeAtl.NativeString* module)
 	{
-		sbyte* pModule = (sbyte*) fji((NativeAtl.NativeString2*)module);
-		sbyte* pImage = (sbyte*) fji((NativeAtl.NativeString2*)image);
+		sbyte* pModule = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)module);
+		sbyte* pImage = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)image);
 		
 		allebex.CGHelper.SetMenuItemImageIcon(netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem, GetCachedString(new string(pImage)), GetCachedString(new string(pModule)));
 	}
@@ -702,13 +702,13 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement mi = netFrameworkElement_get(o);
 		
-		mi.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		mi.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 
 		a->bNameSet = true;
 
 		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(o) as System.Windows.Controls.MenuItem;
 		
-		sbyte* pHeader = (sbyte*) fji((NativeAtl.NativeString2*)&a->_header);
+		sbyte* pHeader = (sbyte*) GetNativeStringChars((NativeAtl.NativeString2*)&a->_header);
 		
 		cs_mi.Header = GetCachedString(new string(pHeader));
 		
@@ -768,7 +768,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.FrameworkElement cm = netFrameworkElement_get(o);
 		
-		cm.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		cm.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		
 		a->bNameSet = true;
 		
@@ -826,7 +826,7 @@ internal unsafe partial class Module1
 		NativeControlRef* o = &a->_o;
 		netFrameworkElement_set(o, new NativeHwndHostWrapper(a));
 		System.Windows.FrameworkElement hh = netFrameworkElement_get(o);
-		hh.Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->_name)));
+		hh.Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->_name)));
 		a->bNameSet = true;
 		return true;
 	} 
@@ -894,7 +894,7 @@ internal unsafe partial class Module1
 	/// Destroys the toolbar collection, a vector of toolbar pointers; with dealloc the 12-byte
 	/// vector object is freed as well.
 	/// </summary>
-	internal static void ech(std.NativeFlagSlot* a, bool dealloc)
+	internal static void DestroyToolbarCollection(std.NativeFlagSlot* a, bool dealloc)
 	{
 		TidyVector(a);
 		if (dealloc)

@@ -49,7 +49,7 @@ internal unsafe partial class Module1
         netFrameworkElement_set((NativeControlRef*)obj, new StackPanel());
         // The native name string is copied into a managed string and passed through
         // GetCachedString, so repeated names can share one instance.
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         (netFrameworkElement_get((NativeControlRef*)obj) as StackPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
         // A zero byte at offset 56 gives Vertical and any other value gives Horizontal, so the
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFWrapPanel* obj = (CWPFWrapPanel*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new WrapPanel());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         (netFrameworkElement_get((NativeControlRef*)obj) as WrapPanel).Orientation = ((*((Byte*)self + 56) == 0) ? Orientation.Vertical : Orientation.Horizontal);
         return true;
@@ -87,7 +87,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFDockPanel* obj = (CWPFDockPanel*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new DockPanel());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         (netFrameworkElement_get((NativeControlRef*)obj) as DockPanel).LastChildFill = (*((Byte*)self + 56) != 0);
         return true;
@@ -98,7 +98,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFUniformGrid* obj = (CWPFUniformGrid*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new UniformGrid());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         UniformGrid ctrl = netFrameworkElement_get((NativeControlRef*)obj) as UniformGrid;
         // Rows are read from offset 56 and columns from offset 60, both as Int32.
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFGrid* grid = (CWPFGrid*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)grid, new Grid());
-        netFrameworkElement_get((NativeControlRef*)grid).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)grid).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         // The row and column definition strings come from offsets 60 and 56. The trailing false is
         // passed on to InitGridDefinitions unchanged.
@@ -176,7 +176,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFCanvas* obj = (CWPFCanvas*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new Canvas());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -203,7 +203,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFInkCanvas* obj = (CWPFInkCanvas*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new InkCanvas());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -314,7 +314,7 @@ internal unsafe partial class Module1
         CWPFVideoCaptureElement* obj = (CWPFVideoCaptureElement*)((SByte*)self + 28);
         // The capture element is only constructed here. No device is chosen at creation.
         netFrameworkElement_set((NativeControlRef*)obj, new WPFMediaKit.DirectShow.Controls.VideoCaptureElement());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -329,7 +329,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFWebBrowser* obj = (CWPFWebBrowser*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new WebBrowser());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -338,12 +338,12 @@ internal unsafe partial class Module1
     {
         // When the target frame string is empty, the single-argument Navigate overload is used.
         // Otherwise the frame is passed with null post data and headers.
-        if (fjs((NativeAtl.NativeString2*)targetFrameName))
+        if (IsNativeStringEmpty((NativeAtl.NativeString2*)targetFrameName))
         {
-            (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))));
+            (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)url))));
             return;
         }
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(fji((NativeAtl.NativeString2*)url))), GetCachedString(new string(fji((NativeAtl.NativeString2*)targetFrameName))), null, null);
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigate(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)url))), GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)targetFrameName))), null, null);
     }
 
     internal static SHDocVw.IWebBrowser2 GetActiveXWebBrowser(WebBrowser w)
@@ -364,12 +364,12 @@ internal unsafe partial class Module1
         // target frame is left null when the native string is empty.
         object new_obj = null;
         object obj = new_obj;
-        if (!(fjs((NativeAtl.NativeString2*)targetFrameName)))
+        if (!(IsNativeStringEmpty((NativeAtl.NativeString2*)targetFrameName)))
         {
-            obj = GetCachedString(new string(fji((NativeAtl.NativeString2*)targetFrameName)));
+            obj = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)targetFrameName)));
         }
         object targetFrameName2 = obj;
-        object url2 = GetCachedString(new string(fji((NativeAtl.NativeString2*)url)));
+        object url2 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)url)));
         // Navigate2 takes every argument by ref, which is why the values are boxed into object
         // locals first.
         browser.Navigate2(ref url2, ref new_obj, ref targetFrameName2, ref new_obj, ref new_obj);
@@ -377,7 +377,7 @@ internal unsafe partial class Module1
 
     internal static void LoadWebBrowserHtml(CWPFWebBrowser*self, NativeAtl.NativeString* html)
     {
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).NavigateToString(GetCachedString(new string(fji((NativeAtl.NativeString2*)html))));
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).NavigateToString(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)html))));
     }
 
     internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeInkEvent* @event)
@@ -421,7 +421,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFCefWebControl* obj = (CWPFCefWebControl*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new ChromiumWebBrowser());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -430,12 +430,12 @@ internal unsafe partial class Module1
     {
         // The HTML is served under a fixed dummy address so relative content and scripts run in a
         // page context. The wait flag is accepted but not used.
-        WebBrowserExtensions.LoadHtml((IWebBrowser)(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser), GetCachedString(new string(fji((NativeAtl.NativeString2*)html))), "http://test/page");
+        WebBrowserExtensions.LoadHtml((IWebBrowser)(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser), GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)html))), "http://test/page");
     }
 
     internal static void EvaluateCefScript(CWPFCefWebControl*self, NativeAtl.NativeString* js)
     {
-        CGHelper.CefEvaluateScript(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser, GetCachedString(new string(fji((NativeAtl.NativeString2*)js))));
+        CGHelper.CefEvaluateScript(netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser, GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)js))));
     }
 
     /// <summary>
@@ -469,7 +469,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFEmojiPicker* obj = (CWPFEmojiPicker*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new Picker());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -502,7 +502,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFEmojiTextBlock* obj = (CWPFEmojiTextBlock*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new Emoji.Wpf.TextBlock());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -517,7 +517,7 @@ internal unsafe partial class Module1
         *(Int32*)((SByte*)self + 36) = (Int32)wnd;
         CWPFFluidWrapPanel* obj = (CWPFFluidWrapPanel*)((SByte*)self + 28);
         netFrameworkElement_set((NativeControlRef*)obj, new FluidWrapPanel());
-        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)((SByte*)self + 24))));
+        netFrameworkElement_get((NativeControlRef*)obj).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((SByte*)self + 24))));
         *((SByte*)self + 40) = 1;
         return true;
     }
@@ -613,7 +613,7 @@ internal unsafe partial class Module1
 
     internal static object ConvertFromNativeString(NativeAtl.NativeString* value, System.ComponentModel.TypeConverter converter)
     {
-        return converter.ConvertFromInvariantString(GetCachedString(new string(fji((NativeAtl.NativeString2*)value))));
+        return converter.ConvertFromInvariantString(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value))));
     }
 
     /// <summary>
@@ -623,16 +623,16 @@ internal unsafe partial class Module1
     {
         Grid grid = netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Grid;
         GridLengthConverter converter = new GridLengthConverter();
-        if (!fjs((NativeAtl.NativeString2*)rows))
+        if (!IsNativeStringEmpty((NativeAtl.NativeString2*)rows))
         {
-            foreach (string height in new string(fji((NativeAtl.NativeString2*)rows)).Split(','))
+            foreach (string height in new string(GetNativeStringChars((NativeAtl.NativeString2*)rows)).Split(','))
             {
                 AddRowDefinition(grid, (ValueType)converter.ConvertFromInvariantString(height));
             }
         }
-        if (!fjs((NativeAtl.NativeString2*)columns))
+        if (!IsNativeStringEmpty((NativeAtl.NativeString2*)columns))
         {
-            foreach (string width in new string(fji((NativeAtl.NativeString2*)columns)).Split(','))
+            foreach (string width in new string(GetNativeStringChars((NativeAtl.NativeString2*)columns)).Split(','))
             {
                 AddColumnDefinition(grid, (ValueType)converter.ConvertFromInvariantString(width));
             }

@@ -102,82 +102,82 @@ unsafe internal partial class Module1
     }
 
     /// <summary>
-    /// Each Forward* method passes its typed event to eks as the common CWPFEvent; this relies on
+    /// Each Forward* method passes its typed event to DispatchNativeEvent as the common CWPFEvent; this relies on
     /// every event type starting with the CWPFEvent layout.
     /// </summary>
     internal static void ForwardEmojiPicked(CWPFEmojiPickedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardJavascriptMessageReceived(CWPFCefJavascriptMessageReceivedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardNavigatingCancel(CWPFNavigatingCancelEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardNavigation(CWPFNavigationEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardStrokeCollected(CWPFStrokeCollectedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardEvent(DoubleChangedHandleSlot* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardMouseButton(CWPFMouseButtonEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardStylusSystemGesture(CWPFStylusSystemGestureEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardContextMenu(CWPFContextMenuEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardToolTip(CWPFToolTipEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardSizeChanged(CWPFSizeChangedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardDrag(CWPFDragEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardCGDragStarted(CWPFCGDragStartedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardMouse(CWPFMouseEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void ForwardKeyboardFocusChanged(CWPFKeyboardFocusChangedEvent* e)
     {
-        eks((CWPFEvent*)e);
+        DispatchNativeEvent((CWPFEvent*)e);
     }
 
     internal static void NoOpDialogHook1(std.NativeFlagSlot* slot, ToolBarHandle** first, ToolBarHandle** last)
@@ -220,13 +220,13 @@ unsafe internal partial class Module1
 
     /// <summary>
     /// Allocates room for count toolbar pointers. A zero count returns null, and counts above
-    /// ToolBarMaxCount go to bwf before any allocation.
+    /// ToolBarMaxCount go to ThrowBadAlloc before any allocation.
     /// </summary>
     internal static ToolBarHandle** AllocToolBarArray(std.oe* allocator, uint count)
     {
         if (count > ToolBarMaxCount)
         {
-            bwf();
+            ThrowBadAlloc();
         }
         // Cannot overflow: count is at most 0x3FFFFFFF here, so the product is at most 0xFFFFFFFC.
         uint byteCount = count * 4u;
@@ -282,7 +282,7 @@ unsafe internal partial class Module1
         CWPFDialog* dialog;
         try
         {
-            dialog = memory != null ? edf(memory) : null;
+            dialog = memory != null ? ConstructDialog(memory) : null;
             constructed = true;
         }
         finally
@@ -297,12 +297,12 @@ unsafe internal partial class Module1
 
     internal static CRuntimeClass* GetRuntimeClass()
     {
-        return fll();
+        return GetDialogThisClass();
     }
 
     internal static void ResetRange(std.ow* range)
     {
-        ejq((std.NodeSink*)range, (std.NodeAllocator*)range);
+        DestroyNodeTree((std.NodeSink*)range, (std.NodeAllocator*)range);
     }
 
     /// <summary>
@@ -345,21 +345,21 @@ unsafe internal partial class Module1
     }
 
     /// <summary>
-    /// The window is closed before eic runs, so eic always sees a window that is already closed.
+    /// The window is closed before OnDialogEnd runs, so OnDialogEnd always sees a window that is already closed.
     /// </summary>
     internal static void CloseDialog(CWPFDialog* dialog)
     {
         GetDialogWindow(dialog).Close();
-        eic(dialog);
+        OnDialogEnd(dialog);
     }
 
     /// <summary>
-    /// eic runs after the modal loop returns, and the loop's result is passed back unchanged.
+    /// OnDialogEnd runs after the modal loop returns, and the loop's result is passed back unchanged.
     /// </summary>
     internal static int RunModal(CWPFDialog* dialog)
     {
-        int result = flh((NativeWindow*)dialog);
-        eic(dialog);
+        int result = RunModalLoop((NativeWindow*)dialog);
+        OnDialogEnd(dialog);
         return result;
     }
 
@@ -390,14 +390,14 @@ unsafe internal partial class Module1
     internal static void ShowDialogWithOwner(CWPFDialog* dialog, NativeWindow* pAlternateOwner)
     {
         // Only with no alternate owner, and when this dialog is not the main window, is the
-        // default show path (fle) used. Otherwise flf gets the alternate owner, which may be null.
+        // default show path (ShowNativeDialog) used. Otherwise ShowNativeDialogOwned gets the alternate owner, which may be null.
         if (pAlternateOwner == null && (NativeWindow*)dialog != AfxGetMainWnd())
         {
-            fle((NativeWindow*)dialog, false, false);
+            ShowNativeDialog((NativeWindow*)dialog, false, false);
         }
         else
         {
-            flf((NativeWindow*)dialog, pAlternateOwner);
+            ShowNativeDialogOwned((NativeWindow*)dialog, pAlternateOwner);
         }
     }
 
@@ -503,14 +503,14 @@ unsafe internal partial class Module1
         allebex.CGWindow window = GetDialogWindow(dialog) as allebex.CGWindow;
         if (window != null)
         {
-            ecv(window, 0);
-            ecv(window.ButtonTray as FrameworkElement, 0);
+            InvalidateMeasureTree(window, 0);
+            InvalidateMeasureTree(window.ButtonTray as FrameworkElement, 0);
         }
     }
 
     internal static void ResetWindowLayout(CWPFDialog* dialog)
     {
-        ecv(GetDialogWindow(dialog), 0);
+        InvalidateMeasureTree(GetDialogWindow(dialog), 0);
     }
 
     /// <summary>
@@ -540,7 +540,7 @@ unsafe internal partial class Module1
             int begin = *(int*)data;
             while (index < (uint)(*(int*)((byte*)data + 4) - begin >> 2))
             {
-                string name = GetCachedString(new string(fji((NativeAtl.NativeString2*)(begin + (int)(index * 4u)))));
+                string name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)(begin + (int)(index * 4u)))));
                 names.Add(name);
                 index++;
                 begin = *(int*)data;
@@ -776,7 +776,7 @@ unsafe internal partial class Module1
     internal static void SetDialogTitle(CWPFDialog* dialog, NativeAtl.NativeString* value)
     {
         Window window = GetDialogWindow(dialog);
-        string title = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+        string title = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
         window.Title = title;
     }
 
@@ -1133,7 +1133,7 @@ unsafe internal partial class Module1
     /// Hands an event to the native sink it was bound for.
     /// </summary>
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFEvent_Dispatch", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern void eks(CWPFEvent* e);
+    internal static extern void DispatchNativeEvent(CWPFEvent* e);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnChanged", CallingConvention = CallingConvention.Cdecl)]
     internal static extern void OnDialogChanged(CWPFDialog* dialog);
@@ -1158,27 +1158,27 @@ unsafe internal partial class Module1
     internal static extern void CWPFDialog_OnClosed(CWPFDialog* dialog);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_Construct", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern CWPFDialog* edf(CWPFDialog* memory);
+    internal static extern CWPFDialog* ConstructDialog(CWPFDialog* memory);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_GetThisClass", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern CRuntimeClass* fll();
+    internal static extern CRuntimeClass* GetDialogThisClass();
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_OnEnd", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern void eic(CWPFDialog* dialog);
+    internal static extern void OnDialogEnd(CWPFDialog* dialog);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_Show", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern void fle(NativeWindow* dialog, [MarshalAs(UnmanagedType.U1)] bool flag1, [MarshalAs(UnmanagedType.U1)] bool flag2);
+    internal static extern void ShowNativeDialog(NativeWindow* dialog, [MarshalAs(UnmanagedType.U1)] bool flag1, [MarshalAs(UnmanagedType.U1)] bool flag2);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_ShowOwned", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern void flf(NativeWindow* dialog, NativeWindow* pAlternateOwner);
+    internal static extern void ShowNativeDialogOwned(NativeWindow* dialog, NativeWindow* pAlternateOwner);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_RunModalLoop", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern int flh(NativeWindow* dialog);
+    internal static extern int RunModalLoop(NativeWindow* dialog);
 
     /// <summary>
     /// Frees the node tree (24-byte nodes) and its head.
     /// </summary>
-    internal static void ejq(std.NodeSink* sink, std.NodeAllocator* allocator)
+    internal static void DestroyNodeTree(std.NodeSink* sink, std.NodeAllocator* allocator)
     {
         std.ListNode* head = *(std.ListNode**)sink;
         DestroyNodes(sink, allocator, *(std.ListNode**)((byte*)head + 4));
@@ -1189,14 +1189,14 @@ unsafe internal partial class Module1
     /// Makes the element and its logical descendants measure anew; level is the depth of the walk.
     /// Template parts such as the button tray are not logical children and are reset on their own.
     /// </summary>
-    internal static void ecv(FrameworkElement element, int level)
+    internal static void InvalidateMeasureTree(FrameworkElement element, int level)
     {
         if (element != null)
         {
             element.InvalidateMeasure();
             foreach (object child in LogicalTreeHelper.GetChildren(element))
             {
-                ecv(child as FrameworkElement, level + 1);
+                InvalidateMeasureTree(child as FrameworkElement, level + 1);
             }
         }
     }

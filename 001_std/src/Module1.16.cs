@@ -26,7 +26,7 @@ internal partial class Module1
         {
             // An empty emoji hides the badge and clears both its text and its tooltip, so no stale
             // tooltip stays after the badge is hidden.
-            if (fjs((NativeString2*)emoji))
+            if (IsNativeStringEmpty((NativeString2*)emoji))
             {
                 textblock.Visibility = Visibility.Collapsed;
                 textblock.Text = "";
@@ -37,7 +37,7 @@ internal partial class Module1
                 // The text is set before Visibility, so the badge is already filled in when it
                 // becomes visible.
                 textblock.Text = UTF8ToS(emoji);
-                textblock.ToolTip = GetCachedString(new string(fji((NativeString2*)tooltiptext)));
+                textblock.ToolTip = GetCachedString(new string(GetNativeStringChars((NativeString2*)tooltiptext)));
                 textblock.Visibility = Visibility.Visible;
             }
         }
@@ -129,9 +129,9 @@ internal partial class Module1
     {
         // 178956970 is the largest count whose size in bytes (count * 24) still fits in a uint:
         // 178956970 * 24 = 4294967280. Anything larger would wrap the 32-bit size, so it goes to
-        // bwf() before the multiplication.
+        // ThrowBadAlloc() before the multiplication.
         if (count > 178956970u)
-            bwf();
+            ThrowBadAlloc();
         uint size = count * 24u;
         void* memory;
         // Blocks of 4096 bytes or more go through AllocateAligned and smaller ones through @new. A
@@ -194,7 +194,7 @@ internal partial class Module1
 
     internal unsafe static void ForwardManipulationCompleted(CWPFManipulationCompletedEvent* el)
     {
-        eks((CWPFEvent*)el);
+        DispatchNativeEvent((CWPFEvent*)el);
     }
 
     #endregion
@@ -203,7 +203,7 @@ internal partial class Module1
 
     internal unsafe static void ForwardManipulationDelta(CWPFManipulationDeltaEvent* el)
     {
-        eks((CWPFEvent*)el);
+        DispatchNativeEvent((CWPFEvent*)el);
     }
 
     #endregion
@@ -212,7 +212,7 @@ internal partial class Module1
 
     internal unsafe static void ForwardManipulationStarting(CWPFManipulationStartingEvent* el)
     {
-        eks((CWPFEvent*)el);
+        DispatchNativeEvent((CWPFEvent*)el);
     }
 
     #endregion
@@ -221,7 +221,7 @@ internal partial class Module1
 
     internal unsafe static void ForwardButtonClicked(CWPFCGButtonClickedEvent* el)
     {
-        eks((CWPFEvent*)el);
+        DispatchNativeEvent((CWPFEvent*)el);
     }
 
     #endregion
@@ -230,7 +230,7 @@ internal partial class Module1
 
     internal unsafe static void ForwardInputEvent(CWPFInputEvent* el)
     {
-        eks((CWPFEvent*)el);
+        DispatchNativeEvent((CWPFEvent*)el);
     }
 
     #endregion
@@ -633,7 +633,7 @@ internal partial class Module1
     {
         {
             var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as CGDataValidationEventArgs;
-            args.Result = GetCachedString(new string(fji((NativeString2*)value)));
+            args.Result = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         }
     }
 

@@ -112,7 +112,7 @@ internal unsafe partial class Module1 {
 
         Typeface tf = allebex.CGHelper.GetCGTypeFace();
         var brush = GetBrushFromHandle((GcHandleSlot*)((byte*)a + 16));
-        FormattedText ft = allebex.CGHelper.GetFormattedText(GetCachedString(new string(fji((NativeAtl.NativeString2*)text))), brush, tf, fontsize);
+        FormattedText ft = allebex.CGHelper.GetFormattedText(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)text))), brush, tf, fontsize);
         if (align != CGTextAlignment.AlignmentMode.Left)
         {
             ft.TextAlignment = (TextAlignment)align;
@@ -175,7 +175,7 @@ internal unsafe partial class Module1 {
         Type type = typeof(Xceed.Wpf.DataGrid.Row).Assembly.GetType("Xceed.Wpf.DataGrid.DataGridValidationException");
         System.Type[] args_type = {typeof(string)};
         ConstructorInfo cinfo = type.GetConstructor(System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public, (System.Reflection.Binder)null, args_type, (ParameterModifier[])null);
-        object[] args = {ConvertToCachedString(fji((NativeAtl.NativeString2*)text))};
+        object[] args = {ConvertToCachedString(GetNativeStringChars((NativeAtl.NativeString2*)text))};
         Xceed.Wpf.DataGrid.DataGridException ex = cinfo.Invoke(args) as Xceed.Wpf.DataGrid.DataGridException;
         *(sbyte*)((byte*)a + 8) = 1;
         throw ex;
@@ -401,7 +401,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// The binders' OnEvent: while eks runs the native sink, the event's args slot at offset 4
+    /// The binders' OnEvent: while DispatchNativeEvent runs the native sink, the event's args slot at offset 4
     /// holds a handle to args, so the readers (GetEventArgs, GetDrawingContext) see them and the sink's answers
     /// (Handled, Cancel, Effects, Result, ...) land in args. The slot then gets its old value back.
     /// </summary>
@@ -412,7 +412,7 @@ internal unsafe partial class Module1 {
         *(int*)((byte*)a + 4) = (int)((global::System.IntPtr)gcHandle).ToPointer();
         try
         {
-            eks((CWPFEvent*)a);
+            DispatchNativeEvent((CWPFEvent*)a);
         }
         finally
         {
@@ -509,7 +509,7 @@ internal unsafe partial class Module1 {
     internal static unsafe DoublePair* AllocateElements16(StdVectorElements16* a, uint _Count)
     {
         if(_Count > 268435455u)
-            bwf();
+            ThrowBadAlloc();
 
         uint num = _Count*16u;
         return (DoublePair*)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
@@ -528,7 +528,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void** AllocatePointerArray(StdVectorPointers* a, uint _Count)
     {
         if(_Count > 1073741823u)
-            bwf();
+            ThrowBadAlloc();
 
         uint num = _Count << 2;
         return (void**)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
@@ -615,19 +615,19 @@ internal unsafe partial class Module1 {
         rows[row].m_Row = null;
         rows.RemoveAt(row);
         NativeAtl.NativeString** first = *(NativeAtl.NativeString***)((byte*)a + 4) + row;
-        flp(*first, 3u);
+        DeleteRow(*first, 3u);
         *(NativeAtl.NativeString***)((byte*)a + 8) = CopyRangeForward(first + 1, *(NativeAtl.NativeString***)((byte*)a + 8), first);
     }
 
     internal static unsafe CWPFMatrixRow* GetRowAt(CWPFMatrixBase* a, CWPFMatrixRow* b, int row)
     {
-        flo(b, a, row);
+        InitializeMatrixRow(b, a, row);
         return b;
     }
 
     internal static unsafe CWPFMatrixRow* GetRowRef(CWPFMatrixBase* a, CWPFMatrixRow* b, int row)
     {
-        flo(b, a, row);
+        InitializeMatrixRow(b, a, row);
         return b;
     }
 
@@ -670,15 +670,15 @@ internal unsafe partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsGreaterName(k.__l4.ComparerAscending* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
     {
-        sbyte* ptr = fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
-        return _stricmp(fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) > 0;
+        sbyte* ptr = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) > 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsLessName(k.__l5.AscendingRangeComparer* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
     {
-        sbyte* ptr = fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
-        return _stricmp(fji((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) < 0;
+        sbyte* ptr = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) < 0;
     }
 
     internal static unsafe StdStringIndex* DetachRows(CWPFMatrixBase* a)
@@ -742,7 +742,7 @@ internal unsafe partial class Module1 {
     // CWPFSelector
     internal static unsafe void DoSetMember(CWPFSelector* el, CWPFMatrixBase* vec, NativeAtl.NativeString* key, int col)
     {
-        int num = IndexOfValue((StdStringIndex*)((byte*)vec + 4), fji((NativeAtl.NativeString2*)key), col);
+        int num = IndexOfValue((StdStringIndex*)((byte*)vec + 4), GetNativeStringChars((NativeAtl.NativeString2*)key), col);
         SetSelectedIndex(el, num);
     }
 
@@ -909,7 +909,7 @@ internal unsafe partial class Module1 {
             *(sbyte**)(row + col) = (sbyte*)((int*)((delegate* unmanaged[Thiscall]<void*, void*>)(*(void***)manager)[3])(manager) + 4);
             if (col < count)
             {
-                fjx(row + col, strs + col);
+                AssignNativeString(row + col, strs + col);
             }
         }
         return row;
@@ -928,7 +928,7 @@ internal unsafe partial class Module1 {
         NativeAtl.NativeString* row = BuildRow(a, columns, null, 0);
         for (int col = 0; col < columns && strs[col] != null; col++)
         {
-            fjx(row + col, strs[col]);
+            AssignNativeString(row + col, strs[col]);
         }
         return row;
     }
@@ -937,7 +937,7 @@ internal unsafe partial class Module1 {
     /// Deletes a row made by BuildRow: its strings are released and, with bit 0 of flags, the
     /// array is freed.
     /// </summary>
-    internal static unsafe void flp(NativeAtl.NativeString* row, uint flags)
+    internal static unsafe void DeleteRow(NativeAtl.NativeString* row, uint flags)
     {
         int* block = (int*)row - 1;
         for (int col = 0; col < *block; col++)
@@ -955,7 +955,7 @@ internal unsafe partial class Module1 {
     /// </summary>
     internal static unsafe void AddRow(CWPFMatrixBase* a, NativeAtl.NativeString* strs)
     {
-        cbu((byte*)a + 4, &strs);
+        PushBackPointer((byte*)a + 4, &strs);
         CWPFMatrixRef rows = GetRowMatrix((HandleSlot*)((byte*)a + 16));
         if (!rows.m_Detached)
         {
@@ -966,7 +966,7 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// A matrix row refers to the strings of the row.
     /// </summary>
-    internal static unsafe void flo(CWPFMatrixRow* b, CWPFMatrixBase* a, int row)
+    internal static unsafe void InitializeMatrixRow(CWPFMatrixRow* b, CWPFMatrixBase* a, int row)
     {
         *(int*)b = *(int*)(*(int*)((byte*)a + 4) + row * 4);
     }
@@ -990,7 +990,7 @@ internal unsafe partial class Module1 {
     {
         for (int row = *(int*)((byte*)a + 4); row != *(int*)((byte*)a + 8); row += 4)
         {
-            flp((NativeAtl.NativeString*)*(int*)row, 3u);
+            DeleteRow((NativeAtl.NativeString*)*(int*)row, 3u);
         }
         *(int*)((byte*)a + 8) = *(int*)((byte*)a + 4);
     }
@@ -1057,7 +1057,7 @@ internal unsafe partial class Module1 {
         }
         try
         {
-            row.Cells[index].Content = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+            row.Cells[index].Content = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
         }
         finally
         {

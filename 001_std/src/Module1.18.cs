@@ -70,7 +70,7 @@ internal partial class Module1
           {
                // Returns the index of the first string that compares equal, so when an element
                // appears more than once, the lowest index wins.
-               if (CompareNativeStrings(begin + index, fji((NativeString2*)element)) == 0)
+               if (CompareNativeStrings(begin + index, GetNativeStringChars((NativeString2*)element)) == 0)
                {
                     return (int)index;
                }
@@ -136,7 +136,7 @@ internal partial class Module1
           // example, 178956970 * 24 = 4294967280, while one more node would overflow.
           if (count > 178956970u)
           {
-               bwf();
+               ThrowBadAlloc();
           }
 
           // Each tree node takes 24 bytes, the same size that DestroyNode and ReleaseBuffer pass
@@ -192,7 +192,7 @@ internal partial class Module1
           // 1073741823 * 4 is the largest pointer array whose byte count still fits in 32 bits.
           if (count > 1073741823u)
           {
-               bwf();
+               ThrowBadAlloc();
           }
 
           uint byteCount = count * 4u;
@@ -229,11 +229,11 @@ internal partial class Module1
 
      internal static unsafe void MergeSortRecursive(NativeString** first, NativeString** last, int count, NativeString** tempBuffer, int capacity, LessPredicate predicate)
      {
-          // Ranges of 32 elements or fewer are sorted directly by ews. Larger ranges are split,
+          // Ranges of 32 elements or fewer are sorted directly by InsertionSort. Larger ranges are split,
           // with the first half getting the extra element when the count is odd.
           if (count <= 32)
           {
-               ews(first, last, predicate);
+               InsertionSort(first, last, predicate);
           }
           else
           {
@@ -244,8 +244,8 @@ internal partial class Module1
                // the buffer. Otherwise the method recurses until the halves fit.
                if (firstCount <= capacity)
                {
-                    eyd(first, mid, firstCount, tempBuffer, predicate);
-                    eyd(mid, last, secondCount, tempBuffer, predicate);
+                    MergeSortWithBuffer(first, mid, firstCount, tempBuffer, predicate);
+                    MergeSortWithBuffer(mid, last, secondCount, tempBuffer, predicate);
                }
                else
                {
@@ -255,7 +255,7 @@ internal partial class Module1
 
                // Merges the two sorted halves. The buffer capacity passed down decides which merge
                // strategy is used.
-               eye(first, mid, last, firstCount, secondCount, tempBuffer, capacity, predicate);
+               MergeSortedRuns(first, mid, last, firstCount, secondCount, tempBuffer, capacity, predicate);
           }
      }
 
@@ -263,7 +263,7 @@ internal partial class Module1
      {
           // The sentinel is never treated as passing the bound, because byte 13 set means end of
           // tree. For a real node, the key is compared with the string stored at offset 16.
-          return *((sbyte*)bound + 13) == 0 && CompareNativeStrings(key, fji((NativeString2*)((byte*)bound + 16))) >= 0;
+          return *((sbyte*)bound + 13) == 0 && CompareNativeStrings(key, GetNativeStringChars((NativeString2*)((byte*)bound + 16))) >= 0;
      }
 
      internal static unsafe void DestroyNode(NodeAllocator2* allocator, StdTreeLink* node)
@@ -347,7 +347,7 @@ internal partial class Module1
           // The strict less-than keeps equal rows in their existing order during a stable sort.
           int column = *(int*)((byte*)holder + 4);
           NativeString* rightValue = *right + column;
-          return CompareNativeStrings(*left + column, fji((NativeString2*)rightValue)) < 0;
+          return CompareNativeStrings(*left + column, GetNativeStringChars((NativeString2*)rightValue)) < 0;
      }
 
      internal static unsafe void ReleaseStrictComparer(StrictRangeHolder* holder, bool deallocate)
@@ -367,7 +367,7 @@ internal partial class Module1
      {
           int column = *(int*)((byte*)holder + 4);
           NativeString* rightValue = *right + column;
-          return CompareNativeStrings(*left + column, fji((NativeString2*)rightValue)) > 0;
+          return CompareNativeStrings(*left + column, GetNativeStringChars((NativeString2*)rightValue)) > 0;
      }
 
      internal static unsafe void ReleaseUnusedHolder(UnusedHolder* holder)
@@ -384,22 +384,22 @@ internal partial class Module1
      internal static unsafe void MergeInPlaceBlocks(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
      {
           int count = (int)(last - first);
-          // Above 40 elements, eyq runs on nine samples taken in three groups, spaced (count+1)/8
+          // Above 40 elements, MedianOfThree runs on nine samples taken in three groups, spaced (count+1)/8
           // apart. For example, 49 elements give a step of 6. Smaller ranges use a single triple.
           if (40 < count)
           {
                int step = (count + 1) >> 3;
                int twoSteps = step << 1;
                NativeString** firstStep = first + step;
-               eyq(first, firstStep, first + twoSteps, predicate);
-               eyq(mid - step, mid, mid + step, predicate);
+               MedianOfThree(first, firstStep, first + twoSteps, predicate);
+               MedianOfThree(mid - step, mid, mid + step, predicate);
                NativeString** lastStep = last - step;
-               eyq(last - twoSteps, lastStep, last, predicate);
-               eyq(firstStep, mid, lastStep, predicate);
+               MedianOfThree(last - twoSteps, lastStep, last, predicate);
+               MedianOfThree(firstStep, mid, lastStep, predicate);
           }
           else
           {
-               eyq(first, mid, last, predicate);
+               MedianOfThree(first, mid, last, predicate);
           }
      }
 
@@ -412,12 +412,12 @@ internal partial class Module1
                uint chunks = ((uint)(count - 33) >> 5) + 1u;
                do
                {
-                    first = ews(first, first + 32, predicate);
+                    first = InsertionSort(first, first + 32, predicate);
                     chunks--;
                } while (chunks > 0u);
           }
 
-          ews(first, last, predicate);
+          InsertionSort(first, last, predicate);
      }
 
      internal static unsafe void MergeWithBuffer(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity, LessPredicate predicate)
@@ -426,11 +426,11 @@ internal partial class Module1
           // splitting without a full buffer.
           if (count1 <= count2 && count1 <= capacity)
           {
-               eyu(first, mid, last, tempBuffer, predicate);
+               MergeForwardWithBuffer(first, mid, last, tempBuffer, predicate);
           }
           else if (count2 <= capacity)
           {
-               eyv(first, mid, last, tempBuffer, predicate);
+               MergeBackwardWithBuffer(first, mid, last, tempBuffer, predicate);
           }
           else
           {
@@ -453,23 +453,23 @@ internal partial class Module1
           {
                int firstHalf = count1 >> 1;
                NativeString** firstCut = first + firstHalf;
-               NativeString** secondCut = eyx(mid, last, firstCut, predicate);
+               NativeString** secondCut = LowerBound(mid, last, firstCut, predicate);
                int secondHalf = (int)(secondCut - mid);
                int firstRest = count1 - firstHalf;
-               NativeString** newMid = eyz(firstCut, mid, secondCut, firstRest, secondHalf, tempBuffer, capacity);
-               eye(first, firstCut, newMid, firstHalf, secondHalf, tempBuffer, capacity, predicate);
-               eye(newMid, secondCut, last, firstRest, count2 - secondHalf, tempBuffer, capacity, predicate);
+               NativeString** newMid = RotateWithBuffer(firstCut, mid, secondCut, firstRest, secondHalf, tempBuffer, capacity);
+               MergeSortedRuns(first, firstCut, newMid, firstHalf, secondHalf, tempBuffer, capacity, predicate);
+               MergeSortedRuns(newMid, secondCut, last, firstRest, count2 - secondHalf, tempBuffer, capacity, predicate);
           }
           else
           {
                int secondHalf = count2 >> 1;
                NativeString** secondCut = mid + secondHalf;
-               NativeString** firstCut = eyy(first, mid, secondCut, predicate);
+               NativeString** firstCut = UpperBound(first, mid, secondCut, predicate);
                int firstHalf = (int)(firstCut - first);
                int firstRest = count1 - firstHalf;
-               NativeString** newMid = eyz(firstCut, mid, secondCut, firstRest, secondHalf, tempBuffer, capacity);
-               eye(first, firstCut, newMid, firstHalf, secondHalf, tempBuffer, capacity, predicate);
-               eye(newMid, secondCut, last, firstRest, count2 - secondHalf, tempBuffer, capacity, predicate);
+               NativeString** newMid = RotateWithBuffer(firstCut, mid, secondCut, firstRest, secondHalf, tempBuffer, capacity);
+               MergeSortedRuns(first, firstCut, newMid, firstHalf, secondHalf, tempBuffer, capacity, predicate);
+               MergeSortedRuns(newMid, secondCut, last, firstRest, count2 - secondHalf, tempBuffer, capacity, predicate);
           }
      }
 
@@ -580,7 +580,7 @@ internal partial class Module1
 
           FrameworkElement framework = netFrameworkElement_get(element);
           // The control name is taken from the native string at offset 24 of the handle.
-          string plotName = GetCachedString(new string(fji((NativeString2*)((byte*)handle + 24))));
+          string plotName = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)handle + 24))));
           framework.Name = plotName;
 
           *((sbyte*)handle + 40) = 1;
@@ -591,14 +591,14 @@ internal partial class Module1
      internal static unsafe void AddPieSeries(PlotControlHandle* handle, NativeString* title, ValueRange* values, bool ring, bool labeloutside)
      {
           var pieSeries = new PieSeries();
-          pieSeries.Title = GetCachedString(new string(fji((NativeString2*)title)));
+          pieSeries.Title = GetCachedString(new string(GetNativeStringChars((NativeString2*)title)));
           OxyPlot.Wpf.OxyColorConverter? colorConverter = null;
           CWPFPieSlice* slices = *(CWPFPieSlice**)values;
           uint count = (uint)(*(CWPFPieSlice**)((byte*)values + 4) - slices);
           for (uint index = 0u; index < count; index++)
           {
                CWPFPieSlice* slice = slices + index;
-               var pieslice = new OxyPlot.Series.PieSlice(GetCachedString(new string(fji((NativeString2*)slice))), *(double*)((byte*)slice + 8));
+               var pieslice = new OxyPlot.Series.PieSlice(GetCachedString(new string(GetNativeStringChars((NativeString2*)slice))), *(double*)((byte*)slice + 8));
                int sliceColor = *(int*)((byte*)slice + 16);
                // 510 means no colour was given. Such a slice keeps the colour OxyPlot assigns by
                // default.
@@ -676,7 +676,7 @@ internal partial class Module1
           if (EnsurePlotModel(handle, false))
           {
                var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
-               plotModel.Title = GetCachedString(new string(fji((NativeString2*)value)));
+               plotModel.Title = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
           }
      }
 
@@ -685,7 +685,7 @@ internal partial class Module1
           if (EnsurePlotModel(handle, false))
           {
                var plotModel = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model;
-               plotModel.Subtitle = GetCachedString(new string(fji((NativeString2*)value)));
+               plotModel.Subtitle = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
           }
      }
 
@@ -723,7 +723,7 @@ internal partial class Module1
           // The axis index must already exist in Model.Axes. Unlike the title setters, this method
           // does not create a model.
           var axis = (netFrameworkElement_get((NativeControlRef*)((byte*)handle + 28)) as CGPlot).Model.Axes[index];
-          axis.Title = GetCachedString(new string(fji((NativeString2*)value)));
+          axis.Title = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
      }
 
      internal static unsafe void SetAxisMinimum(PlotControlHandle* handle, int index, double value)
@@ -767,10 +767,10 @@ internal partial class Module1
                Thickness currentPlotAreaBorderThickness = plot.PlotAreaBorderThickness;
                // The border and margins from the WPF control are converted onto the new model, so
                // that layout set on the control still applies.
-               model.PlotAreaBorderThickness = fao(model.PlotAreaBorderThickness, currentPlotAreaBorderThickness);
+               model.PlotAreaBorderThickness = MergeThickness(model.PlotAreaBorderThickness, currentPlotAreaBorderThickness);
 
                Thickness currentPlotMargins = plot.PlotMargins;
-               model.PlotMargins = fao(model.PlotMargins, currentPlotMargins);
+               model.PlotMargins = MergeThickness(model.PlotMargins, currentPlotMargins);
 
                model.Title = plot.Title;
                // Any value other than false counts as visible.
@@ -857,7 +857,7 @@ internal partial class Module1
      /// <summary>
      /// Insertion sort; returns last.
      /// </summary>
-     internal static unsafe NativeString** ews(NativeString** first, NativeString** last, LessPredicate predicate)
+     internal static unsafe NativeString** InsertionSort(NativeString** first, NativeString** last, LessPredicate predicate)
      {
           for (NativeString** next = first + 1; next < last; next++)
           {
@@ -876,7 +876,7 @@ internal partial class Module1
      /// Sorts count rows that fit the buffer: runs of 32 by insertion, then merged in pairs into
      /// the buffer and back until one run is left in place.
      /// </summary>
-     internal static unsafe void eyd(NativeString** first, NativeString** last, int count, NativeString** tempBuffer, LessPredicate predicate)
+     internal static unsafe void MergeSortWithBuffer(NativeString** first, NativeString** last, int count, NativeString** tempBuffer, LessPredicate predicate)
      {
           InsertionSortChunks(first, last, count, predicate);
           if (count > 32)
@@ -918,7 +918,7 @@ internal partial class Module1
      /// the back of the right run are left out, a run of one row is rotated into place, and the rest
      /// goes to MergeWithBuffer.
      /// </summary>
-     internal static unsafe void eye(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity, LessPredicate predicate)
+     internal static unsafe void MergeSortedRuns(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity, LessPredicate predicate)
      {
           if (mid == last)
           {
@@ -959,7 +959,7 @@ internal partial class Module1
      /// <summary>
      /// Median of three: orders the rows at first, mid and last.
      /// </summary>
-     internal static unsafe void eyq(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
+     internal static unsafe void MedianOfThree(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
      {
           if (InvokeLess(predicate, mid, first))
           {
@@ -978,7 +978,7 @@ internal partial class Module1
      /// <summary>
      /// Merges with the left run moved to the buffer.
      /// </summary>
-     internal static unsafe void eyu(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
+     internal static unsafe void MergeForwardWithBuffer(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
      {
           NativeString** left = tempBuffer;
           NativeString** leftEnd = tempBuffer;
@@ -995,7 +995,7 @@ internal partial class Module1
      /// <summary>
      /// Merges from the back with the right run moved to the buffer.
      /// </summary>
-     internal static unsafe void eyv(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
+     internal static unsafe void MergeBackwardWithBuffer(NativeString** first, NativeString** mid, NativeString** last, NativeString** tempBuffer, LessPredicate predicate)
      {
           NativeString** rightEnd = tempBuffer;
           for (NativeString** row = mid; row != last; row++)
@@ -1011,7 +1011,7 @@ internal partial class Module1
      /// <summary>
      /// The first row in [first, last) that is not less than *value.
      /// </summary>
-     internal static unsafe NativeString** eyx(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
+     internal static unsafe NativeString** LowerBound(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
      {
           for (int count = (int)(last - first); count > 0; )
           {
@@ -1032,7 +1032,7 @@ internal partial class Module1
      /// <summary>
      /// The first row in [first, last) that *value is less than.
      /// </summary>
-     internal static unsafe NativeString** eyy(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
+     internal static unsafe NativeString** UpperBound(NativeString** first, NativeString** last, NativeString** value, LessPredicate predicate)
      {
           for (int count = (int)(last - first); count > 0; )
           {
@@ -1054,7 +1054,7 @@ internal partial class Module1
      /// Rotates [first, last) at mid through the buffer when one side fits it; returns the new
      /// place of the row that was at first.
      /// </summary>
-     internal static unsafe NativeString** eyz(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity)
+     internal static unsafe NativeString** RotateWithBuffer(NativeString** first, NativeString** mid, NativeString** last, int count1, int count2, NativeString** tempBuffer, int capacity)
      {
           if (count1 == 0)
           {
@@ -1083,7 +1083,7 @@ internal partial class Module1
      /// <summary>
      /// The control's thickness, where it is set (not NaN), replaces the model's.
      /// </summary>
-     internal static OxyThickness fao(OxyThickness current, Thickness value)
+     internal static OxyThickness MergeThickness(OxyThickness current, Thickness value)
      {
           return new OxyThickness(double.IsNaN(value.Left) ? current.Left : value.Left, double.IsNaN(value.Top) ? current.Top : value.Top, double.IsNaN(value.Right) ? current.Right : value.Right, double.IsNaN(value.Bottom) ? current.Bottom : value.Bottom);
      }

@@ -214,7 +214,7 @@ internal partial class Module1
         // Beyond this count the byte size below would overflow 32 bits, so the request is rejected
         // before multiplying.
         if (_Count > 536870911u) {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = _Count * 8u;
         void* block;
@@ -335,7 +335,7 @@ internal partial class Module1
     /// </summary>
     unsafe internal static void BindPropertyToColumn(DependencyProperty prop, NativeString* col, FrameworkElement element, Object key, IValueConverter converter)
     {
-        if (fjs((NativeString2*)col))
+        if (IsNativeStringEmpty((NativeString2*)col))
         {
             var style = (Style)element.Resources[key];
             if (style != null)
@@ -349,7 +349,7 @@ internal partial class Module1
         {
             // The column name is routed through the string cache so repeated bindings share one
             // instance.
-            var setter_binding = new Binding(GetCachedString(new string(fji((NativeString2*)col))));
+            var setter_binding = new Binding(GetCachedString(new string(GetNativeStringChars((NativeString2*)col))));
             if (converter != null)
                 setter_binding.Converter = converter;
             var style = (Style)element.Resources[key];
@@ -379,7 +379,7 @@ internal partial class Module1
     unsafe internal static void BindCGColorToColumn(DependencyProperty prop, NativeString* col, FrameworkElement element, Object key)
     {
         IValueConverter converter = null;
-        if (!fjs((NativeString2*)col))
+        if (!IsNativeStringEmpty((NativeString2*)col))
             converter = new CGColorConverter();
         BindPropertyToColumn(prop, col, element, key, converter);
     }
@@ -546,7 +546,7 @@ internal partial class Module1
         // The handle at offset 28 must already be allocated, or setting its target throws.
         netFrameworkElement_set(lv, new combit.Reporting.Wpf.EnhancedViewerControl());
         var element = netFrameworkElement_get(lv);
-        var cached_id = GetCachedString(new string(fji((NativeString2*)((byte*)a + 24))));
+        var cached_id = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         element.Name = cached_id;
         *(sbyte*)((byte*)a + 40) = 1;
         return true;
@@ -617,7 +617,7 @@ internal partial class Module1
 
     unsafe internal static CWPFFrameworkElement* CWPFSuchDialog_CreateContent(CWPFSuchDialog* a)
     {
-        var baseret = eds((CWPFDialog*)a);
+        var baseret = CreateDialogContent((CWPFDialog*)a);
         // Save, open and find share one flag, so they are always shown or hidden together.
         var saveSupport = *(byte*)((byte*)a + 264) != 0;
         SetButtonVisible((CWPFWndBase*)a, (CGButtonClass.ButtonClass)ButtonClass.CGCMD_SAVE_AS, saveSupport);
@@ -672,7 +672,7 @@ internal partial class Module1
     {
         // Taskbar progress is ended first, and the parent is re-enabled before the dialog closes
         // so focus can return to it rather than to another application.
-        fkk((CTaskbarProgress*)((byte*)a + 688));
+        EndTaskbarProgress((CTaskbarProgress*)((byte*)a + 688));
         var parent = *(WindowHandle**)((byte*)a + 700);
         if (parent != null)
             EnableWindow(parent, 1);
@@ -713,7 +713,7 @@ internal partial class Module1
 
     unsafe internal static void TextBoxVectorPushBack(NativeTextBoxVector* a, WpfLabeledTextBox** _Val)
     {
-        cbu(a, _Val);
+        PushBackPointer(a, _Val);
     }
 
     unsafe internal static void TextBoxVectorTidy(NativeTextBoxVector* a)
@@ -746,7 +746,7 @@ internal partial class Module1
 
     unsafe internal static void TextBlockVectorPushBack(NativeTextBlockVector* a, WpfTextBlock** _Val)
     {
-        cbu(a, _Val);
+        PushBackPointer(a, _Val);
     }
 
     unsafe internal static void TextBlockVectorTidy(NativeTextBlockVector* a)
@@ -779,7 +779,7 @@ internal partial class Module1
 
     unsafe internal static void GridVectorPushBack(NativeGridVector* a, CWPFGrid** _Val)
     {
-        cbu(a, _Val);
+        PushBackPointer(a, _Val);
     }
 
     unsafe internal static void GridVectorTidy(NativeGridVector* a)
@@ -812,7 +812,7 @@ internal partial class Module1
 
     unsafe internal static void CheckBoxVectorPushBack(NativeCheckBoxVector* a, CheckBoxHandle** _Val)
     {
-        cbu(a, _Val);
+        PushBackPointer(a, _Val);
     }
 
     unsafe internal static void CheckBoxVectorTidy(NativeCheckBoxVector* a)
@@ -851,7 +851,7 @@ internal partial class Module1
 
     unsafe internal static void ButtonVectorPushBack(NativeButtonVector* a, ButtonHandle** _Val)
     {
-        cbu(a, _Val);
+        PushBackPointer(a, _Val);
     }
 
     unsafe internal static void ButtonVectorTidy(NativeButtonVector* a)
@@ -902,7 +902,7 @@ internal partial class Module1
     unsafe internal static NativeString* ColumnIndexVectorEmplaceBackUnchecked(ColumnIndexVector* a, NativeString* b)
     {
         // Constructs the new element in place at last before advancing it by one 4-byte slot.
-        fjd((NativeString*)(*(int*)((byte*)a + 4)), b);
+        CopyConstructNativeString((NativeString*)(*(int*)((byte*)a + 4)), b);
         var pos = *(int*)((byte*)a + 4);
         *(int*)((byte*)a + 4) = pos + 4;
         return (NativeString*)pos;
@@ -910,7 +910,7 @@ internal partial class Module1
 
     unsafe internal static void ColumnIndexVectorTidy(ColumnIndexVector* a)
     {
-        ceb(a);
+        DestroyStringVector(a);
     }
 
     unsafe internal static ColumnIndexVector* ColumnIndexVectorConstruct(ColumnIndexVector* a)
@@ -1032,15 +1032,15 @@ internal partial class Module1
     unsafe internal static extern WindowHandle* SetActiveWindow(WindowHandle* hWnd);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CTaskbarProgress_EndProgress", CallingConvention = CallingConvention.Cdecl)]
-    unsafe internal static extern void fkk(CTaskbarProgress* progress);
+    unsafe internal static extern void EndTaskbarProgress(CTaskbarProgress* progress);
 
     [DllImport("cgwpfcpp.dll", EntryPoint = "CWPFDialog_CreateContent", CallingConvention = CallingConvention.Cdecl)]
-    unsafe internal static extern CWPFFrameworkElement* eds(CWPFDialog* dialog);
+    unsafe internal static extern CWPFFrameworkElement* CreateDialogContent(CWPFDialog* dialog);
 
     /// <summary>
     /// Appends one 4-byte element. A full vector first moves to a buffer grown by half.
     /// </summary>
-    unsafe internal static void cbu(void* a, void* _Val)
+    unsafe internal static void PushBackPointer(void* a, void* _Val)
     {
         if (*(int*)((byte*)a + 4) == *(int*)((byte*)a + 8))
         {
@@ -1055,7 +1055,7 @@ internal partial class Module1
     /// <summary>
     /// Releases the strings, then frees the buffer.
     /// </summary>
-    unsafe internal static void ceb(ColumnIndexVector* a)
+    unsafe internal static void DestroyStringVector(ColumnIndexVector* a)
     {
         DestroyElements(a);
         TidyVector(a);

@@ -70,9 +70,9 @@ internal unsafe partial class Module1
    internal static void AddMergedColumn(CWPFCGLXceedDataGrid* a, NativeAtl.NativeString* title, NativeAtl.NativeString* fieldname, NativeAtl.NativeString* childcolumnnames, CGHorizontalAlignment.AlignmentKind halign)
    {
       MergedColumn column = new MergedColumn();
-      column.FieldName = GetCachedString(new string(fji((NativeAtl.NativeString2*)fieldname)));
-      column.Title = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
-      column.ChildColumnNames = GetCachedString(new string(fji((NativeAtl.NativeString2*)childcolumnnames)));
+      column.FieldName = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)fieldname)));
+      column.Title = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
+      column.ChildColumnNames = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)childcolumnnames)));
       column.CellHorizontalContentAlignment = (System.Windows.HorizontalAlignment)halign;
 
       // Passing true makes sure a merged column collection exists before the column is added.
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
       CGLXceedDataGrid grid = a->WPF<CGLXceedDataGrid>();
       // Same rule as the index version. Only a non-empty column name turns off alternating row
       // styles.
-      if (fjs((NativeAtl.NativeString2*)tablecol) == false)
+      if (IsNativeStringEmpty((NativeAtl.NativeString2*)tablecol) == false)
       {
          TableView view = grid.View as TableView;
          if (view != null)
@@ -395,14 +395,14 @@ internal unsafe partial class Module1
    internal static void SetLabelText(CWPFCGLXceedDataGrid* a, NativeAtl.NativeString* value)
    {
       // An empty native string clears the label, setting it to null rather than to an empty text.
-      if (fjs((NativeAtl.NativeString2*)value))
+      if (IsNativeStringEmpty((NativeAtl.NativeString2*)value))
       {
          a->WPF<CGLXceedDataGrid>().LabelText = null;
       }
       else
       {
          CGLXceedDataGrid grid = a->WPF<CGLXceedDataGrid>();
-         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+         string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
          grid.LabelText = text;
       }
    }
@@ -516,7 +516,7 @@ internal unsafe partial class Module1
    internal static void SetColumnVisibleByName(CWPFCGLXceedDataGrid* a, NativeAtl.NativeString* name, bool value)
    {
       var grid = a->WPF<CGLXceedDataGrid>();
-      string navigate = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+      string navigate = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
       ColumnBase column = FindColumn(grid, navigate);
 
       if (column != null)
@@ -534,18 +534,18 @@ internal unsafe partial class Module1
    {
       ColumnBase column = a->WPF<CGLXceedDataGrid>().Columns[index];
 
-      string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+      string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
       column.Title = text;
    }
 
    internal static void SetColumnTitleByName(CWPFCGLXceedDataGrid* a, NativeAtl.NativeString* name, NativeAtl.NativeString* value)
    {
       var grid = a->WPF<CGLXceedDataGrid>();
-      string navigate = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+      string navigate = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
       ColumnBase column = FindColumn(grid, navigate);
       if (column != null)
       {
-         sbyte* cg__s = fji((NativeAtl.NativeString2*)value);
+         sbyte* cg__s = GetNativeStringChars((NativeAtl.NativeString2*)value);
          column.Title = GetCachedString(new String(cg__s));
       }
    }
@@ -556,7 +556,7 @@ internal unsafe partial class Module1
       if (mergecol != null)
       {
          ColumnBase column = mergecol[index];
-         string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+         string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
          column.Title = text;
       }
    }
@@ -576,13 +576,13 @@ internal unsafe partial class Module1
       CGLXceedDataGrid grid = a->WPF<CGLXceedDataGrid>();
       // An empty name applies the toggle setting to the grid itself. Otherwise only the detail
       // configuration with that name changes, and an unknown name is ignored.
-      if (fjs((NativeAtl.NativeString2*)name))
+      if (IsNativeStringEmpty((NativeAtl.NativeString2*)name))
       {
          grid.AllowDetailToggle = value;
       }
       else
       {
-         string key = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+         string key = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
          DetailConfiguration dconf = FindDetailConfiguration(grid.DetailConfigurations, key);
          if (dconf != null)
          {
@@ -594,7 +594,7 @@ internal unsafe partial class Module1
    internal static void SetDetailVisible(CWPFCGLXceedDataGrid* a, NativeAtl.NativeString* name, bool value)
    {
       var grid = a->WPF<CGLXceedDataGrid>();
-      string key = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+      string key = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
       DetailConfiguration dconf = FindDetailConfiguration(grid.DetailConfigurations, key);
       if (dconf != null)
       {

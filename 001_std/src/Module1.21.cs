@@ -461,22 +461,22 @@ partial class Module1
 		Module1.netFrameworkElement_set((NativeControlRef*)((byte*)colorPicker + 28), new allebex.CGLXceedColorPicker());
 		// The control's Name comes from the native string at offset 24, so a FindNodeByName lookup
 		// will match it.
-		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)colorPicker + 24))));
+		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)).Name = Module1.GetCachedString(new string(Module1.GetNativeStringChars((NativeAtl.NativeString2*)((byte*)colorPicker + 24))));
 		*(sbyte*)((byte*)colorPicker + 40) = 1;
 		return true;
 	}
 
 
 	/// <summary>
-	/// fjs decides between the two branches: when it returns true, LabelText is cleared to null,
+	/// IsNativeStringEmpty decides between the two branches: when it returns true, LabelText is cleared to null,
 	/// otherwise it is set to the converted string.
 	/// </summary>
 	internal unsafe static void SetColorPickerLabel (CWPFCGLXceedColorPicker* colorPicker, NativeAtl.NativeString* value)
 	{
-		if (Module1.fjs((NativeAtl.NativeString2*)value))
+		if (Module1.IsNativeStringEmpty((NativeAtl.NativeString2*)value))
 			(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = null;
 		else
-			(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)value)));
+			(Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker).LabelText = Module1.GetCachedString(new string(Module1.GetNativeStringChars((NativeAtl.NativeString2*)value)));
 	}
 
 
@@ -556,7 +556,7 @@ partial class Module1
 		// The control comes from the helper's Create method, not from a constructor, so BindMatrix
 		// later works on a control set up by that helper.
 		Module1.netFrameworkElement_set((NativeControlRef*)((byte*)comboBox + 28), allebex.CGLXceedMCComboBoxHelper.Create());
-		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)comboBox + 28)).Name = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)comboBox + 24))));
+		Module1.netFrameworkElement_get((NativeControlRef*)((byte*)comboBox + 28)).Name = Module1.GetCachedString(new string(Module1.GetNativeStringChars((NativeAtl.NativeString2*)((byte*)comboBox + 24))));
 		*(sbyte*)((byte*)comboBox + 40) = 1;
 		return true;
 	}

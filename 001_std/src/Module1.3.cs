@@ -9,7 +9,7 @@ internal partial class Module1
 {
 	internal unsafe static void BindDialogParamBox(CWPFDialog* dialog, NativeString* name, ParamCallback method)
 	{
-		cgt(name, (CWPFParamBox*)dialog, method);
+		BindParamBox(name, (CWPFParamBox*)dialog, method);
 	}
 
 	/// <summary>
@@ -32,17 +32,17 @@ internal partial class Module1
 		{
 			return;
 		}
-		// Growing past the capacity goes through cgy, which reallocates. Otherwise the new
+		// Growing past the capacity goes through GrowAndFillUIntVector, which reallocates. Otherwise the new
 		// elements are filled in place after the current end.
 		if (_Newsize > (uint)(*(int*)((long)vector + 8L) - *(int*)(nint)vector >> 2))
 		{
-			cgy(vector, _Newsize, _Val);
+			GrowAndFillUIntVector(vector, _Newsize, _Val);
 			return;
 		}
 		uint* last = (uint*)(*(int*)((long)vector + 4L));
 		uint added = _Newsize - size;
 		NativeBitReference* allocator = (NativeBitReference*)vector;
-		*(int*)((long)vector + 4L) = (int)(nint)che(last, added, _Val, allocator);
+		*(int*)((long)vector + 4L) = (int)(nint)FillUIntRange(last, added, _Val, allocator);
 	}
 
 	/// <summary>
@@ -70,14 +70,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Counts above 1073741823 would overflow count * 4, so bwf is called before the
+	/// Counts above 1073741823 would overflow count * 4, so ThrowBadAlloc is called before the
 	/// multiplication.
 	/// </summary>
 	internal unsafe static WpfLabeledTextBox** AllocateTextBoxPointers(std.fo* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		// Zero bytes gives null without allocating. Requests of 4096 bytes or more go through
@@ -110,7 +110,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -141,7 +141,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -172,7 +172,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -203,7 +203,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -234,7 +234,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -255,9 +255,9 @@ internal partial class Module1
 		{
 			if (count > (uint)(*(int*)((long)vector + 8L) - begin >> 2))
 			{
-				// chp reallocates, and size is reset to 0 so that every element is then built by
-				// chg rather than assigned.
-				chp(vector, count);
+				// ClearAndReserveStringVector reallocates, and size is reset to 0 so that every element is then built by
+				// ConstructStringCopies rather than assigned.
+				ClearAndReserveStringVector(vector, count);
 				size = 0u;
 			}
 			// middle splits the source: items before it are assigned over existing elements, and
@@ -269,14 +269,14 @@ internal partial class Module1
 			{
 				do
 				{
-					fjx(dest, source);
+					AssignNativeString(dest, source);
 					dest = (NativeString*)((long)dest + 4L);
 					source = (NativeString*)((long)source + 4L);
 				}
 				while (source != middle);
 			}
 			NativeString* oldEnd = (NativeString*)(*(int*)((long)vector + 4L));
-			*(int*)((long)vector + 4L) = (int)(nint)chg(middle, _Last, oldEnd, (std.du*)vector);
+			*(int*)((long)vector + 4L) = (int)(nint)ConstructStringCopies(middle, _Last, oldEnd, (std.du*)vector);
 			return;
 		}
 		// The range fits in the current size: assign every item, then destroy the leftover tail.
@@ -287,7 +287,7 @@ internal partial class Module1
 		{
 			do
 			{
-				fjx(target, current);
+				AssignNativeString(target, current);
 				target = (NativeString*)((long)target + 4L);
 				current = (NativeString*)((long)current + 4L);
 			}
@@ -316,11 +316,11 @@ internal partial class Module1
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		uint count = (uint)(byteCount >> 2);
 		nint endField = (nint)vector + 4;
-		// chn reallocates when the capacity is too small. begin is read only afterwards, because
+		// ClearAndReserveUIntVector reallocates when the capacity is too small. begin is read only afterwards, because
 		// reallocation changes it.
 		if (count > (uint)(*(int*)((long)vector + 8L) - *(int*)(nint)vector >> 2))
 		{
-			chn(vector, count);
+			ClearAndReserveUIntVector(vector, count);
 		}
 		int begin = *(int*)(nint)vector;
 		uint bytes = (uint)byteCount;
@@ -409,7 +409,7 @@ internal partial class Module1
 	{
 		if (_Count > 1073741823u)
 		{
-			bwf();
+			ThrowBadAlloc();
 		}
 		uint bytes = _Count * 4;
 		void* result = ((bytes < 4096) ? ((bytes != 0) ? @new(bytes) : null) : AllocateAligned(bytes));
@@ -483,7 +483,7 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseDataObject(COleDataObject* dataObject)
 	{
-		fkl(dataObject);
+		ReleaseOleDataObject(dataObject);
 	}
 
 	internal unsafe static NativeAtl.CTime* SetTimeToNow(NativeAtl.CTime* time)
@@ -510,7 +510,7 @@ internal partial class Module1
 
 	internal unsafe static void RegisterExitHandler()
 	{
-		_atexit_m(&cik);
+		_atexit_m(&OnNativeExit);
 	}
 
 	/// <summary>
@@ -526,7 +526,7 @@ internal partial class Module1
 		// The control must be stored before netFrameworkElement_get reads it back to set the name.
 		netFrameworkElement_set((NativeControlRef*)controlRef, new CGTextBlock());
 		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
-		string name = GetCachedString(new string(fji((NativeString2*)((long)textBlock + 24L))));
+		string name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((long)textBlock + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBlock + 40L) = 1;
 		return true;
@@ -534,7 +534,7 @@ internal partial class Module1
 
 	internal unsafe static void SetTextBlockContent(WpfTextBlock* textBlock, NativeString* value)
 	{
-		string text = GetCachedString(new string(fji((NativeString2*)value)));
+		string text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		CGHelper.SetTextBlockText(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock, text);
 	}
 
@@ -604,21 +604,21 @@ internal partial class Module1
 		CWPFCGLTextBlock* controlRef = (CWPFCGLTextBlock*)((long)textBlock + 28L);
 		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLTextBlock());
 		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
-		string name = GetCachedString(new string(fji((NativeString2*)((long)textBlock + 24L))));
+		string name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((long)textBlock + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBlock + 40L) = 1;
 		CGLTextBlock control = (CGLTextBlock)netFrameworkElement_get((NativeControlRef*)controlRef);
 		CWPFCGLTextBlock* textField = (CWPFCGLTextBlock*)((long)textBlock + 44L);
 		// An empty text or label string leaves the control's default value in place.
-		if (!fjs((NativeString2*)textField))
+		if (!IsNativeStringEmpty((NativeString2*)textField))
 		{
-			string text = GetCachedString(new string(fji((NativeString2*)textField)));
+			string text = GetCachedString(new string(GetNativeStringChars((NativeString2*)textField)));
 			control.Text = text;
 		}
 		CWPFCGLTextBlock* labelField = (CWPFCGLTextBlock*)((long)textBlock + 48L);
-		if (!fjs((NativeString2*)labelField))
+		if (!IsNativeStringEmpty((NativeString2*)labelField))
 		{
-			string label = GetCachedString(new string(fji((NativeString2*)labelField)));
+			string label = GetCachedString(new string(GetNativeStringChars((NativeString2*)labelField)));
 			control.LabelText = label;
 		}
 		return true;
@@ -628,18 +628,18 @@ internal partial class Module1
 	{
 		// An empty native string clears the label by setting it to null rather than to an empty
 		// string.
-		if (fjs((NativeString2*)value))
+		if (IsNativeStringEmpty((NativeString2*)value))
 		{
 			(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = null;
 			return;
 		}
-		string text = GetCachedString(new string(fji((NativeString2*)value)));
+		string text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock).LabelText = text;
 	}
 
 	internal unsafe static void SetLabeledTextBlockContent(CWPFCGLTextBlock* textBlock, NativeString* value)
 	{
-		string text = GetCachedString(new string(fji((NativeString2*)value)));
+		string text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		CGHelper.SetTextBlockText(netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGLTextBlock, text);
 	}
 
@@ -669,14 +669,14 @@ internal partial class Module1
 		WpfLabel* controlRef = (WpfLabel*)((long)label + 28L);
 		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLabel());
 		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
-		string name = GetCachedString(new string(fji((NativeString2*)((long)label + 24L))));
+		string name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((long)label + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)label + 40L) = 1;
 		// Content is assigned only when the string at offset 44 is not empty.
 		WpfLabel* contentField = (WpfLabel*)((long)label + 44L);
-		if (!fjs((NativeString2*)contentField))
+		if (!IsNativeStringEmpty((NativeString2*)contentField))
 		{
-			string content = GetCachedString(new string(fji((NativeString2*)contentField)));
+			string content = GetCachedString(new string(GetNativeStringChars((NativeString2*)contentField)));
 			((ContentControl)netFrameworkElement_get((NativeControlRef*)controlRef)).Content = content;
 		}
 		return true;
@@ -699,16 +699,16 @@ internal partial class Module1
 		WpfLabeledTextBox* controlRef = (WpfLabeledTextBox*)((long)textBox + 28L);
 		netFrameworkElement_set((NativeControlRef*)controlRef, new CGLTextBox());
 		System.Windows.FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)controlRef);
-		string name = GetCachedString(new string(fji((NativeString2*)((long)textBox + 24L))));
+		string name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((long)textBox + 24L))));
 		frameworkElement.Name = name;
 		*(sbyte*)((long)textBox + 40L) = 1;
 		// The label at offset 44 is applied only when it is not empty. An empty label leaves
 		// LabelText at its default.
 		WpfLabeledTextBox* labelField = (WpfLabeledTextBox*)((long)textBox + 44L);
-		if (!fjs((NativeString2*)labelField))
+		if (!IsNativeStringEmpty((NativeString2*)labelField))
 		{
 			CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)controlRef) as CGLTextBox);
-			string label = GetCachedString(new string(fji((NativeString2*)labelField)));
+			string label = GetCachedString(new string(GetNativeStringChars((NativeString2*)labelField)));
 			control.LabelText = label;
 		}
 		return true;
@@ -717,12 +717,12 @@ internal partial class Module1
 	internal unsafe static void SetTextBoxLabel(WpfLabeledTextBox* textBox, NativeString* value)
 	{
 		// An empty native string sets LabelText to null, which removes the label.
-		if (fjs((NativeString2*)value))
+		if (IsNativeStringEmpty((NativeString2*)value))
 		{
 			(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = null;
 			return;
 		}
-		string text = GetCachedString(new string(fji((NativeString2*)value)));
+		string text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		(netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox).LabelText = text;
 	}
 
@@ -750,7 +750,7 @@ internal partial class Module1
 	internal unsafe static void SetTextBoxData(WpfLabeledTextBox* textBox, NativeString* value)
 	{
 		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
-		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		control.Data = cachedString;
 	}
 
@@ -809,7 +809,7 @@ internal partial class Module1
 	internal unsafe static void SetTextBoxWatermark(WpfLabeledTextBox* textBox, NativeString* value)
 	{
 		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
-		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		control.Watermark = cachedString;
 	}
 
@@ -851,7 +851,7 @@ internal partial class Module1
 	internal unsafe static void SetTextBoxSelectedText(WpfLabeledTextBox* textBox, NativeString* value)
 	{
 		CGLTextBox control = (netFrameworkElement_get((NativeControlRef*)((long)textBox + 28L)) as CGLTextBox);
-		string cachedString = GetCachedString(new string(fji((NativeString2*)value)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		((TextBox)control).SelectedText = cachedString;
 	}
 
@@ -889,16 +889,16 @@ internal partial class Module1
 	internal static extern void AfxThrowOleException(int sc);
 
 	[DllImport("cgwpfcpp.dll", EntryPoint = "CWPFParamBox_Bind", CallingConvention = CallingConvention.Cdecl)]
-	internal unsafe static extern void cgt(NativeString* name, CWPFParamBox* paramBox, ParamCallback method);
+	internal unsafe static extern void BindParamBox(NativeString* name, CWPFParamBox* paramBox, ParamCallback method);
 
 	[DllImport("cgwpfcpp.dll", EntryPoint = "COleDataObject_Release", CallingConvention = CallingConvention.Cdecl)]
-	internal unsafe static extern void fkl(COleDataObject* dataObject);
+	internal unsafe static extern void ReleaseOleDataObject(COleDataObject* dataObject);
 
 	/// <summary>
 	/// The native program's clean-up at exit.
 	/// </summary>
 	[DllImport("cgwpfcpp.dll", EntryPoint = "OnExit", CallingConvention = CallingConvention.Cdecl)]
-	internal static extern void cik();
+	internal static extern void OnNativeExit();
 
 	/// <summary>
 	/// Runs func when the process ends.
@@ -914,15 +914,15 @@ internal partial class Module1
 	/// Resizes past the capacity: the elements move to a buffer grown by half, and the new ones are
 	/// filled with *_Val.
 	/// </summary>
-	internal unsafe static void cgy(NativeBitVector* vector, uint _Newsize, uint* _Val)
+	internal unsafe static void GrowAndFillUIntVector(NativeBitVector* vector, uint _Newsize, uint* _Val)
 	{
 		uint size = (uint)(*(int*)((long)vector + 4L) - *(int*)(nint)vector >> 2);
 		uint capacity = ComputeGrownUIntCapacity(vector, _Newsize);
 		MoveToBuffer(vector, AllocateUIntBuffer((NativeBitReference*)vector, capacity), capacity * 4u);
-		*(int*)((long)vector + 4L) = (int)(nint)che((uint*)(*(int*)((long)vector + 4L)), _Newsize - size, _Val, (NativeBitReference*)vector);
+		*(int*)((long)vector + 4L) = (int)(nint)FillUIntRange((uint*)(*(int*)((long)vector + 4L)), _Newsize - size, _Val, (NativeBitReference*)vector);
 	}
 
-	internal unsafe static uint* che(uint* _First, uint _Count, uint* _Val, NativeBitReference* _Al)
+	internal unsafe static uint* FillUIntRange(uint* _First, uint _Count, uint* _Val, NativeBitReference* _Al)
 	{
 		for (uint index = 0u; index < _Count; index++)
 		{
@@ -935,11 +935,11 @@ internal partial class Module1
 	/// Constructs copies of [_First, _Last) in the raw memory at _Dest and returns the end of the
 	/// copies.
 	/// </summary>
-	internal unsafe static NativeString* chg(NativeString* _First, NativeString* _Last, NativeString* _Dest, std.du* _Al)
+	internal unsafe static NativeString* ConstructStringCopies(NativeString* _First, NativeString* _Last, NativeString* _Dest, std.du* _Al)
 	{
 		for (; _First != _Last; _First++, _Dest++)
 		{
-			fjd(_Dest, _First);
+			CopyConstructNativeString(_Dest, _First);
 		}
 		return _Dest;
 	}
@@ -947,17 +947,17 @@ internal partial class Module1
 	/// <summary>
 	/// Empties the vector and gives it a fresh buffer for at least count elements, grown by half.
 	/// </summary>
-	internal unsafe static void chn(NativeBitVector* vector, uint count)
+	internal unsafe static void ClearAndReserveUIntVector(NativeBitVector* vector, uint count)
 	{
 		uint capacity = ComputeGrownUIntCapacity(vector, count);
 		TidyVector(vector);
 		ReallocateUIntBuffer(vector, capacity);
 	}
 
-	internal unsafe static void chp(ColumnIndexVector* vector, uint count)
+	internal unsafe static void ClearAndReserveStringVector(ColumnIndexVector* vector, uint count)
 	{
 		uint capacity = ComputeGrownCapacityForStrings(vector, count);
-		ceb(vector);
+		DestroyStringVector(vector);
 		ReallocateStringBuffer(vector, capacity);
 	}
 }

@@ -46,12 +46,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetDisplayDateStart(WpfLabeledTextBox* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateStart = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateStart = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SetDisplayDateEnd(WpfLabeledTextBox* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateEnd = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).DisplayDateEnd = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SelectAllDeferred(WpfLabeledTextBox* wrapper)
@@ -68,7 +68,7 @@ internal partial class Module1
 
     internal static unsafe void AppendText2(WpfLabeledTextBox* wrapper, NativeString* text)
     {
-        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).AppendText(GetCachedString(new string(fji((NativeString2*)text))));
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).AppendText(GetCachedString(new string(GetNativeStringChars((NativeString2*)text))));
     }
 
     /// <summary>
@@ -203,15 +203,15 @@ internal partial class Module1
         // The control must be stored at offset 28 before the name is set, because the name is
         // written through the element fetched back from that slot.
         netFrameworkElement_set(ptr1, new CGLPasswordBox());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // The label text for password boxes and date pickers sits at offset 44, while combo boxes
         // keep it at 60, so the offset cannot be shared between the initializers.
         NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 44);
         // The label is only set when the native string is non-empty, which leaves the control's
         // default label in place otherwise.
-        if (!fjs(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLPasswordBox).LabelText = GetCachedString(new string(fji(ptr2)));
+        if (!IsNativeStringEmpty(ptr2))
+            (netFrameworkElement_get(ptr1) as CGLPasswordBox).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
         // Always returns true; the result carries no failure information.
         return true;
     }
@@ -220,10 +220,10 @@ internal partial class Module1
     {
         // An empty native label clears the label to null instead of setting an empty string, so a
         // later empty value removes the label entirely.
-        if (fjs((NativeString2*)value))
+        if (IsNativeStringEmpty((NativeString2*)value))
             (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = (string)null;
         else
-            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).LabelText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -239,7 +239,7 @@ internal partial class Module1
 
     internal static unsafe void SetPassword(WpfPasswordBoxProxy* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Password = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLPasswordBox).Password = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SetShowShowButton(WpfPasswordBoxProxy* wrapper, [MarshalAs(UnmanagedType.U1)] bool value)
@@ -283,11 +283,11 @@ internal partial class Module1
         *(int*)((byte*)wrapper + 36) = (int)wnd;
         NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
         netFrameworkElement_set(ptr1, new CGLDatePicker());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 44);
-        if (!fjs(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLDatePicker).LabelText = GetCachedString(new string(fji(ptr2)));
+        if (!IsNativeStringEmpty(ptr2))
+            (netFrameworkElement_get(ptr1) as CGLDatePicker).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
         return true;
     }
 
@@ -307,10 +307,10 @@ internal partial class Module1
 
     internal static unsafe void SetDatePickerLabel(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        if (fjs((NativeString2*)value))
+        if (IsNativeStringEmpty((NativeString2*)value))
             (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = (string)null;
         else
-            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).LabelText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -326,17 +326,17 @@ internal partial class Module1
 
     internal static unsafe void SetDatePickerData(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Data = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).Data = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SetDatePickerDisplayStart(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateStart(GetCachedString(new string(fji((NativeString2*)value))));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateStart(GetCachedString(new string(GetNativeStringChars((NativeString2*)value))));
     }
 
     internal static unsafe void SetDatePickerDisplayEnd(CWPFCGLDatePicker* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateEnd(GetCachedString(new string(fji((NativeString2*)value))));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker).SetDisplayDateEnd(GetCachedString(new string(GetNativeStringChars((NativeString2*)value))));
     }
 
     /// <summary>
@@ -367,13 +367,13 @@ internal partial class Module1
         *(int*)((byte*)wrapper + 36) = (int)wnd;
         NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
         netFrameworkElement_set(ptr1, new CGLComboBox());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(fji((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // Combo box handles keep their label at offset 60 because offset 56 holds the bound matrix
         // pointer written by BindItemsSource.
         NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 60);
-        if (!fjs(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLComboBox).LabelText = GetCachedString(new string(fji(ptr2)));
+        if (!IsNativeStringEmpty(ptr2))
+            (netFrameworkElement_get(ptr1) as CGLComboBox).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
         return true;
     }
 
@@ -418,10 +418,10 @@ internal partial class Module1
 
     internal static unsafe void SetComboBoxLabel(ComboBoxHandle* wrapper, NativeString* value)
     {
-        if (fjs((NativeString2*)value))
+        if (IsNativeStringEmpty((NativeString2*)value))
             (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = (string)null;
         else
-            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+            (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).LabelText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -447,7 +447,7 @@ internal partial class Module1
 
     internal static unsafe void SetComboBoxData(ComboBoxHandle* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Data = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Data = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe int GetMaxLength(ComboBoxHandle* wrapper)
@@ -462,7 +462,7 @@ internal partial class Module1
 
     internal static unsafe void SetWatermark(ComboBoxHandle* wrapper, NativeString* value)
     {
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Watermark = GetCachedString(new string(fji((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox).Watermark = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]

@@ -73,7 +73,7 @@ internal partial class Module1
 
     internal static unsafe void SetSelectedText(ComboBoxHandle* a, NativeString* value) {
         CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGLComboBox.SetSelectedText(text);
     }
 
@@ -87,7 +87,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AddComboBoxItem(ComboBoxHandle* a, NativeString* text) {
         ComboBoxItem comboBoxItem = new ComboBoxItem();
-        String text2 = GetCachedString(new string(fji((NativeString2 *) text)));
+        String text2 = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
         comboBoxItem.Content = text2;
         (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items.Add(comboBoxItem);
     }
@@ -99,7 +99,7 @@ internal partial class Module1
     internal static unsafe void SetComboBoxItemText(ComboBoxHandle* a, int index, NativeString* text) {
         ComboBoxItem comboBoxItem = (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items[index] as ComboBoxItem;
         if (comboBoxItem != null) {
-            String text2 = GetCachedString(new string(fji((NativeString2 *) text)));
+            String text2 = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
             comboBoxItem.Content = text2;
         }
     }
@@ -115,20 +115,20 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ImageHandle* ptr = (ImageHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGImage());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetImage(ImageHandle* a, NativeString* value) {
         CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
-        String image = GetCachedString(new string(fji((NativeString2 *) value)));
+        String image = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGImage.Image = image;
     }
 
     internal static unsafe void SetModule(ImageHandle* a, NativeString* value) {
         CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
-        String module = GetCachedString(new string(Module1.fji((NativeString2 *) value)));
+        String module = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) value)));
         cGImage.Module = module;
     }
 
@@ -150,7 +150,7 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ButtonHandle* ptr = (ButtonHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         if (*(Int32 *) ((nint) a + 48) != 0) {
             (netFrameworkElement_get((NativeControlRef *) ptr) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
@@ -167,25 +167,25 @@ internal partial class Module1
 
     internal static unsafe void SetText(ButtonHandle* a, NativeString* value) {
         CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGButton.Text = text;
     }
 
     internal static unsafe void SetText2(ButtonHandle* a, NativeString* value) {
         CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGButton.Text2 = text;
     }
 
     internal static unsafe void SetImage(ButtonHandle* a, NativeString* value) {
         CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGButton.Image = text;
     }
 
     internal static unsafe void SetModule(ButtonHandle* a, NativeString* value) {
         CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGButton.Module = text;
     }
 
@@ -221,26 +221,26 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ExtButtonHandle* ptr = (ExtButtonHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGXButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetText(ExtButtonHandle* a, NativeString* value) {
         CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGXButton.Text = text;
     }
 
     internal static unsafe void SetImage(ExtButtonHandle* a, NativeString* value) {
         CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGXButton.Image = text;
     }
 
     internal static unsafe void SetModule(ExtButtonHandle* a, NativeString* value) {
         CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
-        String text = GetCachedString(new string(fji((NativeString2 *) value)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGXButton.Module = text;
     }
 
@@ -307,7 +307,7 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         CWPFCGToggleButton* ptr = (CWPFCGToggleButton *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGToggleButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         // A zero button class at offset 48 leaves the toggle button's default class.
         if (*(Int32 *) ((nint) a + 48) != 0) {
@@ -318,13 +318,13 @@ internal partial class Module1
 
     internal static unsafe void SetImage(CWPFCGToggleButton* a, NativeString* value) {
         CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
-        String image = GetCachedString(new string(fji((NativeString2 *) value)));
+        String image = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGToggleButton.Image = image;
     }
 
     internal static unsafe void SetModule(CWPFCGToggleButton* a, NativeString* value) {
         CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
-        String module = GetCachedString(new string(fji((NativeString2 *) value)));
+        String module = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
         cGToggleButton.Module = module;
     }
 
@@ -345,13 +345,13 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         CheckBoxHandle* ptr = (CheckBoxHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGCheckBox());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         CheckBoxHandle* ptr2 = (CheckBoxHandle *) ((nint) a + 44);
-        // The content string at offset 44 is applied only when fjs reports it as not set to be
+        // The content string at offset 44 is applied only when IsNativeStringEmpty reports it as not set to be
         // skipped. Otherwise the check box keeps its default content.
-        if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGCheckBox).Content = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGCheckBox).Content = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
         }
         return true;
     }
@@ -451,18 +451,18 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The header string at offset 60 is optional, by the same fjs test as the check box content.
+    /// The header string at offset 60 is optional, by the same IsNativeStringEmpty test as the check box content.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateToolBar(ToolBarHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ToolBarHandle* ptr = (ToolBarHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGToolBar());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         ToolBarHandle* ptr2 = (ToolBarHandle *) ((nint) a + 60);
-        if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToolBar).Header = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToolBar).Header = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
         }
         // Continue tab navigation lets Tab move out of the toolbar into the next control, so focus
         // does not stay inside the toolbar.
@@ -493,7 +493,7 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         SliderHandle* ptr = (SliderHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGSlider());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         CGSlider cGSlider = netFrameworkElement_get((NativeControlRef *) ptr) as CGSlider;
         cGSlider.Minimum = *(double *) ((nint) a + 48);
@@ -506,12 +506,12 @@ internal partial class Module1
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
         ListBoxHandle* ptr = (ListBoxHandle *) ((nint) a + 28);
         netFrameworkElement_set((NativeControlRef *) ptr, new CGLListBox());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(fji((NativeString2 *) ((nint) a + 24))));
+        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
-        // The label at offset 60 is optional, by the same fjs test.
+        // The label at offset 60 is optional, by the same IsNativeStringEmpty test.
         ListBoxHandle* ptr2 = (ListBoxHandle *) ((nint) a + 60);
-        if (!Module1.fjs((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGLListBox).LabelText = GetCachedString(new string(Module1.fji((NativeString2 *) ptr2)));
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
+            (netFrameworkElement_get((NativeControlRef *) ptr) as CGLListBox).LabelText = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
         }
         return true;
     }
@@ -586,7 +586,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AddLine(ListBoxHandle* a, NativeString* line) {
         ItemCollection items = ((netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLListBox) as ItemsControl).Items;
-        String text = GetCachedString(new string(fji((NativeString2 *) line)));
+        String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) line)));
         items.Add(text);
     }
 

@@ -7,12 +7,12 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void SetListBoxLabel(ListBoxHandle* @ref, NativeAtl.NativeString* value)
   {
-    if (fjs((NativeAtl.NativeString2*)value))
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)value))
     {
       (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox).LabelText = null;
       return;
     }
-    var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+    var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
     var listBox = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListBox);
     listBox.LabelText = stringCached;
   }
@@ -44,13 +44,13 @@ internal partial class Module1
     // The control must be stored in the reference before netFrameworkElement_get can read it back below.
     netFrameworkElement_set(wo, new allebex.CGLListView());
     var fe = netFrameworkElement_get(wo);
-    var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
+    var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
     *(sbyte*)((nint)@ref + 40) = 1;
     var label = (NativeAtl.NativeString2*)((nint)@ref + 64);
-    if (fjs(label) == false)
+    if (IsNativeStringEmpty(label) == false)
     {
-      var stringCached1 = GetCachedString(new string(fji(label)));
+      var stringCached1 = GetCachedString(new string(GetNativeStringChars(label)));
       var listView = (netFrameworkElement_get(wo) as allebex.CGLListView);
       listView.LabelText = stringCached1;
     }
@@ -105,7 +105,7 @@ internal partial class Module1
 
   static internal unsafe void AddHeaderTooltipStyle(System.Windows.FrameworkElement @ref, System.Windows.Controls.GridViewColumn column, NativeAtl.NativeString* tooltip)
   {
-    if (fjs((NativeAtl.NativeString2*)tooltip) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)tooltip) == false)
     {
       var headerContainerStyle = column.HeaderContainerStyle;
       // A style that is already in use has sealed setters and throws if changed, so a fresh style
@@ -119,7 +119,7 @@ internal partial class Module1
         var newStyle = new System.Windows.Style(typeof(System.Windows.Controls.GridViewColumnHeader), baseStyle);
         headerContainerStyle = newStyle;
       }
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)tooltip)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)tooltip)));
       var setter = new System.Windows.Setter(System.Windows.FrameworkElement.ToolTipProperty, stringCached);
       headerContainerStyle.Setters.Add(setter);
       // Assigning the style back seals it, so a later tooltip refresh on the same column takes the
@@ -137,9 +137,9 @@ internal partial class Module1
     var column = new allebex.CGGridViewTextBlockColumn((System.Windows.HorizontalAlignment)halign);
     // An empty title leaves the header unset, while the tooltip is still applied through
     // AddHeaderTooltipStyle.
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -155,9 +155,9 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewTextBlockColumn2((System.Windows.HorizontalAlignment)halign);
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -173,9 +173,9 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewCheckBoxColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -191,14 +191,14 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewCGButtonColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
     // Text2 is read without an empty check, unlike the title and module strings.
-    var stringCached1 = GetCachedString(new string(fji((NativeAtl.NativeString2*)text2)));
+    var stringCached1 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)text2)));
     column.Text2 = stringCached1;
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -212,15 +212,15 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewCGImageColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
-    if (fjs((NativeAtl.NativeString2*)module) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)module) == false)
     {
-      var stringCached1 = GetCachedString(new string(fji((NativeAtl.NativeString2*)module)));
+      var stringCached1 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)module)));
       column.Module = stringCached1;
     }
     column.DisplayMemberBinding = binding;
@@ -235,9 +235,9 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewCGIndexMarkerColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -253,9 +253,9 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewBorderColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -271,9 +271,9 @@ internal partial class Module1
     var path = System.Convert.ToString(matrixcol);
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGGridViewEmojiColumn();
-    if (fjs((NativeAtl.NativeString2*)title) == false)
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
-      var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+      var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
       var headerLocal = stringCached;
       column.Header = headerLocal;
     }
@@ -292,7 +292,7 @@ internal partial class Module1
     var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
-    var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
+    var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
     var headerLocal = stringCached;
     gridViewColumn.Header = headerLocal;
   }
@@ -373,17 +373,17 @@ internal partial class Module1
 
   static internal unsafe void ProcessGridUpdate(std.StdGridContext* context)
   {
-    dgv((std.NativeTreeDestroyer*)context, (std.NativeTreeAllocator*)context);
+    TidyNativeTree((std.NativeTreeDestroyer*)context, (std.NativeTreeAllocator*)context);
   }
 
   static internal unsafe void SetListViewLabel(NativeListViewWrapper* @ref, NativeAtl.NativeString* value)
   {
-    if (fjs((NativeAtl.NativeString2*)value))
+    if (IsNativeStringEmpty((NativeAtl.NativeString2*)value))
     {
       (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView).LabelText = null;
       return;
     }
-    var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+    var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
     var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView);
     listView.LabelText = stringCached;
   }
@@ -449,13 +449,13 @@ internal partial class Module1
     var wo = (NativeControlRef*)((nint)@ref + 28);
     netFrameworkElement_set(wo, new allebex.CGLDataGrid());
     var fe = netFrameworkElement_get(wo);
-    var stringCached = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)@ref + 24))));
+    var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)@ref + 24))));
     fe.Name = stringCached;
     *(sbyte*)((nint)@ref + 40) = 1;
     var label = (NativeAtl.NativeString2*)((nint)@ref + 60);
-    if (fjs(label) == false)
+    if (IsNativeStringEmpty(label) == false)
     {
-      var stringCached1 = GetCachedString(new string(fji(label)));
+      var stringCached1 = GetCachedString(new string(GetNativeStringChars(label)));
       var dataGrid = (netFrameworkElement_get(wo) as allebex.CGLDataGrid);
       dataGrid.LabelText = stringCached1;
     }
@@ -502,7 +502,7 @@ internal partial class Module1
     var binding = new System.Windows.Data.Binding(path);
     var column = new allebex.CGLDataGridTextColumn();
     column.Binding = binding;
-    sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
+    sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     var headerLocal = stringCached;
     column.Header = headerLocal;
@@ -533,7 +533,7 @@ internal partial class Module1
     var column = new allebex.CGLDataGridComboBoxColumn();
     column.TextBinding = binding;
     BindComboBoxColumnItems(column, items, itemscol);
-    sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
+    sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     var headerLocal = stringCached;
     column.Header = headerLocal;
@@ -552,7 +552,7 @@ internal partial class Module1
     // column must be added after the grid's items source is bound. Before that, the stored pointer
     // may not refer to a matrix.
     BindComboBoxColumnItems(column, *(CWPFMatrixBase**)((nint)@ref + 56), itemscol);
-    sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
+    sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     var headerLocal = stringCached;
     column.Header = headerLocal;
@@ -580,7 +580,7 @@ internal partial class Module1
     column.Binding = binding;
     // Unlike the grid view columns, data grid headers are read without an empty check, so an empty
     // title gives an empty header rather than none.
-    sbyte* titleChars = fji((NativeAtl.NativeString2*)title);
+    sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
     column.Header = stringCached;
     var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
@@ -644,7 +644,7 @@ internal partial class Module1
   /// <summary>
   /// Frees the node tree (20-byte nodes) and its head.
   /// </summary>
-  static internal unsafe void dgv(std.NativeTreeDestroyer* a, std.NativeTreeAllocator* allocator)
+  static internal unsafe void TidyNativeTree(std.NativeTreeDestroyer* a, std.NativeTreeAllocator* allocator)
   {
     var head = (std.NativeTreeNode*)*(int*)a;
     DestroyTreeNodes(a, allocator, (std.NativeTreeNode*)*(int*)((nint)head + 4));

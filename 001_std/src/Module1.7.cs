@@ -33,14 +33,14 @@ internal partial class Module1
 	internal static unsafe void SetLabelText(CWPFCGLDataGrid* a, NativeString* value)
 	{
 		// An empty string clears the label to null rather than to an empty text.
-		if (fjs((NativeString2*)value))
+		if (IsNativeStringEmpty((NativeString2*)value))
 		{
 			(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).LabelText = null;
 		}
 		else
 		{
 			CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
-			grid.LabelText = GetCachedString(new string(fji((NativeString2*)value)));
+			grid.LabelText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		}
 	}
 
@@ -156,15 +156,15 @@ internal partial class Module1
 		netFrameworkElement_set(control, new CGLTreeView());
 		// The element name comes from the native string at offset 24. Offset 40 is then set to 1
 		// once the control exists.
-		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		NativeString2* label = (NativeString2*)((nint)a + 60);
 		// The label is only set when the native label string is non-empty, so an empty one keeps
 		// the control's default label.
-		if (!fjs(label))
+		if (!IsNativeStringEmpty(label))
 		{
 			CGLTreeView treeView = netFrameworkElement_get(control) as CGLTreeView;
-			treeView.LabelText = GetCachedString(new string(fji(label)));
+			treeView.LabelText = GetCachedString(new string(GetNativeStringChars(label)));
 		}
 		// Initialization always reports success. Failures surface only as exceptions.
 		return true;
@@ -181,7 +181,7 @@ internal partial class Module1
 		BindingOperations.ClearBinding((DependencyObject)netFrameworkElement_get((NativeControlRef*)((nint)a + 28)), ItemsControl.ItemsSourceProperty);
 		// An empty xml string unbinds the tree and stores a null document, so the later path edits
 		// find no document and return false. This branch still returns true.
-		if (fjs((NativeString2*)xml))
+		if (IsNativeStringEmpty((NativeString2*)xml))
 		{
 			SetXmlDocumentHandle((NativeXmlHandle*)((nint)a + 64), null);
 			flag = true;
@@ -194,18 +194,18 @@ internal partial class Module1
 			document.XmlResolver = null;
 			// Load throws on malformed text. The tree is already unbound by then, but the stored
 			// document handle still holds the previous one.
-			document.Load(new StringReader(GetCachedString(new string(fji((NativeString2*)xml)))));
+			document.Load(new StringReader(GetCachedString(new string(GetNativeStringChars((NativeString2*)xml)))));
 			XmlDataProvider provider = new XmlDataProvider();
 			provider.Document = document;
 			// The first path is applied on the provider and picks the node set the binding starts
 			// from. The second path, if given, narrows that result further. An empty second path
 			// leaves the binding at the provider's node set.
-			provider.XPath = GetCachedString(new string(fji((NativeString2*)xpath1)));
+			provider.XPath = GetCachedString(new string(GetNativeStringChars((NativeString2*)xpath1)));
 			Binding binding = new Binding();
 			binding.Source = provider;
-			if (!fjs((NativeString2*)xpath2))
+			if (!IsNativeStringEmpty((NativeString2*)xpath2))
 			{
-				binding.XPath = GetCachedString(new string(fji((NativeString2*)xpath2)));
+				binding.XPath = GetCachedString(new string(GetNativeStringChars((NativeString2*)xpath2)));
 			}
 			netFrameworkElement_get((NativeControlRef*)((nint)a + 28)).SetBinding(ItemsControl.ItemsSourceProperty, binding);
 			// The document is stored only after the binding is set, and the same instance is kept.
@@ -225,7 +225,7 @@ internal partial class Module1
 		if (ReadXmlDocument((NativeXmlHandle*)((nint)a + 64)) != null)
 		{
 			XmlElement root = GetXmlDocument((NativeXmlHandle*)((nint)a + 64)).DocumentElement;
-			string path = GetCachedString(new string(fji((NativeString2*)xpath)));
+			string path = GetCachedString(new string(GetNativeStringChars((NativeString2*)xpath)));
 			// The path is evaluated relative to the root element. A path that matches nothing
 			// leaves the document unchanged and returns false.
 			IEnumerator enumerator = root.SelectNodes(path).GetEnumerator();
@@ -240,7 +240,7 @@ internal partial class Module1
 					XmlDocumentFragment fragment = GetXmlDocument((NativeXmlHandle*)((nint)a + 64)).CreateDocumentFragment();
 					// InnerXml must parse as a well-formed fragment; otherwise it throws and stops
 					// the loop partway, with earlier matches already changed.
-					fragment.InnerXml = ConvertToCachedString(fji((NativeString2*)xml));
+					fragment.InnerXml = ConvertToCachedString(GetNativeStringChars((NativeString2*)xml));
 					node.AppendChild(fragment);
 					// The flag reports whether at least one node matched, not how many.
 					flag = true;
@@ -268,13 +268,13 @@ internal partial class Module1
 		if (ReadXmlDocument(handle) != null)
 		{
 			XmlElement root = GetXmlDocument(handle).DocumentElement;
-			string path = GetCachedString(new string(fji((NativeString2*)xpath)));
+			string path = GetCachedString(new string(GetNativeStringChars((NativeString2*)xpath)));
 			IEnumerator enumerator = root.SelectNodes(path).GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
 				{
-					((XmlNode)enumerator.Current).InnerText = ConvertToCachedString(fji((NativeString2*)newvalue));
+					((XmlNode)enumerator.Current).InnerText = ConvertToCachedString(GetNativeStringChars((NativeString2*)newvalue));
 					flag = true;
 				}
 			}
@@ -298,7 +298,7 @@ internal partial class Module1
 		if (ReadXmlDocument(handle) != null)
 		{
 			XmlElement root = GetXmlDocument(handle).DocumentElement;
-			string path = GetCachedString(new string(fji((NativeString2*)xpath)));
+			string path = GetCachedString(new string(GetNativeStringChars((NativeString2*)xpath)));
 			IEnumerator enumerator = root.SelectNodes(path).GetEnumerator();
 			try
 			{
@@ -327,8 +327,8 @@ internal partial class Module1
 	internal static unsafe TreeViewItem CreateTreeViewItem(NativeString* name, NativeString* header, [MarshalAs(UnmanagedType.U1)] bool bold, [MarshalAs(UnmanagedType.U1)] bool expand)
 	{
 		TreeViewItem item = new TreeViewItem();
-		item.Name = GetCachedString(new string(fji((NativeString2*)name)));
-		item.Header = GetCachedString(new string(fji((NativeString2*)header)));
+		item.Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)name)));
+		item.Header = GetCachedString(new string(GetNativeStringChars((NativeString2*)header)));
 		item.IsExpanded = expand;
 		// Only bold or normal weight is chosen; no other weight can be set through this call.
 		item.FontWeight = bold ? FontWeights.Bold : FontWeights.Normal;
@@ -344,7 +344,7 @@ internal partial class Module1
 
 	internal static unsafe void SelectNodeByName(NativeTreeView* a, NativeString* value)
 	{
-		string nodeName = GetCachedString(new string(fji((NativeString2*)value)));
+		string nodeName = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		// FindNode matches by name. When no item is found nothing changes, and the current
 		// selection is kept.
 		TreeViewItem item = CGHelper.FindNode(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView, nodeName) as TreeViewItem;
@@ -369,9 +369,9 @@ internal partial class Module1
 	internal static unsafe void SetSelectedValue(NativeTreeView* a, NativeString* value)
 	{
 		// An empty value is ignored and does not clear the current selection.
-		if (!fjs((NativeString2*)value))
+		if (!IsNativeStringEmpty((NativeString2*)value))
 		{
-			string selectedValue = GetCachedString(new string(fji((NativeString2*)value)));
+			string selectedValue = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 			CGHelper.SetSelectedValue(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView, selectedValue);
 		}
 	}
@@ -453,7 +453,7 @@ internal partial class Module1
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
 		netFrameworkElement_set(control, new CGTabControl());
-		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
@@ -465,7 +465,7 @@ internal partial class Module1
 		HeaderedContentControl item = (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTabControl).Items[index] as HeaderedContentControl;
 		if (item != null)
 		{
-			item.Header = GetCachedString(new string(fji((NativeString2*)value)));
+			item.Header = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 		}
 	}
 
@@ -501,7 +501,7 @@ internal partial class Module1
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
 		netFrameworkElement_set(control, new CGPageGrid());
-		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
@@ -523,7 +523,7 @@ internal partial class Module1
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
 		netFrameworkElement_set(control, new CGUniformWrapPanel());
-		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		CGUniformWrapPanel panel = netFrameworkElement_get(control) as CGUniformWrapPanel;
 		// The orientation comes from the byte at offset 56: zero means vertical, and any other
@@ -538,7 +538,7 @@ internal partial class Module1
 		*(CWPFWndBase**)((nint)a + 36) = wnd;
 		NativeControlRef* control = (NativeControlRef*)((nint)a + 28);
 		netFrameworkElement_set(control, new CGTeeth());
-		netFrameworkElement_get(control).Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+		netFrameworkElement_get(control).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
 		*(sbyte*)((nint)a + 40) = 1;
 		return true;
 	}
@@ -575,31 +575,31 @@ internal partial class Module1
 	internal static unsafe void SetBefund(NativeTeethControl* a, NativeString* value)
 	{
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-		teeth.Befund = GetCachedString(new string(fji((NativeString2*)value)));
+		teeth.Befund = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetCariesSurfaces(NativeTeethControl* a, NativeString* value)
 	{
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-		teeth.CariesFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
+		teeth.CariesFlaechen = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetFlgSurfaces(NativeTeethControl* a, NativeString* value)
 	{
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-		teeth.FlgFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
+		teeth.FlgFlaechen = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetInlaySurfaces(NativeTeethControl* a, NativeString* value)
 	{
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-		teeth.InlayFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
+		teeth.InlayFlaechen = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 	}
 
 	internal static unsafe void SetAFlgSurfaces(NativeTeethControl* a, NativeString* value)
 	{
 		CGTeeth teeth = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-		teeth.AFlgFlaechen = GetCachedString(new string(fji((NativeString2*)value)));
+		teeth.AFlgFlaechen = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 	}
 	/// <summary>
 	/// Finds the native item whose tree view item holds source (a data item, or an element inside

@@ -37,7 +37,7 @@ internal partial class Module1
         // The native string is copied into a new managed string and then passed through
         // GetCachedString, so repeated chart values can share one cached instance. The CGTeeth
         // string setters below all follow this same pattern.
-        string wf_kanaele = GetCachedString(new string(fji((NativeString2*)value)));
+        string wf_kanaele = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.WfKanaele = wf_kanaele;
     }
 
@@ -47,7 +47,7 @@ internal partial class Module1
     public static unsafe void SetWkKanele(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string wk_kanaele = GetCachedString(new string(fji((NativeString2*)value)));
+        string wk_kanaele = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.WkKanaele = wk_kanaele;
     }
 
@@ -55,7 +55,7 @@ internal partial class Module1
     public static unsafe void SetVital(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string vital = GetCachedString(new string(fji((NativeString2*)value)));
+        string vital = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Vital = vital;
     }
 
@@ -63,21 +63,21 @@ internal partial class Module1
     public static unsafe void SetRoe(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string roe = GetCachedString(new string(fji((NativeString2*)value)));
+        string roe = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Roe = roe;
     }
 
     public static unsafe void SetP(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string p = GetCachedString(new string(fji((NativeString2*)value)));
+        string p = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.P = p;
     }
 
     public static unsafe void SetCp(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string cp = GetCachedString(new string(fji((NativeString2*)value)));
+        string cp = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Cp = cp;
     }
 
@@ -85,7 +85,7 @@ internal partial class Module1
     public static unsafe void SetKronenArt(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string kronen_art = GetCachedString(new string(fji((NativeString2*)value)));
+        string kronen_art = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.KronenArt = kronen_art;
     }
 
@@ -93,7 +93,7 @@ internal partial class Module1
     public static unsafe void SetImplantatArt(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string implantat_art = GetCachedString(new string(fji((NativeString2*)value)));
+        string implantat_art = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.ImplantatArt = implantat_art;
     }
 
@@ -101,14 +101,14 @@ internal partial class Module1
     public static unsafe void SetZahnstein(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zahnstein = GetCachedString(new string(fji((NativeString2*)value)));
+        string zahnstein = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zahnstein = zahnstein;
     }
 
     public static unsafe void SetApi(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string api = GetCachedString(new string(fji((NativeString2*)value)));
+        string api = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.API = api;
     }
 
@@ -116,7 +116,7 @@ internal partial class Module1
     public static unsafe void SetPbi(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string pbi = GetCachedString(new string(fji((NativeString2*)value)));
+        string pbi = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.PBI = pbi;
     }
 
@@ -124,7 +124,7 @@ internal partial class Module1
     public static unsafe void SetZusatz1(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zusatz1 = GetCachedString(new string(fji((NativeString2*)value)));
+        string zusatz1 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zusatz1 = zusatz1;
     }
 
@@ -132,7 +132,7 @@ internal partial class Module1
     public static unsafe void SetZusatz2(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zusatz2 = GetCachedString(new string(fji((NativeString2*)value)));
+        string zusatz2 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zusatz2 = zusatz2;
     }
 
@@ -140,7 +140,7 @@ internal partial class Module1
     public static unsafe void SetZusatz3(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zusatz3 = GetCachedString(new string(fji((NativeString2*)value)));
+        string zusatz3 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zusatz3 = zusatz3;
     }
 
@@ -148,7 +148,7 @@ internal partial class Module1
     public static unsafe void SetZusatz4(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zusatz4 = GetCachedString(new string(fji((NativeString2*)value)));
+        string zusatz4 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zusatz4 = zusatz4;
     }
 
@@ -156,7 +156,7 @@ internal partial class Module1
     public static unsafe void SetZusatz5(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zusatz5 = GetCachedString(new string(fji((NativeString2*)value)));
+        string zusatz5 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Zusatz5 = zusatz5;
     }
 
@@ -164,7 +164,7 @@ internal partial class Module1
     public static unsafe void SetLageMes(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_mes = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_mes = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageMes = lage_mes;
     }
 
@@ -172,7 +172,7 @@ internal partial class Module1
     public static unsafe void SetLageOcc(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_occ = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_occ = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageOcc = lage_occ;
     }
 
@@ -180,7 +180,7 @@ internal partial class Module1
     public static unsafe void SetLageDis(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_dis = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_dis = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageDis = lage_dis;
     }
 
@@ -188,7 +188,7 @@ internal partial class Module1
     public static unsafe void SetLageVes(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_ves = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_ves = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageVes = lage_ves;
     }
 
@@ -196,7 +196,7 @@ internal partial class Module1
     public static unsafe void SetLageLin(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_lin = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_lin = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageLin = lage_lin;
     }
 
@@ -204,7 +204,7 @@ internal partial class Module1
     public static unsafe void SetLageZha(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lage_zha = GetCachedString(new string(fji((NativeString2*)value)));
+        string lage_zha = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LageZha = lage_zha;
     }
 
@@ -212,7 +212,7 @@ internal partial class Module1
     public static unsafe void SetKcBefund(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string kc_befund = GetCachedString(new string(fji((NativeString2*)value)));
+        string kc_befund = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.KcBefund = kc_befund;
     }
 
@@ -224,7 +224,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeD(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_d = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_d = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeD = taschen_tiefe_d;
     }
 
@@ -232,7 +232,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeM(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_m = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_m = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeM = taschen_tiefe_m;
     }
 
@@ -240,7 +240,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeF(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_f = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_f = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeF = taschen_tiefe_f;
     }
 
@@ -248,7 +248,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeO(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_o = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_o = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeO = taschen_tiefe_o;
     }
 
@@ -260,7 +260,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeD2(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_d = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_d = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeD2 = taschen_tiefe_d;
     }
 
@@ -268,7 +268,7 @@ internal partial class Module1
     public static unsafe void SetTaschenTiefeM2(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string taschen_tiefe_m = GetCachedString(new string(fji((NativeString2*)value)));
+        string taschen_tiefe_m = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.TaschenTiefeM2 = taschen_tiefe_m;
     }
 
@@ -276,7 +276,7 @@ internal partial class Module1
     public static unsafe void SetLockerungsGrad(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lockerungs_grad = GetCachedString(new string(fji((NativeString2*)value)));
+        string lockerungs_grad = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LockerungsGrad = lockerungs_grad;
     }
 
@@ -284,7 +284,7 @@ internal partial class Module1
     public static unsafe void SetLockerungsGrad2(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string lockerungs_grad = GetCachedString(new string(fji((NativeString2*)value)));
+        string lockerungs_grad = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.LockerungsGrad2 = lockerungs_grad;
     }
 
@@ -292,7 +292,7 @@ internal partial class Module1
     public static unsafe void SetZahnHalsHoehe(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zahn_hals_hoehe = GetCachedString(new string(fji((NativeString2*)value)));
+        string zahn_hals_hoehe = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.ZahnHalsHoehe = zahn_hals_hoehe;
     }
 
@@ -300,7 +300,7 @@ internal partial class Module1
     public static unsafe void SetFurkation(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string furkation = GetCachedString(new string(fji((NativeString2*)value)));
+        string furkation = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Furkation = furkation;
     }
 
@@ -308,7 +308,7 @@ internal partial class Module1
     public static unsafe void SetRezession(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string rezession = GetCachedString(new string(fji((NativeString2*)value)));
+        string rezession = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Rezession = rezession;
     }
 
@@ -316,7 +316,7 @@ internal partial class Module1
     public static unsafe void SetBehGeplant(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string beh_geplant = GetCachedString(new string(fji((NativeString2*)value)));
+        string beh_geplant = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.BehGeplant = beh_geplant;
     }
 
@@ -324,7 +324,7 @@ internal partial class Module1
     public static unsafe void SetBOP(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string bop = GetCachedString(new string(fji((NativeString2*)value)));
+        string bop = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.BOP = bop;
     }
 
@@ -332,7 +332,7 @@ internal partial class Module1
     public static unsafe void SetNischen(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string nischen = GetCachedString(new string(fji((NativeString2*)value)));
+        string nischen = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Nischen = nischen;
     }
 
@@ -340,7 +340,7 @@ internal partial class Module1
     public static unsafe void SetApiPbi(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string apipbi = GetCachedString(new string(fji((NativeString2*)value)));
+        string apipbi = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.APIPBI = apipbi;
     }
 
@@ -348,7 +348,7 @@ internal partial class Module1
     public static unsafe void SetTextbefund(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string textbefund = GetCachedString(new string(fji((NativeString2*)value)));
+        string textbefund = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.Textbefund = textbefund;
     }
 
@@ -356,7 +356,7 @@ internal partial class Module1
     public static unsafe void SetZahnHalsHoehe2(NativeTeethControl* a, NativeString* value)
     {
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        string zahn_hals_hoehe = GetCachedString(new string(fji((NativeString2*)value)));
+        string zahn_hals_hoehe = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
         that.ZahnHalsHoehe2 = zahn_hals_hoehe;
     }
 
@@ -553,7 +553,7 @@ internal partial class Module1
 
         if (t != null)
         {
-            string tooltip = GetCachedString(new string(fji((NativeString2*)value)));
+            string tooltip = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
 
             t.ToolTip = tooltip;
         }
@@ -649,7 +649,7 @@ internal partial class Module1
         netFrameworkElement_set(control, new CGTooth());
         FrameworkElement element = netFrameworkElement_get(control);
         // The element name comes from the native string 24 bytes into the tooth object.
-        element.Name = GetCachedString(new string(fji((NativeString2*)((nint)a + 24))));
+        element.Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((nint)a + 24))));
         *(sbyte*)((nint)a + 40) = 1;
         return true;
     }

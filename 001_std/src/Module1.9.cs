@@ -46,7 +46,7 @@ internal partial class Module1
         NativeRuler* control = (NativeRuler*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)control, new allebex.CGTeeth());
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -59,7 +59,7 @@ internal partial class Module1
         NativeDraw* control = (NativeDraw*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)control, new NativeDrawRef(a));
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -100,7 +100,7 @@ internal partial class Module1
         CWPFCGMediaElement* control = (CWPFCGMediaElement*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)control, new allebex.CGMediaElement { LoadedBehavior = MediaState.Manual });
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -109,7 +109,7 @@ internal partial class Module1
     internal static unsafe void SetMediaSource(CWPFCGMediaElement* a, NativeAtl.NativeString* value)
     {
         allebex.CGMediaElement media = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGMediaElement;
-        Uri source = new Uri(GetCachedString(new string(fji((NativeAtl.NativeString2*)value))));
+        Uri source = new Uri(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value))));
         ((MediaElement)media).Source = source;
     }
 
@@ -131,7 +131,7 @@ internal partial class Module1
         CWPFCGHSVColorPicker* picker = (CWPFCGHSVColorPicker*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)picker, new allebex.CGHSVColorPicker());
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)picker);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -204,7 +204,7 @@ internal partial class Module1
         CWPFCGIndexMarker* control = (CWPFCGIndexMarker*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)control, new allebex.CGIndexMarker());
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -258,7 +258,7 @@ internal partial class Module1
         CWPFCGTrafficLight* control = (CWPFCGTrafficLight*)((nint)a + 28);
         netFrameworkElement_set((NativeControlRef*)control, new allebex.CGTrafficLight());
         FrameworkElement element = netFrameworkElement_get((NativeControlRef*)control);
-        string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)((nint)a + 24))));
+        string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((nint)a + 24))));
         element.Name = text;
         *(sbyte*)((nint)a + 40) = 1;
         return true;
@@ -337,8 +337,8 @@ internal partial class Module1
         ToolTip toolTip = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as ToolTip;
         allebex.CGIconToolTipContent content = new allebex.CGIconToolTipContent();
         toolTip.Content = content;
-        string titleText = GetCachedString(new string(fji((NativeAtl.NativeString2*)title)));
-        string bodyText = GetCachedString(new string(fji((NativeAtl.NativeString2*)text)));
+        string titleText = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
+        string bodyText = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)text)));
         content.SetText(bodyText, titleText);
         // Without a target, the placement properties are left as they were.
         if (placementtarget != null)
@@ -431,7 +431,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe NativeAtl.NativeString* AppendElementAtEnd(std.ColumnIndexVector* a, NativeAtl.NativeString* value)
     {
-        fjd((NativeAtl.NativeString*)*(int*)((nint)a + 4), value);
+        CopyConstructNativeString((NativeAtl.NativeString*)*(int*)((nint)a + 4), value);
         int position = *(int*)((nint)a + 4);
         *(int*)((nint)a + 4) = position + 4;
         return (NativeAtl.NativeString*)position;
@@ -666,7 +666,7 @@ internal partial class Module1
         // Counts above 1073741823 would overflow count * 4 in a uint, so they throw instead.
         if (count > 1073741823u)
         {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = count * 4u;
         void* memory;
@@ -693,7 +693,7 @@ internal partial class Module1
         // count throws.
         if (count > 214748364u)
         {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = count * 20u;
         void* memory;
@@ -736,7 +736,7 @@ internal partial class Module1
     {
         if (count > 1073741823u)
         {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = count * 4u;
         void* memory;

@@ -27,7 +27,7 @@ internal partial class Module1 {
         EnableWindow((WindowHandle*)*(int*)((nint)window + 32), 1);
     }
     internal static unsafe int CreateDialogFromResourceId(CDialog* dialog, uint nIDTemplate, NativeWindow* pParentWnd) {
-        return bsm(dialog, (sbyte*)(ushort)nIDTemplate, pParentWnd);
+        return CreateDialogFromTemplate(dialog, (sbyte*)(ushort)nIDTemplate, pParentWnd);
     }
     internal static unsafe uint GetSelectedColor(CColorDialog* dialog) {
         return (uint)(*(int*)((nint)dialog + 180));
@@ -256,10 +256,10 @@ internal partial class Module1 {
         *(int*)((nint)sort + 1320) = (int)pListView;
         *(int*)((nint)sort + 1324) = (int)pMatrix;
         *(int*)((nint)sort + 1332) = nColVectorIndex;
-        fjx((NativeAtl.NativeString*)((nint)sort + 1328), sDatatypes);
+        AssignNativeString((NativeAtl.NativeString*)((nint)sort + 1328), sDatatypes);
     }
     internal static unsafe void SetSortDataTypes(CListViewMatrixSort* sort, sbyte* sDataTypes) {
-        fjx((NativeAtl.NativeString*)((nint)sort + 1328), sDataTypes);
+        AssignNativeString((NativeAtl.NativeString*)((nint)sort + 1328), sDataTypes);
     }
     /// <summary>
     /// Pads the data-type string with '1' until its length is greater than col, then sets position col.
@@ -267,12 +267,12 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void SetColumnDataType(CListViewMatrixSort* sort, int col, sbyte DataType) {
         CListViewMatrixSort* dataTypes = (CListViewMatrixSort*)((nint)sort + 1328);
-        if (fjj((NativeAtl.NativeString2*)dataTypes) <= col) {
+        if (GetNativeStringLength((NativeAtl.NativeString2*)dataTypes) <= col) {
             do {
-                fjq((NativeAtl.NativeString*)dataTypes, (sbyte)49);
-            } while (fjj((NativeAtl.NativeString2*)dataTypes) <= col);
+                AppendNativeChar((NativeAtl.NativeString*)dataTypes, (sbyte)49);
+            } while (GetNativeStringLength((NativeAtl.NativeString2*)dataTypes) <= col);
         }
-        fjr((NativeAtl.NativeString2*)dataTypes, col, DataType);
+        SetNativeStringChar((NativeAtl.NativeString2*)dataTypes, col, DataType);
     }
     /// <summary>
     /// Clicking the current column only flips its direction. Clicking another column makes the old
@@ -294,7 +294,7 @@ internal partial class Module1 {
                 *(int*)((nint)sort + 4) = nColMatrix;
                 *(sbyte*)ascending = 1;
             }
-            btv(sort, *(int*)((nint)sort + 4), *(byte*)ascending != 0, *(int*)((nint)sort + 12), *(byte*)((nint)sort + 16) != 0);
+            SortByTwoColumns(sort, *(int*)((nint)sort + 4), *(byte*)ascending != 0, *(int*)((nint)sort + 12), *(byte*)((nint)sort + 16) != 0);
         }
     }
     internal static unsafe void ClearSortCache(std.NativeBuffer* buffer) {
@@ -304,7 +304,7 @@ internal partial class Module1 {
         // An empty matrix gives -1 and nothing is sorted.
         int lastColumn = GetElementCount((CWPFMatrixBase*)*(int*)((nint)sort + 1324)) - 1;
         if (lastColumn >= 0) {
-            btt(sort, lastColumn, lastColumn);
+            SortColumns(sort, lastColumn, lastColumn);
         }
     }
     /// <summary>
@@ -314,7 +314,7 @@ internal partial class Module1 {
         if (VectorIndex >= 0) {
             int column = 0;
             while (column < GetElementCount((CWPFMatrixBase*)*(int*)((nint)sort + 1324))) {
-                if (bub(sort, column) == VectorIndex) {
+                if (GetVectorIndex(sort, column) == VectorIndex) {
                     return column;
                 }
                 column = column + 1;
@@ -327,24 +327,24 @@ internal partial class Module1 {
         // unchanged.
         switch (cDataTypeSrt - 49) {
         case 0:
-            fjx(sVal, sText);
+            AssignNativeString(sVal, sText);
             break;
         case 1:
             ParseSortNumber(sort, sText, nVal);
             break;
         case 2:
-            bug(sort, sText, nVal);
+            CopySortValueType3(sort, sText, nVal);
             break;
         case 3:
-            buh(sort, sText, sVal);
+            CopySortValueType4(sort, sText, sVal);
             break;
         case 4:
-            bui(sort, sText, sVal);
+            CopySortValueType5(sort, sText, sVal);
             break;
         }
     }
     internal static unsafe void CopySortText(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal) {
-        fjx(sVal, sText);
+        AssignNativeString(sVal, sText);
     }
     /// <summary>
     /// Every non-digit except '-' is skipped, and a '-' anywhere makes the result negative.
@@ -356,7 +356,7 @@ internal partial class Module1 {
         sbyte character;
         sbyte* cursor;
         bool negative = false;
-        cursor = fji((NativeAtl.NativeString2*)sText);
+        cursor = GetNativeStringChars((NativeAtl.NativeString2*)sText);
         character = *cursor;
         if (character != 0) {
             do {
@@ -396,8 +396,8 @@ internal partial class Module1 {
             if (leftNumber > rightNumber) {
                 return false;
             }
-            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 16));
-            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 16));
+            sbyte* rightText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)right + 16));
+            sbyte* leftText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)left + 16));
             int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
             if (textOrder < 0) {
                 return true;
@@ -414,8 +414,8 @@ internal partial class Module1 {
             if (leftNumber < rightNumber) {
                 return false;
             }
-            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 16));
-            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 16));
+            sbyte* rightText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)right + 16));
+            sbyte* leftText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)left + 16));
             int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
             if (textOrder > 0) {
                 return true;
@@ -438,8 +438,8 @@ internal partial class Module1 {
             if (leftNumber > rightNumber) {
                 return false;
             }
-            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 32));
-            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 32));
+            sbyte* rightText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)right + 32));
+            sbyte* leftText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)left + 32));
             int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
             if (textOrder < 0) {
                 return true;
@@ -453,8 +453,8 @@ internal partial class Module1 {
             if (leftNumber < rightNumber) {
                 return false;
             }
-            sbyte* rightText = fji((NativeAtl.NativeString2*)((nint)right + 32));
-            sbyte* leftText = fji((NativeAtl.NativeString2*)((nint)left + 32));
+            sbyte* rightText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)right + 32));
+            sbyte* leftText = GetNativeStringChars((NativeAtl.NativeString2*)((nint)left + 32));
             int textOrder = CompareGermanStrings((CStringVergleichMitUmlauten*)((nint)sort + 20), leftText, rightText);
             if (textOrder > 0) {
                 return true;
@@ -467,9 +467,9 @@ internal partial class Module1 {
         // whose byte size still fits in 32 bits, and larger requests go to the error path.
         if (_Newcapacity > (uint)(*(int*)((nint)vector + 8) - *(int*)vector >> 2)) {
             if (_Newcapacity > 1073741823u) {
-                but();
+                ThrowVectorTooLong();
             }
-            buv(vector, _Newcapacity);
+            MoveToNewIntBuffer(vector, _Newcapacity);
         }
     }
     internal static unsafe void ClearBuffer(std.IntVectorBase* vector) {
@@ -480,14 +480,14 @@ internal partial class Module1 {
         // fits in 32 bits.
         if (_Newcapacity > (uint)((*(int*)((nint)vector + 8) - *(int*)vector) / 40)) {
             if (_Newcapacity > 107374182u) {
-                but();
+                ThrowVectorTooLong();
             }
-            bva(vector, _Newcapacity);
+            MoveToNewSortItemBuffer(vector, _Newcapacity);
         }
     }
     /// <summary>
     /// If last differs from end there is spare capacity, and the item is copied in place by
-    /// AppendSortItemSlow. Otherwise bvk gets the end position to grow the vector.
+    /// AppendSortItemSlow. Otherwise GrowAndAppendSortItem gets the end position to grow the vector.
     /// </summary>
     internal static unsafe CListViewMatrixSortItem* AppendSortItem(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
         uint last = (uint)(*(int*)((nint)vector + 4));
@@ -495,17 +495,17 @@ internal partial class Module1 {
             return AppendSortItemSlow(vector, item);
         }
         int position = (int)last;
-        return bvk(vector, (CListViewMatrixSortItem*)position, item);
+        return GrowAndAppendSortItem(vector, (CListViewMatrixSortItem*)position, item);
     }
     internal static unsafe CListViewMatrixSortItem* AppendSortItemSlow(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
-        btg((CListViewMatrixSortItem*)*(int*)((nint)vector + 4), item);
+        ConstructSortItemCopy((CListViewMatrixSortItem*)*(int*)((nint)vector + 4), item);
         int last = *(int*)((nint)vector + 4);
         int inserted = last;
         *(int*)((nint)vector + 4) = last + 40;
         return (CListViewMatrixSortItem*)inserted;
     }
     internal static unsafe void ClearSortItems(std.SortItemVectorBase* vector) {
-        buz(vector);
+        DestroySortItems(vector);
     }
     internal static unsafe std.IntVector* AsBufferBase(std.IntVectorBase* vector) {
         return (std.IntVector*)vector;
@@ -517,7 +517,7 @@ internal partial class Module1 {
     }
     internal static unsafe int* AllocateIntBuffer(std.IntVector* vector, uint _Count) {
         if (_Count > 1073741823u) {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = _Count * 4u;
         void* memory;
@@ -534,7 +534,7 @@ internal partial class Module1 {
     }
     internal static unsafe CListViewMatrixSortItem* AllocateSortItems(std.SortItemVector* vector, uint _Count) {
         if (_Count > 107374182u) {
-            bwf();
+            ThrowBadAlloc();
         }
         uint bytes = _Count * 40u;
         void* memory;
@@ -600,7 +600,7 @@ internal partial class Module1 {
         // (padded <= _Bytes), the error path runs.
         uint padded = _Bytes + 35u;
         if (padded <= _Bytes) {
-            bwf();
+            ThrowBadAlloc();
         }
         raw = @new(padded);
         if (raw != null) {
@@ -612,15 +612,15 @@ internal partial class Module1 {
         return null;
     }
     /// <summary>
-    /// Copies the key, both numbers and both strings field by field. The strings go through fjx, so
+    /// Copies the key, both numbers and both strings field by field. The strings go through AssignNativeString, so
     /// the target keeps its own string objects.
     /// </summary>
     internal static unsafe CListViewMatrixSortItem* CopySortItem(CListViewMatrixSortItem* target, CListViewMatrixSortItem* source) {
         *(int*)target = *(int*)source;
         *(long*)((nint)target + 8) = *(long*)((nint)source + 8);
-        fjx((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
+        AssignNativeString((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
         *(long*)((nint)target + 24) = *(long*)((nint)source + 24);
-        fjx((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
+        AssignNativeString((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
         return target;
     }
     /// <summary>
@@ -636,13 +636,13 @@ internal partial class Module1 {
             eighth = count + 1 >> 3;
             doubleStep = (eighth << 1) * 40;
             step = eighth * 40;
-            bwb(_First, (CListViewMatrixSortItem*)((nint)_First + step), (CListViewMatrixSortItem*)(doubleStep + (nint)_First), _Pred);
-            bwb((CListViewMatrixSortItem*)((nint)_Mid - step), _Mid, (CListViewMatrixSortItem*)(step + (nint)_Mid), _Pred);
+            OrderThreeSortItems(_First, (CListViewMatrixSortItem*)((nint)_First + step), (CListViewMatrixSortItem*)(doubleStep + (nint)_First), _Pred);
+            OrderThreeSortItems((CListViewMatrixSortItem*)((nint)_Mid - step), _Mid, (CListViewMatrixSortItem*)(step + (nint)_Mid), _Pred);
             lastStart = (CListViewMatrixSortItem*)((nint)_Last - step);
-            bwb((CListViewMatrixSortItem*)((nint)_Last - doubleStep), lastStart, _Last, _Pred);
-            bwb((CListViewMatrixSortItem*)((nint)_First + step), _Mid, lastStart, _Pred);
+            OrderThreeSortItems((CListViewMatrixSortItem*)((nint)_Last - doubleStep), lastStart, _Last, _Pred);
+            OrderThreeSortItems((CListViewMatrixSortItem*)((nint)_First + step), _Mid, lastStart, _Pred);
         } else {
-            bwb(_First, _Mid, _Last, _Pred);
+            OrderThreeSortItems(_First, _Mid, _Last, _Pred);
         }
     }
     internal static unsafe CWPFApplication* ReturnApplication(CWPFApplication* application, CWPFApplication* other) {
@@ -655,10 +655,10 @@ internal partial class Module1 {
         return GetCachedString(new string(s));
     }
     internal static unsafe void HandleKeyEvent(CWPFKeyEvent* keyEvent) {
-        eks((CWPFEvent*)keyEvent);
+        DispatchNativeEvent((CWPFEvent*)keyEvent);
     }
     internal static unsafe void HandleRoutedEvent(CWPFRoutedEvent* routedEvent) {
-        eks((CWPFEvent*)routedEvent);
+        DispatchNativeEvent((CWPFEvent*)routedEvent);
     }
     internal static CGTheme.CGThemeKind GetCGTheme() {
         return (CGTheme.CGThemeKind)allebex.CGHelper.Theme;
@@ -724,14 +724,14 @@ internal partial class Module1 {
         xv = wnd;
     }
     internal static unsafe void SetMarkerToolTip(int i, NativeAtl.NativeString* tooltip) {
-        sbyte* text = fji((NativeAtl.NativeString2*)tooltip);
+        sbyte* text = GetNativeStringChars((NativeAtl.NativeString2*)tooltip);
         allebex.CGIndexMarker.InitMarkerToolTip(i, GetCachedString(new string(text)));
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ContainsXmlTags(NativeAtl.NativeString* xml) {
         int found;
         // True when both '<' and '>' occur anywhere. Their order is not checked.
-        if (fjn(xml, (sbyte)60, 0) >= 0 && fjn(xml, (sbyte)62, 0) >= 0) {
+        if (FindNativeChar(xml, (sbyte)60, 0) >= 0 && FindNativeChar(xml, (sbyte)62, 0) >= 0) {
             found = 1;
         } else {
             found = 0;
@@ -739,7 +739,7 @@ internal partial class Module1 {
         return (byte)found != 0;
     }
     internal static unsafe void ClearStringVector(std.StringVector* vector) {
-        ceb((std.ColumnIndexVector*)vector);
+        DestroyStringVector((std.ColumnIndexVector*)vector);
     }
     /// <summary>
     /// The source pointers are zeroed, so only the target owns the buffer afterwards. The target's
@@ -810,7 +810,7 @@ internal partial class Module1 {
                     System.Data.DataColumnCollection tableColumns = GetDataTable((DataTableHandle*)table).Columns;
                     System.Data.DataColumn column;
                     // Each entry is a column name, looked up by name in the table.
-                    string columnName = GetCachedString(new string(fji((NativeAtl.NativeString2*)((int)(index * 4u) + *(int*)columns))));
+                    string columnName = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)((int)(index * 4u) + *(int*)columns))));
                     column = tableColumns[columnName];
                     keyColumns[(int)index] = column;
                     index = index + 1u;
@@ -821,7 +821,7 @@ internal partial class Module1 {
     }
     internal static unsafe void SetDefaultViewSort(CWPFDataTable* table, NativeAtl.NativeString* sort) {
         System.Data.DataView view = GetDataTable((DataTableHandle*)table).DefaultView;
-        string sortText = GetCachedString(new string(fji((NativeAtl.NativeString2*)sort)));
+        string sortText = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)sort)));
         view.Sort = sortText;
     }
     internal static unsafe int GetRowIndex(CWPFDataTable* table, CWPFDataRow* row) {
@@ -833,7 +833,7 @@ internal partial class Module1 {
         return GetDataTable((DataTableHandle*)table);
     }
     internal static unsafe void ClearDataView(CWPFDataView* view) {
-        bzb((DataViewHandle*)view);
+        DisposeDataView((DataViewHandle*)view);
     }
     internal static unsafe int GetDataViewCount(CWPFDataView* view) {
         return GetDataView((DataViewHandle*)view).Count;
@@ -841,7 +841,7 @@ internal partial class Module1 {
     internal static unsafe void AddDataTable(CWPFDataSet* dataSet, NativeAtl.NativeString* name, CWPFDataTable* table) {
         System.Data.DataTableCollection tables = GetDataSetFromHandle((DataSetHandle*)dataSet).Tables;
         System.Data.DataTable added;
-        string tableName = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+        string tableName = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
         added = tables.Add(tableName);
         SetDataTable((DataTableHandle*)table, added);
     }
@@ -862,13 +862,13 @@ internal partial class Module1 {
     }
     internal static unsafe CWPFDataRow* AppendDataRow(std.DataRowVector* vector, CWPFDataRow* row) {
         uint last = (uint)(*(int*)((nint)vector + 4));
-        // Same fast/slow split as AppendSortItem: with spare capacity byr appends in place,
-        // otherwise bzu gets the end position.
+        // Same fast/slow split as AppendSortItem: with spare capacity AppendDataRowInPlace appends in place,
+        // otherwise GrowAndAppendDataRow gets the end position.
         if ((int)last != *(int*)((nint)vector + 8)) {
-            return byr(vector, row);
+            return AppendDataRowInPlace(vector, row);
         }
         int position = (int)last;
-        return bzu(vector, (CWPFDataRow*)position, row);
+        return GrowAndAppendDataRow(vector, (CWPFDataRow*)position, row);
     }
     internal static unsafe uint GetColumnCount(std.ColumnIndexVector* vector) {
         return (uint)(*(int*)((nint)vector + 4) - *(int*)vector >> 2);
@@ -928,48 +928,48 @@ internal partial class Module1 {
     [DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl)]
     internal static extern void _invalid_parameter_noinfo_noreturn();
     [DllImport("msvcp140.dll", EntryPoint = "?_Xbad_alloc@std@@YAXXZ", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern void bwf();
+    internal static extern void ThrowBadAlloc();
     [DllImport("msvcp140.dll", EntryPoint = "?_Xlength_error@std@@YAXPBD@Z", CallingConvention = CallingConvention.Cdecl)]
     internal static extern void _Xlength_error([MarshalAs(UnmanagedType.LPStr)] string message);
-    internal static void but() {
+    internal static void ThrowVectorTooLong() {
         _Xlength_error("vector too long");
     }
     [DllImport("cgwpfcpp.dll", EntryPoint = "CDialog_Create", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe int bsm(CDialog* dialog, sbyte* lpszTemplateName, NativeWindow* pParentWnd);
+    internal static extern unsafe int CreateDialogFromTemplate(CDialog* dialog, sbyte* lpszTemplateName, NativeWindow* pParentWnd);
     // The list view sort's own members in the native program: sort by two columns, sort by a
     // column pair, a column's vector index, and the conversions of type codes '3', '4' and '5'.
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_Sort", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe void btv(CListViewMatrixSort* sort, int nColMatrix, [MarshalAs(UnmanagedType.U1)] bool ascending, int nColMatrix2, [MarshalAs(UnmanagedType.U1)] bool ascending2);
+    internal static extern unsafe void SortByTwoColumns(CListViewMatrixSort* sort, int nColMatrix, [MarshalAs(UnmanagedType.U1)] bool ascending, int nColMatrix2, [MarshalAs(UnmanagedType.U1)] bool ascending2);
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_SortColumns", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe void btt(CListViewMatrixSort* sort, int nColMatrix, int nColMatrix2);
+    internal static extern unsafe void SortColumns(CListViewMatrixSort* sort, int nColMatrix, int nColMatrix2);
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_GetVectorIndex", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe int bub(CListViewMatrixSort* sort, int nColMatrix);
+    internal static extern unsafe int GetVectorIndex(CListViewMatrixSort* sort, int nColMatrix);
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue3", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe void bug(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, long* nVal);
+    internal static extern unsafe void CopySortValueType3(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, long* nVal);
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue4", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe void buh(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
+    internal static extern unsafe void CopySortValueType4(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
     [DllImport("cgwpfcpp.dll", EntryPoint = "CListViewMatrixSort_CopyValue5", CallingConvention = CallingConvention.Cdecl)]
-    internal static extern unsafe void bui(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
+    internal static extern unsafe void CopySortValueType5(CListViewMatrixSort* sort, NativeAtl.NativeString* sText, NativeAtl.NativeString* sVal);
     /// <summary>
     /// A native string points to its characters. Before them stand the string manager (-16), the
     /// length (-12), the allocated length (-8) and the reference count (-4).
     /// </summary>
-    internal static unsafe sbyte* fji(NativeAtl.NativeString2* s) {
+    internal static unsafe sbyte* GetNativeStringChars(NativeAtl.NativeString2* s) {
         return *(sbyte**)s;
     }
-    internal static unsafe int fjj(NativeAtl.NativeString2* s) {
-        return *(int*)(fji(s) - 12);
+    internal static unsafe int GetNativeStringLength(NativeAtl.NativeString2* s) {
+        return *(int*)(GetNativeStringChars(s) - 12);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool fjs(NativeAtl.NativeString2* s) {
-        return fjj(s) == 0;
+    internal static unsafe bool IsNativeStringEmpty(NativeAtl.NativeString2* s) {
+        return GetNativeStringLength(s) == 0;
     }
     internal static string GetCachedString(string s) {
         return string.Intern(s);
     }
-    internal static unsafe int fjn(NativeAtl.NativeString* s, sbyte ch, int start) {
-        sbyte* chars = fji((NativeAtl.NativeString2*)s);
-        for (int i = start; i < fjj((NativeAtl.NativeString2*)s); i++) {
+    internal static unsafe int FindNativeChar(NativeAtl.NativeString* s, sbyte ch, int start) {
+        sbyte* chars = GetNativeStringChars((NativeAtl.NativeString2*)s);
+        for (int i = start; i < GetNativeStringLength((NativeAtl.NativeString2*)s); i++) {
             if (chars[i] == ch) {
                 return i;
             }
@@ -980,7 +980,7 @@ internal partial class Module1 {
     /// Like strcmp: the bytes are compared unsigned up to the first difference.
     /// </summary>
     internal static unsafe int CompareNativeStrings(NativeAtl.NativeString* s, sbyte* psz) {
-        byte* left = (byte*)fji((NativeAtl.NativeString2*)s);
+        byte* left = (byte*)GetNativeStringChars((NativeAtl.NativeString2*)s);
         byte* right = (byte*)psz;
         while (*left == *right && *left != 0) {
             left++;
@@ -991,8 +991,8 @@ internal partial class Module1 {
     /// <summary>
     /// Copy construction shares the characters and counts one more reference.
     /// </summary>
-    internal static unsafe NativeAtl.NativeString* fjd(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
-        sbyte* chars = fji((NativeAtl.NativeString2*)source);
+    internal static unsafe NativeAtl.NativeString* CopyConstructNativeString(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
+        sbyte* chars = GetNativeStringChars((NativeAtl.NativeString2*)source);
         System.Threading.Interlocked.Increment(ref *(int*)(chars - 4));
         *(sbyte**)target = chars;
         return target;
@@ -1001,22 +1001,22 @@ internal partial class Module1 {
     /// The last reference gives the characters back to their string manager (vtable slot 1, Free).
     /// </summary>
     internal static unsafe void ReleaseNativeObject(NativeAtl.NativeString* s) {
-        int* data = (int*)fji((NativeAtl.NativeString2*)s) - 4;
+        int* data = (int*)GetNativeStringChars((NativeAtl.NativeString2*)s) - 4;
         if (System.Threading.Interlocked.Decrement(ref data[3]) <= 0) {
             void* manager = (void*)data[0];
             ((delegate* unmanaged[Thiscall]<void*, void*, void>)(*(void***)manager)[1])(manager, data);
         }
     }
-    internal static unsafe void fjx(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
-        if (fji((NativeAtl.NativeString2*)target) != fji((NativeAtl.NativeString2*)source)) {
+    internal static unsafe void AssignNativeString(NativeAtl.NativeString* target, NativeAtl.NativeString* source) {
+        if (GetNativeStringChars((NativeAtl.NativeString2*)target) != GetNativeStringChars((NativeAtl.NativeString2*)source)) {
             ReleaseNativeObject(target);
-            fjd(target, source);
+            CopyConstructNativeString(target, source);
         }
     }
     /// <summary>
     /// A null source assigns the empty string.
     /// </summary>
-    internal static unsafe void fjx(NativeAtl.NativeString* target, sbyte* source) {
+    internal static unsafe void AssignNativeString(NativeAtl.NativeString* target, sbyte* source) {
         int length = 0;
         while (source != null && source[length] != 0) {
             length++;
@@ -1026,15 +1026,15 @@ internal partial class Module1 {
         *(int*)(chars - 12) = length;
         chars[length] = 0;
     }
-    internal static unsafe void fjq(NativeAtl.NativeString* s, sbyte ch) {
-        int length = fjj((NativeAtl.NativeString2*)s);
+    internal static unsafe void AppendNativeChar(NativeAtl.NativeString* s, sbyte ch) {
+        int length = GetNativeStringLength((NativeAtl.NativeString2*)s);
         sbyte* chars = PrepareNativeString(s, length + 1);
         chars[length] = ch;
         *(int*)(chars - 12) = length + 1;
         chars[length + 1] = 0;
     }
-    internal static unsafe void fjr(NativeAtl.NativeString2* s, int index, sbyte ch) {
-        PrepareNativeString((NativeAtl.NativeString*)s, fjj(s))[index] = ch;
+    internal static unsafe void SetNativeStringChar(NativeAtl.NativeString2* s, int index, sbyte ch) {
+        PrepareNativeString((NativeAtl.NativeString*)s, GetNativeStringLength(s))[index] = ch;
     }
     /// <summary>
     /// Before a write the string needs characters of its own with room for length of them. Shared
@@ -1042,7 +1042,7 @@ internal partial class Module1 {
     /// 0, Allocate), and the old block loses a reference.
     /// </summary>
     internal static unsafe sbyte* PrepareNativeString(NativeAtl.NativeString* s, int length) {
-        int* data = (int*)fji((NativeAtl.NativeString2*)s) - 4;
+        int* data = (int*)GetNativeStringChars((NativeAtl.NativeString2*)s) - 4;
         if (data[3] > 1 || data[2] < length) {
             void* manager = (void*)data[0];
             int* copy = (int*)((delegate* unmanaged[Thiscall]<void*, int, int, void*>)(*(void***)manager)[0])(manager, length, 1);
@@ -1055,7 +1055,7 @@ internal partial class Module1 {
             ReleaseNativeObject(s);
             *(sbyte**)s = (sbyte*)(copy + 4);
         }
-        return fji((NativeAtl.NativeString2*)s);
+        return GetNativeStringChars((NativeAtl.NativeString2*)s);
     }
     /// <summary>
     /// Blocks of 4096 bytes or more came from AllocateAligned, which keeps the raw pointer in the
@@ -1093,33 +1093,33 @@ internal partial class Module1 {
         *(int*)((nint)vector + 4) = (int)buffer + used;
         *(int*)((nint)vector + 8) = (int)buffer + (int)bytes;
     }
-    internal static unsafe void buv(std.IntVectorBase* vector, uint _Newcapacity) {
+    internal static unsafe void MoveToNewIntBuffer(std.IntVectorBase* vector, uint _Newcapacity) {
         MoveToBuffer(vector, AllocateIntBuffer((std.IntVector*)vector, _Newcapacity), _Newcapacity * 4u);
     }
-    internal static unsafe void bva(std.SortItemVectorBase* vector, uint _Newcapacity) {
+    internal static unsafe void MoveToNewSortItemBuffer(std.SortItemVectorBase* vector, uint _Newcapacity) {
         MoveToBuffer(vector, AllocateSortItems((std.SortItemVector*)vector, _Newcapacity), _Newcapacity * 40u);
     }
     /// <summary>
     /// The vector is full: it moves to a buffer grown by half before the item is copied in.
     /// </summary>
-    internal static unsafe CListViewMatrixSortItem* bvk(std.SortItemVectorBase* vector, CListViewMatrixSortItem* position, CListViewMatrixSortItem* item) {
+    internal static unsafe CListViewMatrixSortItem* GrowAndAppendSortItem(std.SortItemVectorBase* vector, CListViewMatrixSortItem* position, CListViewMatrixSortItem* item) {
         uint capacity = GrowItemCapacity(vector, (uint)(((nint)position - *(int*)vector) / 40) + 1u);
-        bva(vector, capacity);
+        MoveToNewSortItemBuffer(vector, capacity);
         return AppendSortItemSlow(vector, item);
     }
     /// <summary>
     /// Copy construction of a sort item into raw memory: as CopySortItem, with the strings
     /// constructed instead of assigned.
     /// </summary>
-    internal static unsafe CListViewMatrixSortItem* btg(CListViewMatrixSortItem* target, CListViewMatrixSortItem* source) {
+    internal static unsafe CListViewMatrixSortItem* ConstructSortItemCopy(CListViewMatrixSortItem* target, CListViewMatrixSortItem* source) {
         *(int*)target = *(int*)source;
         *(long*)((nint)target + 8) = *(long*)((nint)source + 8);
-        fjd((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
+        CopyConstructNativeString((NativeAtl.NativeString*)((nint)target + 16), (NativeAtl.NativeString*)((nint)source + 16));
         *(long*)((nint)target + 24) = *(long*)((nint)source + 24);
-        fjd((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
+        CopyConstructNativeString((NativeAtl.NativeString*)((nint)target + 32), (NativeAtl.NativeString*)((nint)source + 32));
         return target;
     }
-    internal static unsafe void buz(std.SortItemVectorBase* vector) {
+    internal static unsafe void DestroySortItems(std.SortItemVectorBase* vector) {
         for (int item = *(int*)vector; item != *(int*)((nint)vector + 4); item += 40) {
             ReleaseNativeObject((NativeAtl.NativeString*)(item + 16));
             ReleaseNativeObject((NativeAtl.NativeString*)(item + 32));
@@ -1129,7 +1129,7 @@ internal partial class Module1 {
     /// <summary>
     /// Orders three sort items (median of three), swapping whole 40-byte items.
     /// </summary>
-    internal static unsafe void bwb(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
+    internal static unsafe void OrderThreeSortItems(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
         if (CompareSortItems(_Pred.m_This, _Mid, _First)) {
             SwapSortItems(_Mid, _First);
         }
@@ -1151,19 +1151,19 @@ internal partial class Module1 {
     /// A data row is copied into the slot at last: its first word as it is, its row handle as a new
     /// handle to the same row.
     /// </summary>
-    internal static unsafe CWPFDataRow* byr(std.DataRowVector* vector, CWPFDataRow* row) {
+    internal static unsafe CWPFDataRow* AppendDataRowInPlace(std.DataRowVector* vector, CWPFDataRow* row) {
         int last = *(int*)((nint)vector + 4);
         *(int*)last = *(int*)row;
         CopyDataRowHandle((DataRowHandle*)(last + 4), (DataRowHandle*)((nint)row + 4));
         *(int*)((nint)vector + 4) = last + 8;
         return (CWPFDataRow*)last;
     }
-    internal static unsafe CWPFDataRow* bzu(std.DataRowVector* vector, CWPFDataRow* position, CWPFDataRow* row) {
+    internal static unsafe CWPFDataRow* GrowAndAppendDataRow(std.DataRowVector* vector, CWPFDataRow* position, CWPFDataRow* row) {
         uint capacity = DataRowVectorCalculateGrowth(vector, (uint)((nint)position - *(int*)vector >> 3) + 1u);
         MoveToBuffer(vector, NativeRowVectorAllocate((NativeRowVector*)vector, capacity), capacity * 8u);
-        return byr(vector, row);
+        return AppendDataRowInPlace(vector, row);
     }
-    internal static unsafe void bzb(DataViewHandle* a) {
+    internal static unsafe void DisposeDataView(DataViewHandle* a) {
         GetDataView(a)?.Dispose();
         SetDataView(a, null);
     }

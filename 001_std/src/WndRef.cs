@@ -24,7 +24,7 @@ class WndRef : IDisposable
     {
         TextBox textBox = sender as TextBox;
         string currentText = textBox.Text;
-        if (!Module1.fbj(textBox, currentText, e.Text))
+        if (!Module1.IsAnsiRepresentable(textBox, currentText, e.Text))
         {
             // Marking the event handled drops the typed text before it reaches the box.
             e.Handled = true;
@@ -43,7 +43,7 @@ class WndRef : IDisposable
         dataType = typeof(string);
         // Yields null when the pasted data holds no string.
         pastedText = dataObject.GetData(dataType) as string;
-        if (!Module1.fbj(textBox, currentText, pastedText))
+        if (!Module1.IsAnsiRepresentable(textBox, currentText, pastedText))
         {
             // CancelCommand stops the paste from being applied; Handled also keeps later handlers
             // from acting on it.

@@ -15,7 +15,7 @@ internal partial class Module1 {
 		// seconds.
 		int nCounter = 30;
 		do {
-			DeleteFileA(fji((NativeAtl.NativeString2*)sPath));
+			DeleteFileA(GetNativeStringChars((NativeAtl.NativeString2*)sPath));
 			if (FileExists(sPath)) {
 				System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 				Sleep(1000);
@@ -45,7 +45,7 @@ internal partial class Module1 {
 
 		// FileMode.Create truncates or creates the target, so whatever the delete loop left behind
 		// is overwritten.
-		System.IO.FileStream o_FileStream = new System.IO.FileStream(GetCachedString(new string(fji((NativeAtl.NativeString2*)sPath))), System.IO.FileMode.Create, System.IO.FileAccess.Write);
+		System.IO.FileStream o_FileStream = new System.IO.FileStream(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)sPath))), System.IO.FileMode.Create, System.IO.FileAccess.Write);
 		try {
 			o_Stream = o_FileStream;
 			encoder.Save(o_Stream);
@@ -128,7 +128,7 @@ internal partial class Module1 {
 	}
 
 	internal static bool IsWindowsVersionSupported(bool exact) {
-		int num = fbb(0, 0, 0, 0);
+		int num = GetWindowsVersion(0, 0, 0, 0);
 		// In exact mode only codes 19 to 21 count. Otherwise any code from 19 upward counts.
 		if (exact) {
 			switch (num) {
@@ -143,7 +143,7 @@ internal partial class Module1 {
 	}
 
 	internal static bool IsWindowsVersionRecent(bool exact) {
-		int num = fbb(0, 0, 0, 0);
+		int num = GetWindowsVersion(0, 0, 0, 0);
 		// In exact mode only the listed codes count, and 30 is not among them. Otherwise any code
 		// from 25 upward counts.
 		if (exact) {
@@ -193,12 +193,12 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe string UTF8ToS(NativeAtl.NativeString* s) {
-		// An empty native string yields "". Otherwise exactly fjj bytes are copied and decoded as
+		// An empty native string yields "". Otherwise exactly GetNativeStringLength bytes are copied and decoded as
 		// UTF-8, with no terminator assumed.
-		if (!fjs((NativeAtl.NativeString2*)s)) {
-			int byteCount = fjj((NativeAtl.NativeString2*)s);
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)s)) {
+			int byteCount = GetNativeStringLength((NativeAtl.NativeString2*)s);
 			byte[] array = new byte[byteCount];
-			IntPtr intPtr = new IntPtr(fji((NativeAtl.NativeString2*)s));
+			IntPtr intPtr = new IntPtr(GetNativeStringChars((NativeAtl.NativeString2*)s));
 			System.Runtime.InteropServices.Marshal.Copy(intPtr, array, 0, byteCount);
 			return System.Text.Encoding.UTF8.GetString(array);
 		}
@@ -261,7 +261,7 @@ internal partial class Module1 {
 		if (16U <= (uint)_Right->m_Text.m_Res) {
 			ptr = _Right->m_Text.m_Bx.m_Ptr;
 		}
-		fbt(a, ptr, num);
+		AssignStringChars(a, ptr, num);
 	}
 
 	internal static unsafe void ReleaseBuffer(std.ba._Bxty* a) {
@@ -289,7 +289,7 @@ internal partial class Module1 {
 		if (16U <= (uint)a->m_Text.m_Res) {
 			ptr2 = a->m_Text.m_Bx.m_Ptr;
 		}
-		return fca(ptr2, num2, _Ptr, (uint)num);
+		return CompareCharRanges(ptr2, num2, _Ptr, (uint)num);
 	}
 
 	/// <summary>
@@ -367,12 +367,12 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe bool IsNodeEnabled(CWPFWndBase* a, NativeAtl.NativeString* name) {
-		string cachedString = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		return IsNodeEnabled(a, GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), cachedString);
 	}
 
 	internal static unsafe void SetNodeEnabled(CWPFWndBase* a, NativeAtl.NativeString* name, bool value) {
-		string cachedString = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
 		if (obj != null) {
@@ -410,7 +410,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe CGVisibility.Kind GetNodeVisibility(CWPFWndBase* a, NativeAtl.NativeString* name) {
-		string cachedString = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
 		if (obj != null) {
@@ -420,7 +420,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void SetNodeVisibility(CWPFWndBase* a, NativeAtl.NativeString* name, CGVisibility.Kind value) {
-		string cachedString = GetCachedString(new string(fji((NativeAtl.NativeString2*)name)));
+		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
 		if (obj != null) {
@@ -433,7 +433,7 @@ internal partial class Module1 {
 		if (obj != null) {
 			// The cast throws if the cached node is not a FrameworkElement.
 			System.Windows.FrameworkElement frameworkElement = (System.Windows.FrameworkElement)obj;
-			string cachedString = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+			string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 			frameworkElement.ToolTip = cachedString;
 		}
 	}
@@ -443,7 +443,7 @@ internal partial class Module1 {
 		if (obj != null) {
 			// The cast throws if the named node is not a CGButton.
 			allebex.CGButton cgbutton = (allebex.CGButton)obj;
-			string image = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+			string image = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 			cgbutton.Image = image;
 		}
 	}
@@ -452,7 +452,7 @@ internal partial class Module1 {
 		object obj = FindCachedNode(&a->m_Cache, parent, name);
 		if (obj != null) {
 			allebex.CGButton cgbutton = (allebex.CGButton)obj;
-			string text = GetCachedString(new string(fji((NativeAtl.NativeString2*)value)));
+			string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 			cgbutton.Text = text;
 		}
 	}
@@ -614,11 +614,11 @@ internal partial class Module1 {
 		a->m_Base1.m_Wnd = wnd;
 		netFrameworkElement_set(&a->m_Base0, new allebex.CGLXceedDataGrid());
 		// The control is named after the layout id so it can be found by name later.
-		netFrameworkElement_get(&a->m_Base0).Name = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_Base1.m_LayoutId)));
+		netFrameworkElement_get(&a->m_Base0).Name = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->m_Base1.m_LayoutId)));
 		a->m_Base1.m_IsVisible = true;
 		// An empty label text leaves the control's default label in place.
-		if (!fjs((NativeAtl.NativeString2*)&a->m_LabelText)) {
-			(netFrameworkElement_get(&a->m_Base0) as allebex.CGLXceedDataGrid).LabelText = GetCachedString(new string(fji((NativeAtl.NativeString2*)&a->m_LabelText)));
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)&a->m_LabelText)) {
+			(netFrameworkElement_get(&a->m_Base0) as allebex.CGLXceedDataGrid).LabelText = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)&a->m_LabelText)));
 		}
 		// Always reports success.
 		return true;
@@ -644,9 +644,9 @@ internal partial class Module1 {
 			}
 		}
 		// Groups by a single field only, and only when groupby is non-empty.
-		if (!fjs((NativeAtl.NativeString2*)groupby)) {
+		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)groupby)) {
 			System.Collections.ObjectModel.ObservableCollection<System.ComponentModel.GroupDescription> groupDescriptions = dataGridCollectionView.GroupDescriptions;
-			Xceed.Wpf.DataGrid.DataGridGroupDescription item = new Xceed.Wpf.DataGrid.DataGridGroupDescription(GetCachedString(new string(fji((NativeAtl.NativeString2*)groupby))));
+			Xceed.Wpf.DataGrid.DataGridGroupDescription item = new Xceed.Wpf.DataGrid.DataGridGroupDescription(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)groupby))));
 			groupDescriptions.Add(item);
 		}
 		// New-row creation, commit and cancel are handed to the matrix's rows object so added rows
@@ -701,17 +701,17 @@ internal partial class Module1 {
 	/// The native program's code for the Windows version it runs on.
 	/// </summary>
 	[DllImport("cgwpfcpp.dll", EntryPoint = "GetWindowsVersion", CallingConvention = CallingConvention.Cdecl)]
-	internal static extern int fbb(int a, int b, int c, int d);
+	internal static extern int GetWindowsVersion(int a, int b, int c, int d);
 
 	internal static unsafe bool FileExists(NativeAtl.NativeString* path) {
-		return System.IO.File.Exists(new string(fji((NativeAtl.NativeString2*)path)));
+		return System.IO.File.Exists(new string(GetNativeStringChars((NativeAtl.NativeString2*)path)));
 	}
 
 	/// <summary>
 	/// Assigns count characters at ptr. Up to capacity 15 they sit inside the object; beyond it the
 	/// string gets a block grown by half, of at least count | 15 characters.
 	/// </summary>
-	internal static unsafe std.ax* fbt(std.ax* a, sbyte* ptr, uint count) {
+	internal static unsafe std.ax* AssignStringChars(std.ax* a, sbyte* ptr, uint count) {
 		uint capacity = a->m_Text.m_Res;
 		sbyte* data = 16U <= capacity ? a->m_Text.m_Bx.m_Ptr : (sbyte*)a;
 		if (count > capacity) {
@@ -735,7 +735,7 @@ internal partial class Module1 {
 	/// <summary>
 	/// Compares like memcmp over the shorter length; then the shorter string is the smaller.
 	/// </summary>
-	internal static unsafe int fca(sbyte* left, uint leftSize, sbyte* right, uint rightSize) {
+	internal static unsafe int CompareCharRanges(sbyte* left, uint leftSize, sbyte* right, uint rightSize) {
 		for (uint index = 0U; index < leftSize && index < rightSize; index++) {
 			if (left[index] != right[index]) {
 				return (byte)left[index] < (byte)right[index] ? -1 : 1;

@@ -688,7 +688,7 @@ public partial class CWPFMatrixRowRef : System.Dynamic.DynamicObject, System.Com
             }
             // Each cell is read at a byte offset of col * 4 from the row start, so column 3 reads
             // at offset 12. The result is passed through GetCachedString before it is returned.
-            string text = Module1.GetCachedString(new string(Module1.fji((NativeAtl.NativeString2*)((byte*)row + col * 4))));
+            string text = Module1.GetCachedString(new string(Module1.GetNativeStringChars((NativeAtl.NativeString2*)((byte*)row + col * 4))));
             // Keeps this row reachable until the native read above has finished, so the row cannot
             // be collected mid-read.
             System.GC.KeepAlive(this);
@@ -800,7 +800,7 @@ public partial class CWPFMatrixRowRef : System.Dynamic.DynamicObject, System.Com
         if (m_Row != null)
         {
             System.IntPtr text = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(value);
-            Module1.fjx((NativeAtl.NativeString*)((byte*)m_Row + col * 4), (sbyte*)text);
+            Module1.AssignNativeString((NativeAtl.NativeString*)((byte*)m_Row + col * 4), (sbyte*)text);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(text);
             NotifyPropertyChanged(col);
         }
@@ -860,7 +860,7 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
     {
         CWPFMatrixRowRef row = e.Item as CWPFMatrixRowRef;
         NativeAtl.NativeString* nativeRow = row.m_Row;
-        Module1.cbu((byte*)m_Owner + 4, &nativeRow);
+        Module1.PushBackPointer((byte*)m_Owner + 4, &nativeRow);
         Add(row);
         e.Index = Count - 1;
         e.NewCount = Count;
@@ -868,7 +868,7 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
     }
 
     /// <summary>
-    /// On cancel, the row's native storage is passed to flp and its pointer is then cleared. After
+    /// On cancel, the row's native storage is passed to DeleteRow and its pointer is then cleared. After
     /// that the row reads null and ignores dynamic writes.
     /// </summary>
     public unsafe void OnCancelingNewItem(object sender, Xceed.Wpf.DataGrid.DataGridItemHandledEventArgs e)
@@ -878,7 +878,7 @@ public partial class CWPFMatrixRef : System.Collections.ObjectModel.ObservableCo
         nativeRow = row.m_Row;
         if (nativeRow != null)
         {
-            Module1.flp(nativeRow, 3u);
+            Module1.DeleteRow(nativeRow, 3u);
         }
         // The pointer is cleared even when it was already null, so a cancelled row always ends
         // detached.
