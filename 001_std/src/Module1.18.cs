@@ -381,7 +381,7 @@ internal partial class Module1
           return destination + (byteCount >> 2);
      }
 
-     internal static unsafe void MergeInPlaceBlocks(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
+     internal static unsafe void GuessMedian(NativeString** first, NativeString** mid, NativeString** last, LessPredicate predicate)
      {
           int count = (int)(last - first);
           // Above 40 elements, MedianOfThree runs on nine samples taken in three groups, spaced (count+1)/8

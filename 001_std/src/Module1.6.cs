@@ -371,7 +371,7 @@ internal partial class Module1
     dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, action, listView, args);
   }
 
-  static internal unsafe void ProcessGridUpdate(std.StdGridContext* context)
+  static internal unsafe void TidyGridContext(std.StdGridContext* context)
   {
     TidyNativeTree((std.NativeTreeDestroyer*)context, (std.NativeTreeAllocator*)context);
   }

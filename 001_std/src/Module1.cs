@@ -487,17 +487,17 @@ internal partial class Module1 {
     }
     /// <summary>
     /// If last differs from end there is spare capacity, and the item is copied in place by
-    /// AppendSortItemSlow. Otherwise GrowAndAppendSortItem gets the end position to grow the vector.
+    /// AppendSortItemInPlace. Otherwise GrowAndAppendSortItem gets the end position to grow the vector.
     /// </summary>
     internal static unsafe CListViewMatrixSortItem* AppendSortItem(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
         uint last = (uint)(*(int*)((nint)vector + 4));
         if ((int)last != *(int*)((nint)vector + 8)) {
-            return AppendSortItemSlow(vector, item);
+            return AppendSortItemInPlace(vector, item);
         }
         int position = (int)last;
         return GrowAndAppendSortItem(vector, (CListViewMatrixSortItem*)position, item);
     }
-    internal static unsafe CListViewMatrixSortItem* AppendSortItemSlow(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
+    internal static unsafe CListViewMatrixSortItem* AppendSortItemInPlace(std.SortItemVectorBase* vector, CListViewMatrixSortItem* item) {
         ConstructSortItemCopy((CListViewMatrixSortItem*)*(int*)((nint)vector + 4), item);
         int last = *(int*)((nint)vector + 4);
         int inserted = last;
@@ -1105,7 +1105,7 @@ internal partial class Module1 {
     internal static unsafe CListViewMatrixSortItem* GrowAndAppendSortItem(std.SortItemVectorBase* vector, CListViewMatrixSortItem* position, CListViewMatrixSortItem* item) {
         uint capacity = GrowItemCapacity(vector, (uint)(((nint)position - *(int*)vector) / 40) + 1u);
         MoveToNewSortItemBuffer(vector, capacity);
-        return AppendSortItemSlow(vector, item);
+        return AppendSortItemInPlace(vector, item);
     }
     /// <summary>
     /// Copy construction of a sort item into raw memory: as CopySortItem, with the strings

@@ -274,9 +274,9 @@ internal partial class Module1 {
 		return 2147483647U;
 	}
 
-	internal static unsafe int AppendCString(std.ax* a, sbyte* _Ptr) {
+	internal static unsafe int CompareCString(std.ax* a, sbyte* _Ptr) {
 		sbyte* ptr = _Ptr;
-		// Counts bytes up to the terminator, not including it. An empty C string appends 0 bytes.
+		// Counts bytes up to the terminator, not including it. An empty C string counts 0 bytes.
 		if (*_Ptr != 0) {
 			do {
 				ptr++;
