@@ -25,11 +25,11 @@ namespace allebex
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
       string s = value as string;
-      bool myb;
+      bool parsedValue;
 
       if (!string.IsNullOrEmpty(s))
       {
-        if (bool.TryParse(s, out myb)) return myb;
+        if (bool.TryParse(s, out parsedValue)) return parsedValue;
       }
       // Empty or unparsable text gives null, which leaves a tri-state check box indeterminate.
       return null;

@@ -55,7 +55,7 @@ namespace allebex {
       // Each stop sits at index/count, so the last colour lies just short of offset 1.
       var colors = ColorUtilities.GenerateHsvSpectrum();
       foreach (var c in colors) {
-        gs.GradientStops.Add(new GradientStop(c, (double)colors.IndexOf(c) / (double)colors.Count));
+        gs.GradientStops.Add(new GradientStop(c, (double)colors.IndexOf(c) / colors.Count));
       }
       RecH.Fill = gs;
       // Syncs sliders and gradients with the default colour, which raises no change callback.

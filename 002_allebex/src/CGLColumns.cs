@@ -283,10 +283,10 @@ namespace allebex {
                     tb.SetValue(Emoji.Wpf.TextBlock.HorizontalAlignmentProperty, HorizontalAlignment.Center);
                     // Both converters read the same value; the tooltip binding is a copy so that
                     // each can have its own converter.
-                    binding.Converter = new EmojiConverter1();
+                    binding.Converter = new EmojiTextConverter();
                     tb.SetBinding(Emoji.Wpf.TextBlock.TextProperty, binding);
                     Binding newBinding = CGHelper.CloneBinding(binding) as Binding;
-                    newBinding.Converter = new EmojiConverter2();
+                    newBinding.Converter = new EmojiToolTipConverter();
                     tb.SetBinding(Emoji.Wpf.TextBlock.ToolTipProperty, newBinding);
                     CellTemplate = CGHelper.CreateGridViewColumnTemplate(this, tb, null);
                     DisplayMemberBinding = null;
@@ -302,7 +302,7 @@ namespace allebex {
     /// without the separator, an empty string or null is returned unchanged. Example: "A\x0001B"
     /// returns the converted "A".
     /// </summary>
-    class EmojiConverter1 : IValueConverter {
+    class EmojiTextConverter : IValueConverter {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
             string s = value as string;
             if (!string.IsNullOrEmpty(s)) {
@@ -321,7 +321,7 @@ namespace allebex {
     /// Returns the text after the first '\x0001', or the whole string when there is no separator.
     /// Example: "A\x0001B" returns "B".
     /// </summary>
-    class EmojiConverter2 : IValueConverter {
+    class EmojiToolTipConverter : IValueConverter {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
             string s = value as string;
             if (!string.IsNullOrEmpty(s)) {

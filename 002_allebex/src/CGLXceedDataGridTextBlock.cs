@@ -34,26 +34,26 @@ namespace allebex
 
     static void OnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      CGLXceedDataGridTextBlock l_xttb = d as CGLXceedDataGridTextBlock;
-      IList l_myisl = l_xttb.ItemsSource as IList;
+      CGLXceedDataGridTextBlock l_textBlock = d as CGLXceedDataGridTextBlock;
+      IList l_list = l_textBlock.ItemsSource as IList;
 
       // An index that is out of range, a source that is not an IList, or a row that is not
       // enumerable clears Text.
-      if (l_myisl != null && l_xttb.SelectedIndex >= 0 && l_xttb.SelectedIndex < l_myisl.Count)
+      if (l_list != null && l_textBlock.SelectedIndex >= 0 && l_textBlock.SelectedIndex < l_list.Count)
       {
-        IEnumerable l_item = l_myisl[l_xttb.SelectedIndex] as IEnumerable;
-        if (l_item != null && !string.IsNullOrEmpty(l_xttb.DisplayMemberPath))
+        IEnumerable l_item = l_list[l_textBlock.SelectedIndex] as IEnumerable;
+        if (l_item != null && !string.IsNullOrEmpty(l_textBlock.DisplayMemberPath))
         {
           // DisplayMemberPath must be an integer column index, such as "1"; other text makes the
           // conversion throw.
-          int l_DisplayMemberPath = Convert.ToInt32(l_xttb.DisplayMemberPath);
+          int l_DisplayMemberPath = Convert.ToInt32(l_textBlock.DisplayMemberPath);
           object l_val = CGHelper.GetFromEnumerable(l_item, l_DisplayMemberPath);
           // A value that is not a string yields null text.
-          l_xttb.Text = l_val as string;
+          l_textBlock.Text = l_val as string;
           return;
         }
       }
-      l_xttb.Text = null;
+      l_textBlock.Text = null;
     }
   }
 }

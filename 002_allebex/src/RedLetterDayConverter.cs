@@ -70,14 +70,14 @@ namespace allebex {
 
         // The checks run in priority order: a holiday name wins over Sunday, and Sunday wins over
         // a vacation.
-        String skuTag;
+        String holidayName;
         // The lookup needs an exact DateTime match. Keys are midnight dates, so a value that
         // carries a time of day never matches a holiday.
-        if (dict.TryGetValue(dt, out skuTag)) {
-          return skuTag;
+        if (dict.TryGetValue(dt, out holidayName)) {
+          return holidayName;
         }
 
-        if ((int)dt.DayOfWeek == 0) {
+        if (dt.DayOfWeek == DayOfWeek.Sunday) {
           return "Sonntag";
         }
 

@@ -146,10 +146,10 @@ namespace allebex
             if (m_TextBox != null)
             {
                 m_OldText = m_TextBox.Text;
-                CGLTextBox lb = m_TextBox as CGLTextBox;
-                if (lb != null)
+                CGLTextBox cgTextBox = m_TextBox as CGLTextBox;
+                if (cgTextBox != null)
                 {
-                    m_TextClass = lb.TextClass;
+                    m_TextClass = cgTextBox.TextClass;
                 }
             }
             // Integer classes cannot hold a decimal separator or a percentage result, so those
