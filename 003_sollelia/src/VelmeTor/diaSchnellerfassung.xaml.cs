@@ -48,8 +48,8 @@ namespace sollelia.VelmeTor
 
         protected void OnPreviewKeyDownNumPadGrid(object sender, KeyEventArgs e)
         {
-            int wParam = 0;
-            int lParam = 0;
+            int flags = 0;
+            int commandId = 0;
 
             // Plus and minus become BOP commands only while the BOP boxes are shown.
             if (this.BOP0.Visibility == Visibility.Visible)
@@ -58,37 +58,37 @@ namespace sollelia.VelmeTor
                 {
                     this.PostMessageToWindow(WM_COMMAND,
                                              e.Key == Key.Add ? IDC_BOP_PLUS : IDC_BOP_MINUS,
-                                             wParam);
+                                             flags);
                     e.Handled = true;
                 }
             }
             if (e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down)
             {
                 // Holding both Shift and Ctrl gives the flags 0x0003.
-                if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0) wParam |= FLAG_NEXTSEKTOR;
-                if ((Keyboard.Modifiers & ModifierKeys.Control) != 0) wParam |= FLAG_NEXTTOOTH;
+                if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0) flags |= FLAG_NEXTSEKTOR;
+                if ((Keyboard.Modifiers & ModifierKeys.Control) != 0) flags |= FLAG_NEXTTOOTH;
                 switch (e.Key)
                 {
-                    case Key.Left:  lParam = IDC_ARROW_LEFT;
+                    case Key.Left:  commandId = IDC_ARROW_LEFT;
                                     // A plain Left or Right steps to the next sector only while
                                     // neither the recession row nor the monitor box is visible.
-                                    if ((wParam == 0) && (this.GridRezession.Visibility != Visibility.Visible) && (this.Pad_monitor.Visibility != Visibility.Visible))
-                                        wParam |= FLAG_NEXTSEKTOR;
+                                    if ((flags == 0) && (this.GridRezession.Visibility != Visibility.Visible) && (this.Pad_monitor.Visibility != Visibility.Visible))
+                                        flags |= FLAG_NEXTSEKTOR;
                                     break;
-                    case Key.Right: lParam = IDC_ARROW_RIGHT; 
-                                    if ((wParam == 0) && (this.GridRezession.Visibility != Visibility.Visible) && (this.Pad_monitor.Visibility != Visibility.Visible))
-                                        wParam |= FLAG_NEXTSEKTOR;
+                    case Key.Right: commandId = IDC_ARROW_RIGHT; 
+                                    if ((flags == 0) && (this.GridRezession.Visibility != Visibility.Visible) && (this.Pad_monitor.Visibility != Visibility.Visible))
+                                        flags |= FLAG_NEXTSEKTOR;
                                     break;
-                    case Key.Up:    lParam = IDC_ARROW_UP; break;
-                    case Key.Down:  lParam = IDC_ARROW_DOWN; break;
+                    case Key.Up:    commandId = IDC_ARROW_UP; break;
+                    case Key.Down:  commandId = IDC_ARROW_DOWN; break;
                 }
-                if (lParam != 0)
+                if (commandId != 0)
                 {
                     // Keys with no flag, such as a plain Up or Down, are neither posted nor marked
                     // handled.
-                    if (wParam != 0)
+                    if (flags != 0)
                     {
-                        this.PostMessageToWindow(WM_COMMAND, lParam, wParam);
+                        this.PostMessageToWindow(WM_COMMAND, commandId, flags);
                         e.Handled = true;
                     }
                 }

@@ -46,11 +46,11 @@ namespace sollelia.VelmeTor
             //if focus move to calendar
             if (e.NewFocus is FrameworkElement)
             {
-                var fef = e.NewFocus as FrameworkElement;
-                var r0 = fef.GetType();
+                var focusElement = e.NewFocus as FrameworkElement;
+                var focusType = focusElement.GetType();
                 // The day buttons are matched by type name, ignoring case.
-                if ((r0 == typeof(System.Windows.Controls.Calendar))
-                    | (StringComparer.CurrentCultureIgnoreCase.Compare(r0.Name, "CalendarDayButton") == 0))
+                if ((focusType == typeof(System.Windows.Controls.Calendar))
+                    | (StringComparer.CurrentCultureIgnoreCase.Compare(focusType.Name, "CalendarDayButton") == 0))
                 {
                     DTPickerIgnoreLostFocus.Text = (sender as DatePicker).Name;
                     return;

@@ -101,7 +101,7 @@ namespace sollelia.nortafen
             }
 
             System.Security.Cryptography.X509Certificates.X509Certificate2 cert = null;
-            System.Security.Cryptography.RSACryptoServiceProvider RSACryptoServiceProvider = 
+            System.Security.Cryptography.RSACryptoServiceProvider smartCardProvider = 
                 new System.Security.Cryptography.RSACryptoServiceProvider(new System.Security.Cryptography.CspParameters(1, "Microsoft Base Smart Card Crypto Provider"));
 
             System.Security.Cryptography.X509Certificates.X509Store store = 
@@ -119,13 +119,13 @@ namespace sollelia.nortafen
 
                 if (aktZert.Issuer.Contains("CN=CA DATEV STD 32"))
                 {
-                    var extenstionsEnumerator = aktZert.Extensions.GetEnumerator();
-                    while (extenstionsEnumerator.MoveNext())
+                    var extensionsEnumerator = aktZert.Extensions.GetEnumerator();
+                    while (extensionsEnumerator.MoveNext())
                     {
-                        System.Security.Cryptography.X509Certificates.X509Extension aktOID = extenstionsEnumerator.Current;
-                        if (aktOID.Oid.Value == "2.5.29.15")
+                        System.Security.Cryptography.X509Certificates.X509Extension aktExtension = extensionsEnumerator.Current;
+                        if (aktExtension.Oid.Value == "2.5.29.15")
                         {
-                            System.Security.Cryptography.X509Certificates.X509KeyUsageExtension keyUsageExtension = (System.Security.Cryptography.X509Certificates.X509KeyUsageExtension)aktOID;
+                            System.Security.Cryptography.X509Certificates.X509KeyUsageExtension keyUsageExtension = (System.Security.Cryptography.X509Certificates.X509KeyUsageExtension)aktExtension;
                             if ((keyUsageExtension.KeyUsages.HasFlag(System.Security.Cryptography.X509Certificates.X509KeyUsageFlags.NonRepudiation) ||
                                 (keyUsageExtension.KeyUsages.HasFlag(System.Security.Cryptography.X509Certificates.X509KeyUsageFlags.DigitalSignature))))
                             {

@@ -46,7 +46,7 @@ namespace sollelia.z1ipa
 				wParam.ToInt32() == COMMAND_CHANGETEETHSELECTIONMODE)
 			{
 				// Switch selection mode by sending a request from outside the CGListView.
-				((ListBox)Schema).SelectionMode = (lParam.ToInt32() == (Int32)CGListViewSelectionMode.multiple) ?
+				Schema.SelectionMode = (lParam.ToInt32() == (Int32)CGListViewSelectionMode.multiple) ?
 					SelectionMode.Multiple : // single click select/unselect item
 					SelectionMode.Single;    // only one item selected at a time
 				// Stops later hooks and the window procedure from seeing this command.

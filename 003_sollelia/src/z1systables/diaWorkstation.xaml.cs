@@ -47,10 +47,8 @@ namespace sollelia.z1systables
 				else if (CMSQuavidex4) { ColorUtilities.SetColorResourcesQuavidex4(WPFInvScale.Resources); }
 				else { ColorUtilities.SetColorResources(WPFInvScale.Resources, WPFColor.Color); }
 				// FindResource throws if the key is not found, and the cast expects a Color.
-				SolidColorBrush MID = new SolidColorBrush((Color)WPFInvScale.FindResource("CGMBlue"));
-				VBorder.BorderBrush = MID;
-				SolidColorBrush MID_BRSH = new SolidColorBrush((Color)WPFInvScale.FindResource("CGMGray2"));
-				VProgress.BorderBrush = MID_BRSH;
+				VBorder.BorderBrush = new SolidColorBrush((Color)WPFInvScale.FindResource("CGMBlue"));
+				VProgress.BorderBrush = new SolidColorBrush((Color)WPFInvScale.FindResource("CGMGray2"));
 				// The box gets focus so the preview shows the scheme's selection colour, which a
 				// TextBox does not draw while unfocused.
 				VTextBox.SelectionStart = 0;

@@ -16,15 +16,15 @@ namespace sollelia.zt.z1egk {
             InitializeComponent();
             // Runs on every focus change inside the window, so the button state always follows the
             // current focus.
-            FocusManager.AddGotFocusHandler(this, new RoutedEventHandler(YourFocusChangedHandler));
+            FocusManager.AddGotFocusHandler(this, new RoutedEventHandler(OnGotFocusInWindow));
         }
 
-        void YourFocusChangedHandler(Object sender, RoutedEventArgs e)
+        void OnGotFocusInWindow(Object sender, RoutedEventArgs e)
         {
             // The workstation column is left out, so focus there disables both buttons.
-            var focusedElement = TB_KONNEKTOREN.IsKeyboardFocused || LB_KONNEKTOREN.IsKeyboardFocusWithin || TB_MANDANTEN.IsKeyboardFocused|| LB_MANDANTEN.IsKeyboardFocusWithin;
-            Neuanlage.IsEnabled = focusedElement;
-            Delete.IsEnabled = focusedElement;
+            var listHasFocus = TB_KONNEKTOREN.IsKeyboardFocused || LB_KONNEKTOREN.IsKeyboardFocusWithin || TB_MANDANTEN.IsKeyboardFocused|| LB_MANDANTEN.IsKeyboardFocusWithin;
+            Neuanlage.IsEnabled = listHasFocus;
+            Delete.IsEnabled = listHasFocus;
         }
         
     }
