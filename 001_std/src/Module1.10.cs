@@ -438,7 +438,7 @@ internal partial class Module1
 		// subscribed, so the native side knows about it by the time the first event can arrive.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.GotKeyboardFocus += value;
 	}
@@ -463,7 +463,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).GotKeyboardFocus += value;
 	}
@@ -471,7 +471,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.LostKeyboardFocus += value;
 	}
@@ -487,7 +487,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeMhFrameworkBinder binder = new NativeMhFrameworkBinder(@event);
+		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).LostKeyboardFocus += value;
 	}
@@ -543,7 +543,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseDown += value;
 	}
@@ -559,7 +559,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).MouseDown += value;
 	}
@@ -571,7 +571,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.PreviewMouseDown += value;
 	}
@@ -587,7 +587,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).PreviewMouseDown += value;
 	}
@@ -595,7 +595,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseUp += value;
 	}
@@ -611,7 +611,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeGcFrameworkBinder binder = new NativeGcFrameworkBinder(@event);
+		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).MouseUp += value;
 	}
@@ -619,7 +619,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
+		MouseMoveEventBinder binder = new MouseMoveEventBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
 		frameworkElement.MouseMove += value;
 	}
@@ -635,7 +635,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeMlFrameworkBinder binder = new NativeMlFrameworkBinder(@event);
+		MouseMoveEventBinder binder = new MouseMoveEventBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).MouseMove += value;
 	}
@@ -645,7 +645,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachDragStarted(CWPFFrameworkElement* a, DragStartedEventSource* @event)
 	{
-		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new DragStartedEventBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
@@ -661,7 +661,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
 	{
-		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new NativeMnFrameworkBinder(@event).OnEvent);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new DragStartedEventBinder(@event).OnEvent);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value, obj as System.Windows.UIElement);
 		((System.Windows.UIElement) obj).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
@@ -670,7 +670,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragEnter += value;
 	}
@@ -686,7 +686,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).DragEnter += value;
 	}
@@ -694,7 +694,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragOver += value;
 	}
@@ -710,7 +710,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
 		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		((System.Windows.UIElement) obj).DragOver += value;
 	}
@@ -718,7 +718,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		NativeGeFrameworkBinder binder = new NativeGeFrameworkBinder(@event);
+		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragLeave += value;
 	}

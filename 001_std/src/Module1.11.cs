@@ -80,7 +80,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        DragEventHandler handler = new NativeGeFrameworkBinder(@event).OnEvent;
+        DragEventHandler handler = new DragEventBinder(@event).OnEvent;
         ((UIElement)target).DragLeave += handler;
     }
 
@@ -88,7 +88,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        DragEventHandler handler = new NativeGeFrameworkBinder(@event).OnEvent;
+        DragEventHandler handler = new DragEventBinder(@event).OnEvent;
         target.Drop += handler;
     }
 
@@ -104,7 +104,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        DragEventHandler handler = new NativeGeFrameworkBinder(@event).OnEvent;
+        DragEventHandler handler = new DragEventBinder(@event).OnEvent;
         ((UIElement)target).Drop += handler;
     }
 
@@ -112,7 +112,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        SizeChangedEventHandler handler = new NativeMqFrameworkBinder(@event).OnEvent;
+        SizeChangedEventHandler handler = new SizeChangedEventBinder(@event).OnEvent;
         target.SizeChanged += handler;
     }
 
@@ -128,7 +128,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        SizeChangedEventHandler handler = new NativeMqFrameworkBinder(@event).OnEvent;
+        SizeChangedEventHandler handler = new SizeChangedEventBinder(@event).OnEvent;
         ((FrameworkElement)target).SizeChanged += handler;
     }
 
@@ -136,7 +136,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
+        ToolTipEventHandler handler = new ToolTipEventBinder(@event).OnEvent;
         target.ToolTipOpening += handler;
     }
 
@@ -152,7 +152,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
+        ToolTipEventHandler handler = new ToolTipEventBinder(@event).OnEvent;
         ((FrameworkElement)target).ToolTipOpening += handler;
     }
 
@@ -160,7 +160,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
+        ToolTipEventHandler handler = new ToolTipEventBinder(@event).OnEvent;
         target.ToolTipClosing += handler;
     }
 
@@ -176,7 +176,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        ToolTipEventHandler handler = new NativeMsFrameworkBinder(@event).OnEvent;
+        ToolTipEventHandler handler = new ToolTipEventBinder(@event).OnEvent;
         ((FrameworkElement)target).ToolTipClosing += handler;
     }
 
@@ -184,7 +184,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ContextMenuEventHandler handler = new NativeMuFrameworkBinder(@event).OnEvent;
+        ContextMenuEventHandler handler = new ContextMenuEventBinder(@event).OnEvent;
         target.ContextMenuOpening += handler;
     }
 
@@ -200,7 +200,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        ContextMenuEventHandler handler = new NativeMuFrameworkBinder(@event).OnEvent;
+        ContextMenuEventHandler handler = new ContextMenuEventBinder(@event).OnEvent;
         ((FrameworkElement)target).ContextMenuOpening += handler;
     }
 
@@ -208,7 +208,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        StylusSystemGestureEventHandler handler = new NativeMwFrameworkBinder(@event).OnEvent;
+        StylusSystemGestureEventHandler handler = new StylusSystemGestureEventBinder(@event).OnEvent;
         target.StylusSystemGesture += handler;
     }
 
@@ -224,7 +224,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
-        StylusSystemGestureEventHandler handler = new NativeMwFrameworkBinder(@event).OnEvent;
+        StylusSystemGestureEventHandler handler = new StylusSystemGestureEventBinder(@event).OnEvent;
         ((UIElement)target).StylusSystemGesture += handler;
     }
 
@@ -456,7 +456,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)control, @event, null, null);
         Control target = netFrameworkElement_get(ElementRef(control)) as Control;
-        MouseButtonEventHandler handler = new NativeGcFrameworkBinder(@event).OnEvent;
+        MouseButtonEventHandler handler = new MouseButtonEventBinder(@event).OnEvent;
         target.MouseDoubleClick += handler;
     }
 
@@ -472,7 +472,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         Control target = FindNodeByName((CWPFWndBase*)dialog, name) as Control;
-        MouseButtonEventHandler handler = new NativeGcFrameworkBinder(@event).OnEvent;
+        MouseButtonEventHandler handler = new MouseButtonEventBinder(@event).OnEvent;
         target.MouseDoubleClick += handler;
     }
 
@@ -628,7 +628,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)selector, @event, null, null);
         Selector target = netFrameworkElement_get(ElementRef(selector)) as Selector;
-        SelectionChangedEventHandler handler = new NativeIyDatePickerBinder(@event).OnEvent;
+        SelectionChangedEventHandler handler = new SelectionChangedEventBinder(@event).OnEvent;
         target.SelectionChanged += handler;
     }
 
@@ -644,7 +644,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         Selector target = FindNodeByName((CWPFWndBase*)dialog, name) as Selector;
-        SelectionChangedEventHandler handler = new NativeIyDatePickerBinder(@event).OnEvent;
+        SelectionChangedEventHandler handler = new SelectionChangedEventBinder(@event).OnEvent;
         target.SelectionChanged += handler;
     }
 
@@ -689,7 +689,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)range, @event, null, null);
         RangeBase target = netFrameworkElement_get(ElementRef(range)) as RangeBase;
-        RoutedPropertyChangedEventHandler<double> handler = new NativeNbEventBinder(@event).OnEvent;
+        RoutedPropertyChangedEventHandler<double> handler = new RangeValueChangedEventBinder(@event).OnEvent;
         target.ValueChanged += handler;
     }
 
@@ -705,7 +705,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)button, @event, null, null);
         ButtonBase target = netFrameworkElement_get(ElementRef(button)) as ButtonBase;
-        RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
+        RoutedEventHandler handler = new RoutedEventBinder(@event).OnEvent;
         target.Click += handler;
     }
 
@@ -721,7 +721,7 @@ internal partial class Module1
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         ButtonBase target = FindNodeByName((CWPFWndBase*)dialog, name) as ButtonBase;
-        RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
+        RoutedEventHandler handler = new RoutedEventBinder(@event).OnEvent;
         target.Click += handler;
     }
 
@@ -758,7 +758,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachMenuClickEvent(CWPFMenuBase* menu, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
+        RoutedEventHandler handler = new RoutedEventBinder(@event).OnEvent;
         RegisterEventHandler((CWPFEventHandler*)menu, @event, MenuItem.ClickEvent, handler);
         MenuBase target = netFrameworkElement_get(ElementRef(menu)) as MenuBase;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
@@ -776,7 +776,7 @@ internal partial class Module1
 
     internal static unsafe void AttachMenuClickToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new NativeGhSourceBinder(@event).OnEvent;
+        RoutedEventHandler handler = new RoutedEventBinder(@event).OnEvent;
         MenuBase target = FindNodeByName((CWPFWndBase*)dialog, name) as MenuBase;
         RegisterEventHandler(DialogEventHandler(dialog), @event, MenuItem.ClickEvent, handler, target);
         RoutedEvent clickEvent = MenuItem.ClickEvent;

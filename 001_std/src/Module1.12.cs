@@ -287,7 +287,7 @@ internal partial class Module1
         // Registration with the native wrapper comes before the WPF subscription. A native event
         // object is then tracked even if the lookup or subscription below throws.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextChangedEventBinder(e).OnEvent));
     }
 
     internal static unsafe void AddTextChangedHandler(CWPFTextBox* a, NativeChangeHandler* e)
@@ -304,7 +304,7 @@ internal partial class Module1
         // find the text box by name, and a missing name or a non-TextBox element throws on the
         // null cast.
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)e, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as TextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+        (FindNodeByName((CWPFWndBase*)dialog, name) as TextBox).TextChanged += new TextChangedEventHandler((new TextChangedEventBinder(e).OnEvent));
     }
 
     internal static unsafe void AddPreviewKeyDownHandler(CWPFTextBox* a, KeyEventPtr* e)
@@ -554,7 +554,7 @@ internal partial class Module1
     internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeChangeEvent* e)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).TextChanged += new TextChangedEventHandler((new NativeItSourceBinder(e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).TextChanged += new TextChangedEventHandler((new TextChangedEventBinder(e).OnEvent));
     }
 
     internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeRichChangeHandler* e)
@@ -570,7 +570,7 @@ internal partial class Module1
         // overload.
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)e, null, null);
         (FindNodeByName((CWPFWndBase*)dialog, name) as System.Windows.Controls.RichTextBox).TextChanged +=
-            new TextChangedEventHandler(((new NativeItSourceBinder(e)).OnEvent));
+            new TextChangedEventHandler(((new TextChangedEventBinder(e)).OnEvent));
     }
 
     internal static unsafe TextRange GetRichTextBoxRange(CWPFRichTextBox* a)

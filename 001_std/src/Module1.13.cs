@@ -178,7 +178,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void BindExpandedEvent(CWPFExpander* a, NativeRoutedEventSource* @event)
 	{	
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 		
 		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d);
 		
@@ -214,7 +214,7 @@ internal unsafe partial class Module1
 	internal static void BindExpandedEvent(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 	
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 	
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
 		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.ExpandedEvent, d, cs_expander);
@@ -229,7 +229,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void BindCollapsedEvent(CWPFExpander* a, NativeRoutedEventSource* @event)
 	{	
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 		
 		RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d);
 		
@@ -259,7 +259,7 @@ internal unsafe partial class Module1
 	internal static void BindCollapsedEvent(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
 	
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 	
 		System.Windows.Controls.Expander cs_expander = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.Expander;
 		RegisterEventHandler((CWPFEventHandler*)(&dialog->_eventHadler), (void*)@event, System.Windows.Controls.Expander.CollapsedEvent, d, cs_expander);
@@ -727,7 +727,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.Controls.MenuItem cs_mi = netFrameworkElement_get(&a->_o) as System.Windows.Controls.MenuItem;
 		
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 
 		cs_mi.Click += d;
     }
@@ -753,7 +753,7 @@ internal unsafe partial class Module1
 		
 		System.Windows.Controls.MenuItem cs_mi = FindNodeByName((CWPFWndBase*) dialog, name) as System.Windows.Controls.MenuItem;
 		
-		System.Windows.RoutedEventHandler d = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler d = new RoutedEventBinder(@event).OnEvent;
 		
 		cs_mi.Click += d;
     }

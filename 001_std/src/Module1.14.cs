@@ -288,7 +288,7 @@ internal unsafe partial class Module1
     {
         // The handler is built before registration so that the same delegate instance is recorded
         // and attached. Removing a routed handler requires that exact instance.
-        RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, InkCanvas.StrokeErasedEvent, handler);
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).AddHandler(InkCanvas.StrokeErasedEvent, handler);
     }
@@ -302,7 +302,7 @@ internal unsafe partial class Module1
 
     internal static void AttachStrokeErasedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         InkCanvas inkCanvas = FindNodeByName((CWPFWndBase*)dialog, name) as InkCanvas;
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, InkCanvas.StrokeErasedEvent, handler, inkCanvas);
         inkCanvas.AddHandler(InkCanvas.StrokeErasedEvent, handler);

@@ -222,7 +222,7 @@ unsafe internal partial class Module1
     /// Allocates room for count toolbar pointers. A zero count returns null, and counts above
     /// ToolBarMaxCount go to ThrowBadAlloc before any allocation.
     /// </summary>
-    internal static ToolBarHandle** AllocToolBarArray(std.oe* allocator, uint count)
+    internal static ToolBarHandle** AllocToolBarArray(std.ToolBarPointerAllocator* allocator, uint count)
     {
         if (count > ToolBarMaxCount)
         {
@@ -260,7 +260,7 @@ unsafe internal partial class Module1
     /// Returns dest advanced by the number of whole pointers copied. For a 12-byte range, that is
     /// dest + 3 elements.
     /// </summary>
-    internal static ToolBarHandle** CopyToolBars(ToolBarHandle** first, ToolBarHandle** last, ToolBarHandle** dest, std.oe* allocator)
+    internal static ToolBarHandle** CopyToolBars(ToolBarHandle** first, ToolBarHandle** last, ToolBarHandle** dest, std.ToolBarPointerAllocator* allocator)
     {
         int byteCount = (int)((byte*)last - (byte*)first);
         memmove(dest, first, (uint)byteCount);
@@ -300,7 +300,7 @@ unsafe internal partial class Module1
         return GetDialogThisClass();
     }
 
-    internal static void ResetRange(std.ow* range)
+    internal static void ResetRange(std.NodeTree* range)
     {
         DestroyNodeTree((std.NodeSink*)range, (std.NodeAllocator*)range);
     }
@@ -957,7 +957,7 @@ unsafe internal partial class Module1
 
     internal static void AddStylusSystemGestureHandler(CWPFDialog* dialog, NativeFrameworkEvent18* @event)
     {
-        StylusSystemGestureEventHandler handler = new StylusSystemGestureEventHandler(new NativeMwFrameworkBinder(@event).OnEvent);
+        StylusSystemGestureEventHandler handler = new StylusSystemGestureEventHandler(new StylusSystemGestureEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.StylusSystemGestureEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.StylusSystemGestureEvent, handler);
     }
@@ -985,42 +985,42 @@ unsafe internal partial class Module1
 
     internal static void AddMouseDownHandler(CWPFDialog* dialog, MouseButtonEventSource* @event)
     {
-        MouseButtonEventHandler handler = new MouseButtonEventHandler(new NativeGcFrameworkBinder(@event).OnEvent);
+        MouseButtonEventHandler handler = new MouseButtonEventHandler(new MouseButtonEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.MouseDownEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.MouseDownEvent, handler);
     }
 
     internal static void AddAutoExpandingHandler(CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGWindow.CGIsAutoExpandingEvent, handler);
         GetDialogWindow(dialog).AddHandler(allebex.CGWindow.CGIsAutoExpandingEvent, handler);
     }
 
     internal static void AddDragEnterHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
-        DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
+        DragEventHandler handler = new DragEventHandler(new DragEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragEnterEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragEnterEvent, handler);
     }
 
     internal static void AddDragOverHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
-        DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
+        DragEventHandler handler = new DragEventHandler(new DragEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragOverEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragOverEvent, handler);
     }
 
     internal static void AddDragLeaveHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
-        DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
+        DragEventHandler handler = new DragEventHandler(new DragEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DragLeaveEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DragLeaveEvent, handler);
     }
 
     internal static void AddDropHandler(CWPFDialog* dialog, DragEventSource* @event)
     {
-        DragEventHandler handler = new DragEventHandler(new NativeGeFrameworkBinder(@event).OnEvent);
+        DragEventHandler handler = new DragEventHandler(new DragEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.DropEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.DropEvent, handler);
     }

@@ -668,7 +668,7 @@ internal unsafe partial class Module1 {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsGreaterName(k.__l4.ComparerAscending* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
+    internal static unsafe bool IsGreaterName(k.__l4.DescendingRangeComparer* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
     {
         sbyte* ptr = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
         return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) > 0;

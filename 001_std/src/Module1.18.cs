@@ -325,7 +325,7 @@ internal partial class Module1
 
      internal static unsafe bool CompareDescendingRange(DescendingRangeHolder* holder, NativeString** left, NativeString** right)
      {
-          return IsGreaterName((k.__l4.ComparerAscending*)((byte*)holder + 4), left, right);
+          return IsGreaterName((k.__l4.DescendingRangeComparer*)((byte*)holder + 4), left, right);
      }
 
      internal static unsafe void ReleaseIteratorComparer(IteratorRangeHolder* holder, bool deallocate)

@@ -947,7 +947,7 @@ internal partial class Module1
     {
     }
 
-    unsafe internal static void ColumnIndexVectorCopy(ColumnIndexVector* a, ColumnIndexVector* _Right, NativeIteratorCategory __unnamed001)
+    unsafe internal static void ColumnIndexVectorCopy(ColumnIndexVector* a, ColumnIndexVector* _Right, NativeIteratorCategory tag)
     {
         var _Nominal = default(std.forward_iterator_tag);
         AssignStringRange(a, (NativeString*)(*(int*)_Right), (NativeString*)(*(int*)((byte*)_Right + 4)), _Nominal);
@@ -960,7 +960,7 @@ internal partial class Module1
         return a;
     }
 
-    unsafe internal static void BitVectorCopy(NativeBitVector* a, NativeBitVector* _Right, NativeIteratorCategory __unnamed001)
+    unsafe internal static void BitVectorCopy(NativeBitVector* a, NativeBitVector* _Right, NativeIteratorCategory tag)
     {
         var _Nominal = default(std.forward_iterator_tag);
         AssignUIntRange(a, (uint*)(*(int*)_Right), (uint*)(*(int*)((byte*)_Right + 4)), _Nominal);

@@ -34,7 +34,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindCellEditBegun (CWPFCGLXceedDataGrid* grid, NativeRoutedEventSource* @event)
 	{
-			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+			System.Windows.RoutedEventHandler routedEventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, routedEventWrapper);
 
@@ -60,7 +60,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler eventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventWrapper, control);
@@ -102,7 +102,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditEnded (CWPFCGLXceedDataGrid* grid, NativeRoutedEventSource* @event)
 	{
-			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+			System.Windows.RoutedEventHandler routedEventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, routedEventWrapper);
 
@@ -124,7 +124,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler eventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventWrapper, control);
@@ -166,7 +166,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditBegun (CWPFCGLXceedDataGrid* grid, NativeRoutedEventSource* @event)
 	{
-			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+			System.Windows.RoutedEventHandler routedEventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, routedEventWrapper);
 
@@ -188,7 +188,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditBegun (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler eventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventWrapper, control);
@@ -230,7 +230,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditEnded (CWPFCGLXceedDataGrid* grid, NativeRoutedEventSource* @event)
 	{
-			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+			System.Windows.RoutedEventHandler routedEventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, routedEventWrapper);
 
@@ -252,7 +252,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditEnded (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		System.Windows.RoutedEventHandler eventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+		System.Windows.RoutedEventHandler eventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventWrapper, control);
@@ -272,7 +272,7 @@ partial class Module1
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
 			// The handler is built after the control lookup, so a failed cast throws at the +=
 			// line and no handler is attached to anything.
-			allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
+			allebex.CGDataValidationEventHandler eventHandler = new DataValidationEventBinder(@event).OnEvent;
 
 			control.CGDataValidation += eventHandler;
 	}
@@ -294,7 +294,7 @@ partial class Module1
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
-		allebex.CGDataValidationEventHandler eventHandler = new NativeJiDataGridBinder(@event).OnEvent;
+		allebex.CGDataValidationEventHandler eventHandler = new DataValidationEventBinder(@event).OnEvent;
 
 		control.CGDataValidation += eventHandler;
 	}
@@ -439,7 +439,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindButtonClick (CWPFCGLXceedDataGrid* grid, NativeRoutedEventSource* @event)
 	{
-			System.Windows.RoutedEventHandler routedEventWrapper = new NativeGhSourceBinder(@event).OnEvent;
+			System.Windows.RoutedEventHandler routedEventWrapper = new RoutedEventBinder(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, routedEventWrapper);
 

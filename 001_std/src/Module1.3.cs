@@ -73,7 +73,7 @@ internal partial class Module1
 	/// Counts above 1073741823 would overflow count * 4, so ThrowBadAlloc is called before the
 	/// multiplication.
 	/// </summary>
-	internal unsafe static WpfLabeledTextBox** AllocateTextBoxPointers(std.fo* allocator, uint _Count)
+	internal unsafe static WpfLabeledTextBox** AllocateTextBoxPointers(std.TextBoxPointerAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -106,7 +106,7 @@ internal partial class Module1
 		return grown;
 	}
 
-	internal unsafe static WpfTextBlock** AllocateTextBlockPointers(std.fp* allocator, uint _Count)
+	internal unsafe static WpfTextBlock** AllocateTextBlockPointers(std.TextBlockPointerAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -137,7 +137,7 @@ internal partial class Module1
 		return grown;
 	}
 
-	internal unsafe static CWPFGrid** AllocateGridPointers(std.fq* allocator, uint _Count)
+	internal unsafe static CWPFGrid** AllocateGridPointers(std.GridPointerAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -168,7 +168,7 @@ internal partial class Module1
 		return grown;
 	}
 
-	internal unsafe static CheckBoxHandle** AllocateCheckBoxPointers(std.fr* allocator, uint _Count)
+	internal unsafe static CheckBoxHandle** AllocateCheckBoxPointers(std.CheckBoxPointerAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -199,7 +199,7 @@ internal partial class Module1
 		return grown;
 	}
 
-	internal unsafe static ButtonHandle** AllocateButtonPointers(std.fs* allocator, uint _Count)
+	internal unsafe static ButtonHandle** AllocateButtonPointers(std.ButtonPointerAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -230,7 +230,7 @@ internal partial class Module1
 		return grown;
 	}
 
-	internal unsafe static NativeString* AllocateStringBuffer(std.du* allocator, uint _Count)
+	internal unsafe static NativeString* AllocateStringBuffer(std.StringAllocator* allocator, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -276,7 +276,7 @@ internal partial class Module1
 				while (source != middle);
 			}
 			NativeString* oldEnd = (NativeString*)(*(int*)((long)vector + 4L));
-			*(int*)((long)vector + 4L) = (int)(nint)ConstructStringCopies(middle, _Last, oldEnd, (std.du*)vector);
+			*(int*)((long)vector + 4L) = (int)(nint)ConstructStringCopies(middle, _Last, oldEnd, (std.StringAllocator*)vector);
 			return;
 		}
 		// The range fits in the current size: assign every item, then destroy the leftover tail.
@@ -332,35 +332,35 @@ internal partial class Module1
 	/// The pointers are raw values copied with memmove. The return value is one past the last
 	/// element written, so 3 elements copied to _Dest returns _Dest + 12 bytes.
 	/// </summary>
-	internal unsafe static WpfLabeledTextBox** CopyTextBoxPointers(WpfLabeledTextBox** _First, WpfLabeledTextBox** _Last, WpfLabeledTextBox** _Dest, std.fo* _Al)
+	internal unsafe static WpfLabeledTextBox** CopyTextBoxPointers(WpfLabeledTextBox** _First, WpfLabeledTextBox** _Last, WpfLabeledTextBox** _Dest, std.TextBoxPointerAllocator* _Al)
 	{
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		memmove(_Dest, _First, (uint)byteCount);
 		return (WpfLabeledTextBox**)((byteCount >> 2) * 4 + (nint)_Dest);
 	}
 
-	internal unsafe static WpfTextBlock** CopyTextBlockPointers(WpfTextBlock** _First, WpfTextBlock** _Last, WpfTextBlock** _Dest, std.fp* _Al)
+	internal unsafe static WpfTextBlock** CopyTextBlockPointers(WpfTextBlock** _First, WpfTextBlock** _Last, WpfTextBlock** _Dest, std.TextBlockPointerAllocator* _Al)
 	{
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		memmove(_Dest, _First, (uint)byteCount);
 		return (WpfTextBlock**)((byteCount >> 2) * 4 + (nint)_Dest);
 	}
 
-	internal unsafe static CWPFGrid** CopyGridPointers(CWPFGrid** _First, CWPFGrid** _Last, CWPFGrid** _Dest, std.fq* _Al)
+	internal unsafe static CWPFGrid** CopyGridPointers(CWPFGrid** _First, CWPFGrid** _Last, CWPFGrid** _Dest, std.GridPointerAllocator* _Al)
 	{
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		memmove(_Dest, _First, (uint)byteCount);
 		return (CWPFGrid**)((byteCount >> 2) * 4 + (nint)_Dest);
 	}
 
-	internal unsafe static CheckBoxHandle** CopyCheckBoxPointers(CheckBoxHandle** _First, CheckBoxHandle** _Last, CheckBoxHandle** _Dest, std.fr* _Al)
+	internal unsafe static CheckBoxHandle** CopyCheckBoxPointers(CheckBoxHandle** _First, CheckBoxHandle** _Last, CheckBoxHandle** _Dest, std.CheckBoxPointerAllocator* _Al)
 	{
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		memmove(_Dest, _First, (uint)byteCount);
 		return (CheckBoxHandle**)((byteCount >> 2) * 4 + (nint)_Dest);
 	}
 
-	internal unsafe static ButtonHandle** CopyButtonPointers(ButtonHandle** _First, ButtonHandle** _Last, ButtonHandle** _Dest, std.fs* _Al)
+	internal unsafe static ButtonHandle** CopyButtonPointers(ButtonHandle** _First, ButtonHandle** _Last, ButtonHandle** _Dest, std.ButtonPointerAllocator* _Al)
 	{
 		int byteCount = (int)((nint)_Last - (nint)_First);
 		memmove(_Dest, _First, (uint)byteCount);
@@ -370,7 +370,7 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys each string in [begin, end) but does not release the range's own storage.
 	/// </summary>
-	internal unsafe static void DestroyStringRange(std.dy* range)
+	internal unsafe static void DestroyStringRange(std.StringRange* range)
 	{
 		NativeString* last = (NativeString*)(*(int*)((long)range + 4L));
 		NativeString* current = (NativeString*)(*(int*)(nint)range);
@@ -430,7 +430,7 @@ internal partial class Module1
 
 	internal unsafe static void ReallocateStringBuffer(ColumnIndexVector* vector, uint _Newcapacity)
 	{
-		NativeString* buffer = AllocateStringBuffer((std.du*)vector, _Newcapacity);
+		NativeString* buffer = AllocateStringBuffer((std.StringAllocator*)vector, _Newcapacity);
 		*(int*)(nint)vector = (int)(nint)buffer;
 		*(int*)((long)vector + 4L) = (int)(nint)buffer;
 		*(int*)((long)vector + 8L) = (int)_Newcapacity * 4 + (int)(nint)buffer;
@@ -935,7 +935,7 @@ internal partial class Module1
 	/// Constructs copies of [_First, _Last) in the raw memory at _Dest and returns the end of the
 	/// copies.
 	/// </summary>
-	internal unsafe static NativeString* ConstructStringCopies(NativeString* _First, NativeString* _Last, NativeString* _Dest, std.du* _Al)
+	internal unsafe static NativeString* ConstructStringCopies(NativeString* _First, NativeString* _Last, NativeString* _Dest, std.StringAllocator* _Al)
 	{
 		for (; _First != _Last; _First++, _Dest++)
 		{

@@ -112,7 +112,7 @@ internal partial class Module1
         // The handler is registered with the wrapper before the WPF event is hooked, so the native
         // side tracks every binder it owns.
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextChangedEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachTextChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent* @event)
@@ -127,13 +127,13 @@ internal partial class Module1
         // and look up the control by name. The cast yields null if no CGLTextBox has that name,
         // and the event subscription then throws.
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, null, null);
-        ((TextBoxBase)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextChangedEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
@@ -145,7 +145,7 @@ internal partial class Module1
     internal static unsafe void AttachSelectionChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, null, null);
-        ((TextBoxBase)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        ((TextBoxBase)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
     /// <summary>
@@ -155,7 +155,7 @@ internal partial class Module1
     internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
@@ -167,7 +167,7 @@ internal partial class Module1
     internal static unsafe void AttachReturnHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox).CGReturn += new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        (FindNodeByName((CWPFWndBase*)dialog, name) as CGLTextBox).CGReturn += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
     /// <summary>
@@ -249,7 +249,7 @@ internal partial class Module1
 
     internal static unsafe void AttachPasswordChanged(WpfPasswordBoxProxy* wrapper, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         // The routed event and delegate are passed along with the registration so the handler can
         // later be removed through AddHandler's counterpart; CLR-event attachments below pass null
         // for both.
@@ -266,7 +266,7 @@ internal partial class Module1
 
     internal static unsafe void AttachPasswordChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         UIElement passwordBox = FindNodeByName((CWPFWndBase*)dialog, name) as CGLPasswordBox;
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, PasswordBox.PasswordChangedEvent, routedEventHandler, passwordBox);
         passwordBox.AddHandler(PasswordBox.PasswordChangedEvent, (Delegate)routedEventHandler);
@@ -346,7 +346,7 @@ internal partial class Module1
     internal static unsafe void AttachSelectedDateChanged(CWPFCGLDatePicker* wrapper, DateChangedEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((DatePicker)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new NativeIyDatePickerBinder(@event).OnEvent);
+        ((DatePicker)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new SelectionChangedEventBinder(@event).OnEvent);
     }
 
     internal static unsafe void AttachSelectedDateChanged(CWPFCGLDatePicker* wrapper, DateChangedOwnerEventPtr* @event)
@@ -358,7 +358,7 @@ internal partial class Module1
     internal static unsafe void AttachSelectedDateChanged(NativeString* name, CWPFDialog* dialog, DateChangedEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, null, null);
-        ((DatePicker)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new NativeIyDatePickerBinder(@event).OnEvent);
+        ((DatePicker)(FindNodeByName((CWPFWndBase*)dialog, name) as CGLDatePicker)).SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(new SelectionChangedEventBinder(@event).OnEvent);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -499,7 +499,7 @@ internal partial class Module1
 
     internal static unsafe void AttachComboTextChanged(ComboBoxHandle* wrapper, NativeChangeEvent* @event)
     {
-        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
+        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new TextChangedEventBinder(@event).OnEvent);
         // TextChanged is a routed event raised by the editable text part inside the combo box, so
         // it is caught with AddHandler on the combo box instead of a CLR event. The event is
         // registered for later removal.
@@ -516,7 +516,7 @@ internal partial class Module1
 
     internal static unsafe void AttachComboTextChanged(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* @event)
     {
-        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new NativeItSourceBinder(@event).OnEvent);
+        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new TextChangedEventBinder(@event).OnEvent);
         UIElement comboBox = FindNodeByName((CWPFWndBase*)dialog, name) as CGLComboBox;
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler, comboBox);
         comboBox.AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
@@ -529,6 +529,6 @@ internal partial class Module1
     internal static unsafe void AttachDropDownClosed(ComboBoxHandle* wrapper, ComboEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DropDownClosed += new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
+        ((ComboBox)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).DropDownClosed += new EventHandler(new DropDownEventBinder(@event).OnEvent);
     }
 }

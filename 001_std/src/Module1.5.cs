@@ -30,14 +30,14 @@ internal partial class Module1
     internal static unsafe void AttachDropDownClosed(NativeString* name, CWPFDialog* dialog, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
         CGLComboBox cGLComboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
-        EventHandler eventHandler = new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
+        EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
         cGLComboBox.DropDownClosed += eventHandler;
     }
 
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
         CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
-        EventHandler eventHandler = new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
+        EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
         cGLComboBox.DropDownOpened += eventHandler;
     }
 
@@ -51,7 +51,7 @@ internal partial class Module1
     internal static unsafe void AttachDropDownOpened(NativeString* name, CWPFDialog* dialog, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
         CGLComboBox cGLComboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
-        EventHandler eventHandler = new EventHandler(new NativeJbComboBoxBinder(@event).OnEvent);
+        EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
         cGLComboBox.DropDownOpened += eventHandler;
     }
 
@@ -250,7 +250,7 @@ internal partial class Module1
     /// the handler that is actually attached.
     /// </summary>
     internal static unsafe void AttachClick(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
         CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
@@ -270,7 +270,7 @@ internal partial class Module1
     /// finds the button by name.
     /// </summary>
     internal static unsafe void AttachClick(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event) {
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         CGXButton cGXButton = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, ButtonBase.ClickEvent, routedEventHandler, cGXButton);
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
@@ -284,7 +284,7 @@ internal partial class Module1
     internal static unsafe void AttachExtButtonClicked(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
         CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         cGXButton.CGXButtonClicked += routedEventHandler;
     }
 
@@ -298,7 +298,7 @@ internal partial class Module1
     internal static unsafe void AttachExtButtonClicked(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
         CGXButton cGXButton = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
-        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         cGXButton.CGXButtonClicked += routedEventHandler;
     }
 

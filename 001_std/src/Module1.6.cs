@@ -424,7 +424,7 @@ internal partial class Module1
     // The handler is first passed to RegisterEventHandler with the event source, and then attached to the list view
     // for ButtonBase.ClickEvent. Because Click bubbles, clicks on buttons inside rows reach this
     // handler.
-    var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+    var eventhandler = new System.Windows.RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     RegisterEventHandler((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
     var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;
@@ -436,7 +436,7 @@ internal partial class Module1
   /// </summary>
   static internal unsafe void SubscribeListViewClickDuplicate(NativeListViewWrapper* @ref, NativeRoutedEventSource* @event)
   {
-    var eventhandler = new System.Windows.RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+    var eventhandler = new System.Windows.RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     RegisterEventHandler((CWPFEventHandler*)@ref, (void*)@event, System.Windows.Controls.Primitives.ButtonBase.ClickEvent, eventhandler);
     var listView = netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView;
     var clickEvent = System.Windows.Controls.Primitives.ButtonBase.ClickEvent;

@@ -82,7 +82,7 @@ internal partial class Module1
 		// attached through AddHandler, pass both.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
-		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new NativeJeDataGridBinder(@event).OnEvent);
+		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new BeginningEditEventBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent2* @event)
@@ -98,14 +98,14 @@ internal partial class Module1
 		// not with the control, so their lifetime follows the dialog.
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, null, null);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
-		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new NativeJeDataGridBinder(@event).OnEvent);
+		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new BeginningEditEventBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddCommitEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent3* @event)
 	{
 		// The same delegate instance is passed to RegisterEventHandler and to AddHandler, so the
 		// registered entry can later be used to detach exactly this handler.
-		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new NativeJgDataGridBinder(@event).OnEvent);
+		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new ExecutedCommitEditEventBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, CGLDataGrid.CGExecutedCommitEditEvent, handler);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
@@ -121,7 +121,7 @@ internal partial class Module1
 
 	internal static unsafe void AddCommitEditHandler(NativeString* name, CWPFDialog* dialog, NativeDataGridEvent3* @event)
 	{
-		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new NativeJgDataGridBinder(@event).OnEvent);
+		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new ExecutedCommitEditEventBinder(@event).OnEvent);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, CGLDataGrid.CGExecutedCommitEditEvent, handler, grid);
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
@@ -131,7 +131,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
-		grid.CGDataValidation += new CGDataValidationEventHandler(new NativeJiDataGridBinder(@event).OnEvent);
+		grid.CGDataValidation += new CGDataValidationEventHandler(new DataValidationEventBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataGridEvent6* @event)
@@ -145,7 +145,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, null, null);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
-		grid.CGDataValidation += new CGDataValidationEventHandler(new NativeJiDataGridBinder(@event).OnEvent);
+		grid.CGDataValidation += new CGDataValidationEventHandler(new DataValidationEventBinder(@event).OnEvent);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -380,7 +380,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
-		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new NativeJkTreeViewBinder(@event).OnEvent);
+		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new SelectedItemChangedEventBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewEvent2* @event)
@@ -394,12 +394,12 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, null, null);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
-		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new NativeJkTreeViewBinder(@event).OnEvent);
+		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new SelectedItemChangedEventBinder(@event).OnEvent);
 	}
 
 	internal static unsafe void AddExpandedHandler(NativeTreeView* a, NativeRoutedEventSource* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
 		// Expanded is a routed event that bubbles from each TreeViewItem, so one handler on the
 		// tree covers every node, nested ones included.
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.ExpandedEvent, handler);
@@ -417,7 +417,7 @@ internal partial class Module1
 
 	internal static unsafe void AddExpandedHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.ExpandedEvent, handler, treeView);
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
@@ -425,7 +425,7 @@ internal partial class Module1
 
 	internal static unsafe void AddCollapsedHandler(NativeTreeView* a, NativeRoutedEventSource* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.CollapsedEvent, handler);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);
@@ -441,7 +441,7 @@ internal partial class Module1
 
 	internal static unsafe void AddCollapsedHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, TreeViewItem.CollapsedEvent, handler, treeView);
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);

@@ -591,7 +591,7 @@ internal partial class Module1
 
 
     /// <summary>
-    /// This overload passes SelectionChanged to a NativeIyDatePickerBinder, the same binder type
+    /// This overload passes SelectionChanged to a SelectionChangedEventBinder, the same binder type
     /// used for date pickers.
     /// </summary>
     public static unsafe void BindSelectionChanged(NativeTeethControl* a, DateChangedEventPtr* _event)
@@ -601,7 +601,7 @@ internal partial class Module1
         RegisterEventHandler((CWPFEventHandler*)a, _event, null, null);
 
         CGTeeth that = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGTeeth;
-        NativeIyDatePickerBinder e = new NativeIyDatePickerBinder(_event);
+        SelectionChangedEventBinder e = new SelectionChangedEventBinder(_event);
         // Each call adds another subscription, so binding twice delivers every event twice.
         that.SelectionChanged += e.OnEvent;
     }
@@ -630,7 +630,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), _event, null, null);
         CGTeeth that = FindNodeByName((CWPFWndBase*)dialog, name) as CGTeeth;
-        NativeIyDatePickerBinder e = new NativeIyDatePickerBinder(_event);
+        SelectionChangedEventBinder e = new SelectionChangedEventBinder(_event);
         that.SelectionChanged += e.OnEvent;
     }
 

@@ -170,7 +170,7 @@ internal partial class Module1
 
     internal static unsafe void AddIndexMarkerClickHandler(CWPFCGIndexMarker* a, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, MenuItem.ClickEvent, handler);
         allebex.CGIndexMarker marker = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGIndexMarker;
         RoutedEvent clickEvent = MenuItem.ClickEvent;
@@ -188,7 +188,7 @@ internal partial class Module1
 
     internal static unsafe void AddIndexMarkerClickHandler(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
     {
-        RoutedEventHandler handler = new RoutedEventHandler(new NativeGhSourceBinder(@event).OnEvent);
+        RoutedEventHandler handler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         allebex.CGIndexMarker marker = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGIndexMarker;
         // The dialog's handler list sits at offset 152. Handlers are registered there because the
         // marker is found by name rather than held by its own wrapper.
@@ -231,7 +231,7 @@ internal partial class Module1
         // SelectionChanged, not through AddHandler.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)@event, null, null);
         allebex.CGTrafficLight trafficLight = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight;
-        SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeIyDatePickerBinder(@event).OnEvent);
+        SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new SelectionChangedEventBinder(@event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
 
@@ -247,7 +247,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), (void*)@event, null, null);
         allebex.CGTrafficLight trafficLight = FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGTrafficLight;
-        SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new NativeIyDatePickerBinder(@event).OnEvent);
+        SelectionChangedEventHandler handler = new SelectionChangedEventHandler(new SelectionChangedEventBinder(@event).OnEvent);
         ((Selector)trafficLight).SelectionChanged += handler;
     }
 
@@ -949,7 +949,7 @@ internal partial class Module1
     internal static unsafe NativeAtl.NativeString* EmplaceReallocate(std.ColumnIndexVector* a, NativeAtl.NativeString* position, NativeAtl.NativeString* value)
     {
         uint capacity = ComputeGrownCapacityForStrings(a, (uint)((nint)position - *(int*)a >> 2) + 1u);
-        MoveToBuffer(a, AllocateStringBuffer((std.du*)a, capacity), capacity * 4u);
+        MoveToBuffer(a, AllocateStringBuffer((std.StringAllocator*)a, capacity), capacity * 4u);
         return AppendElementAtEnd(a, value);
     }
 

@@ -627,7 +627,7 @@ internal partial class Module1 {
     /// For more than 40 items it takes the median of three medians, each spaced by an eighth of the
     /// range. Example: 80 items give eighth = 10. Smaller ranges use a single median of three.
     /// </summary>
-    internal static unsafe void SortPartition(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
+    internal static unsafe void SortPartition(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.SortItemLess _Pred) {
         int step;
         CListViewMatrixSortItem* lastStart;
         int doubleStep, eighth;
@@ -1129,7 +1129,7 @@ internal partial class Module1 {
     /// <summary>
     /// Orders three sort items (median of three), swapping whole 40-byte items.
     /// </summary>
-    internal static unsafe void OrderThreeSortItems(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.cd _Pred) {
+    internal static unsafe void OrderThreeSortItems(CListViewMatrixSortItem* _First, CListViewMatrixSortItem* _Mid, CListViewMatrixSortItem* _Last, n.__l2.SortItemLess _Pred) {
         if (CompareSortItems(_Pred.m_This, _Mid, _First)) {
             SwapSortItems(_Mid, _First);
         }

@@ -2,11 +2,11 @@
 /// The binders below each keep raw pointers to a native event sink and, for some, a native element.
 /// They neither own nor free these pointers. The native objects must outlive the binder.
 /// </summary>
-internal class NativeItSourceBinder
+internal class TextChangedEventBinder
 {
     private unsafe NativeChangeEvent* m_Event;
 
-    public unsafe NativeItSourceBinder(NativeChangeEvent* @event)
+    public unsafe TextChangedEventBinder(NativeChangeEvent* @event)
     {
         m_Event = @event;
     }
@@ -35,11 +35,11 @@ internal class TextBoxEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeGhSourceBinder
+internal class RoutedEventBinder
 {
     private unsafe NativeRoutedEventSource* m_Event;
 
-    public unsafe NativeGhSourceBinder(NativeRoutedEventSource* @event)
+    public unsafe RoutedEventBinder(NativeRoutedEventSource* @event)
     {
         m_Event = @event;
     }
@@ -117,11 +117,11 @@ internal class PasswordBoxEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeIyDatePickerBinder
+internal class SelectionChangedEventBinder
 {
     private unsafe DateChangedEventPtr* m_Event;
 
-    public unsafe NativeIyDatePickerBinder(DateChangedEventPtr* @event)
+    public unsafe SelectionChangedEventBinder(DateChangedEventPtr* @event)
     {
         m_Event = @event;
     }
@@ -169,11 +169,11 @@ internal class ComboBoxEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeJbComboBoxBinder
+internal class DropDownEventBinder
 {
     private unsafe ComboEvent* m_Event;
 
-    public unsafe NativeJbComboBoxBinder(ComboEvent* @event)
+    public unsafe DropDownEventBinder(ComboEvent* @event)
     {
         m_Event = @event;
     }
@@ -221,11 +221,11 @@ internal class ButtonEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeJeDataGridBinder
+internal class BeginningEditEventBinder
 {
     private unsafe NativeDataGridEvent* m_Event;
 
-    public unsafe NativeJeDataGridBinder(NativeDataGridEvent* @event)
+    public unsafe BeginningEditEventBinder(NativeDataGridEvent* @event)
     {
         m_Event = @event;
     }
@@ -255,11 +255,11 @@ internal class DataGridEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeJgDataGridBinder
+internal class ExecutedCommitEditEventBinder
 {
     private unsafe NativeDataGridEvent3* m_Event;
 
-    public unsafe NativeJgDataGridBinder(NativeDataGridEvent3* @event)
+    public unsafe ExecutedCommitEditEventBinder(NativeDataGridEvent3* @event)
     {
         m_Event = @event;
     }
@@ -285,11 +285,11 @@ internal class DataGridEventBinder2
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeJiDataGridBinder
+internal class DataValidationEventBinder
 {
     private unsafe NativeDataGridEvent5* m_Event;
 
-    public unsafe NativeJiDataGridBinder(NativeDataGridEvent5* @event)
+    public unsafe DataValidationEventBinder(NativeDataGridEvent5* @event)
     {
         m_Event = @event;
     }
@@ -315,11 +315,11 @@ internal class DataGridEventBinder3
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeJkTreeViewBinder
+internal class SelectedItemChangedEventBinder
 {
     private unsafe NativeTreeViewEvent* m_Event;
 
-    public unsafe NativeJkTreeViewBinder(NativeTreeViewEvent* @event)
+    public unsafe SelectedItemChangedEventBinder(NativeTreeViewEvent* @event)
     {
         m_Event = @event;
     }

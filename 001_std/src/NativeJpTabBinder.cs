@@ -1,11 +1,11 @@
 /// <summary>
 /// Keeps the native tab event sink pointer; it does not own it.
 /// </summary>
-internal class NativeJpTabBinder
+internal class TabSelectionChangedEventBinder
 {
     private unsafe NativePendingEvent* m_Event;
 
-    public unsafe NativeJpTabBinder(NativePendingEvent* @event)
+    public unsafe TabSelectionChangedEventBinder(NativePendingEvent* @event)
     {
         m_Event = @event;
     }

@@ -2,11 +2,11 @@
 /// Keeps the keyboard focus sink for framework elements. The pointer is not owned and must outlive
 /// this binder.
 /// </summary>
-internal class NativeMhFrameworkBinder
+internal class KeyboardFocusChangedEventBinder
 {
     private unsafe KeyboardFocusEventSource* m_Event;
 
-    public unsafe NativeMhFrameworkBinder(KeyboardFocusEventSource* @event)
+    public unsafe KeyboardFocusChangedEventBinder(KeyboardFocusEventSource* @event)
     {
         m_Event = @event;
     }
@@ -59,11 +59,11 @@ internal class FrameworkElementEventBinder2
 /// <summary>
 /// Mouse button event sink.
 /// </summary>
-internal class NativeGcFrameworkBinder
+internal class MouseButtonEventBinder
 {
     private unsafe MouseButtonEventSource* m_Event;
 
-    public unsafe NativeGcFrameworkBinder(MouseButtonEventSource* @event)
+    public unsafe MouseButtonEventBinder(MouseButtonEventSource* @event)
     {
         m_Event = @event;
     }
@@ -95,11 +95,11 @@ internal class FrameworkElementEventBinder3
 /// <summary>
 /// Mouse move event sink.
 /// </summary>
-internal class NativeMlFrameworkBinder
+internal class MouseMoveEventBinder
 {
     private unsafe MouseMoveEventSource* m_Event;
 
-    public unsafe NativeMlFrameworkBinder(MouseMoveEventSource* @event)
+    public unsafe MouseMoveEventBinder(MouseMoveEventSource* @event)
     {
         m_Event = @event;
     }
@@ -131,11 +131,11 @@ internal class FrameworkElementEventBinder4
 /// <summary>
 /// Drag-started event sink.
 /// </summary>
-internal class NativeMnFrameworkBinder
+internal class DragStartedEventBinder
 {
     private unsafe DragStartedEventSource* m_Event;
 
-    public unsafe NativeMnFrameworkBinder(DragStartedEventSource* @event)
+    public unsafe DragStartedEventBinder(DragStartedEventSource* @event)
     {
         m_Event = @event;
     }
@@ -167,11 +167,11 @@ internal class FrameworkElementEventBinder5
 /// <summary>
 /// Drag and drop event sink.
 /// </summary>
-internal class NativeGeFrameworkBinder
+internal class DragEventBinder
 {
     private unsafe DragEventSource* m_Event;
 
-    public unsafe NativeGeFrameworkBinder(DragEventSource* @event)
+    public unsafe DragEventBinder(DragEventSource* @event)
     {
         m_Event = @event;
     }
@@ -200,11 +200,11 @@ internal class FrameworkElementEventBinder6
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeMqFrameworkBinder
+internal class SizeChangedEventBinder
 {
     private unsafe NativeFrameworkEvent12* m_Event;
 
-    public unsafe NativeMqFrameworkBinder(NativeFrameworkEvent12* @event)
+    public unsafe SizeChangedEventBinder(NativeFrameworkEvent12* @event)
     {
         m_Event = @event;
     }
@@ -230,11 +230,11 @@ internal class FrameworkElementEventBinder7
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeMsFrameworkBinder
+internal class ToolTipEventBinder
 {
     private unsafe NativeFrameworkEvent14* m_Event;
 
-    public unsafe NativeMsFrameworkBinder(NativeFrameworkEvent14* @event)
+    public unsafe ToolTipEventBinder(NativeFrameworkEvent14* @event)
     {
         m_Event = @event;
     }
@@ -263,11 +263,11 @@ internal class FrameworkElementEventBinder8
 /// <summary>
 /// Context menu event sink.
 /// </summary>
-internal class NativeMuFrameworkBinder
+internal class ContextMenuEventBinder
 {
     private unsafe NativeContextMenuEvent* m_Event;
 
-    public unsafe NativeMuFrameworkBinder(NativeContextMenuEvent* @event)
+    public unsafe ContextMenuEventBinder(NativeContextMenuEvent* @event)
     {
         m_Event = @event;
     }
@@ -296,11 +296,11 @@ internal class FrameworkElementEventBinder9
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeMwFrameworkBinder
+internal class StylusSystemGestureEventBinder
 {
     private unsafe NativeFrameworkEvent18* m_Event;
 
-    public unsafe NativeMwFrameworkBinder(NativeFrameworkEvent18* @event)
+    public unsafe StylusSystemGestureEventBinder(NativeFrameworkEvent18* @event)
     {
         m_Event = @event;
     }
@@ -364,11 +364,11 @@ internal class SelectorEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class NativeNbEventBinder
+internal class RangeValueChangedEventBinder
 {
     private unsafe NativeEvent20* m_Event;
 
-    public unsafe NativeNbEventBinder(NativeEvent20* @event)
+    public unsafe RangeValueChangedEventBinder(NativeEvent20* @event)
     {
         m_Event = @event;
     }

@@ -557,7 +557,7 @@ namespace NativeAtl
 
 namespace k.__l4
 {
-    internal struct ComparerAscending { }
+    internal struct DescendingRangeComparer { }
 }
 
 namespace k.__l5
@@ -570,7 +570,7 @@ namespace n.__l2
     /// <summary>
     /// The sort items' comparison, which holds the sort object it compares for.
     /// </summary>
-    internal unsafe struct cd
+    internal unsafe struct SortItemLess
     {
         public CListViewMatrixSort* m_This;
     }
@@ -586,14 +586,14 @@ namespace std
     internal struct DataRowVector { }
     internal struct DictStorage { }
     internal struct DoublePair { }
-    internal struct du { }
-    internal struct dy { }
-    internal struct fo { }
+    internal struct StringAllocator { }
+    internal struct StringRange { }
+    internal struct TextBoxPointerAllocator { }
     internal struct forward_iterator_tag { }
-    internal struct fp { }
-    internal struct fq { }
-    internal struct fr { }
-    internal struct fs { }
+    internal struct TextBlockPointerAllocator { }
+    internal struct GridPointerAllocator { }
+    internal struct CheckBoxPointerAllocator { }
+    internal struct ButtonPointerAllocator { }
     internal struct gf { }
     internal struct IntVector { }
     internal struct IntVectorBase { }
@@ -619,22 +619,22 @@ namespace std
     internal struct NodeAllocator { }
     internal struct NodeList { }
     internal struct NodeSink { }
-    internal struct oe { }
+    internal struct ToolBarPointerAllocator { }
     internal struct of { }
-    internal struct ow { }
+    internal struct NodeTree { }
     internal struct SortItemVector { }
     internal struct SortItemVectorBase { }
     internal struct StdGridContext { }
     internal struct StringVector { }
 
     [StructLayout(LayoutKind.Explicit)]
-    internal struct ax
+    internal struct basic_string
     {
-        [FieldOffset(0)] public ba m_Text;
+        [FieldOffset(0)] public _String_val m_Text;
     }
 
     [StructLayout(LayoutKind.Explicit)]
-    internal unsafe struct ba
+    internal unsafe struct _String_val
     {
         [FieldOffset(0)] public _Bxty m_Bx;
         [FieldOffset(16)] public uint m_Size;

@@ -253,7 +253,7 @@ internal partial class Module1 {
 	internal static unsafe void ReleaseAllocator(std.az* a) {
 	}
 
-	internal static unsafe void AssignString(std.ax* a, std.ax* _Right, std.NativeIteratorCategory __unnamed001) {
+	internal static unsafe void AssignString(std.basic_string* a, std.basic_string* _Right, std.NativeIteratorCategory tag) {
 		sbyte* ptr = (sbyte*)_Right;
 		uint num = (uint)_Right->m_Text.m_Size;
 		// Capacity below 16 means the characters sit inline at the start of the object. From 16
@@ -264,17 +264,17 @@ internal partial class Module1 {
 		AssignStringChars(a, ptr, num);
 	}
 
-	internal static unsafe void ReleaseBuffer(std.ba._Bxty* a) {
+	internal static unsafe void ReleaseBuffer(std._String_val._Bxty* a) {
 	}
 
 	/// <summary>
 	/// The reported limit is int.MaxValue, whatever string is passed.
 	/// </summary>
-	internal static unsafe uint GetMaxStringSize(std.ax* a) {
+	internal static unsafe uint GetMaxStringSize(std.basic_string* a) {
 		return 2147483647U;
 	}
 
-	internal static unsafe int CompareCString(std.ax* a, sbyte* _Ptr) {
+	internal static unsafe int CompareCString(std.basic_string* a, sbyte* _Ptr) {
 		sbyte* ptr = _Ptr;
 		// Counts bytes up to the terminator, not including it. An empty C string counts 0 bytes.
 		if (*_Ptr != 0) {
@@ -711,7 +711,7 @@ internal partial class Module1 {
 	/// Assigns count characters at ptr. Up to capacity 15 they sit inside the object; beyond it the
 	/// string gets a block grown by half, of at least count | 15 characters.
 	/// </summary>
-	internal static unsafe std.ax* AssignStringChars(std.ax* a, sbyte* ptr, uint count) {
+	internal static unsafe std.basic_string* AssignStringChars(std.basic_string* a, sbyte* ptr, uint count) {
 		uint capacity = a->m_Text.m_Res;
 		sbyte* data = 16U <= capacity ? a->m_Text.m_Bx.m_Ptr : (sbyte*)a;
 		if (count > capacity) {
