@@ -260,13 +260,13 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).DefaultDrawingAttributes.Color = color;
     }
 
-    internal static void AttachStrokeCollectedHandler(CWPFInkCanvas*self, NativeHwndEvent* @event)
+    internal static void AttachStrokeCollectedHandler(CWPFInkCanvas*self, NativeStrokeCollectedEvent* @event)
     {
         // CLR events such as StrokeCollected are registered with a null routed event and a null
         // handler. Only routed events, like StrokeErased below, pass both, which suggests the
         // registration needs them to detach the handler.
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new NativeHwndEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new StrokeCollectedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachStrokeCollectedHandler(CWPFInkCanvas*self, NativeInkCanvasEvent* @event)
@@ -275,13 +275,13 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as InkCanvas).StrokeCollected += new InkCanvasEventBinding(self, @event).OnEvent;
     }
 
-    internal static void AttachStrokeCollectedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeHwndEvent* @event)
+    internal static void AttachStrokeCollectedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeStrokeCollectedEvent* @event)
     {
         // Handlers attached by control name are registered on the dialog's handler block at offset
         // 152, not on the control itself. The lookup uses "as", so a name that is missing or of
         // the wrong type ends in a null dereference.
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as InkCanvas).StrokeCollected += new NativeHwndEventBinding(@event).OnEvent;
+        (FindNodeByName((CWPFWndBase*)dialog, name) as InkCanvas).StrokeCollected += new StrokeCollectedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachStrokeErasedHandler(CWPFInkCanvas*self, NativeRoutedEventSource* @event)
@@ -380,10 +380,10 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).NavigateToString(GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)html))));
     }
 
-    internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeInkEvent* @event)
+    internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeLoadCompletedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new NativeInkEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new LoadCompletedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachLoadCompletedHandler(CWPFWebBrowser*self, NativeLoadCompletedDialogEvent* @event)
@@ -392,16 +392,16 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).LoadCompleted += new WebBrowserEventBinding(self, @event).OnEvent;
     }
 
-    internal static void AttachLoadCompletedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeInkEvent* @event)
+    internal static void AttachLoadCompletedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeLoadCompletedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as WebBrowser).LoadCompleted += new NativeInkEventBinding(@event).OnEvent;
+        (FindNodeByName((CWPFWndBase*)dialog, name) as WebBrowser).LoadCompleted += new LoadCompletedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachNavigatingHandler(CWPFWebBrowser*self, NativeNavigatingEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new NativeWebBrowserEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as WebBrowser).Navigating += new NavigatingEventBinding(@event).OnEvent;
     }
 
     internal static void AttachNavigatingHandler(CWPFWebBrowser*self, NativeNavigatingDialogEvent* @event)
@@ -413,7 +413,7 @@ internal unsafe partial class Module1
     internal static void AttachNavigatingHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeNavigatingEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as WebBrowser).Navigating += new NativeWebBrowserEventBinding(@event).OnEvent;
+        (FindNodeByName((CWPFWndBase*)dialog, name) as WebBrowser).Navigating += new NavigatingEventBinding(@event).OnEvent;
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateCefWebControl(CWPFCefWebControl*self, CWPFWndBase*wnd)
@@ -449,7 +449,7 @@ internal unsafe partial class Module1
     internal static void AttachJavascriptMessageHandler(CWPFCefWebControl*self, NativeJavascriptMessageEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new NativeNewWindowEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as ChromiumWebBrowser).JavascriptMessageReceived += new JavascriptMessageReceivedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachJavascriptMessageHandler(CWPFCefWebControl*self, NativeCefEvent* @event)
@@ -461,7 +461,7 @@ internal unsafe partial class Module1
     internal static void AttachJavascriptMessageHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeJavascriptMessageEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as ChromiumWebBrowser).JavascriptMessageReceived += new NativeNewWindowEventBinding(@event).OnEvent;
+        (FindNodeByName((CWPFWndBase*)dialog, name) as ChromiumWebBrowser).JavascriptMessageReceived += new JavascriptMessageReceivedEventBinding(@event).OnEvent;
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateEmojiPicker(CWPFEmojiPicker*self, CWPFWndBase*wnd)
@@ -479,10 +479,10 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Selection = UTF8ToS(value);
     }
 
-    internal static void AttachEmojiPickedHandler(CWPFEmojiPicker*self, NativeCefLoadEvent* @event)
+    internal static void AttachEmojiPickedHandler(CWPFEmojiPicker*self, NativeEmojiPickedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)self, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new NativeCefEventBinding(@event).OnEvent;
+        (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new EmojiPickedEventBinding(@event).OnEvent;
     }
 
     internal static void AttachEmojiPickedHandler(CWPFEmojiPicker*self, NativeEmojiEvent* @event)
@@ -491,10 +491,10 @@ internal unsafe partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((SByte*)self + 28)) as Picker).Picked += new EmojiPickerEventBinding(self, @event).OnEvent;
     }
 
-    internal static void AttachEmojiPickedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeCefLoadEvent* @event)
+    internal static void AttachEmojiPickedHandler(NativeAtl.NativeString* name, CWPFDialog*dialog, NativeEmojiPickedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)((SByte*)dialog + 152), (void*)@event, null, null);
-        (FindNodeByName((CWPFWndBase*)dialog, name) as Picker).Picked += new NativeCefEventBinding(@event).OnEvent;
+        (FindNodeByName((CWPFWndBase*)dialog, name) as Picker).Picked += new EmojiPickedEventBinding(@event).OnEvent;
     }
 
     [return: MarshalAs(UnmanagedType.U1)] internal static Boolean CreateEmojiTextBlock(CWPFEmojiTextBlock*self, CWPFWndBase*wnd)

@@ -422,7 +422,7 @@ internal struct NativeButtonBaseEvent { }
 internal struct NativeButtonVector { }
 internal struct NativeCancelEditSource { }
 internal struct NativeCefEvent { }
-internal struct NativeCefLoadEvent { }
+internal struct NativeEmojiPickedEvent { }
 internal struct NativeCellEditSource { }
 internal struct NativeChangeEvent { }
 internal struct NativeChangeHandler { }
@@ -473,9 +473,9 @@ internal struct NativeFrameworkEvent19 { }
 internal struct NativeGcHandle { }
 internal struct NativeGCHandlePointer { }
 internal struct NativeGridVector { }
-internal struct NativeHwndEvent { }
+internal struct NativeStrokeCollectedEvent { }
 internal struct NativeInkCanvasEvent { }
-internal struct NativeInkEvent { }
+internal struct NativeLoadCompletedEvent { }
 internal struct NativeInkStrokeEvent { }
 internal struct NativeJavascriptMessageEvent { }
 internal struct NativeKeyHandler { }

@@ -84,10 +84,10 @@ internal partial class NativeHwndHostWrapper : System.Windows.Interop.HwndHost
 /// Each binding only stores the native event pointers it was given. Nothing in these classes frees
 /// them.
 /// </summary>
-internal class NativeHwndEventBinding
+internal class StrokeCollectedEventBinding
 {
-    private unsafe NativeHwndEvent* m_Event;
-    public unsafe NativeHwndEventBinding(NativeHwndEvent* @event)
+    private unsafe NativeStrokeCollectedEvent* m_Event;
+    public unsafe StrokeCollectedEventBinding(NativeStrokeCollectedEvent* @event)
     {
         m_Event = @event;
     }
@@ -130,10 +130,10 @@ internal class InkCanvasStrokeEventBinding
     }
 }
 
-internal class NativeInkEventBinding
+internal class LoadCompletedEventBinding
 {
-    private unsafe NativeInkEvent* m_Event;
-    public unsafe NativeInkEventBinding(NativeInkEvent* @event)
+    private unsafe NativeLoadCompletedEvent* m_Event;
+    public unsafe LoadCompletedEventBinding(NativeLoadCompletedEvent* @event)
     {
         m_Event = @event;
     }
@@ -160,10 +160,10 @@ internal class WebBrowserEventBinding
     }
 }
 
-internal class NativeWebBrowserEventBinding
+internal class NavigatingEventBinding
 {
     private unsafe NativeNavigatingEvent* m_Event;
-    public unsafe NativeWebBrowserEventBinding(NativeNavigatingEvent* @event)
+    public unsafe NavigatingEventBinding(NativeNavigatingEvent* @event)
     {
         m_Event = @event;
     }
@@ -208,10 +208,10 @@ internal class CWPFNewWindow3EventRef
     }
 }
 
-internal class NativeNewWindowEventBinding
+internal class JavascriptMessageReceivedEventBinding
 {
     private unsafe NativeJavascriptMessageEvent* m_Event;
-    public unsafe NativeNewWindowEventBinding(NativeJavascriptMessageEvent* @event)
+    public unsafe JavascriptMessageReceivedEventBinding(NativeJavascriptMessageEvent* @event)
     {
         m_Event = @event;
     }
@@ -238,10 +238,10 @@ internal class CefWebControlEventBinding
     }
 }
 
-internal class NativeCefEventBinding
+internal class EmojiPickedEventBinding
 {
-    private unsafe NativeCefLoadEvent* m_Event;
-    public unsafe NativeCefEventBinding(NativeCefLoadEvent* @event)
+    private unsafe NativeEmojiPickedEvent* m_Event;
+    public unsafe EmojiPickedEventBinding(NativeEmojiPickedEvent* @event)
     {
         m_Event = @event;
     }
