@@ -948,9 +948,9 @@ unsafe internal partial class Module1
     /// Each Add*Handler records the handler in the native handler list at DialogEventHandlersOffset
     /// before attaching it to the window, so the native side holds the same delegate instance.
     /// </summary>
-    internal static void AddCGButtonClickedHandler(CWPFDialog* dialog, NativeEmojiPickerEvent* @event)
+    internal static void AddCGButtonClickedHandler(CWPFDialog* dialog, NativeCGButtonClickedEvent* @event)
     {
-        allebex.CGButtonClickedEventHandler handler = new allebex.CGButtonClickedEventHandler(new NativeEmojiEventBinding(@event).OnEvent);
+        allebex.CGButtonClickedEventHandler handler = new allebex.CGButtonClickedEventHandler(new CGButtonClickedEventBinding(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, allebex.CGButton.CGButtonClickedEvent, handler);
         GetDialogWindow(dialog).AddHandler(allebex.CGButton.CGButtonClickedEvent, handler);
     }
@@ -962,23 +962,23 @@ unsafe internal partial class Module1
         GetDialogWindow(dialog).AddHandler(UIElement.StylusSystemGestureEvent, handler);
     }
 
-    internal static void AddManipulationStartingHandler(CWPFDialog* dialog, NativeEmojiSelectionEvent* @event)
+    internal static void AddManipulationStartingHandler(CWPFDialog* dialog, NativeManipulationStartingEvent* @event)
     {
-        EventHandler<ManipulationStartingEventArgs> handler = new EventHandler<ManipulationStartingEventArgs>(new NativeEmojiSelectionEventBinding(@event).OnEvent);
+        EventHandler<ManipulationStartingEventArgs> handler = new EventHandler<ManipulationStartingEventArgs>(new ManipulationStartingEventBinding(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationStartingEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationStartingEvent, handler);
     }
 
-    internal static void AddManipulationDeltaHandler(CWPFDialog* dialog, NativeEmojiPopupEvent* @event)
+    internal static void AddManipulationDeltaHandler(CWPFDialog* dialog, NativeManipulationDeltaEvent* @event)
     {
-        EventHandler<ManipulationDeltaEventArgs> handler = new EventHandler<ManipulationDeltaEventArgs>(new NativeEmojiPopupEventBinding(@event).OnEvent);
+        EventHandler<ManipulationDeltaEventArgs> handler = new EventHandler<ManipulationDeltaEventArgs>(new ManipulationDeltaEventBinding(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationDeltaEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationDeltaEvent, handler);
     }
 
-    internal static void AddManipulationCompletedHandler(CWPFDialog* dialog, NativeEmojiCommitEvent* @event)
+    internal static void AddManipulationCompletedHandler(CWPFDialog* dialog, NativeManipulationCompletedEvent* @event)
     {
-        EventHandler<ManipulationCompletedEventArgs> handler = new EventHandler<ManipulationCompletedEventArgs>(new NativeEmojiCommitEventBinding(@event).OnEvent);
+        EventHandler<ManipulationCompletedEventArgs> handler = new EventHandler<ManipulationCompletedEventArgs>(new ManipulationCompletedEventBinding(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.ManipulationCompletedEvent, handler);
         GetDialogWindow(dialog).AddHandler(UIElement.ManipulationCompletedEvent, handler);
     }

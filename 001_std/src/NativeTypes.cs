@@ -454,11 +454,11 @@ internal struct NativeDataGridScrollEvent { }
 internal struct NativeDataGridSelectionEvent { }
 internal struct NativeDocumentTitleEvent { }
 internal struct NativeDraw { }
-internal struct NativeEmojiCommitEvent { }
+internal struct NativeManipulationCompletedEvent { }
 internal struct NativeEmojiEvent { }
-internal struct NativeEmojiPickerEvent { }
-internal struct NativeEmojiPopupEvent { }
-internal struct NativeEmojiSelectionEvent { }
+internal struct NativeCGButtonClickedEvent { }
+internal struct NativeManipulationDeltaEvent { }
+internal struct NativeManipulationStartingEvent { }
 internal struct NativeEvent20 { }
 internal struct NativeEventSource { }
 internal struct NativeEventSource2 { }

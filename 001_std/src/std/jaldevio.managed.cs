@@ -268,10 +268,10 @@ internal class EmojiPickerEventBinding
     }
 }
 
-internal class NativeEmojiEventBinding
+internal class CGButtonClickedEventBinding
 {
-    private unsafe NativeEmojiPickerEvent* m_Event;
-    public unsafe NativeEmojiEventBinding(NativeEmojiPickerEvent* @event)
+    private unsafe NativeCGButtonClickedEvent* m_Event;
+    public unsafe CGButtonClickedEventBinding(NativeCGButtonClickedEvent* @event)
     {
         m_Event = @event;
     }
@@ -282,10 +282,10 @@ internal class NativeEmojiEventBinding
     }
 }
 
-internal class NativeEmojiSelectionEventBinding
+internal class ManipulationStartingEventBinding
 {
-    private unsafe NativeEmojiSelectionEvent* m_Event;
-    public unsafe NativeEmojiSelectionEventBinding(NativeEmojiSelectionEvent* @event)
+    private unsafe NativeManipulationStartingEvent* m_Event;
+    public unsafe ManipulationStartingEventBinding(NativeManipulationStartingEvent* @event)
     {
         m_Event = @event;
     }
@@ -296,10 +296,10 @@ internal class NativeEmojiSelectionEventBinding
     }
 }
 
-internal class NativeEmojiPopupEventBinding
+internal class ManipulationDeltaEventBinding
 {
-    private unsafe NativeEmojiPopupEvent* m_Event;
-    public unsafe NativeEmojiPopupEventBinding(NativeEmojiPopupEvent* @event)
+    private unsafe NativeManipulationDeltaEvent* m_Event;
+    public unsafe ManipulationDeltaEventBinding(NativeManipulationDeltaEvent* @event)
     {
         m_Event = @event;
     }
@@ -310,10 +310,10 @@ internal class NativeEmojiPopupEventBinding
     }
 }
 
-internal class NativeEmojiCommitEventBinding
+internal class ManipulationCompletedEventBinding
 {
-    private unsafe NativeEmojiCommitEvent* m_Event;
-    public unsafe NativeEmojiCommitEventBinding(NativeEmojiCommitEvent* @event)
+    private unsafe NativeManipulationCompletedEvent* m_Event;
+    public unsafe ManipulationCompletedEventBinding(NativeManipulationCompletedEvent* @event)
     {
         m_Event = @event;
     }
