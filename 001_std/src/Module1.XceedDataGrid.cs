@@ -634,7 +634,7 @@ internal unsafe partial class Module1
 
    internal static void SubscribeEditBeginning(CWPFCGLXceedDataGrid* a, NativeCancelEditSource* @event)
    {
-      var handler = new CancelRoutedEventHandler(new NativeDataGridSortEventBinding(@event).OnEvent);
+      var handler = new CancelRoutedEventHandler(new CancelableEditEventBinding(@event).OnEvent);
       // The same delegate is registered with the routed event, so the handler list holds the exact
       // instance that was added to the grid.
       RegisterEventHandler((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
@@ -642,9 +642,9 @@ internal unsafe partial class Module1
       grid.AddHandler(Cell.EditBeginningEvent, handler);
    }
 
-   internal static void SubscribeSourcedEditBeginning(CWPFCGLXceedDataGrid* a, NativeDataGridFilterEvent* @event)
+   internal static void SubscribeSourcedEditBeginning(CWPFCGLXceedDataGrid* a, NativeDataGridCancelableEditEvent* @event)
    {
-      var handler = new CancelRoutedEventHandler(new DataGridSortEventBinding(a, @event).OnEvent);
+      var handler = new CancelRoutedEventHandler(new DataGridCancelableEditEventBinding(a, @event).OnEvent);
       RegisterEventHandler((CWPFEventHandler*)a, @event, Cell.EditBeginningEvent, handler);
       var grid = a->WPF<CGLXceedDataGrid>();
       grid.AddHandler(Cell.EditBeginningEvent, handler);

@@ -18,7 +18,7 @@ partial class Module1
 	{
 		// The handler is created once and the same delegate is both registered with RegisterEventHandler and
 		// attached to the control, so both sides hold the same instance.
-		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new NativeDataGridSortEventBinding(@event).OnEvent;
+		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new CancelableEditEventBinding(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		// RegisterEventHandler runs before AddHandler and records the control, so the registration is made even when the
@@ -49,7 +49,7 @@ partial class Module1
 	/// </summary>
 	internal unsafe static void BindCellEditBegun (CWPFCGLXceedDataGrid* grid, NativeCellEditSource* @event)
 	{
-			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
+			System.Windows.RoutedEventHandler eventHandler = new DataGridEditRoutedEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditBegunEvent, eventHandler);
 
@@ -70,7 +70,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditEnding (CWPFCGLXceedDataGrid* grid, NativeCancelEditSource* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, routedEventWrapper);
 
@@ -79,9 +79,9 @@ partial class Module1
 	}
 
 
-	internal unsafe static void BindCellEditEnding (CWPFCGLXceedDataGrid* grid, NativeDataGridFilterEvent* @event)
+	internal unsafe static void BindCellEditEnding (CWPFCGLXceedDataGrid* grid, NativeDataGridCancelableEditEvent* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridCancelableEditEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventHandler);
 
@@ -92,7 +92,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
-		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Cell.EditEndingEvent, eventWrapper, control);
@@ -113,7 +113,7 @@ partial class Module1
 
 	internal unsafe static void BindCellEditEnded (CWPFCGLXceedDataGrid* grid, NativeCellEditSource* @event)
 	{
-			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
+			System.Windows.RoutedEventHandler eventHandler = new DataGridEditRoutedEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Cell.EditEndedEvent, eventHandler);
 
@@ -134,7 +134,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditBeginning (CWPFCGLXceedDataGrid* grid, NativeCancelEditSource* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, routedEventWrapper);
 
@@ -143,9 +143,9 @@ partial class Module1
 	}
 
 
-	internal unsafe static void BindRowEditBeginning (CWPFCGLXceedDataGrid* grid, NativeDataGridFilterEvent* @event)
+	internal unsafe static void BindRowEditBeginning (CWPFCGLXceedDataGrid* grid, NativeDataGridCancelableEditEvent* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridCancelableEditEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventHandler);
 
@@ -156,7 +156,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditBeginning (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
-		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditBeginningEvent, eventWrapper, control);
@@ -177,7 +177,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditBegun (CWPFCGLXceedDataGrid* grid, NativeCellEditSource* @event)
 	{
-			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
+			System.Windows.RoutedEventHandler eventHandler = new DataGridEditRoutedEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditBegunEvent, eventHandler);
 
@@ -198,7 +198,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditEnding (CWPFCGLXceedDataGrid* grid, NativeCancelEditSource* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler routedEventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, routedEventWrapper);
 
@@ -207,9 +207,9 @@ partial class Module1
 	}
 
 
-	internal unsafe static void BindRowEditEnding (CWPFCGLXceedDataGrid* grid, NativeDataGridFilterEvent* @event)
+	internal unsafe static void BindRowEditEnding (CWPFCGLXceedDataGrid* grid, NativeDataGridCancelableEditEvent* @event)
 	{
-			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridSortEventBinding(grid, @event).OnEvent;
+			Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventHandler = new DataGridCancelableEditEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventHandler);
 
@@ -220,7 +220,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditEnding (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeCancelEditSource* @event)
 	{
-		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new NativeDataGridSortEventBinding(@event).OnEvent;
+		Xceed.Wpf.DataGrid.CancelRoutedEventHandler eventWrapper = new CancelableEditEventBinding(@event).OnEvent;
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, Xceed.Wpf.DataGrid.Row.EditEndingEvent, eventWrapper, control);
@@ -241,7 +241,7 @@ partial class Module1
 
 	internal unsafe static void BindRowEditEnded (CWPFCGLXceedDataGrid* grid, NativeCellEditSource* @event)
 	{
-			System.Windows.RoutedEventHandler eventHandler = new DataGridFilterEventBinding(grid, @event).OnEvent;
+			System.Windows.RoutedEventHandler eventHandler = new DataGridEditRoutedEventBinding(grid, @event).OnEvent;
 
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, Xceed.Wpf.DataGrid.Row.EditEndedEvent, eventHandler);
 
@@ -278,12 +278,12 @@ partial class Module1
 	}
 
 
-	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataGridGroupEvent* @event)
+	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataGridDataValidationEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			allebex.CGDataValidationEventHandler eventHandler = new DataGridSelectionEventBinding(grid, @event).OnEvent;
+			allebex.CGDataValidationEventHandler eventHandler = new DataGridDataValidationEventBinding(grid, @event).OnEvent;
 
 			control.CGDataValidation += eventHandler;
 	}
@@ -304,34 +304,34 @@ partial class Module1
 	/// InitializingInsertionRow is raised by the grid for its insertion row, so this binding only
 	/// has effect where the grid shows one.
 	/// </summary>
-	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeDataGridScrollEvent* @event)
+	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeInitializingInsertionRowEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
+			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new InitializingInsertionRowEventBinding(@event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
 	}
 
 
-	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeDataGridResizeEvent* @event)
+	internal unsafe static void BindInitializingInsertionRow (CWPFCGLXceedDataGrid* grid, NativeDataGridInitializingInsertionRowEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new DataGridEditEventBinding(grid, @event).OnEvent;
+			EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new DataGridInitializingInsertionRowEventBinding(grid, @event).OnEvent;
 
 			control.InitializingInsertionRow += eventHandler;
 	}
 
 
-	internal unsafe static void BindInitializingInsertionRow (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridScrollEvent* @event)
+	internal unsafe static void BindInitializingInsertionRow (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeInitializingInsertionRowEvent* @event)
 	{
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
-		EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new NativeDataGridScrollEventBinding(@event).OnEvent;
+		EventHandler<Xceed.Wpf.DataGrid.InitializingInsertionRowEventArgs> eventHandler = new InitializingInsertionRowEventBinding(@event).OnEvent;
 
 		control.InitializingInsertionRow += eventHandler;
 	}
@@ -342,34 +342,34 @@ partial class Module1
 	/// be a DataGridCollectionViewBase when this runs. Any other source, or a source assigned
 	/// later, leaves the as cast null and the subscription throws.
 	/// </summary>
-	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeDataGridRowEvent* @event)
+	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeNewItemCommittedEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
+			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NewItemCommittedEventBinding(@event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
 	}
 
 
-	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeDataGridRowSelectEvent* @event)
+	internal unsafe static void BindNewItemCommitted (CWPFCGLXceedDataGrid* grid, NativeDataGridNewItemCommittedEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new DataGridGroupEventBinding(grid, @event).OnEvent;
+			EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new DataGridNewItemCommittedEventBinding(grid, @event).OnEvent;
 
 			(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
 	}
 
 
-	internal unsafe static void BindNewItemCommitted (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridRowEvent* @event)
+	internal unsafe static void BindNewItemCommitted (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeNewItemCommittedEvent* @event)
 	{
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
-		EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NativeDataGridResizeEventBinding(@event).OnEvent;
+		EventHandler<Xceed.Wpf.DataGrid.DataGridItemEventArgs> eventHandler = new NewItemCommittedEventBinding(@event).OnEvent;
 
 		(control.ItemsSource as Xceed.Wpf.DataGrid.DataGridCollectionViewBase).NewItemCommitted += eventHandler;
 	}
@@ -405,18 +405,18 @@ partial class Module1
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
+			MouseButtonEventHandler eventWrapper = new PreviewMouseDoubleClickEventBinding(@event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventWrapper;
 	}
 
 
-	internal unsafe static void BindPreviewMouseDoubleClick (CWPFCGLXceedDataGrid* grid, NativeDataGridRowChangeEvent* @event)
+	internal unsafe static void BindPreviewMouseDoubleClick (CWPFCGLXceedDataGrid* grid, NativeDataGridPreviewMouseDoubleClickEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)grid + 28)) as allebex.CGLXceedDataGrid;
-			MouseButtonEventHandler eventHandler = new DataGridRowEventBinding(grid, @event).OnEvent;
+			MouseButtonEventHandler eventHandler = new DataGridPreviewMouseDoubleClickEventBinding(grid, @event).OnEvent;
 
 			control.PreviewMouseDoubleClick += eventHandler;
 	}
@@ -427,7 +427,7 @@ partial class Module1
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedDataGrid;
-		MouseButtonEventHandler eventWrapper = new NativeFilterEventBinding(@event).OnEvent;
+		MouseButtonEventHandler eventWrapper = new PreviewMouseDoubleClickEventBinding(@event).OnEvent;
 
 		control.PreviewMouseDoubleClick += eventWrapper;
 	}
@@ -517,7 +517,7 @@ partial class Module1
 			Module1.RegisterEventHandler((CWPFEventHandler*)colorPicker, @event, null, null);
 
 			var control = Module1.netFrameworkElement_get((NativeControlRef*)((byte*)colorPicker + 28)) as allebex.CGLXceedColorPicker;
-			RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
+			RoutedPropertyChangedEventHandler<Color?> eventWrapper = new SelectedColorChangedEventBinding(@event).OnEvent;
 
 			control.SelectedColorChanged += eventWrapper;
 	}
@@ -539,7 +539,7 @@ partial class Module1
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 
 		var control = Module1.FindNodeByName((CWPFWndBase*)dialog, name) as allebex.CGLXceedColorPicker;
-		RoutedPropertyChangedEventHandler<Color?> eventWrapper = new NativeDataGridRowEventBinding(@event).OnEvent;
+		RoutedPropertyChangedEventHandler<Color?> eventWrapper = new SelectedColorChangedEventBinding(@event).OnEvent;
 
 		control.SelectedColorChanged += eventWrapper;
 	}

@@ -443,10 +443,10 @@ internal class DataGridEventBinding
     }
 }
 
-internal class NativeDataGridSortEventBinding
+internal class CancelableEditEventBinding
 {
     private unsafe NativeCancelEditSource* m_Event;
-    public unsafe NativeDataGridSortEventBinding(NativeCancelEditSource* @event)
+    public unsafe CancelableEditEventBinding(NativeCancelEditSource* @event)
     {
         m_Event = @event;
     }
@@ -457,11 +457,11 @@ internal class NativeDataGridSortEventBinding
     }
 }
 
-internal class DataGridSortEventBinding
+internal class DataGridCancelableEditEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
-    private unsafe NativeDataGridFilterEvent* m_Event;
-    public unsafe DataGridSortEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridFilterEvent* @event)
+    private unsafe NativeDataGridCancelableEditEvent* m_Event;
+    public unsafe DataGridCancelableEditEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridCancelableEditEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -473,11 +473,11 @@ internal class DataGridSortEventBinding
     }
 }
 
-internal class DataGridFilterEventBinding
+internal class DataGridEditRoutedEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
     private unsafe NativeCellEditSource* m_Event;
-    public unsafe DataGridFilterEventBinding(CWPFCGLXceedDataGrid* element, NativeCellEditSource* @event)
+    public unsafe DataGridEditRoutedEventBinding(CWPFCGLXceedDataGrid* element, NativeCellEditSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -489,11 +489,11 @@ internal class DataGridFilterEventBinding
     }
 }
 
-internal class DataGridSelectionEventBinding
+internal class DataGridDataValidationEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
-    private unsafe NativeDataGridGroupEvent* m_Event;
-    public unsafe DataGridSelectionEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridGroupEvent* @event)
+    private unsafe NativeDataGridDataValidationEvent* m_Event;
+    public unsafe DataGridDataValidationEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridDataValidationEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -505,10 +505,10 @@ internal class DataGridSelectionEventBinding
     }
 }
 
-internal class NativeDataGridScrollEventBinding
+internal class InitializingInsertionRowEventBinding
 {
-    private unsafe NativeDataGridScrollEvent* m_Event;
-    public unsafe NativeDataGridScrollEventBinding(NativeDataGridScrollEvent* @event)
+    private unsafe NativeInitializingInsertionRowEvent* m_Event;
+    public unsafe InitializingInsertionRowEventBinding(NativeInitializingInsertionRowEvent* @event)
     {
         m_Event = @event;
     }
@@ -519,11 +519,11 @@ internal class NativeDataGridScrollEventBinding
     }
 }
 
-internal class DataGridEditEventBinding
+internal class DataGridInitializingInsertionRowEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
-    private unsafe NativeDataGridResizeEvent* m_Event;
-    public unsafe DataGridEditEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridResizeEvent* @event)
+    private unsafe NativeDataGridInitializingInsertionRowEvent* m_Event;
+    public unsafe DataGridInitializingInsertionRowEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridInitializingInsertionRowEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -535,10 +535,10 @@ internal class DataGridEditEventBinding
     }
 }
 
-internal class NativeDataGridResizeEventBinding
+internal class NewItemCommittedEventBinding
 {
-    private unsafe NativeDataGridRowEvent* m_Event;
-    public unsafe NativeDataGridResizeEventBinding(NativeDataGridRowEvent* @event)
+    private unsafe NativeNewItemCommittedEvent* m_Event;
+    public unsafe NewItemCommittedEventBinding(NativeNewItemCommittedEvent* @event)
     {
         m_Event = @event;
     }
@@ -549,11 +549,11 @@ internal class NativeDataGridResizeEventBinding
     }
 }
 
-internal class DataGridGroupEventBinding
+internal class DataGridNewItemCommittedEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
-    private unsafe NativeDataGridRowSelectEvent* m_Event;
-    public unsafe DataGridGroupEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridRowSelectEvent* @event)
+    private unsafe NativeDataGridNewItemCommittedEvent* m_Event;
+    public unsafe DataGridNewItemCommittedEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridNewItemCommittedEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -588,10 +588,10 @@ internal class CWPFFilterEvent2Ref
     }
 }
 
-internal class NativeFilterEventBinding
+internal class PreviewMouseDoubleClickEventBinding
 {
     private unsafe MouseButtonEventSource* m_Event;
-    public unsafe NativeFilterEventBinding(MouseButtonEventSource* @event)
+    public unsafe PreviewMouseDoubleClickEventBinding(MouseButtonEventSource* @event)
     {
         m_Event = @event;
     }
@@ -602,11 +602,11 @@ internal class NativeFilterEventBinding
     }
 }
 
-internal class DataGridRowEventBinding
+internal class DataGridPreviewMouseDoubleClickEventBinding
 {
     private unsafe CWPFCGLXceedDataGrid* m_Element;
-    private unsafe NativeDataGridRowChangeEvent* m_Event;
-    public unsafe DataGridRowEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridRowChangeEvent* @event)
+    private unsafe NativeDataGridPreviewMouseDoubleClickEvent* m_Event;
+    public unsafe DataGridPreviewMouseDoubleClickEventBinding(CWPFCGLXceedDataGrid* element, NativeDataGridPreviewMouseDoubleClickEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -618,10 +618,10 @@ internal class DataGridRowEventBinding
     }
 }
 
-internal class NativeDataGridRowEventBinding
+internal class SelectedColorChangedEventBinding
 {
     private unsafe NativeColorChangedSource* m_Event;
-    public unsafe NativeDataGridRowEventBinding(NativeColorChangedSource* @event)
+    public unsafe SelectedColorChangedEventBinding(NativeColorChangedSource* @event)
     {
         m_Event = @event;
     }
