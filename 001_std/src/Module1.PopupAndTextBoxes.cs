@@ -43,11 +43,11 @@ internal partial class Module1
         *(int*)((byte*)a + 36) = (int)wnd;
         // The slot at offset 28 is passed as a NativeControlRef although the pointer is typed as
         // the wrapper.
-        CWPFBorder* ptr = (CWPFBorder*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new Border());
+        CWPFBorder* elementSlot = (CWPFBorder*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new Border());
         // The name comes from the native string at offset 24. A value that isn't a valid WPF name
         // makes the Name setter throw.
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -101,9 +101,9 @@ internal partial class Module1
     internal static unsafe bool CreatePopup(WpfPopupNative* a, CWPFWndBase* wnd)
     {
         *(int*)((byte*)a + 36) = (int)wnd;
-        WpfPopupNative* ptr = (WpfPopupNative*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new Popup());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        WpfPopupNative* elementSlot = (WpfPopupNative*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new Popup());
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -163,18 +163,18 @@ internal partial class Module1
     internal static unsafe bool CreateSeparator(CWPFSeparator* a, CWPFWndBase* wnd)
     {
         *(int*)((byte*)a + 36) = (int)wnd;
-        CWPFSeparator* ptr = (CWPFSeparator*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new Separator());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        CWPFSeparator* elementSlot = (CWPFSeparator*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new Separator());
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         // A nonzero byte at offset 44 selects the vertical style. When the resource can't be
         // found, TryFindResource returns null and the default style stays in place.
         if (*((byte*)a + 44) != 0)
         {
-            Separator v8 = netFrameworkElement_get((NativeControlRef*)ptr) as Separator;
+            Separator separator = netFrameworkElement_get((NativeControlRef*)elementSlot) as Separator;
             // The lookup runs before the separator is in any tree, so only application-level
             // resources can match here.
-            v8.Style = ((v8.TryFindResource("VSeparatorStyleKey") as Style));
+            separator.Style = ((separator.TryFindResource("VSeparatorStyleKey") as Style));
         }
 
         return true;
@@ -184,17 +184,16 @@ internal partial class Module1
     internal static unsafe bool CreateTextBox(CWPFTextBox* a, CWPFWndBase* wnd)
     {
         *(int*)((byte*)a + 36) = (int)wnd;
-        CWPFTextBox* ptr = (CWPFTextBox*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new TextBox());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        CWPFTextBox* elementSlot = (CWPFTextBox*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new TextBox());
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
 
     internal static unsafe void SetTextBoxText(CWPFTextBox* a, NativeString* value)
     {
-        TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
-        v1.Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -268,8 +267,7 @@ internal partial class Module1
 
     internal static unsafe void SetTextBoxSelectedText(CWPFTextBox* a, NativeString* value)
     {
-        TextBox v1 = netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox;
-        v1.SelectedText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).SelectedText = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
     }
 
     internal static unsafe void SelectAllTextBox(CWPFTextBox* a)
@@ -333,9 +331,9 @@ internal partial class Module1
     internal static unsafe bool CreateRichTextBox(CWPFRichTextBox* a, CWPFWndBase* wnd)
     {
         *(int*)((byte*)a + 36) = (int)wnd;
-        CWPFRichTextBox* ptr = (CWPFRichTextBox*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new RichTextBox());
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        CWPFRichTextBox* elementSlot = (CWPFRichTextBox*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new RichTextBox());
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
         *((sbyte*)a + 40) = 1;
         return true;
     }
@@ -351,22 +349,22 @@ internal partial class Module1
         }
         else
         {
-            System.Text.Encoding v9 = Encoding.UTF8;
-            string v10 = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
-            MemoryStream v11 = new MemoryStream(v9.GetBytes(v10));
+            System.Text.Encoding encoding = Encoding.UTF8;
+            string rtf = GetCachedString(new string(GetNativeStringChars((NativeString2*)value)));
+            MemoryStream rtfStream = new MemoryStream(encoding.GetBytes(rtf));
             try
             {
                 // The string is encoded as UTF-8 before it is handed to the RTF reader. A
                 // non-ASCII character in the source therefore reaches the reader as several bytes
                 // rather than as an RTF escape. Load replaces the whole document range, not just
                 // the selection.
-                GetRichTextBoxRange(a).Load(v11, DataFormats.Rtf);
+                GetRichTextBoxRange(a).Load(rtfStream, DataFormats.Rtf);
             }
             finally
             {
                 // The stream is closed in finally, so it is released even when Load throws on
                 // malformed RTF.
-                v11.Close();
+                rtfStream.Close();
             }
         }
     }
@@ -374,47 +372,47 @@ internal partial class Module1
     internal static unsafe void SetRichTextBoxSelectedText(CWPFRichTextBox* a, NativeString* value)
     {
         // A null selection is skipped, so the call does nothing rather than throwing.
-        TextSelection v1 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        if (v1 != null)
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        if (selection != null)
         {
-            sbyte* v2 = GetNativeStringChars((NativeString2*)value);
-            v1.Text = GetCachedString(new string(v2));
+            sbyte* chars = GetNativeStringChars((NativeString2*)value);
+            selection.Text = GetCachedString(new string(chars));
         }
     }
 
     internal static unsafe int GetRichTextBoxLength(CWPFRichTextBox* a)
     {
-        System.Windows.Documents.FlowDocument v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        System.Windows.Documents.FlowDocument document = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
         // This counts symbol offsets between ContentStart and ContentEnd, which includes element
         // start and end tags. It is not a character count of the visible text.
-        return v4.ContentStart.GetOffsetToPosition(v4.ContentEnd);
+        return document.ContentStart.GetOffsetToPosition(document.ContentEnd);
     }
 
     internal static unsafe void SetRichTextBoxBold(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        FontWeight a1;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        FontWeight weight;
         if (value)
         {
-            a1 = FontWeights.Bold;
+            weight = FontWeights.Bold;
         }
         else
         {
-            a1 = FontWeights.Normal;
+            weight = FontWeights.Normal;
         }
 
-        v2.ApplyPropertyValue(TextElement.FontWeightProperty, ((System.ValueType)a1));
+        selection.ApplyPropertyValue(TextElement.FontWeightProperty, weight);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GetRichTextBoxIsItalic(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         int result;
-        object v5 = v4.GetPropertyValue(TextElement.FontStyleProperty);
+        object fontStyle = selection.GetPropertyValue(TextElement.FontStyleProperty);
         // UnsetValue means a mixed selection. It reports false, as Normal does, so any non-Normal
         // uniform style such as Oblique counts as italic.
-        if (v5 != DependencyProperty.UnsetValue && !(v5.Equals(FontStyles.Normal)))
+        if (fontStyle != DependencyProperty.UnsetValue && !(fontStyle.Equals(FontStyles.Normal)))
         {
             result = 1;
         }
@@ -428,18 +426,18 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxItalic(CWPFRichTextBox* a, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        FontStyle a1;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        FontStyle fontStyle;
         if (value)
         {
-            a1 = FontStyles.Italic;
+            fontStyle = FontStyles.Italic;
         }
         else
         {
-            a1 = FontStyles.Normal;
+            fontStyle = FontStyles.Normal;
         }
 
-        v2.ApplyPropertyValue(TextElement.FontStyleProperty, ((System.ValueType)a1));
+        selection.ApplyPropertyValue(TextElement.FontStyleProperty, fontStyle);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -497,21 +495,21 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxFontFamily(CWPFRichTextBox* a, NativeString* value)
     {
-        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         // The family name is passed as a string, and the selection converts it to a FontFamily
         // when it applies it.
-        v2.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(GetNativeStringChars((NativeString2*)value))));
+        selection.ApplyPropertyValue(TextElement.FontFamilyProperty, GetCachedString(new string(GetNativeStringChars((NativeString2*)value))));
     }
 
     internal static unsafe double GetRichTextBoxFontSize(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        object v5 = v4.GetPropertyValue(TextElement.FontSizeProperty);
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        object fontSize = selection.GetPropertyValue(TextElement.FontSizeProperty);
         // A selection with mixed font sizes returns 0.0 rather than a size. Callers must treat 0
         // as "no single size".
-        if (v5 != DependencyProperty.UnsetValue)
+        if (fontSize != DependencyProperty.UnsetValue)
         {
-            return (double)v5;
+            return (double)fontSize;
         }
         else
         {
@@ -521,23 +519,23 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxFontSize(CWPFRichTextBox* a, double value)
     {
-        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         // The size is boxed as a double. Applying a zero or negative size is rejected by the
         // selection.
-        v2.ApplyPropertyValue(TextElement.FontSizeProperty, ((System.ValueType)value));
+        selection.ApplyPropertyValue(TextElement.FontSizeProperty, value);
     }
 
     internal static unsafe AlignmentMode GetRichTextBoxTextAlignment(CWPFRichTextBox* a)
     {
-        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        object v5 = v4.GetPropertyValue(Block.TextAlignmentProperty);
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        object alignment = selection.GetPropertyValue(Block.TextAlignmentProperty);
         // A mixed alignment falls back to the default enum value. That value can't be told apart
         // from a real alignment whose numeric value is zero.
-        if (v5 != DependencyProperty.UnsetValue)
+        if (alignment != DependencyProperty.UnsetValue)
         {
             // The numeric value passes through unchanged. This relies on AlignmentMode using the
             // same numbering as TextAlignment, and the same holds for the setter below.
-            return (AlignmentMode)(TextAlignment)v5;
+            return (AlignmentMode)(TextAlignment)alignment;
         }
         else
         {
@@ -547,8 +545,8 @@ internal partial class Module1
 
     internal static unsafe void SetRichTextBoxTextAlignment(CWPFRichTextBox* a, AlignmentMode value)
     {
-        TextSelection v2 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        v2.ApplyPropertyValue(Block.TextAlignmentProperty, ((System.ValueType)((TextAlignment)value)));
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        selection.ApplyPropertyValue(Block.TextAlignmentProperty, (TextAlignment)value);
     }
 
     internal static unsafe void AddRichTextChangedHandler(CWPFRichTextBox* a, NativeChangeEvent* e)
@@ -575,23 +573,23 @@ internal partial class Module1
 
     internal static unsafe TextRange GetRichTextBoxRange(CWPFRichTextBox* a)
     {
-        System.Windows.Documents.FlowDocument v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
+        System.Windows.Documents.FlowDocument document = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Document;
         // Each call builds a new range over the whole document, so it always reflects the content
         // as it is now.
-        return new TextRange(v4.ContentStart, v4.ContentEnd);
+        return new TextRange(document.ContentStart, document.ContentEnd);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td)
     {
-        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
         int result;
-        object v5 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
+        object decorations = selection.GetPropertyValue(Inline.TextDecorationsProperty);
         // UnsetValue means the selection spans runs with different decorations, and that case
         // reports false. Only td[0] is tested, so a multi-entry collection is judged by its first
         // entry alone; it is matched by location, as a cloned collection holds copies.
-        if (v5 != DependencyProperty.UnsetValue &&
-            ((TextDecorationCollection)v5).Any(x => x.Location == td[0].Location))
+        if (decorations != DependencyProperty.UnsetValue &&
+            ((TextDecorationCollection)decorations).Any(x => x.Location == td[0].Location))
         {
             result = 1;
         }
@@ -606,30 +604,30 @@ internal partial class Module1
     internal static unsafe void ApplyRichTextDecoration(CWPFRichTextBox* a, TextDecorationCollection td,
         [MarshalAs(UnmanagedType.U1)] bool yes)
     {
-        TextSelection v4 = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
-        TextDecorationCollection v5;
-        object v6 = v4.GetPropertyValue(Inline.TextDecorationsProperty);
-        if (v6 != DependencyProperty.UnsetValue)
+        TextSelection selection = (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as System.Windows.Controls.RichTextBox).Selection;
+        TextDecorationCollection decorations;
+        object currentValue = selection.GetPropertyValue(Inline.TextDecorationsProperty);
+        if (currentValue != DependencyProperty.UnsetValue)
         {
             // GetPropertyValue may hand back a collection that is shared or frozen, so it is
             // cloned before it is changed. Editing it in place could fail or alter other text that
             // uses the same collection.
-            v5 = ((TextDecorationCollection)v6).Clone();
+            decorations = ((TextDecorationCollection)currentValue).Clone();
             if (yes)
             {
-                v5.Add((IEnumerable<TextDecoration>)td);
+                decorations.Add((IEnumerable<TextDecoration>)td);
             }
             else
             {
                 // The clone holds copies, so td's entries are matched by their location (underline,
                 // strikethrough ...), not by reference.
-                foreach (TextDecoration v7 in v5.Where(x => td.Any(t => t.Location == x.Location)).ToList())
+                foreach (TextDecoration decoration in decorations.Where(x => td.Any(t => t.Location == x.Location)).ToList())
                 {
-                    v5.Remove(v7);
+                    decorations.Remove(decoration);
                 }
             }
 
-            v4.ApplyPropertyValue(Inline.TextDecorationsProperty, v5);
+            selection.ApplyPropertyValue(Inline.TextDecorationsProperty, decorations);
         }
         else
         {
@@ -637,7 +635,7 @@ internal partial class Module1
             // in the selection are left as they are. On "on", td replaces them all.
             if (yes)
             {
-                v4.ApplyPropertyValue(Inline.TextDecorationsProperty, td);
+                selection.ApplyPropertyValue(Inline.TextDecorationsProperty, td);
             }
         }
     }
@@ -646,19 +644,19 @@ internal partial class Module1
     internal static unsafe bool CreateButton(CWPFButton* a, CWPFWndBase* wnd)
     {
         *(int*)((byte*)a + 36) = (int)wnd;
-        CWPFButton* ptr = (CWPFButton*)((byte*)a + 28);
-        netFrameworkElement_set((NativeControlRef*)ptr, new Button());
+        CWPFButton* elementSlot = (CWPFButton*)((byte*)a + 28);
+        netFrameworkElement_set((NativeControlRef*)elementSlot, new Button());
         // The name string is read once and then reused for Name.
-        string v6 = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
-        netFrameworkElement_get((NativeControlRef*)ptr).Name = v6;
+        string name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 24))));
+        netFrameworkElement_get((NativeControlRef*)elementSlot).Name = name;
         *((sbyte*)a + 40) = 1;
-        CWPFButton* ptr2 = (CWPFButton*)((byte*)a + 44);
+        CWPFButton* caption = (CWPFButton*)((byte*)a + 44);
         // The caption at offset 44 is set only when it is not empty. An empty caption leaves
         // Content null.
-        if (!(IsNativeStringEmpty((NativeString2*)ptr2)))
+        if (!(IsNativeStringEmpty((NativeString2*)caption)))
         {
-            string v10 = GetCachedString(new string(GetNativeStringChars((NativeString2*)ptr2)));
-            (netFrameworkElement_get((NativeControlRef*)ptr) as Button).Content = ((object)v10);
+            string captionText = GetCachedString(new string(GetNativeStringChars((NativeString2*)caption)));
+            (netFrameworkElement_get((NativeControlRef*)elementSlot) as Button).Content = captionText;
         }
 
         return true;
@@ -666,24 +664,24 @@ internal partial class Module1
 
     internal static unsafe void SetButtonIconContent(CWPFButton* a, HINSTANCE__* hInstance, uint id)
     {
-        BitmapSource v2 = LoadIconSource(hInstance, id);
+        BitmapSource icon = LoadIconSource(hInstance, id);
         // When the icon fails to load, the existing content is kept unchanged.
-        if (v2 != null)
+        if (icon != null)
         {
-            StackPanel v4 = new StackPanel();
-            v4.Orientation = System.Windows.Controls.Orientation.Vertical;
-            TextBlock v6 = new TextBlock();
+            StackPanel panel = new StackPanel();
+            panel.Orientation = System.Windows.Controls.Orientation.Vertical;
+            TextBlock captionBlock = new TextBlock();
             // The caption text at offset 44 goes above the image in a vertical stack. Any earlier
             // Content is replaced.
-            v6.Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 44))));
-            v6.TextAlignment = TextAlignment.Center;
-            v4.Children.Add(v6);
-            Image v8 = new Image();
-            v8.Source = ((ImageSource)v2);
+            captionBlock.Text = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)a + 44))));
+            captionBlock.TextAlignment = TextAlignment.Center;
+            panel.Children.Add(captionBlock);
+            Image image = new Image();
+            image.Source = icon;
             // With Stretch.None the icon keeps its own pixel size and is not scaled to the button.
-            v8.Stretch = Stretch.None;
-            v4.Children.Add(v8);
-            (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Button).Content = v4;
+            image.Stretch = Stretch.None;
+            panel.Children.Add(image);
+            (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as Button).Content = panel;
         }
     }
     /// <summary>
