@@ -87,8 +87,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AddComboBoxItem(ComboBoxHandle* a, NativeString* text) {
         ComboBoxItem comboBoxItem = new ComboBoxItem();
-        String text2 = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
-        comboBoxItem.Content = text2;
+        comboBoxItem.Content = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
         (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items.Add(comboBoxItem);
     }
 
@@ -99,8 +98,7 @@ internal partial class Module1
     internal static unsafe void SetComboBoxItemText(ComboBoxHandle* a, int index, NativeString* text) {
         ComboBoxItem comboBoxItem = (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox).Items[index] as ComboBoxItem;
         if (comboBoxItem != null) {
-            String text2 = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
-            comboBoxItem.Content = text2;
+            comboBoxItem.Content = GetCachedString(new string(GetNativeStringChars((NativeString2 *) text)));
         }
     }
 
@@ -113,9 +111,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateImage(ImageHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        ImageHandle* ptr = (ImageHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGImage());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        ImageHandle* elementSlot = (ImageHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGImage());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
@@ -148,15 +146,15 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateButton(ButtonHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        ButtonHandle* ptr = (ButtonHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        ButtonHandle* elementSlot = (ButtonHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGButton());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         if (*(Int32 *) ((nint) a + 52) != 0) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGButton).Orientation = (Orientation) (*(Int32 *) ((nint) a + 52));
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGButton).Orientation = (Orientation) (*(Int32 *) ((nint) a + 52));
         }
         return true;
     }
@@ -219,9 +217,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateExtButton(ExtButtonHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        ExtButtonHandle* ptr = (ExtButtonHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGXButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        ExtButtonHandle* elementSlot = (ExtButtonHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGXButton());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         return true;
     }
@@ -305,13 +303,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateToggleButton(CWPFCGToggleButton* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        CWPFCGToggleButton* ptr = (CWPFCGToggleButton *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGToggleButton());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        CWPFCGToggleButton* elementSlot = (CWPFCGToggleButton *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGToggleButton());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         // A zero button class at offset 48 leaves the toggle button's default class.
         if (*(Int32 *) ((nint) a + 48) != 0) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToggleButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGToggleButton).ButtonClass = (allebex.CGButtonClass) (*(Int32 *) ((nint) a + 48));
         }
         return true;
     }
@@ -335,23 +333,22 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetChecked(CWPFCGToggleButton* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsToggleButtonChecked(a)) {
-            Nullable<bool> isChecked = value;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton).IsChecked = value;
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateCheckBox(CheckBoxHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        CheckBoxHandle* ptr = (CheckBoxHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGCheckBox());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        CheckBoxHandle* elementSlot = (CheckBoxHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGCheckBox());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
-        CheckBoxHandle* ptr2 = (CheckBoxHandle *) ((nint) a + 44);
+        CheckBoxHandle* content = (CheckBoxHandle *) ((nint) a + 44);
         // The content string at offset 44 is applied only when IsNativeStringEmpty reports it as not set to be
         // skipped. Otherwise the check box keeps its default content.
-        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGCheckBox).Content = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) content)) {
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGCheckBox).Content = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) content)));
         }
         return true;
     }
@@ -362,8 +359,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetChecked(CheckBoxHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsToggleButtonChecked(a)) {
-            Nullable<bool> isChecked = value;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = value;
         }
     }
 
@@ -381,12 +377,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetIndeterminate(CheckBoxHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value) {
-            Nullable<bool> isChecked;
-            isChecked = default(Nullable<bool>);
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = null;
         } else {
-            Nullable<bool> isChecked2 = false;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGCheckBox).IsChecked = false;
         }
     }
 
@@ -399,8 +392,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetChecked(ToggleSwitchHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value != IsToggleButtonChecked(a)) {
-            Nullable<bool> isChecked = value;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = value;
         }
     }
 
@@ -414,12 +406,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetIndeterminate(ToggleSwitchHandle* a, [MarshalAs(UnmanagedType.U1)]  bool value) {
         if (value) {
-            Nullable<bool> isChecked;
-            isChecked = default(Nullable<bool>);
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = null;
         } else {
-            Nullable<bool> isChecked2 = false;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = false;
         }
     }
 
@@ -429,15 +418,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetState(ToggleSwitchHandle* a, CGToggleButtonState2 value) {
         if (value == CGToggleButtonState2.CGToggleButtonState_Checked) {
-            Nullable<bool> isChecked3 = true;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked3;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = true;
         } else if (value == CGToggleButtonState2.CGToggleButtonState_Indeterminate) {
-            Nullable<bool> isChecked2;
-            isChecked2 = default(Nullable<bool>);
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked2;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = null;
         } else {
-            Nullable<bool> isChecked = false;
-            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = isChecked;
+            (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = false;
         }
     }
 
@@ -456,17 +441,17 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateToolBar(ToolBarHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        ToolBarHandle* ptr = (ToolBarHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGToolBar());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        ToolBarHandle* elementSlot = (ToolBarHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGToolBar());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
-        ToolBarHandle* ptr2 = (ToolBarHandle *) ((nint) a + 60);
-        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGToolBar).Header = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
+        ToolBarHandle* header = (ToolBarHandle *) ((nint) a + 60);
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) header)) {
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGToolBar).Header = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) header)));
         }
         // Continue tab navigation lets Tab move out of the toolbar into the next control, so focus
         // does not stay inside the toolbar.
-        KeyboardNavigation.SetTabNavigation(netFrameworkElement_get((NativeControlRef *) ptr), KeyboardNavigationMode.Continue);
+        KeyboardNavigation.SetTabNavigation(netFrameworkElement_get((NativeControlRef *) elementSlot), KeyboardNavigationMode.Continue);
         return true;
     }
 
@@ -491,27 +476,27 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateSlider(SliderHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        SliderHandle* ptr = (SliderHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGSlider());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        SliderHandle* elementSlot = (SliderHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGSlider());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
-        CGSlider cGSlider = netFrameworkElement_get((NativeControlRef *) ptr) as CGSlider;
-        cGSlider.Minimum = *(double *) ((nint) a + 48);
-        cGSlider.Maximum = *(double *) ((nint) a + 56);
+        CGSlider slider = netFrameworkElement_get((NativeControlRef *) elementSlot) as CGSlider;
+        slider.Minimum = *(double *) ((nint) a + 48);
+        slider.Maximum = *(double *) ((nint) a + 56);
         return true;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CreateListBox(ListBoxHandle* a, CWPFWndBase* wnd) {
         *(Int32 *) ((nint) a + 36) = (Int32)wnd;
-        ListBoxHandle* ptr = (ListBoxHandle *) ((nint) a + 28);
-        netFrameworkElement_set((NativeControlRef *) ptr, new CGLListBox());
-        netFrameworkElement_get((NativeControlRef *) ptr).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
+        ListBoxHandle* elementSlot = (ListBoxHandle *) ((nint) a + 28);
+        netFrameworkElement_set((NativeControlRef *) elementSlot, new CGLListBox());
+        netFrameworkElement_get((NativeControlRef *) elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2 *) ((nint) a + 24))));
         *(sbyte *) ((nint) a + 40) = 1;
         // The label at offset 60 is optional, by the same IsNativeStringEmpty test.
-        ListBoxHandle* ptr2 = (ListBoxHandle *) ((nint) a + 60);
-        if (!Module1.IsNativeStringEmpty((NativeString2 *) ptr2)) {
-            (netFrameworkElement_get((NativeControlRef *) ptr) as CGLListBox).LabelText = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) ptr2)));
+        ListBoxHandle* label = (ListBoxHandle *) ((nint) a + 60);
+        if (!Module1.IsNativeStringEmpty((NativeString2 *) label)) {
+            (netFrameworkElement_get((NativeControlRef *) elementSlot) as CGLListBox).LabelText = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) label)));
         }
         return true;
     }
@@ -599,16 +584,16 @@ internal partial class Module1
     internal static unsafe void SetSelectedIndices(ListBoxHandle* a, std.IntVectorBase* vec) {
         ListBox listBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as ListBox;
         listBox.SelectedItems.Clear();
-        Int32* ptr = *(Int32 **) vec;
-        Int32* ptr2 = *(Int32 **) ((nint) vec + 4);
+        Int32* current = *(Int32 **) vec;
+        Int32* end = *(Int32 **) ((nint) vec + 4);
         // The loop runs only for a non-empty vector. Each step advances 4 bytes, one Int32, so
-        // three stored indices give three passes before ptr reaches ptr2.
-        if (ptr != ptr2) {
+        // three stored indices give three passes before current reaches end.
+        if (current != end) {
             do {
-                Int32 index = *ptr;
+                Int32 index = *current;
                 listBox.SelectedItems.Add(listBox.Items[index]);
-                ptr = (Int32 *) ((nint) ptr + 4);
-            } while (ptr != ptr2);
+                current = (Int32 *) ((nint) current + 4);
+            } while (current != end);
         }
     }
 

@@ -199,19 +199,19 @@ internal partial class Module1
         // Offsets within the proxy follow the shared wrapper layout: 24 holds the control name, 28
         // the managed control reference, 36 the owning window and 40 an initialized flag. The
         // window pointer is stored as an int, which assumes 32-bit pointers.
-        NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
+        NativeControlRef* elementSlot = (NativeControlRef*)((byte*)wrapper + 28);
         // The control must be stored at offset 28 before the name is set, because the name is
         // written through the element fetched back from that slot.
-        netFrameworkElement_set(ptr1, new CGLPasswordBox());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
+        netFrameworkElement_set(elementSlot, new CGLPasswordBox());
+        netFrameworkElement_get(elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // The label text for password boxes and date pickers sits at offset 44, while combo boxes
         // keep it at 60, so the offset cannot be shared between the initializers.
-        NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 44);
+        NativeString2* label = (NativeString2*)((byte*)wrapper + 44);
         // The label is only set when the native string is non-empty, which leaves the control's
         // default label in place otherwise.
-        if (!IsNativeStringEmpty(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLPasswordBox).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
+        if (!IsNativeStringEmpty(label))
+            (netFrameworkElement_get(elementSlot) as CGLPasswordBox).LabelText = GetCachedString(new string(GetNativeStringChars(label)));
         // Always returns true; the result carries no failure information.
         return true;
     }
@@ -281,13 +281,13 @@ internal partial class Module1
     internal static unsafe bool InitializeDatePicker(CWPFCGLDatePicker* wrapper, CWPFWndBase* wnd)
     {
         *(int*)((byte*)wrapper + 36) = (int)wnd;
-        NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
-        netFrameworkElement_set(ptr1, new CGLDatePicker());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
+        NativeControlRef* elementSlot = (NativeControlRef*)((byte*)wrapper + 28);
+        netFrameworkElement_set(elementSlot, new CGLDatePicker());
+        netFrameworkElement_get(elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
-        NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 44);
-        if (!IsNativeStringEmpty(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLDatePicker).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
+        NativeString2* label = (NativeString2*)((byte*)wrapper + 44);
+        if (!IsNativeStringEmpty(label))
+            (netFrameworkElement_get(elementSlot) as CGLDatePicker).LabelText = GetCachedString(new string(GetNativeStringChars(label)));
         return true;
     }
 
@@ -365,15 +365,15 @@ internal partial class Module1
     internal static unsafe bool InitializeComboBox(ComboBoxHandle* wrapper, CWPFWndBase* wnd)
     {
         *(int*)((byte*)wrapper + 36) = (int)wnd;
-        NativeControlRef* ptr1 = (NativeControlRef*)((byte*)wrapper + 28);
-        netFrameworkElement_set(ptr1, new CGLComboBox());
-        netFrameworkElement_get(ptr1).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
+        NativeControlRef* elementSlot = (NativeControlRef*)((byte*)wrapper + 28);
+        netFrameworkElement_set(elementSlot, new CGLComboBox());
+        netFrameworkElement_get(elementSlot).Name = GetCachedString(new string(GetNativeStringChars((NativeString2*)((byte*)wrapper + 24))));
         *(sbyte*)((byte*)wrapper + 40) = 1;
         // Combo box handles keep their label at offset 60 because offset 56 holds the bound matrix
         // pointer written by BindItemsSource.
-        NativeString2* ptr2 = (NativeString2*)((byte*)wrapper + 60);
-        if (!IsNativeStringEmpty(ptr2))
-            (netFrameworkElement_get(ptr1) as CGLComboBox).LabelText = GetCachedString(new string(GetNativeStringChars(ptr2)));
+        NativeString2* label = (NativeString2*)((byte*)wrapper + 60);
+        if (!IsNativeStringEmpty(label))
+            (netFrameworkElement_get(elementSlot) as CGLComboBox).LabelText = GetCachedString(new string(GetNativeStringChars(label)));
         return true;
     }
 
