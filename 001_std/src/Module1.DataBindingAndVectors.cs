@@ -973,15 +973,15 @@ internal partial class Module1
 
     unsafe internal static void ColumnIndexVectorDestroyRange(ColumnIndexVector* a, NativeString* _First, NativeString* _Last)
     {
-        var ptr = _First;
+        var current = _First;
         // Frees each string buffer between first and last; an empty range does nothing.
         if ((int)(_First) != (int)(_Last))
         {
             do
             {
-                DeleteBufferAndFree(ptr, 0u);
-                ptr = (NativeString*)((int)ptr + 4);
-            } while ((int)(ptr) != (int)(_Last));
+                DeleteBufferAndFree(current, 0u);
+                current = (NativeString*)((int)current + 4);
+            } while ((int)(current) != (int)(_Last));
         }
     }
 

@@ -65,19 +65,19 @@ internal partial class Module1
 				DataGridControl dataGridControl = frameworkElement as DataGridControl;
 				if (dataGridControl != null)
 				{
-					object item2;
+					object dragItem;
 					if (allebex.CGDragDrop.DragDropItem != null)
 					{
-						item2 = allebex.CGDragDrop.DragDropItem;
+						dragItem = allebex.CGDragDrop.DragDropItem;
 					}
 					else
 					{
-						item2 = dataGridControl.CurrentItem;
+						dragItem = dataGridControl.CurrentItem;
 					}
-					System.Windows.UIElement uIElement2 = dataGridControl.GetContainerFromItem(item2) as System.Windows.UIElement;
-					if (uIElement2 != null)
+					System.Windows.UIElement container = dataGridControl.GetContainerFromItem(dragItem) as System.Windows.UIElement;
+					if (container != null)
 					{
-						dragAdorner = new allebex.DragAdorner(dataGridControl, uIElement2, true, 0.5, allebex.CGDragDrop.DragStartPoint);
+						dragAdorner = new allebex.DragAdorner(dataGridControl, container, true, 0.5, allebex.CGDragDrop.DragStartPoint);
 					}
 				}
 			}
@@ -156,8 +156,8 @@ internal partial class Module1
 					width = pageImageableArea.ExtentHeight;
 					height = pageImageableArea.ExtentWidth;
 				}
-				Size size2 = new Size(width, height);
-				netFrameworkElement_get((NativeControlRef*)item).Measure(size2);
+				Size pageSize = new Size(width, height);
+				netFrameworkElement_get((NativeControlRef*)item).Measure(pageSize);
 				double x;
 				double y;
 				// The origin is swapped the same way so the element starts at the printable corner
@@ -173,7 +173,7 @@ internal partial class Module1
 					y = pageImageableArea.OriginWidth;
 				}
 				Point location = new System.Windows.Point(x, y);
-				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(location, size2));
+				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(location, pageSize));
 				// UpdateLayout forces the new arrangement to apply at once, so PrintVisual renders
 				// the page-sized layout and not the stale one.
 				netFrameworkElement_get((NativeControlRef*)item).UpdateLayout();
@@ -182,10 +182,10 @@ internal partial class Module1
 				printDialog.PrintVisual(frameworkElement, text);
 				// The previous offset and size are restored here so the element returns to its
 				// place on screen. X and Y go back in their normal order even in landscape.
-				double y2 = offset.Y;
-				double x2 = offset.X;
-				System.Windows.Point location2 = new System.Windows.Point(x2, y2);
-				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(location2, size));
+				double offsetY = offset.Y;
+				double offsetX = offset.X;
+				System.Windows.Point previousLocation = new System.Windows.Point(offsetX, offsetY);
+				netFrameworkElement_get((NativeControlRef*)item).Arrange(new System.Windows.Rect(previousLocation, size));
 				netFrameworkElement_get((NativeControlRef*)item).UpdateLayout();
 				result = true;
 			}
@@ -365,16 +365,16 @@ internal partial class Module1
 		{
 			return false;
 		}
-		int num;
+		int hasElement;
 		if (netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)) == null)
 		{
-			num = 0;
+			hasElement = 0;
 		}
 		else
 		{
-			num = 1;
+			hasElement = 1;
 		}
-		return (byte) num != 0;
+		return (byte) hasElement != 0;
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetIsKeyboardFocused(CWPFFrameworkElement* a)
@@ -415,21 +415,21 @@ internal partial class Module1
 	internal static unsafe CWPFRect* GetScreenBounds(CWPFFrameworkElement* a, CWPFRect* b)
 	{
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		System.Windows.Point point = new System.Windows.Point(0.0, 0.0);
-		System.Windows.Point point2 = frameworkElement.PointToScreen(point);
+		System.Windows.Point localTopLeft = new System.Windows.Point(0.0, 0.0);
+		System.Windows.Point topLeft = frameworkElement.PointToScreen(localTopLeft);
 		double actualHeight = frameworkElement.ActualHeight;
 		double actualWidth = frameworkElement.ActualWidth;
 		// The bottom-right corner is mapped separately instead of being added to the top-left, so
 		// any transform or scale between the element and the screen is taken into account.
-		System.Windows.Point point3 = new System.Windows.Point(actualWidth, actualHeight);
-		System.Windows.Point point4 = frameworkElement.PointToScreen(point3);
-		double y = point4.Y;
-		double x = point4.X;
-		double y2 = point2.Y;
-		*(double*)b = point2.X;
-		*(double*)((IntPtr)b + 8) = y2;
-		*(double*)((IntPtr)b + 16) = x;
-		*(double*)((IntPtr)b + 24) = y;
+		System.Windows.Point localBottomRight = new System.Windows.Point(actualWidth, actualHeight);
+		System.Windows.Point bottomRight = frameworkElement.PointToScreen(localBottomRight);
+		double bottom = bottomRight.Y;
+		double right = bottomRight.X;
+		double top = topLeft.Y;
+		*(double*)b = topLeft.X;
+		*(double*)((IntPtr)b + 8) = top;
+		*(double*)((IntPtr)b + 16) = right;
+		*(double*)((IntPtr)b + 24) = bottom;
 		return b;
 	}
 	internal static unsafe void AttachGotKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
@@ -462,10 +462,10 @@ internal partial class Module1
 	internal static unsafe void AttachGotKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).GotKeyboardFocus += value;
+		((System.Windows.UIElement) target).GotKeyboardFocus += value;
 	}
 	internal static unsafe void AttachLostKeyboardFocus(CWPFFrameworkElement* a, KeyboardFocusEventSource* @event)
 	{
@@ -486,10 +486,10 @@ internal partial class Module1
 	internal static unsafe void AttachLostKeyboardFocusToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyboardFocusEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		KeyboardFocusChangedEventBinder binder = new KeyboardFocusChangedEventBinder(@event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).LostKeyboardFocus += value;
+		((System.Windows.UIElement) target).LostKeyboardFocus += value;
 	}
 	internal static unsafe void AttachKeyDown(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
@@ -510,10 +510,10 @@ internal partial class Module1
 	internal static unsafe void AttachKeyDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).KeyDown += value;
+		((System.Windows.UIElement) target).KeyDown += value;
 	}
 	internal static unsafe void AttachKeyUp(CWPFFrameworkElement* a, KeyEventPtr* @event)
 	{
@@ -534,10 +534,10 @@ internal partial class Module1
 	internal static unsafe void AttachKeyUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		PreviewKeyDownEventBinder binder = new PreviewKeyDownEventBinder(@event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).KeyUp += value;
+		((System.Windows.UIElement) target).KeyUp += value;
 	}
 	internal static unsafe void AttachMouseDown(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
@@ -558,10 +558,10 @@ internal partial class Module1
 	internal static unsafe void AttachMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).MouseDown += value;
+		((System.Windows.UIElement) target).MouseDown += value;
 	}
 	/// <summary>
 	/// PreviewMouseDown tunnels, so this handler runs before child controls handle the press and
@@ -586,10 +586,10 @@ internal partial class Module1
 	internal static unsafe void AttachPreviewMouseDownToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).PreviewMouseDown += value;
+		((System.Windows.UIElement) target).PreviewMouseDown += value;
 	}
 	internal static unsafe void AttachMouseUp(CWPFFrameworkElement* a, MouseButtonEventSource* @event)
 	{
@@ -610,10 +610,10 @@ internal partial class Module1
 	internal static unsafe void AttachMouseUpToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseButtonEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		MouseButtonEventBinder binder = new MouseButtonEventBinder(@event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).MouseUp += value;
+		((System.Windows.UIElement) target).MouseUp += value;
 	}
 	internal static unsafe void AttachMouseMove(CWPFFrameworkElement* a, MouseMoveEventSource* @event)
 	{
@@ -634,10 +634,10 @@ internal partial class Module1
 	internal static unsafe void AttachMouseMoveToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, MouseMoveEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		MouseMoveEventBinder binder = new MouseMoveEventBinder(@event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).MouseMove += value;
+		((System.Windows.UIElement) target).MouseMove += value;
 	}
 	/// <summary>
 	/// CGDragStarted is a routed event, so it is attached with AddHandler. The event and delegate
@@ -662,9 +662,9 @@ internal partial class Module1
 	internal static unsafe void AttachDragStartedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragStartedEventSource* @event)
 	{
 		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new DragStartedEventBinder(@event).OnEvent);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
-		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value, obj as System.Windows.UIElement);
-		((System.Windows.UIElement) obj).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
+		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, allebex.CGDragDrop.CGDragStartedEvent, value, target as System.Windows.UIElement);
+		((System.Windows.UIElement) target).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
 	internal static unsafe void AttachDragEnter(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
@@ -685,10 +685,10 @@ internal partial class Module1
 	internal static unsafe void AttachDragEnterToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).DragEnter += value;
+		((System.Windows.UIElement) target).DragEnter += value;
 	}
 	internal static unsafe void AttachDragOver(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
@@ -709,10 +709,10 @@ internal partial class Module1
 	internal static unsafe void AttachDragOverToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, DragEventSource* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((IntPtr)dialog + 152), @event, null, null);
-		object obj = FindNodeByName((CWPFWndBase*)dialog, name);
+		object target = FindNodeByName((CWPFWndBase*)dialog, name);
 		DragEventBinder binder = new DragEventBinder(@event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
-		((System.Windows.UIElement) obj).DragOver += value;
+		((System.Windows.UIElement) target).DragOver += value;
 	}
 	internal static unsafe void AttachDragLeave(CWPFFrameworkElement* a, DragEventSource* @event)
 	{
