@@ -33,23 +33,19 @@ internal unsafe partial class Module1 {
         switch (dashstyle)
         {
             case CGDashStyle.CGDashKind.Dot: {
-                Pen pen1 = GetPen(p);
-                pen1.DashStyle = DashStyles.Dot;
+                GetPen(p).DashStyle = DashStyles.Dot;
                 break;
             }
             case CGDashStyle.CGDashKind.Dash: {
-                Pen pen2 = GetPen(p);
-                pen2.DashStyle = DashStyles.Dash;
+                GetPen(p).DashStyle = DashStyles.Dash;
                 break;
             }
             case CGDashStyle.CGDashKind.DashDot: {
-                Pen pen3 = GetPen(p);
-                pen3.DashStyle = DashStyles.DashDot;
+                GetPen(p).DashStyle = DashStyles.DashDot;
                 break;
             }
             case CGDashStyle.CGDashKind.DashDotDot: {
-                Pen pen4 = GetPen(p);
-                pen4.DashStyle = DashStyles.DashDotDot;
+                GetPen(p).DashStyle = DashStyles.DashDotDot;
                 return;
             }
             default: return;
@@ -63,23 +59,19 @@ internal unsafe partial class Module1 {
         switch (dashstyle)
         {
             case CGDashStyle.CGDashKind.Dot: {
-                Pen pen1 = GetPen(p);
-                pen1.DashStyle = DashStyles.Dot;
+                GetPen(p).DashStyle = DashStyles.Dot;
                 break;
             }
             case CGDashStyle.CGDashKind.Dash: {
-                Pen pen2 = GetPen(p);
-                pen2.DashStyle = DashStyles.Dash;
+                GetPen(p).DashStyle = DashStyles.Dash;
                 break;
             }
             case CGDashStyle.CGDashKind.DashDot: {
-                Pen pen3 = GetPen(p);
-                pen3.DashStyle = DashStyles.DashDot;
+                GetPen(p).DashStyle = DashStyles.DashDot;
                 break;
             }
             case CGDashStyle.CGDashKind.DashDotDot: {
-                Pen pen4 = GetPen(p);
-                pen4.DashStyle = DashStyles.DashDotDot;
+                GetPen(p).DashStyle = DashStyles.DashDotDot;
                 return;
             }
             default: return;
@@ -511,8 +503,8 @@ internal unsafe partial class Module1 {
         if(_Count > 268435455u)
             ThrowBadAlloc();
 
-        uint num = _Count*16u;
-        return (DoublePair*)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
+        uint byteCount = _Count*16u;
+        return (DoublePair*)((byteCount >= 4096u) ? AllocateAligned(byteCount) : ((byteCount == 0u) ? null : (@new(byteCount))));
     }
 
     internal static unsafe uint GrowCapacity4(StdVectorPtr* a, uint _Newsize)
@@ -530,15 +522,15 @@ internal unsafe partial class Module1 {
         if(_Count > 1073741823u)
             ThrowBadAlloc();
 
-        uint num = _Count << 2;
-        return (void**)((num >= 4096u) ? AllocateAligned(num) : ((num == 0u) ? null : (@new(num))));
+        uint byteCount = _Count << 2;
+        return (void**)((byteCount >= 4096u) ? AllocateAligned(byteCount) : ((byteCount == 0u) ? null : (@new(byteCount))));
     }
 
     internal static unsafe void** CopyPointerRange(void** _First, void** _Last, void** _Dest, StdVectorPointers* _Al)
     {
-        int num = (int)((int)_Last - (int)_First);
-        memmove(_Dest, _First, (uint)num);
-        return (void**)((num >> 2)*4 + (int)_Dest);
+        int byteCount = (int)((int)_Last - (int)_First);
+        memmove(_Dest, _First, (uint)byteCount);
+        return (void**)((byteCount >> 2)*4 + (int)_Dest);
     }
 
     internal static unsafe void DisposeVector(StdVectorVoid* a)
@@ -640,15 +632,15 @@ internal unsafe partial class Module1 {
     internal static unsafe bool TryRemoveRow(CWPFMatrixBase* a, sbyte* key, int col)
     {
         StdStringIndex* b = (StdStringIndex*)((byte*)a + 4);
-        int num = IndexOfValue(b, key, col);
-        if (num < 0) {
+        int row = IndexOfValue(b, key, col);
+        if (row < 0) {
             return false;
         }
         StdIndexVector* right = (StdIndexVector*)b;
-        if (num >= *(int*)((byte*)right + 4) - *(int*)right >> 2) {
+        if (row >= *(int*)((byte*)right + 4) - *(int*)right >> 2) {
             return false;
         }
-        RemoveRowAt(a, num);
+        RemoveRowAt(a, row);
         return true;
     }
 
@@ -670,32 +662,32 @@ internal unsafe partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsGreaterName(k.__l4.DescendingRangeComparer* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
     {
-        sbyte* ptr = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
-        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) > 0;
+        sbyte* bChars = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), bChars) > 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsLessName(k.__l5.AscendingRangeComparer* c, NativeAtl.NativeString** a, NativeAtl.NativeString** b)
     {
-        sbyte* ptr = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
-        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), ptr) < 0;
+        sbyte* bChars = GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)b));
+        return _stricmp(GetNativeStringChars((NativeAtl.NativeString2*)(*(int*)c * 4 + *(int*)a)), bChars) < 0;
     }
 
     internal static unsafe StdStringIndex* DetachRows(CWPFMatrixBase* a)
     {
-        HandleSlot* ptr = (HandleSlot*)((byte*)a + 16);
-        GetRowMatrix(ptr).m_Detached = true;
-        GetRowMatrix(ptr).Clear();
+        HandleSlot* rowMatrixSlot = (HandleSlot*)((byte*)a + 16);
+        GetRowMatrix(rowMatrixSlot).m_Detached = true;
+        GetRowMatrix(rowMatrixSlot).Clear();
         return (StdStringIndex*)((byte*)a + 4);
     }
 
     internal static unsafe void EnsureRowCount(CWPFMatrixBase* a, int count)
     {
-        VirtualRowRefHandleSlot* ptr = (VirtualRowRefHandleSlot*)((byte*)a + 20);
-        if (TryGetVirtualRowRef(ptr) == null) {
-            SetVirtualRowRef(ptr, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
+        VirtualRowRefHandleSlot* virtualRowsSlot = (VirtualRowRefHandleSlot*)((byte*)a + 20);
+        if (TryGetVirtualRowRef(virtualRowsSlot) == null) {
+            SetVirtualRowRef(virtualRowsSlot, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
         }
-        GetVirtualRowRef(ptr).Count = count;
+        GetVirtualRowRef(virtualRowsSlot).Count = count;
     }
 
     internal static unsafe void NotifyRowIndex(CWPFMatrixBase* a, int index)
@@ -714,27 +706,27 @@ internal unsafe partial class Module1 {
 
     internal static unsafe IList GetRowsList(CWPFMatrixBase* a)
     {
-        VirtualRowRefHandleSlot* ptr = (VirtualRowRefHandleSlot*)((byte*)a + 20);
-        if (TryGetVirtualRowRef(ptr) == null) {
-            SetVirtualRowRef(ptr, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
+        VirtualRowRefHandleSlot* virtualRowsSlot = (VirtualRowRefHandleSlot*)((byte*)a + 20);
+        if (TryGetVirtualRowRef(virtualRowsSlot) == null) {
+            SetVirtualRowRef(virtualRowsSlot, new CWPFVirtualMatrixRef(GetMatrixRef((HandleSlot*)((byte*)a + 16))));
         }
-        return TryGetVirtualRowRef(ptr);
+        return TryGetVirtualRowRef(virtualRowsSlot);
     }
 
     internal static unsafe int IndexOfRowRef(CWPFMatrixBase* a, CWPFMatrixRowRef rowref)
     {
-        CWPFMatrixRef ptr = GetMatrixRef((HandleSlot*)((byte*)a + 16));
-        if (!(ptr == null)) {
-            return ptr.IndexOf(rowref);
+        CWPFMatrixRef rows = GetMatrixRef((HandleSlot*)((byte*)a + 16));
+        if (!(rows == null)) {
+            return rows.IndexOf(rowref);
         }
         return -1;
     }
 
     internal static unsafe CWPFMatrixRowRef GetRowRefAt(CWPFMatrixBase* a, int row)
     {
-        CWPFMatrixRef ptr = GetMatrixRef((HandleSlot*)((byte*)a + 16));
-        if (row >= 0 && row < ptr.Count) {
-            return ptr[row];
+        CWPFMatrixRef rows = GetMatrixRef((HandleSlot*)((byte*)a + 16));
+        if (row >= 0 && row < rows.Count) {
+            return rows[row];
         }
         return null;
     }
@@ -742,8 +734,7 @@ internal unsafe partial class Module1 {
     // CWPFSelector
     internal static unsafe void DoSetMember(CWPFSelector* el, CWPFMatrixBase* vec, NativeAtl.NativeString* key, int col)
     {
-        int num = IndexOfValue((StdStringIndex*)((byte*)vec + 4), GetNativeStringChars((NativeAtl.NativeString2*)key), col);
-        SetSelectedIndex(el, num);
+        SetSelectedIndex(el, IndexOfValue((StdStringIndex*)((byte*)vec + 4), GetNativeStringChars((NativeAtl.NativeString2*)key), col));
     }
 
     internal static unsafe void ResetMatrixBase(MatrixBaseHandle* a)
@@ -763,19 +754,19 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void ClearTree(KeyComparer* a)
     {
-        StdTreeLink* ptr = (StdTreeLink*)*(int*)a;
-        StdTreeLink* ptr2 = (StdTreeLink*)*(int*)((byte*)ptr + 4);
-        if (*(sbyte*)((byte*)ptr2 + 13) == 0) {
+        StdTreeLink* head = (StdTreeLink*)*(int*)a;
+        StdTreeLink* node = (StdTreeLink*)*(int*)((byte*)head + 4);
+        if (*(sbyte*)((byte*)node + 13) == 0) {
             do {
-                DestroyTree((StdTreeBase*)a, (NodeAllocator2*)a, (StdTreeLink*)*(int*)((byte*)ptr2 + 8));
-                StdTreeLink* tptr = ptr2;
-                ptr2 = (StdTreeLink*)*(int*)ptr2;
-                DestroyNode((NodeAllocator2*)a, tptr);
-            } while (*(sbyte*)((byte*)ptr2 + 13) == 0);
+                DestroyTree((StdTreeBase*)a, (NodeAllocator2*)a, (StdTreeLink*)*(int*)((byte*)node + 8));
+                StdTreeLink* erased = node;
+                node = (StdTreeLink*)*(int*)node;
+                DestroyNode((NodeAllocator2*)a, erased);
+            } while (*(sbyte*)((byte*)node + 13) == 0);
         }
-        *(int*)((byte*)ptr + 4) = (int)ptr;
-        *(int*)ptr = (int)ptr;
-        *(int*)((byte*)ptr + 8) = (int)ptr;
+        *(int*)((byte*)head + 4) = (int)head;
+        *(int*)head = (int)head;
+        *(int*)((byte*)head + 8) = (int)head;
         *(int*)((byte*)a + 4) = 0;
     }
 
