@@ -91,12 +91,12 @@ internal partial class Module1 {
 		sbyte* expanded;
 		// A null buffer with size 0 asks only for the required size, and that size includes the
 		// terminator.
-		uint num = ExpandEnvironmentStringsA(*str, null, 0);
-		if (num > 0U) {
+		uint requiredSize = ExpandEnvironmentStringsA(*str, null, 0);
+		if (requiredSize > 0U) {
 			// One byte beyond the reported size is allocated as slack.
-			uint num2 = num + 1U;
-			expanded = (sbyte*)malloc(num2);
-			if (ExpandEnvironmentStringsA(*str, expanded, num2) != 0U) {
+			uint bufferSize = requiredSize + 1U;
+			expanded = (sbyte*)malloc(bufferSize);
+			if (ExpandEnvironmentStringsA(*str, expanded, bufferSize) != 0U) {
 				free(*str);
 				*str = expanded;
 				return;
@@ -113,25 +113,25 @@ internal partial class Module1 {
 	/// </summary>
 	internal static unsafe void ActivateWindow(WindowHandle* hwnd) {
 		uint currentThreadId = GetCurrentThreadId();
-		// Despite its name, this value is a thread id, the one that owns the current foreground
-		// window.
-		uint windowThreadProcessId = GetWindowThreadProcessId(GetForegroundWindow(), null);
-		if (windowThreadProcessId != currentThreadId) {
-			AttachThreadInput(windowThreadProcessId, currentThreadId, 1);
+		// This is the id of the thread that owns the current foreground window, not a process
+		// id.
+		uint foregroundThreadId = GetWindowThreadProcessId(GetForegroundWindow(), null);
+		if (foregroundThreadId != currentThreadId) {
+			AttachThreadInput(foregroundThreadId, currentThreadId, 1);
 		}
 		SetForegroundWindow(hwnd);
 		SetFocus(hwnd);
 		// Detaches only if the attach above ran, so the two input queues are not left joined.
-		if (windowThreadProcessId != currentThreadId) {
-			AttachThreadInput(windowThreadProcessId, currentThreadId, 0);
+		if (foregroundThreadId != currentThreadId) {
+			AttachThreadInput(foregroundThreadId, currentThreadId, 0);
 		}
 	}
 
 	internal static bool IsWindowsVersionSupported(bool exact) {
-		int num = GetWindowsVersion(0, 0, 0, 0);
+		int versionCode = GetWindowsVersion(0, 0, 0, 0);
 		// In exact mode only codes 19 to 21 count. Otherwise any code from 19 upward counts.
 		if (exact) {
-			switch (num) {
+			switch (versionCode) {
 				case 19:
 				case 20:
 				case 21:
@@ -139,15 +139,15 @@ internal partial class Module1 {
 			}
 			return false;
 		}
-		return num >= 19;
+		return versionCode >= 19;
 	}
 
 	internal static bool IsWindowsVersionRecent(bool exact) {
-		int num = GetWindowsVersion(0, 0, 0, 0);
+		int versionCode = GetWindowsVersion(0, 0, 0, 0);
 		// In exact mode only the listed codes count, and 30 is not among them. Otherwise any code
 		// from 25 upward counts.
 		if (exact) {
-			switch (num) {
+			switch (versionCode) {
 				case 25:
 				case 26:
 				case 27:
@@ -158,7 +158,7 @@ internal partial class Module1 {
 			}
 			return false;
 		}
-		return num >= 25;
+		return versionCode >= 25;
 	}
 
 	internal static string GetName(object sender) {
@@ -197,10 +197,10 @@ internal partial class Module1 {
 		// UTF-8, with no terminator assumed.
 		if (!IsNativeStringEmpty((NativeAtl.NativeString2*)s)) {
 			int byteCount = GetNativeStringLength((NativeAtl.NativeString2*)s);
-			byte[] array = new byte[byteCount];
-			IntPtr intPtr = new IntPtr(GetNativeStringChars((NativeAtl.NativeString2*)s));
-			System.Runtime.InteropServices.Marshal.Copy(intPtr, array, 0, byteCount);
-			return System.Text.Encoding.UTF8.GetString(array);
+			byte[] bytes = new byte[byteCount];
+			IntPtr chars = new IntPtr(GetNativeStringChars((NativeAtl.NativeString2*)s));
+			System.Runtime.InteropServices.Marshal.Copy(chars, bytes, 0, byteCount);
+			return System.Text.Encoding.UTF8.GetString(bytes);
 		}
 		return "";
 	}
@@ -212,11 +212,11 @@ internal partial class Module1 {
 	/// </summary>
 	internal static string InsertTextAtCaret(System.Windows.Controls.TextBox textbox, string text, string insert) {
 		if (textbox.SelectionLength > 0) {
-			string text2 = text.Substring(textbox.SelectionStart + textbox.SelectionLength);
-			return text.Substring(0, textbox.SelectionStart) + insert + text2;
+			string afterSelection = text.Substring(textbox.SelectionStart + textbox.SelectionLength);
+			return text.Substring(0, textbox.SelectionStart) + insert + afterSelection;
 		}
-		string text3 = text.Substring(textbox.CaretIndex);
-		return text.Substring(0, textbox.CaretIndex) + insert + text3;
+		string afterCaret = text.Substring(textbox.CaretIndex);
+		return text.Substring(0, textbox.CaretIndex) + insert + afterCaret;
 	}
 
 	[System.Security.SecuritySafeCritical]
@@ -254,14 +254,14 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void AssignString(std.basic_string* a, std.basic_string* _Right, std.NativeIteratorCategory tag) {
-		sbyte* ptr = (sbyte*)_Right;
-		uint num = (uint)_Right->m_Text.m_Size;
+		sbyte* chars = (sbyte*)_Right;
+		uint size = (uint)_Right->m_Text.m_Size;
 		// Capacity below 16 means the characters sit inline at the start of the object. From 16
 		// upward, m_Ptr points to heap storage.
 		if (16U <= (uint)_Right->m_Text.m_Res) {
-			ptr = _Right->m_Text.m_Bx.m_Ptr;
+			chars = _Right->m_Text.m_Bx.m_Ptr;
 		}
-		AssignStringChars(a, ptr, num);
+		AssignStringChars(a, chars, size);
 	}
 
 	internal static unsafe void ReleaseBuffer(std._String_val._Bxty* a) {
@@ -275,21 +275,21 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe int CompareCString(std.basic_string* a, sbyte* _Ptr) {
-		sbyte* ptr = _Ptr;
+		sbyte* end = _Ptr;
 		// Counts bytes up to the terminator, not including it. An empty C string counts 0 bytes.
 		if (*_Ptr != 0) {
 			do {
-				ptr++;
+				end++;
 			}
-			while (*ptr != 0);
+			while (*end != 0);
 		}
-		int num = (int)(ptr - _Ptr);
-		uint num2 = (uint)a->m_Text.m_Size;
-		sbyte* ptr2 = (sbyte*)a;
+		int length = (int)(end - _Ptr);
+		uint size = (uint)a->m_Text.m_Size;
+		sbyte* chars = (sbyte*)a;
 		if (16U <= (uint)a->m_Text.m_Res) {
-			ptr2 = a->m_Text.m_Bx.m_Ptr;
+			chars = a->m_Text.m_Bx.m_Ptr;
 		}
-		return CompareCharRanges(ptr2, num2, _Ptr, (uint)num);
+		return CompareCharRanges(chars, size, _Ptr, (uint)length);
 	}
 
 	/// <summary>
@@ -300,9 +300,9 @@ internal partial class Module1 {
 	internal static unsafe object FindCachedNode(CWPFNodeCache* a, System.Windows.FrameworkElement parent, string name) {
 		System.Collections.Generic.Dictionary<string, object> dictionary = null;
 		if (GetNodeCacheDictionary(&a->m_Cache).TryGetValue(parent, out dictionary)) {
-			object obj = null;
-			if (dictionary.TryGetValue(name, out obj)) {
-				return obj;
+			object cached = null;
+			if (dictionary.TryGetValue(name, out cached)) {
+				return cached;
 			}
 		} else {
 			// The parent's dictionary is created even when the lookup below finds nothing, so
@@ -320,11 +320,10 @@ internal partial class Module1 {
 	internal static unsafe void ApplyLayoutScale(CWPFWndBase* a, double scale) {
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
 		// A window takes no transform; a dialog's content is scaled in its place.
-		System.Windows.FrameworkElement @object = (root as System.Windows.Window)?.Content as System.Windows.FrameworkElement ?? root;
+		System.Windows.FrameworkElement target = (root as System.Windows.Window)?.Content as System.Windows.FrameworkElement ?? root;
 		// A LayoutTransform changes the measured size, so surrounding layout reflows. A scale of
 		// 1.5 draws the content at 150%.
-		System.Windows.Media.ScaleTransform value = new System.Windows.Media.ScaleTransform(scale, scale);
-		@object.LayoutTransform = value;
+		target.LayoutTransform = new System.Windows.Media.ScaleTransform(scale, scale);
 	}
 
 	internal static unsafe void SetButtonVisible(CWPFWndBase* a, CGButtonClass.ButtonClass bc, bool show) {
@@ -338,9 +337,9 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe bool IsNodeEnabled(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name) {
-		object obj = FindCachedNode(&a->m_Cache, parent, name);
+		object node = FindCachedNode(&a->m_Cache, parent, name);
 		// False both when the control is not found and when it is disabled.
-		return obj != null && (obj as System.Windows.UIElement).IsEnabled;
+		return node != null && (node as System.Windows.UIElement).IsEnabled;
 	}
 
 	internal static unsafe bool IsButtonEnabled(CWPFWndBase* a, CGButtonClass.ButtonClass bc) {
@@ -351,17 +350,17 @@ internal partial class Module1 {
 			return cgbutton.IsEnabled;
 		}
 		// Names is indexed by the enum value, and a null entry means bc has no named control.
-		string text = allebex.CGButtonContent.Names[(int)bc];
-		return text != null && IsNodeEnabled(a, GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), text);
+		string controlName = allebex.CGButtonContent.Names[(int)bc];
+		return controlName != null && IsNodeEnabled(a, GetWindowRefFromHandle(&a->m_Wnd).GetRoot(), controlName);
 	}
 
 	internal static unsafe void SetButtonEnabled(CWPFWndBase* a, CGButtonClass.ButtonClass bc, bool value) {
-		string text = allebex.CGButtonContent.Names[(int)bc];
-		if (text != null) {
+		string controlName = allebex.CGButtonContent.Names[(int)bc];
+		if (controlName != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-			object obj = FindCachedNode(&a->m_Cache, root, text);
-			if (obj != null) {
-				(obj as System.Windows.UIElement).IsEnabled = value;
+			object node = FindCachedNode(&a->m_Cache, root, controlName);
+			if (node != null) {
+				(node as System.Windows.UIElement).IsEnabled = value;
 			}
 		}
 	}
@@ -374,9 +373,9 @@ internal partial class Module1 {
 	internal static unsafe void SetNodeEnabled(CWPFWndBase* a, NativeAtl.NativeString* name, bool value) {
 		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
-		if (obj != null) {
-			(obj as System.Windows.UIElement).IsEnabled = value;
+		object node = FindCachedNode(&a->m_Cache, root, cachedString);
+		if (node != null) {
+			(node as System.Windows.UIElement).IsEnabled = value;
 		}
 	}
 
@@ -386,12 +385,12 @@ internal partial class Module1 {
 			// Treats CGVisibility.Kind and Visibility as sharing numeric values.
 			return (CGVisibility.Kind)cgbutton.Visibility;
 		}
-		string text = allebex.CGButtonContent.Names[(int)bc];
-		if (text != null) {
+		string controlName = allebex.CGButtonContent.Names[(int)bc];
+		if (controlName != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-			object obj = FindCachedNode(&a->m_Cache, root, text);
-			if (obj != null) {
-				return (CGVisibility.Kind)((obj as System.Windows.UIElement).Visibility);
+			object node = FindCachedNode(&a->m_Cache, root, controlName);
+			if (node != null) {
+				return (CGVisibility.Kind)((node as System.Windows.UIElement).Visibility);
 			}
 		}
 		// A button that cannot be found reports Collapsed.
@@ -399,12 +398,12 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void SetButtonVisibility(CWPFWndBase* a, CGButtonClass.ButtonClass bc, CGVisibility.Kind value) {
-		string text = allebex.CGButtonContent.Names[(int)bc];
-		if (text != null) {
+		string controlName = allebex.CGButtonContent.Names[(int)bc];
+		if (controlName != null) {
 			System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-			object obj = FindCachedNode(&a->m_Cache, root, text);
-			if (obj != null) {
-				(obj as System.Windows.UIElement).Visibility = (System.Windows.Visibility)(byte)value;
+			object node = FindCachedNode(&a->m_Cache, root, controlName);
+			if (node != null) {
+				(node as System.Windows.UIElement).Visibility = (System.Windows.Visibility)(byte)value;
 			}
 		}
 	}
@@ -412,9 +411,9 @@ internal partial class Module1 {
 	internal static unsafe CGVisibility.Kind GetNodeVisibility(CWPFWndBase* a, NativeAtl.NativeString* name) {
 		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
-		if (obj != null) {
-			return (CGVisibility.Kind)((obj as System.Windows.UIElement).Visibility);
+		object node = FindCachedNode(&a->m_Cache, root, cachedString);
+		if (node != null) {
+			return (CGVisibility.Kind)((node as System.Windows.UIElement).Visibility);
 		}
 		return CGVisibility.Kind.Collapsed;
 	}
@@ -422,38 +421,35 @@ internal partial class Module1 {
 	internal static unsafe void SetNodeVisibility(CWPFWndBase* a, NativeAtl.NativeString* name, CGVisibility.Kind value) {
 		string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)name)));
 		System.Windows.FrameworkElement root = GetWindowRefFromHandle(&a->m_Wnd).GetRoot();
-		object obj = FindCachedNode(&a->m_Cache, root, cachedString);
-		if (obj != null) {
-			(obj as System.Windows.UIElement).Visibility = (System.Windows.Visibility)(byte)value;
+		object node = FindCachedNode(&a->m_Cache, root, cachedString);
+		if (node != null) {
+			(node as System.Windows.UIElement).Visibility = (System.Windows.Visibility)(byte)value;
 		}
 	}
 
 	internal static unsafe void SetNodeToolTip(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name, NativeAtl.NativeString* value) {
-		object obj = FindCachedNode(&a->m_Cache, parent, name);
-		if (obj != null) {
+		object node = FindCachedNode(&a->m_Cache, parent, name);
+		if (node != null) {
 			// The cast throws if the cached node is not a FrameworkElement.
-			System.Windows.FrameworkElement frameworkElement = (System.Windows.FrameworkElement)obj;
-			string cachedString = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
-			frameworkElement.ToolTip = cachedString;
+			System.Windows.FrameworkElement frameworkElement = (System.Windows.FrameworkElement)node;
+			frameworkElement.ToolTip = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 		}
 	}
 
 	internal static unsafe void SetButtonImage(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name, NativeAtl.NativeString* value) {
-		object obj = FindCachedNode(&a->m_Cache, parent, name);
-		if (obj != null) {
+		object node = FindCachedNode(&a->m_Cache, parent, name);
+		if (node != null) {
 			// The cast throws if the named node is not a CGButton.
-			allebex.CGButton cgbutton = (allebex.CGButton)obj;
-			string image = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
-			cgbutton.Image = image;
+			allebex.CGButton cgbutton = (allebex.CGButton)node;
+			cgbutton.Image = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 		}
 	}
 
 	internal static unsafe void SetButtonText(CWPFWndBase* a, System.Windows.FrameworkElement parent, string name, NativeAtl.NativeString* value) {
-		object obj = FindCachedNode(&a->m_Cache, parent, name);
-		if (obj != null) {
-			allebex.CGButton cgbutton = (allebex.CGButton)obj;
-			string text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
-			cgbutton.Text = text;
+		object node = FindCachedNode(&a->m_Cache, parent, name);
+		if (node != null) {
+			allebex.CGButton cgbutton = (allebex.CGButton)node;
+			cgbutton.Text = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)value)));
 		}
 	}
 
@@ -708,16 +704,16 @@ internal partial class Module1 {
 	}
 
 	/// <summary>
-	/// Assigns count characters at ptr. Up to capacity 15 they sit inside the object; beyond it the
+	/// Assigns count characters at chars. Up to capacity 15 they sit inside the object; beyond it the
 	/// string gets a block grown by half, of at least count | 15 characters.
 	/// </summary>
-	internal static unsafe std.basic_string* AssignStringChars(std.basic_string* a, sbyte* ptr, uint count) {
+	internal static unsafe std.basic_string* AssignStringChars(std.basic_string* a, sbyte* chars, uint count) {
 		uint capacity = a->m_Text.m_Res;
 		sbyte* data = 16U <= capacity ? a->m_Text.m_Bx.m_Ptr : (sbyte*)a;
 		if (count > capacity) {
 			uint grown = Math.Max(count | 15U, capacity + capacity / 2U);
 			sbyte* block = (sbyte*)(grown + 1U >= 4096U ? AllocateAligned(grown + 1U) : @new(grown + 1U));
-			memmove(block, ptr, count);
+			memmove(block, chars, count);
 			if (16U <= capacity) {
 				Deallocate(data, capacity + 1U);
 			}
@@ -725,7 +721,7 @@ internal partial class Module1 {
 			a->m_Text.m_Res = grown;
 			data = block;
 		} else {
-			memmove(data, ptr, count);
+			memmove(data, chars, count);
 		}
 		a->m_Text.m_Size = count;
 		data[count] = 0;
