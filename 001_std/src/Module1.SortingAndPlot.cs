@@ -505,7 +505,7 @@ internal partial class Module1
 
      internal static void ApplyCachedFontSettings(FrameworkElement parent, PlotElement element)
      {
-          object? obj;
+          object? resource;
           // Each font resource is optional. A missing key leaves that setting at the element's
           // default.
           FontFamily? fontFamily = (FontFamily)parent.TryFindResource("CGFontFamily");
@@ -514,20 +514,19 @@ internal partial class Module1
                element.Font = fontFamily.ToString();
           }
 
-          obj = parent.TryFindResource("CGFontWeight");
-          if (obj is not null)
+          resource = parent.TryFindResource("CGFontWeight");
+          if (resource is not null)
           {
-               FontWeight fontWeight = (FontWeight)obj;
+               FontWeight fontWeight = (FontWeight)resource;
                // OxyPlot expects a numeric weight, so the WPF FontWeight is converted to its
                // OpenType value.
                element.FontWeight = fontWeight.ToOpenTypeWeight();
           }
 
-          obj = parent.TryFindResource("CGFontSizeSmall");
-          if (obj is not null)
+          resource = parent.TryFindResource("CGFontSizeSmall");
+          if (resource is not null)
           {
-               double fontSization = (double)obj;
-               element.FontSize = fontSization;
+               element.FontSize = (double)resource;
           }
      }
 
@@ -804,10 +803,10 @@ internal partial class Module1
                     }
                }
 
-               object? obj = plot.TryFindResource("CGFontWeight");
-               if (obj is not null)
+               object? resource = plot.TryFindResource("CGFontWeight");
+               if (resource is not null)
                {
-                    FontWeight fontWeight = (FontWeight)obj;
+                    FontWeight fontWeight = (FontWeight)resource;
                     double weight = fontWeight.ToOpenTypeWeight();
                     model.TitleFontWeight = weight;
                     model.SubtitleFontWeight = weight;
@@ -819,17 +818,17 @@ internal partial class Module1
                     }
                }
 
-               obj = plot.TryFindResource("CGFontSizeSmall");
-               if (obj is not null)
+               resource = plot.TryFindResource("CGFontSizeSmall");
+               if (resource is not null)
                {
-                    double fontSization = (double)obj;
-                    model.TitleFontSize = fontSization;
-                    model.SubtitleFontSize = fontSization;
+                    double fontSize = (double)resource;
+                    model.TitleFontSize = fontSize;
+                    model.SubtitleFontSize = fontSize;
 
                     foreach (var legend in legends)
                     {
-                         legend.LegendFontSize = fontSization;
-                         legend.LegendTitleFontSize = fontSization;
+                         legend.LegendFontSize = fontSize;
+                         legend.LegendTitleFontSize = fontSize;
                     }
                }
           }

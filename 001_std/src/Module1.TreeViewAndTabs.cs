@@ -175,7 +175,7 @@ internal partial class Module1
 	{
 		// Each of the two branches sets the flag to true, so this method returns true unless Load
 		// throws.
-		bool flag = false;
+		bool loaded = false;
 		// The old ItemsSource binding is cleared before anything else, so an empty or failing load
 		// never leaves the tree bound to the previous document.
 		BindingOperations.ClearBinding((DependencyObject)netFrameworkElement_get((NativeControlRef*)((nint)a + 28)), ItemsControl.ItemsSourceProperty);
@@ -184,7 +184,7 @@ internal partial class Module1
 		if (IsNativeStringEmpty((NativeString2*)xml))
 		{
 			SetXmlDocumentHandle((NativeXmlHandle*)((nint)a + 64), null);
-			flag = true;
+			loaded = true;
 		}
 		else
 		{
@@ -212,15 +212,15 @@ internal partial class Module1
 			// Edits made later through AppendXmlNodes and the other path methods therefore reach
 			// the bound tree.
 			SetXmlDocumentHandle((NativeXmlHandle*)((nint)a + 64), document);
-			flag = true;
+			loaded = true;
 		}
-		return flag;
+		return loaded;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool AppendXmlNodes(NativeTreeView* a, NativeString* xpath, NativeString* xml)
 	{
-		bool flag = false;
+		bool matched = false;
 		// Without a loaded document these edits do nothing and return false.
 		if (ReadXmlDocument((NativeXmlHandle*)((nint)a + 64)) != null)
 		{
@@ -243,7 +243,7 @@ internal partial class Module1
 					fragment.InnerXml = ConvertToCachedString(GetNativeStringChars((NativeString2*)xml));
 					node.AppendChild(fragment);
 					// The flag reports whether at least one node matched, not how many.
-					flag = true;
+					matched = true;
 				}
 			}
 			finally
@@ -257,13 +257,13 @@ internal partial class Module1
 				}
 			}
 		}
-		return flag;
+		return matched;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool ReplaceXmlNodeValues(NativeTreeView* a, NativeString* xpath, NativeString* newvalue)
 	{
-		bool flag = false;
+		bool matched = false;
 		NativeXmlHandle* handle = (NativeXmlHandle*)((nint)a + 64);
 		if (ReadXmlDocument(handle) != null)
 		{
@@ -275,7 +275,7 @@ internal partial class Module1
 				while (enumerator.MoveNext())
 				{
 					((XmlNode)enumerator.Current).InnerText = ConvertToCachedString(GetNativeStringChars((NativeString2*)newvalue));
-					flag = true;
+					matched = true;
 				}
 			}
 			finally
@@ -287,13 +287,13 @@ internal partial class Module1
 				}
 			}
 		}
-		return flag;
+		return matched;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool RemoveXmlNodes(NativeTreeView* a, NativeString* xpath)
 	{
-		bool flag = false;
+		bool matched = false;
 		NativeXmlHandle* handle = (NativeXmlHandle*)((nint)a + 64);
 		if (ReadXmlDocument(handle) != null)
 		{
@@ -309,7 +309,7 @@ internal partial class Module1
 					// inside the loop does not skip later matches. A match with no parent, such as
 					// the document node, would throw here.
 					node.ParentNode.RemoveChild(node);
-					flag = true;
+					matched = true;
 				}
 			}
 			finally
@@ -321,7 +321,7 @@ internal partial class Module1
 				}
 			}
 		}
-		return flag;
+		return matched;
 	}
 
 	internal static unsafe TreeViewItem CreateTreeViewItem(NativeString* name, NativeString* header, [MarshalAs(UnmanagedType.U1)] bool bold, [MarshalAs(UnmanagedType.U1)] bool expand)
