@@ -641,12 +641,12 @@ internal partial class Module1
     {
         {
             var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as CGDataValidationEventArgs;
-            DataGridRow row0 = null;
-            DataGridColumn col0 = null;
+            DataGridRow gridRow = null;
+            DataGridColumn gridColumn = null;
             // A standard grid row and column are tried first. The Xceed cell is used only when
             // that lookup fails, and false means neither applied.
-            if (args.GetClickRowAndCol(out row0, out col0))
-                return DoGetClickRowAndCol(row0, col0, matrix, row, col);
+            if (args.GetClickRowAndCol(out gridRow, out gridColumn))
+                return DoGetClickRowAndCol(gridRow, gridColumn, matrix, row, col);
 
             Xceed.Wpf.DataGrid.Cell cell;
             if (args.GetClickCell(out cell))
@@ -860,8 +860,8 @@ internal partial class Module1
     {
         {
             var args = GetEventArgs((EventArgsHandle*)((byte*)el + 4)) as DragEventArgs;
-            var el20 = netFrameworkElement_get((NativeControlRef*)((byte*)el2 + 28));
-            var p = args.GetPosition(el20);
+            var relativeTo = netFrameworkElement_get((NativeControlRef*)((byte*)el2 + 28));
+            var p = args.GetPosition(relativeTo);
             *(double*)value = p.X;
             *(double*)((byte*)value + 8) = p.Y;
             return value;

@@ -50,9 +50,9 @@ internal partial class Module1
     var label = (NativeAtl.NativeString2*)((nint)@ref + 64);
     if (IsNativeStringEmpty(label) == false)
     {
-      var stringCached1 = GetCachedString(new string(GetNativeStringChars(label)));
+      var labelText = GetCachedString(new string(GetNativeStringChars(label)));
       var listView = (netFrameworkElement_get(wo) as allebex.CGLListView);
-      listView.LabelText = stringCached1;
+      listView.LabelText = labelText;
     }
     return true;
   }
@@ -140,8 +140,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -158,8 +157,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -176,8 +174,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -194,12 +191,10 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     // Text2 is read without an empty check, unlike the title and module strings.
-    var stringCached1 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)text2)));
-    column.Text2 = stringCached1;
+    column.Text2 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)text2)));
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
     var listView = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLListView) as System.Windows.Controls.ListView;
@@ -215,13 +210,11 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)module) == false)
     {
-      var stringCached1 = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)module)));
-      column.Module = stringCached1;
+      column.Module = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)module)));
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -238,8 +231,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -256,8 +248,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -274,8 +265,7 @@ internal partial class Module1
     if (IsNativeStringEmpty((NativeAtl.NativeString2*)title) == false)
     {
       var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-      var headerLocal = stringCached;
-      column.Header = headerLocal;
+      column.Header = stringCached;
     }
     column.DisplayMemberBinding = binding;
     AddHeaderTooltipStyle(netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)), column, tooltip);
@@ -293,8 +283,7 @@ internal partial class Module1
     var view = listView.View;
     var gridViewColumn = (view as System.Windows.Controls.GridView).Columns[column];
     var stringCached = GetCachedString(new string(GetNativeStringChars((NativeAtl.NativeString2*)title)));
-    var headerLocal = stringCached;
-    gridViewColumn.Header = headerLocal;
+    gridViewColumn.Header = stringCached;
   }
 
   /// <summary>
@@ -455,9 +444,9 @@ internal partial class Module1
     var label = (NativeAtl.NativeString2*)((nint)@ref + 60);
     if (IsNativeStringEmpty(label) == false)
     {
-      var stringCached1 = GetCachedString(new string(GetNativeStringChars(label)));
+      var labelText = GetCachedString(new string(GetNativeStringChars(label)));
       var dataGrid = (netFrameworkElement_get(wo) as allebex.CGLDataGrid);
-      dataGrid.LabelText = stringCached1;
+      dataGrid.LabelText = labelText;
     }
     return true;
   }
@@ -476,8 +465,7 @@ internal partial class Module1
       System.Windows.Data.CollectionViewSource viewSource = new System.Windows.Data.CollectionViewSource();
       var rows = GetRowsRef(matrix);
       viewSource.Source = rows;
-      System.Windows.Data.CollectionViewSource collectionViewSource2 = viewSource;
-      var sourceView = collectionViewSource2.View;
+      var sourceView = viewSource.View;
       System.ComponentModel.ICollectionView collectionView = sourceView;
       var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
       dataGrid.ItemsSource = collectionView;
@@ -504,8 +492,7 @@ internal partial class Module1
     column.Binding = binding;
     sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
-    var headerLocal = stringCached;
-    column.Header = headerLocal;
+    column.Header = stringCached;
     // The TextClass is set before the column is added to the grid.
     column.TextClass = (allebex.CGTextClass)tc;
     ApplyColumnWidth(column, width);
@@ -518,9 +505,8 @@ internal partial class Module1
     var itemsBinding = new System.Windows.Data.Binding();
     var rows = GetRowsRef(items);
     itemsBinding.Source = rows;
-    System.Windows.Data.Binding binding2 = itemsBinding;
     var itemsSourceProperty = System.Windows.Controls.DataGridComboBoxColumn.ItemsSourceProperty;
-    System.Windows.Data.BindingOperations.SetBinding(column, itemsSourceProperty, binding2);
+    System.Windows.Data.BindingOperations.SetBinding(column, itemsSourceProperty, itemsBinding);
     // Each item shows the value at path itemscol of its row, for example path "2" for matrix
     // column 2.
     column.DisplayMemberPath = System.Convert.ToString(itemscol);
@@ -535,8 +521,7 @@ internal partial class Module1
     BindComboBoxColumnItems(column, items, itemscol);
     sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
-    var headerLocal = stringCached;
-    column.Header = headerLocal;
+    column.Header = stringCached;
     ApplyColumnWidth(column, width);
     var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
@@ -554,8 +539,7 @@ internal partial class Module1
     BindComboBoxColumnItems(column, *(CWPFMatrixBase**)((nint)@ref + 56), itemscol);
     sbyte* titleChars = GetNativeStringChars((NativeAtl.NativeString2*)title);
     var stringCached = GetCachedString(new string(titleChars));
-    var headerLocal = stringCached;
-    column.Header = headerLocal;
+    column.Header = stringCached;
     ApplyColumnWidth(column, width);
     var dataGrid = (netFrameworkElement_get((NativeControlRef*)((nint)@ref + 28)) as allebex.CGLDataGrid);
     dataGrid.Columns.Add(column);
