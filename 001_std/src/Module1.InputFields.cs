@@ -385,11 +385,11 @@ internal partial class Module1
             BindingOperations.ClearBinding((DependencyObject)netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)), ItemsControl.ItemsSourceProperty);
         else
         {
-            netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)).SetBinding(ItemsControl.ItemsSourceProperty, (BindingBase)new Binding()
+            netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)).SetBinding(ItemsControl.ItemsSourceProperty, new Binding()
             {
                 // The binding's source is the matrix's row collection, so the list follows changes
                 // in that collection instead of taking a snapshot.
-                Source = (object)GetRowsRef(matrix)
+                Source = GetRowsRef(matrix)
             });
             // A negative column keeps the existing DisplayMemberPath. Otherwise the column number
             // becomes the path; for example, column 2 gives the path "2".
@@ -403,7 +403,7 @@ internal partial class Module1
     {
         // Passing typeof(ComboBoxItem) applies the colour binding to the item containers, not to
         // the combo box itself.
-        BindCGColorToColumn(Control.ForegroundProperty, col, netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)), (object)typeof(ComboBoxItem));
+        BindCGColorToColumn(Control.ForegroundProperty, col, netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)), typeof(ComboBoxItem));
     }
 
     /// <summary>

@@ -216,7 +216,7 @@ internal unsafe partial class Module1 {
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
-        gcHandle.Target = ((object)t);
+        gcHandle.Target = t;
         return a;
     }
 
@@ -245,7 +245,7 @@ internal unsafe partial class Module1 {
     [global::System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe GcHandleSlot* AllocBrushHandle(GcHandleSlot* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -274,7 +274,7 @@ internal unsafe partial class Module1 {
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
-        gcHandle.Target = ((object)t);
+        gcHandle.Target = t;
         return a;
     }
 
@@ -303,7 +303,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe PenHandleSlot* AllocPenHandle(PenHandleSlot* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -331,7 +331,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe DrawingHandleSlot* AllocDrawingHandle(DrawingHandleSlot* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -359,7 +359,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe RowEditHandle* AllocRowEditHandle(RowEditHandle* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -387,7 +387,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe EventArgsHandle* AllocEventArgsHandle(EventArgsHandle* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -428,7 +428,7 @@ internal unsafe partial class Module1 {
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
-        gcHandle.Target = ((object)t);
+        gcHandle.Target = t;
         return a;
     }
 
@@ -446,7 +446,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe RoutedEventHandleSlot* AllocRoutedEventHandlers(RoutedEventHandleSlot* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -794,7 +794,7 @@ internal unsafe partial class Module1 {
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
-        gcHandle.Target = ((object)t);
+        gcHandle.Target = t;
         return a;
     }
 
@@ -812,7 +812,7 @@ internal unsafe partial class Module1 {
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe VirtualRowRefHandleSlot* AllocVirtualRowRef(VirtualRowRefHandleSlot* a)
     {
-        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(((object)null));
+        global::System.IntPtr pv = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)a = (int)pv.ToPointer();
         return a;
     }
@@ -841,7 +841,7 @@ internal unsafe partial class Module1 {
     {
         global::System.IntPtr pv = new global::System.IntPtr(*(int*)a);
         global::System.Runtime.InteropServices.GCHandle gcHandle = ((global::System.Runtime.InteropServices.GCHandle)pv);
-        gcHandle.Target = ((object)t);
+        gcHandle.Target = t;
         return a;
     }
 

@@ -570,7 +570,7 @@ internal partial class Module1
 		CGTextBlock control = (netFrameworkElement_get((NativeControlRef*)((long)textBlock + 28L)) as CGTextBlock);
 		// Switches between two font families found through resource lookup. The control's resource
 		// scope must supply both keys.
-		control.FontFamily = (System.Windows.Media.FontFamily)((System.Windows.FrameworkElement)control).TryFindResource((object)(value ? "CGFontFamilyMonospace" : "CGFontFamily"));
+		control.FontFamily = (System.Windows.Media.FontFamily)((System.Windows.FrameworkElement)control).TryFindResource(value ? "CGFontFamilyMonospace" : "CGFontFamily");
 	}
 
 	internal unsafe static void SetTextBlockFontSize(WpfTextBlock* textBlock, FontSizeMode value)
