@@ -18,9 +18,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachDropDownClosed(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
-        cGLComboBox.DropDownClosed += eventHandler;
+        comboBox.DropDownClosed += eventHandler;
     }
 
     /// <summary>
@@ -29,30 +29,30 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachDropDownClosed(NativeString* name, CWPFDialog* dialog, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
-        CGLComboBox cGLComboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
+        CGLComboBox comboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
-        cGLComboBox.DropDownClosed += eventHandler;
+        comboBox.DropDownClosed += eventHandler;
     }
 
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
-        cGLComboBox.DropDownOpened += eventHandler;
+        comboBox.DropDownOpened += eventHandler;
     }
 
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
-        cGLComboBox.DropDownOpened += eventHandler;
+        comboBox.DropDownOpened += eventHandler;
     }
 
     internal static unsafe void AttachDropDownOpened(NativeString* name, CWPFDialog* dialog, ComboEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
-        CGLComboBox cGLComboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
+        CGLComboBox comboBox = FindNodeByName((CWPFWndBase *)dialog, name) as CGLComboBox;
         EventHandler eventHandler = new EventHandler(new DropDownEventBinder(@event).OnEvent);
-        cGLComboBox.DropDownOpened += eventHandler;
+        comboBox.DropDownOpened += eventHandler;
     }
 
     internal static unsafe int GetSelectionStart(ComboBoxHandle* a) {
@@ -72,9 +72,9 @@ internal partial class Module1
     }
 
     internal static unsafe void SetSelectedText(ComboBoxHandle* a, NativeString* value) {
-        CGLComboBox cGLComboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
+        CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGLComboBox.SetSelectedText(text);
+        comboBox.SetSelectedText(text);
     }
 
     internal static unsafe void ClearItems(ComboBoxHandle* a) {
@@ -119,15 +119,15 @@ internal partial class Module1
     }
 
     internal static unsafe void SetImage(ImageHandle* a, NativeString* value) {
-        CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
+        CGImage imageControl = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
         String image = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGImage.Image = image;
+        imageControl.Image = image;
     }
 
     internal static unsafe void SetModule(ImageHandle* a, NativeString* value) {
-        CGImage cGImage = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
+        CGImage imageControl = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage;
         String module = GetCachedString(new string(Module1.GetNativeStringChars((NativeString2 *) value)));
-        cGImage.Module = module;
+        imageControl.Module = module;
     }
 
     /// <summary>
@@ -164,27 +164,27 @@ internal partial class Module1
     }
 
     internal static unsafe void SetText(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGButton.Text = text;
+        button.Text = text;
     }
 
     internal static unsafe void SetText2(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGButton.Text2 = text;
+        button.Text2 = text;
     }
 
     internal static unsafe void SetImage(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGButton.Image = text;
+        button.Image = text;
     }
 
     internal static unsafe void SetModule(ButtonHandle* a, NativeString* value) {
-        CGButton cGButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
+        CGButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGButton.Module = text;
+        button.Module = text;
     }
 
     /// <summary>
@@ -225,21 +225,21 @@ internal partial class Module1
     }
 
     internal static unsafe void SetText(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGXButton.Text = text;
+        button.Text = text;
     }
 
     internal static unsafe void SetImage(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGXButton.Image = text;
+        button.Image = text;
     }
 
     internal static unsafe void SetModule(ExtButtonHandle* a, NativeString* value) {
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         String text = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGXButton.Module = text;
+        button.Module = text;
     }
 
     /// <summary>
@@ -250,17 +250,17 @@ internal partial class Module1
     internal static unsafe void AttachClick(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
-        cGXButton.AddHandler(clickEvent, routedEventHandler);
+        button.AddHandler(clickEvent, routedEventHandler);
     }
 
     internal static unsafe void AttachClick(ExtButtonHandle* a, ButtonEvent* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new ButtonEventBinder(a, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, ButtonBase.ClickEvent, routedEventHandler);
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
-        cGXButton.AddHandler(clickEvent, routedEventHandler);
+        button.AddHandler(clickEvent, routedEventHandler);
     }
 
     /// <summary>
@@ -269,10 +269,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachClick(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event) {
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
-        CGXButton cGXButton = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
-        RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, ButtonBase.ClickEvent, routedEventHandler, cGXButton);
+        CGXButton button = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
+        RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, ButtonBase.ClickEvent, routedEventHandler, button);
         RoutedEvent clickEvent = ButtonBase.ClickEvent;
-        cGXButton.AddHandler(clickEvent, routedEventHandler);
+        button.AddHandler(clickEvent, routedEventHandler);
     }
 
     /// <summary>
@@ -281,23 +281,23 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AttachExtButtonClicked(ExtButtonHandle* a, NativeRoutedEventSource* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
-        cGXButton.CGXButtonClicked += routedEventHandler;
+        button.CGXButtonClicked += routedEventHandler;
     }
 
     internal static unsafe void AttachExtButtonClicked(ExtButtonHandle* a, ButtonEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
-        CGXButton cGXButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
+        CGXButton button = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGXButton;
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new ButtonEventBinder(a, @event).OnEvent);
-        cGXButton.CGXButtonClicked += routedEventHandler;
+        button.CGXButtonClicked += routedEventHandler;
     }
 
     internal static unsafe void AttachExtButtonClicked(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event) {
         RegisterEventHandler((CWPFEventHandler *) ((nint) dialog + 152), (void *) @event, null, null);
-        CGXButton cGXButton = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
+        CGXButton button = FindNodeByName((CWPFWndBase *)dialog, name) as CGXButton;
         RoutedEventHandler routedEventHandler = new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
-        cGXButton.CGXButtonClicked += routedEventHandler;
+        button.CGXButtonClicked += routedEventHandler;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -315,15 +315,15 @@ internal partial class Module1
     }
 
     internal static unsafe void SetImage(CWPFCGToggleButton* a, NativeString* value) {
-        CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
+        CGToggleButton toggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
         String image = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGToggleButton.Image = image;
+        toggleButton.Image = image;
     }
 
     internal static unsafe void SetModule(CWPFCGToggleButton* a, NativeString* value) {
-        CGToggleButton cGToggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
+        CGToggleButton toggleButton = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleButton;
         String module = GetCachedString(new string(GetNativeStringChars((NativeString2 *) value)));
-        cGToggleButton.Module = module;
+        toggleButton.Module = module;
     }
 
     /// <summary>

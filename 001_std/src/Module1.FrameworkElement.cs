@@ -41,14 +41,14 @@ internal partial class Module1
 			{
 				item = selector.SelectedItem;
 			}
-			System.Windows.UIElement uIElement = selector.ItemContainerGenerator.ContainerFromItem(item) as System.Windows.UIElement;
+			System.Windows.UIElement element = selector.ItemContainerGenerator.ContainerFromItem(item) as System.Windows.UIElement;
 			// The container can be null, for example for a virtualized item that has no generated
 			// container. In that case the other cases are still tried.
-			if (uIElement != null)
+			if (element != null)
 			{
 				// The preview is drawn at half opacity, anchored to the point where the drag
 				// began.
-				dragAdorner = new allebex.DragAdorner(selector, uIElement, true, 0.5, allebex.CGDragDrop.DragStartPoint);
+				dragAdorner = new allebex.DragAdorner(selector, element, true, 0.5, allebex.CGDragDrop.DragStartPoint);
 			}
 		}
 		if (dragAdorner == null)
