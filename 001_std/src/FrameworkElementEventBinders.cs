@@ -17,16 +17,16 @@ internal class KeyboardFocusChangedEventBinder
     }
 }
 /// <summary>
-/// Each numbered FrameworkElementEventBinder connects a native framework element to one event sink.
+/// Each FrameworkElement...EventBinder connects a native framework element to one event sink.
 /// The pointers are not owned, and the native objects must stay alive while WPF can still raise
 /// events.
 /// </summary>
-internal class FrameworkElementEventBinder
+internal class FrameworkElementKeyboardFocusChangedEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe KeyboardFocusElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder(CWPFFrameworkElement* element, KeyboardFocusElementSource* @event)
+    public unsafe FrameworkElementKeyboardFocusChangedEventBinder(CWPFFrameworkElement* element, KeyboardFocusElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -40,12 +40,12 @@ internal class FrameworkElementEventBinder
 /// <summary>
 /// Key event sink for a framework element.
 /// </summary>
-internal class FrameworkElementEventBinder2
+internal class FrameworkElementKeyEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe KeyElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder2(CWPFFrameworkElement* element, KeyElementSource* @event)
+    public unsafe FrameworkElementKeyEventBinder(CWPFFrameworkElement* element, KeyElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -76,12 +76,12 @@ internal class MouseButtonEventBinder
 /// <summary>
 /// Mouse button events for a given framework element.
 /// </summary>
-internal class FrameworkElementEventBinder3
+internal class FrameworkElementMouseButtonEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe MouseButtonElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder3(CWPFFrameworkElement* element, MouseButtonElementSource* @event)
+    public unsafe FrameworkElementMouseButtonEventBinder(CWPFFrameworkElement* element, MouseButtonElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -112,12 +112,12 @@ internal class MouseMoveEventBinder
 /// <summary>
 /// Mouse move events for a given framework element.
 /// </summary>
-internal class FrameworkElementEventBinder4
+internal class FrameworkElementMouseMoveEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe MouseMoveElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder4(CWPFFrameworkElement* element, MouseMoveElementSource* @event)
+    public unsafe FrameworkElementMouseMoveEventBinder(CWPFFrameworkElement* element, MouseMoveElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -148,12 +148,12 @@ internal class DragStartedEventBinder
 /// <summary>
 /// Drag-started events for a given framework element.
 /// </summary>
-internal class FrameworkElementEventBinder5
+internal class FrameworkElementDragStartedEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe DragStartedElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder5(CWPFFrameworkElement* element, DragStartedElementSource* @event)
+    public unsafe FrameworkElementDragStartedEventBinder(CWPFFrameworkElement* element, DragStartedElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -184,12 +184,12 @@ internal class DragEventBinder
 /// <summary>
 /// Drag and drop events for a given framework element.
 /// </summary>
-internal class FrameworkElementEventBinder6
+internal class FrameworkElementDragEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe DragElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder6(CWPFFrameworkElement* element, DragElementSource* @event)
+    public unsafe FrameworkElementDragEventBinder(CWPFFrameworkElement* element, DragElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -202,9 +202,9 @@ internal class FrameworkElementEventBinder6
 }
 internal class SizeChangedEventBinder
 {
-    private unsafe NativeFrameworkEvent12* m_Event;
+    private unsafe SizeChangedEventSource* m_Event;
 
-    public unsafe SizeChangedEventBinder(NativeFrameworkEvent12* @event)
+    public unsafe SizeChangedEventBinder(SizeChangedEventSource* @event)
     {
         m_Event = @event;
     }
@@ -214,12 +214,12 @@ internal class SizeChangedEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class FrameworkElementEventBinder7
+internal class FrameworkElementSizeChangedEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
-    private unsafe NativeFrameworkEvent13* m_Event;
+    private unsafe SizeChangedElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder7(CWPFFrameworkElement* element, NativeFrameworkEvent13* @event)
+    public unsafe FrameworkElementSizeChangedEventBinder(CWPFFrameworkElement* element, SizeChangedElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -232,9 +232,9 @@ internal class FrameworkElementEventBinder7
 }
 internal class ToolTipEventBinder
 {
-    private unsafe NativeFrameworkEvent14* m_Event;
+    private unsafe ToolTipEventSource* m_Event;
 
-    public unsafe ToolTipEventBinder(NativeFrameworkEvent14* @event)
+    public unsafe ToolTipEventBinder(ToolTipEventSource* @event)
     {
         m_Event = @event;
     }
@@ -244,12 +244,12 @@ internal class ToolTipEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class FrameworkElementEventBinder8
+internal class FrameworkElementToolTipEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
-    private unsafe NativeFrameworkEvent15* m_Event;
+    private unsafe ToolTipElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder8(CWPFFrameworkElement* element, NativeFrameworkEvent15* @event)
+    public unsafe FrameworkElementToolTipEventBinder(CWPFFrameworkElement* element, ToolTipElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -280,12 +280,12 @@ internal class ContextMenuEventBinder
 /// <summary>
 /// Context menu events for a given framework element.
 /// </summary>
-internal class FrameworkElementEventBinder9
+internal class FrameworkElementContextMenuEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
     private unsafe NativeContextMenuSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder9(CWPFFrameworkElement* element, NativeContextMenuSource* @event)
+    public unsafe FrameworkElementContextMenuEventBinder(CWPFFrameworkElement* element, NativeContextMenuSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -298,9 +298,9 @@ internal class FrameworkElementEventBinder9
 }
 internal class StylusSystemGestureEventBinder
 {
-    private unsafe NativeFrameworkEvent18* m_Event;
+    private unsafe StylusSystemGestureEventSource* m_Event;
 
-    public unsafe StylusSystemGestureEventBinder(NativeFrameworkEvent18* @event)
+    public unsafe StylusSystemGestureEventBinder(StylusSystemGestureEventSource* @event)
     {
         m_Event = @event;
     }
@@ -310,12 +310,12 @@ internal class StylusSystemGestureEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class FrameworkElementEventBinder10
+internal class FrameworkElementStylusSystemGestureEventBinder
 {
     private unsafe CWPFFrameworkElement* m_Element;
-    private unsafe NativeFrameworkEvent19* m_Event;
+    private unsafe StylusSystemGestureElementSource* m_Event;
 
-    public unsafe FrameworkElementEventBinder10(CWPFFrameworkElement* element, NativeFrameworkEvent19* @event)
+    public unsafe FrameworkElementStylusSystemGestureEventBinder(CWPFFrameworkElement* element, StylusSystemGestureElementSource* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -366,9 +366,9 @@ internal class SelectorEventBinder
 }
 internal class RangeValueChangedEventBinder
 {
-    private unsafe NativeEvent20* m_Event;
+    private unsafe NativeRangeValueChangedEvent* m_Event;
 
-    public unsafe RangeValueChangedEventBinder(NativeEvent20* @event)
+    public unsafe RangeValueChangedEventBinder(NativeRangeValueChangedEvent* @event)
     {
         m_Event = @event;
     }

@@ -236,8 +236,8 @@ internal class BeginningEditEventBinder
     }
 }
 /// <summary>
-/// Connects a native data grid to one of its event sinks; DataGridEventBinder2 and 3 connect other
-/// sinks.
+/// Connects a native data grid to its beginning-edit sink; the other CGLDataGrid...EventBinder
+/// classes connect its commit-edit and data-validation sinks.
 /// </summary>
 internal class DataGridEventBinder
 {

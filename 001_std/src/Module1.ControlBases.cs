@@ -67,7 +67,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        DragEventHandler handler = new FrameworkElementEventBinder6(element, @event).OnEvent;
+        DragEventHandler handler = new FrameworkElementDragEventBinder(element, @event).OnEvent;
         target.DragLeave += handler;
     }
 
@@ -96,7 +96,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        DragEventHandler handler = new FrameworkElementEventBinder6(element, @event).OnEvent;
+        DragEventHandler handler = new FrameworkElementDragEventBinder(element, @event).OnEvent;
         target.Drop += handler;
     }
 
@@ -108,7 +108,7 @@ internal partial class Module1
         ((UIElement)target).Drop += handler;
     }
 
-    internal static unsafe void AttachSizeChangedEvent(CWPFFrameworkElement* element, NativeFrameworkEvent12* @event)
+    internal static unsafe void AttachSizeChangedEvent(CWPFFrameworkElement* element, SizeChangedEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
@@ -116,15 +116,15 @@ internal partial class Module1
         target.SizeChanged += handler;
     }
 
-    internal static unsafe void AttachSizeChangedFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent13* @event)
+    internal static unsafe void AttachSizeChangedFromSource(CWPFFrameworkElement* element, SizeChangedElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        SizeChangedEventHandler handler = new FrameworkElementEventBinder7(element, @event).OnEvent;
+        SizeChangedEventHandler handler = new FrameworkElementSizeChangedEventBinder(element, @event).OnEvent;
         target.SizeChanged += handler;
     }
 
-    internal static unsafe void AttachSizeChangedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeFrameworkEvent12* @event)
+    internal static unsafe void AttachSizeChangedToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, SizeChangedEventSource* @event)
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
@@ -132,7 +132,7 @@ internal partial class Module1
         ((FrameworkElement)target).SizeChanged += handler;
     }
 
-    internal static unsafe void AttachToolTipOpeningEvent(CWPFFrameworkElement* element, NativeFrameworkEvent14* @event)
+    internal static unsafe void AttachToolTipOpeningEvent(CWPFFrameworkElement* element, ToolTipEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
@@ -140,15 +140,15 @@ internal partial class Module1
         target.ToolTipOpening += handler;
     }
 
-    internal static unsafe void AttachToolTipOpeningFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent15* @event)
+    internal static unsafe void AttachToolTipOpeningFromSource(CWPFFrameworkElement* element, ToolTipElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ToolTipEventHandler handler = new FrameworkElementEventBinder8(element, @event).OnEvent;
+        ToolTipEventHandler handler = new FrameworkElementToolTipEventBinder(element, @event).OnEvent;
         target.ToolTipOpening += handler;
     }
 
-    internal static unsafe void AttachToolTipOpeningToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeFrameworkEvent14* @event)
+    internal static unsafe void AttachToolTipOpeningToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, ToolTipEventSource* @event)
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
@@ -156,7 +156,7 @@ internal partial class Module1
         ((FrameworkElement)target).ToolTipOpening += handler;
     }
 
-    internal static unsafe void AttachToolTipClosingEvent(CWPFFrameworkElement* element, NativeFrameworkEvent14* @event)
+    internal static unsafe void AttachToolTipClosingEvent(CWPFFrameworkElement* element, ToolTipEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
@@ -164,15 +164,15 @@ internal partial class Module1
         target.ToolTipClosing += handler;
     }
 
-    internal static unsafe void AttachToolTipClosingFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent15* @event)
+    internal static unsafe void AttachToolTipClosingFromSource(CWPFFrameworkElement* element, ToolTipElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ToolTipEventHandler handler = new FrameworkElementEventBinder8(element, @event).OnEvent;
+        ToolTipEventHandler handler = new FrameworkElementToolTipEventBinder(element, @event).OnEvent;
         target.ToolTipClosing += handler;
     }
 
-    internal static unsafe void AttachToolTipClosingToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeFrameworkEvent14* @event)
+    internal static unsafe void AttachToolTipClosingToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, ToolTipEventSource* @event)
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
@@ -192,7 +192,7 @@ internal partial class Module1
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        ContextMenuEventHandler handler = new FrameworkElementEventBinder9(element, @event).OnEvent;
+        ContextMenuEventHandler handler = new FrameworkElementContextMenuEventBinder(element, @event).OnEvent;
         target.ContextMenuOpening += handler;
     }
 
@@ -204,7 +204,7 @@ internal partial class Module1
         ((FrameworkElement)target).ContextMenuOpening += handler;
     }
 
-    internal static unsafe void AttachStylusGestureEvent(CWPFFrameworkElement* element, NativeFrameworkEvent18* @event)
+    internal static unsafe void AttachStylusGestureEvent(CWPFFrameworkElement* element, StylusSystemGestureEventSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
@@ -212,15 +212,15 @@ internal partial class Module1
         target.StylusSystemGesture += handler;
     }
 
-    internal static unsafe void AttachStylusGestureFromSource(CWPFFrameworkElement* element, NativeFrameworkEvent19* @event)
+    internal static unsafe void AttachStylusGestureFromSource(CWPFFrameworkElement* element, StylusSystemGestureElementSource* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)element, @event, null, null);
         FrameworkElement target = netFrameworkElement_get(ElementRef(element));
-        StylusSystemGestureEventHandler handler = new FrameworkElementEventBinder10(element, @event).OnEvent;
+        StylusSystemGestureEventHandler handler = new FrameworkElementStylusSystemGestureEventBinder(element, @event).OnEvent;
         target.StylusSystemGesture += handler;
     }
 
-    internal static unsafe void AttachStylusGestureToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeFrameworkEvent18* @event)
+    internal static unsafe void AttachStylusGestureToDialog(NativeAtl.NativeString* name, CWPFDialog* dialog, StylusSystemGestureEventSource* @event)
     {
         RegisterEventHandler(DialogEventHandler(dialog), @event, null, null);
         object target = FindNodeByName((CWPFWndBase*)dialog, name);
@@ -685,7 +685,7 @@ internal partial class Module1
         (netFrameworkElement_get(ElementRef(range)) as RangeBase).Maximum = value;
     }
 
-    internal static unsafe void AttachRangeValueChangedEvent(CWPFRangeBase* range, NativeEvent20* @event)
+    internal static unsafe void AttachRangeValueChangedEvent(CWPFRangeBase* range, NativeRangeValueChangedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)range, @event, null, null);
         RangeBase target = netFrameworkElement_get(ElementRef(range)) as RangeBase;

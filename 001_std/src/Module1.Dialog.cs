@@ -955,7 +955,7 @@ unsafe internal partial class Module1
         GetDialogWindow(dialog).AddHandler(allebex.CGButton.CGButtonClickedEvent, handler);
     }
 
-    internal static void AddStylusSystemGestureHandler(CWPFDialog* dialog, NativeFrameworkEvent18* @event)
+    internal static void AddStylusSystemGestureHandler(CWPFDialog* dialog, StylusSystemGestureEventSource* @event)
     {
         StylusSystemGestureEventHandler handler = new StylusSystemGestureEventHandler(new StylusSystemGestureEventBinder(@event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + DialogEventHandlersOffset), @event, UIElement.StylusSystemGestureEvent, handler);

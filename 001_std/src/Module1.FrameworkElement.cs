@@ -450,7 +450,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
+		FrameworkElementKeyboardFocusChangedEventBinder binder = new FrameworkElementKeyboardFocusChangedEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.GotKeyboardFocus += value;
 	}
@@ -479,7 +479,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder binder = new FrameworkElementEventBinder(a, @event);
+		FrameworkElementKeyboardFocusChangedEventBinder binder = new FrameworkElementKeyboardFocusChangedEventBinder(a, @event);
 		System.Windows.Input.KeyboardFocusChangedEventHandler value = binder.OnEvent;
 		frameworkElement.LostKeyboardFocus += value;
 	}
@@ -503,7 +503,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
+		FrameworkElementKeyEventBinder binder = new FrameworkElementKeyEventBinder(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyDown += value;
 	}
@@ -527,7 +527,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder2 binder = new FrameworkElementEventBinder2(a, @event);
+		FrameworkElementKeyEventBinder binder = new FrameworkElementKeyEventBinder(a, @event);
 		System.Windows.Input.KeyEventHandler value = binder.OnEvent;
 		frameworkElement.KeyUp += value;
 	}
@@ -551,7 +551,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		FrameworkElementMouseButtonEventBinder binder = new FrameworkElementMouseButtonEventBinder(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseDown += value;
 	}
@@ -579,7 +579,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		FrameworkElementMouseButtonEventBinder binder = new FrameworkElementMouseButtonEventBinder(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.PreviewMouseDown += value;
 	}
@@ -603,7 +603,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder3 binder = new FrameworkElementEventBinder3(a, @event);
+		FrameworkElementMouseButtonEventBinder binder = new FrameworkElementMouseButtonEventBinder(a, @event);
 		System.Windows.Input.MouseButtonEventHandler value = binder.OnEvent;
 		frameworkElement.MouseUp += value;
 	}
@@ -627,7 +627,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder4 binder = new FrameworkElementEventBinder4(a, @event);
+		FrameworkElementMouseMoveEventBinder binder = new FrameworkElementMouseMoveEventBinder(a, @event);
 		System.Windows.Input.MouseEventHandler value = binder.OnEvent;
 		frameworkElement.MouseMove += value;
 	}
@@ -651,7 +651,7 @@ internal partial class Module1
 	}
 	internal static unsafe void AttachDragStartedFromSource(CWPFFrameworkElement* a, DragStartedElementSource* @event)
 	{
-		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementEventBinder5(a, @event).OnEvent);
+		allebex.CGDragDrop.CGDragStartedEventHandler value = new allebex.CGDragDrop.CGDragStartedEventHandler(new FrameworkElementDragStartedEventBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, allebex.CGDragDrop.CGDragStartedEvent, value);
 		netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28)).AddHandler(allebex.CGDragDrop.CGDragStartedEvent, value);
 	}
@@ -678,7 +678,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
+		FrameworkElementDragEventBinder binder = new FrameworkElementDragEventBinder(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragEnter += value;
 	}
@@ -702,7 +702,7 @@ internal partial class Module1
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		FrameworkElement frameworkElement = netFrameworkElement_get((NativeControlRef*)((IntPtr)a + 28));
-		FrameworkElementEventBinder6 binder = new FrameworkElementEventBinder6(a, @event);
+		FrameworkElementDragEventBinder binder = new FrameworkElementDragEventBinder(a, @event);
 		System.Windows.DragEventHandler value = binder.OnEvent;
 		frameworkElement.DragOver += value;
 	}
