@@ -438,12 +438,12 @@ internal class MenuBaseEventBinder
 /// <summary>
 /// Connects a native text box to its change sink.
 /// </summary>
-internal class TextBoxEventBinder4
+internal class TextBoxTextChangedEventBinder
 {
     private unsafe CWPFTextBox* m_Element;
     private unsafe NativeChangeHandler* m_Event;
 
-    public unsafe TextBoxEventBinder4(CWPFTextBox* element, NativeChangeHandler* @event)
+    public unsafe TextBoxTextChangedEventBinder(CWPFTextBox* element, NativeChangeHandler* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -457,12 +457,12 @@ internal class TextBoxEventBinder4
 /// <summary>
 /// Connects a native text box to its key sink.
 /// </summary>
-internal class TextBoxEventBinder5
+internal class TextBoxKeyEventBinder
 {
     private unsafe CWPFTextBox* m_Element;
     private unsafe NativeKeyHandler* m_Event;
 
-    public unsafe TextBoxEventBinder5(CWPFTextBox* element, NativeKeyHandler* @event)
+    public unsafe TextBoxKeyEventBinder(CWPFTextBox* element, NativeKeyHandler* @event)
     {
         m_Element = element;
         m_Event = @event;

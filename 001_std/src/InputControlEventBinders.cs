@@ -19,12 +19,12 @@ internal class TextChangedEventBinder
 /// <summary>
 /// Connects a native labeled text box to its native text event sink.
 /// </summary>
-internal class TextBoxEventBinder
+internal class LabeledTextBoxTextChangedEventBinder
 {
     private unsafe WpfLabeledTextBox* m_Element;
-    private unsafe NativeTextBoxEvent* m_Event;
+    private unsafe NativeLabeledTextBoxTextChangedEvent* m_Event;
 
-    public unsafe TextBoxEventBinder(WpfLabeledTextBox* element, NativeTextBoxEvent* @event)
+    public unsafe LabeledTextBoxTextChangedEventBinder(WpfLabeledTextBox* element, NativeLabeledTextBoxTextChangedEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -49,12 +49,12 @@ internal class RoutedEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class TextBoxEventBinder2
+internal class LabeledTextBoxRoutedEventBinder
 {
     private unsafe WpfLabeledTextBox* m_Element;
-    private unsafe NativeTextBoxEvent2* m_Event;
+    private unsafe NativeLabeledTextBoxRoutedEvent* m_Event;
 
-    public unsafe TextBoxEventBinder2(WpfLabeledTextBox* element, NativeTextBoxEvent2* @event)
+    public unsafe LabeledTextBoxRoutedEventBinder(WpfLabeledTextBox* element, NativeLabeledTextBoxRoutedEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -82,12 +82,12 @@ internal class PreviewKeyDownEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class TextBoxEventBinder3
+internal class LabeledTextBoxKeyEventBinder
 {
     private unsafe WpfLabeledTextBox* m_Element;
     private unsafe KeyOwnerEventPtr* m_Event;
 
-    public unsafe TextBoxEventBinder3(WpfLabeledTextBox* element, KeyOwnerEventPtr* @event)
+    public unsafe LabeledTextBoxKeyEventBinder(WpfLabeledTextBox* element, KeyOwnerEventPtr* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -153,12 +153,12 @@ internal class DatePickerEventBinder
 /// <summary>
 /// Connects the native combo box to its text-changed sink.
 /// </summary>
-internal class ComboBoxEventBinder
+internal class ComboBoxTextChangedEventBinder
 {
     private unsafe ComboBoxHandle* m_Element;
     private unsafe ComboTextChangedEventPtr* m_Event;
 
-    public unsafe ComboBoxEventBinder(ComboBoxHandle* element, ComboTextChangedEventPtr* @event)
+    public unsafe ComboBoxTextChangedEventBinder(ComboBoxHandle* element, ComboTextChangedEventPtr* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -186,12 +186,12 @@ internal class DropDownEventBinder
 /// <summary>
 /// Connects the native combo box to its drop-down open sink.
 /// </summary>
-internal class ComboBoxEventBinder2
+internal class ComboBoxDropDownEventBinder
 {
     private unsafe ComboBoxHandle* m_Element;
     private unsafe ComboOpenEvent* m_Event;
 
-    public unsafe ComboBoxEventBinder2(ComboBoxHandle* element, ComboOpenEvent* @event)
+    public unsafe ComboBoxDropDownEventBinder(ComboBoxHandle* element, ComboOpenEvent* @event)
     {
         m_Element = element;
         m_Event = @event;

@@ -19,7 +19,7 @@ internal partial class Module1
     internal static unsafe void AttachDropDownClosed(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
         CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
-        EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
+        EventHandler eventHandler = new EventHandler(new ComboBoxDropDownEventBinder(a, @event).OnEvent);
         comboBox.DropDownClosed += eventHandler;
     }
 
@@ -44,7 +44,7 @@ internal partial class Module1
     internal static unsafe void AttachDropDownOpened(ComboBoxHandle* a, ComboOpenEvent* @event) {
         RegisterEventHandler((CWPFEventHandler *) a, (void *) @event, null, null);
         CGLComboBox comboBox = netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGLComboBox;
-        EventHandler eventHandler = new EventHandler(new ComboBoxEventBinder2(a, @event).OnEvent);
+        EventHandler eventHandler = new EventHandler(new ComboBoxDropDownEventBinder(a, @event).OnEvent);
         comboBox.DropDownOpened += eventHandler;
     }
 

@@ -115,10 +115,10 @@ internal partial class Module1
         ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextChangedEventBinder(@event).OnEvent);
     }
 
-    internal static unsafe void AttachTextChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent* @event)
+    internal static unsafe void AttachTextChanged(WpfLabeledTextBox* wrapper, NativeLabeledTextBoxTextChangedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new TextBoxEventBinder(wrapper, @event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).TextChanged += new TextChangedEventHandler(new LabeledTextBoxTextChangedEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachTextChanged(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* @event)
@@ -136,10 +136,10 @@ internal partial class Module1
         ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
-    internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
+    internal static unsafe void AttachSelectionChanged(WpfLabeledTextBox* wrapper, NativeLabeledTextBoxRoutedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
+        ((TextBoxBase)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).SelectionChanged += new RoutedEventHandler(new LabeledTextBoxRoutedEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachSelectionChanged(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
@@ -158,10 +158,10 @@ internal partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new RoutedEventBinder(@event).OnEvent);
     }
 
-    internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeTextBoxEvent2* @event)
+    internal static unsafe void AttachReturnHandler(WpfLabeledTextBox* wrapper, NativeLabeledTextBoxRoutedEvent* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new TextBoxEventBinder2(wrapper, @event).OnEvent);
+        (netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox).CGReturn += new RoutedEventHandler(new LabeledTextBoxRoutedEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachReturnHandler(NativeString* name, CWPFDialog* dialog, NativeRoutedEventSource* @event)
@@ -183,7 +183,7 @@ internal partial class Module1
     internal static unsafe void AttachPreviewKeyDown(WpfLabeledTextBox* wrapper, KeyOwnerEventPtr* @event)
     {
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, null, null);
-        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new TextBoxEventBinder3(wrapper, @event).OnEvent);
+        ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLTextBox)).PreviewKeyDown += new KeyEventHandler(new LabeledTextBoxKeyEventBinder(wrapper, @event).OnEvent);
     }
 
     internal static unsafe void AttachPreviewKeyDown(NativeString* name, CWPFDialog* dialog, KeyEventPtr* @event)
@@ -509,7 +509,7 @@ internal partial class Module1
 
     internal static unsafe void AttachComboTextChanged(ComboBoxHandle* wrapper, ComboTextChangedEventPtr* @event)
     {
-        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new ComboBoxEventBinder(wrapper, @event).OnEvent);
+        TextChangedEventHandler changedEventHandler = new TextChangedEventHandler(new ComboBoxTextChangedEventBinder(wrapper, @event).OnEvent);
         RegisterEventHandler((CWPFEventHandler*)wrapper, (void*)@event, TextBoxBase.TextChangedEvent, changedEventHandler);
         ((UIElement)(netFrameworkElement_get((NativeControlRef*)((byte*)wrapper + 28)) as CGLComboBox)).AddHandler(TextBoxBase.TextChangedEvent, (Delegate)changedEventHandler);
     }

@@ -293,7 +293,7 @@ internal partial class Module1
         // This binder also receives the wrapper pointer, so the handler can reach the text box
         // that raised the event.
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextBoxEventBinder4(a, e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).TextChanged += new TextChangedEventHandler((new TextBoxTextChangedEventBinder(a, e).OnEvent));
     }
 
     internal static unsafe void AddTextChangedHandler(NativeString* name, CWPFDialog* dialog, NativeChangeEvent* e)
@@ -316,7 +316,7 @@ internal partial class Module1
     internal static unsafe void AddPreviewKeyDownHandler(CWPFTextBox* a, NativeKeyHandler* e)
     {
         RegisterEventHandler((CWPFEventHandler*)a, (void*)e, null, null);
-        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new TextBoxEventBinder5(a, e).OnEvent));
+        (netFrameworkElement_get((NativeControlRef*)((byte*)a + 28)) as TextBox).PreviewKeyDown += new KeyEventHandler((new TextBoxKeyEventBinder(a, e).OnEvent));
     }
 
     internal static unsafe void AddPreviewKeyDownHandler(NativeString* name, CWPFDialog* dialog, KeyEventPtr* e)

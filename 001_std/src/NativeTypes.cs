@@ -499,8 +499,8 @@ internal struct NativeSizedBuffer { }
 internal struct NativeTabControlEvent { }
 internal struct NativeTeethControl { }
 internal struct NativeTextBlockVector { }
-internal struct NativeTextBoxEvent { }
-internal struct NativeTextBoxEvent2 { }
+internal struct NativeLabeledTextBoxTextChangedEvent { }
+internal struct NativeLabeledTextBoxRoutedEvent { }
 internal struct NativeTextBoxVector { }
 internal struct NativeTooth { }
 internal struct NativeTreeViewEvent { }
