@@ -223,9 +223,9 @@ internal class ButtonEventBinder
 }
 internal class BeginningEditEventBinder
 {
-    private unsafe NativeDataGridEvent* m_Event;
+    private unsafe NativeBeginningEditEvent* m_Event;
 
-    public unsafe BeginningEditEventBinder(NativeDataGridEvent* @event)
+    public unsafe BeginningEditEventBinder(NativeBeginningEditEvent* @event)
     {
         m_Event = @event;
     }
@@ -239,12 +239,12 @@ internal class BeginningEditEventBinder
 /// Connects a native data grid to its beginning-edit sink; the other CGLDataGrid...EventBinder
 /// classes connect its commit-edit and data-validation sinks.
 /// </summary>
-internal class DataGridEventBinder
+internal class CGLDataGridBeginningEditEventBinder
 {
     private unsafe CWPFCGLDataGrid* m_Element;
-    private unsafe NativeDataGridEvent2* m_Event;
+    private unsafe NativeCGLDataGridBeginningEditEvent* m_Event;
 
-    public unsafe DataGridEventBinder(CWPFCGLDataGrid* element, NativeDataGridEvent2* @event)
+    public unsafe CGLDataGridBeginningEditEventBinder(CWPFCGLDataGrid* element, NativeCGLDataGridBeginningEditEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -257,9 +257,9 @@ internal class DataGridEventBinder
 }
 internal class ExecutedCommitEditEventBinder
 {
-    private unsafe NativeDataGridEvent3* m_Event;
+    private unsafe NativeExecutedCommitEditEvent* m_Event;
 
-    public unsafe ExecutedCommitEditEventBinder(NativeDataGridEvent3* @event)
+    public unsafe ExecutedCommitEditEventBinder(NativeExecutedCommitEditEvent* @event)
     {
         m_Event = @event;
     }
@@ -269,12 +269,12 @@ internal class ExecutedCommitEditEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class DataGridEventBinder2
+internal class CGLDataGridExecutedCommitEditEventBinder
 {
     private unsafe CWPFCGLDataGrid* m_Element;
-    private unsafe NativeDataGridEvent4* m_Event;
+    private unsafe NativeCGLDataGridExecutedCommitEditEvent* m_Event;
 
-    public unsafe DataGridEventBinder2(CWPFCGLDataGrid* element, NativeDataGridEvent4* @event)
+    public unsafe CGLDataGridExecutedCommitEditEventBinder(CWPFCGLDataGrid* element, NativeCGLDataGridExecutedCommitEditEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -287,9 +287,9 @@ internal class DataGridEventBinder2
 }
 internal class DataValidationEventBinder
 {
-    private unsafe NativeDataGridEvent5* m_Event;
+    private unsafe NativeDataValidationEvent* m_Event;
 
-    public unsafe DataValidationEventBinder(NativeDataGridEvent5* @event)
+    public unsafe DataValidationEventBinder(NativeDataValidationEvent* @event)
     {
         m_Event = @event;
     }
@@ -299,12 +299,12 @@ internal class DataValidationEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class DataGridEventBinder3
+internal class CGLDataGridDataValidationEventBinder
 {
     private unsafe CWPFCGLDataGrid* m_Element;
-    private unsafe NativeDataGridEvent6* m_Event;
+    private unsafe NativeCGLDataGridDataValidationEvent* m_Event;
 
-    public unsafe DataGridEventBinder3(CWPFCGLDataGrid* element, NativeDataGridEvent6* @event)
+    public unsafe CGLDataGridDataValidationEventBinder(CWPFCGLDataGrid* element, NativeCGLDataGridDataValidationEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -317,9 +317,9 @@ internal class DataGridEventBinder3
 }
 internal class SelectedItemChangedEventBinder
 {
-    private unsafe NativeTreeViewEvent* m_Event;
+    private unsafe NativeSelectedItemChangedEvent* m_Event;
 
-    public unsafe SelectedItemChangedEventBinder(NativeTreeViewEvent* @event)
+    public unsafe SelectedItemChangedEventBinder(NativeSelectedItemChangedEvent* @event)
     {
         m_Event = @event;
     }
@@ -332,12 +332,12 @@ internal class SelectedItemChangedEventBinder
 /// <summary>
 /// Connects the native tree view to one of its event sinks.
 /// </summary>
-internal class TreeViewEventBinder
+internal class TreeViewSelectedItemChangedEventBinder
 {
     private unsafe NativeTreeView* m_Element;
-    private unsafe NativeTreeViewEvent2* m_Event;
+    private unsafe NativeTreeViewSelectedItemChangedEvent* m_Event;
 
-    public unsafe TreeViewEventBinder(NativeTreeView* element, NativeTreeViewEvent2* @event)
+    public unsafe TreeViewSelectedItemChangedEventBinder(NativeTreeView* element, NativeTreeViewSelectedItemChangedEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
@@ -348,12 +348,12 @@ internal class TreeViewEventBinder
         Module1.DispatchEvent(m_Event, args);
     }
 }
-internal class TreeViewEventBinder2
+internal class TreeViewExpandCollapseEventBinder
 {
     private unsafe NativeTreeView* m_Element;
-    private unsafe NativeTreeViewEvent3* m_Event;
+    private unsafe NativeTreeViewExpandCollapseEvent* m_Event;
 
-    public unsafe TreeViewEventBinder2(NativeTreeView* element, NativeTreeViewEvent3* @event)
+    public unsafe TreeViewExpandCollapseEventBinder(NativeTreeView* element, NativeTreeViewExpandCollapseEvent* @event)
     {
         m_Element = element;
         m_Event = @event;

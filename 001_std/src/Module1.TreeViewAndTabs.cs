@@ -76,7 +76,7 @@ internal partial class Module1
 		(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid).CanUserAddRows = value;
 	}
 
-	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent* @event)
+	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeBeginningEditEvent* @event)
 	{
 		// Plain CLR events register without a routed event or delegate. Only routed events,
 		// attached through AddHandler, pass both.
@@ -85,14 +85,14 @@ internal partial class Module1
 		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new BeginningEditEventBinder(@event).OnEvent);
 	}
 
-	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent2* @event)
+	internal static unsafe void AddBeginningEditHandler(CWPFCGLDataGrid* a, NativeCGLDataGridBeginningEditEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
-		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new DataGridEventBinder(a, @event).OnEvent);
+		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new CGLDataGridBeginningEditEventBinder(a, @event).OnEvent);
 	}
 
-	internal static unsafe void AddBeginningEditHandler(NativeString* name, CWPFDialog* dialog, NativeDataGridEvent* @event)
+	internal static unsafe void AddBeginningEditHandler(NativeString* name, CWPFDialog* dialog, NativeBeginningEditEvent* @event)
 	{
 		// Handlers found by name are registered with the dialog's own handler list at offset 152,
 		// not with the control, so their lifetime follows the dialog.
@@ -101,7 +101,7 @@ internal partial class Module1
 		grid.BeginningEdit += new EventHandler<DataGridBeginningEditEventArgs>(new BeginningEditEventBinder(@event).OnEvent);
 	}
 
-	internal static unsafe void AddCommitEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent3* @event)
+	internal static unsafe void AddCommitEditHandler(CWPFCGLDataGrid* a, NativeExecutedCommitEditEvent* @event)
 	{
 		// The same delegate instance is passed to RegisterEventHandler and to AddHandler, so the
 		// registered entry can later be used to detach exactly this handler.
@@ -111,15 +111,15 @@ internal partial class Module1
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
-	internal static unsafe void AddCommitEditHandler(CWPFCGLDataGrid* a, NativeDataGridEvent4* @event)
+	internal static unsafe void AddCommitEditHandler(CWPFCGLDataGrid* a, NativeCGLDataGridExecutedCommitEditEvent* @event)
 	{
-		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new DataGridEventBinder2(a, @event).OnEvent);
+		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new CGLDataGridExecutedCommitEditEventBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, CGLDataGrid.CGExecutedCommitEditEvent, handler);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
-	internal static unsafe void AddCommitEditHandler(NativeString* name, CWPFDialog* dialog, NativeDataGridEvent3* @event)
+	internal static unsafe void AddCommitEditHandler(NativeString* name, CWPFDialog* dialog, NativeExecutedCommitEditEvent* @event)
 	{
 		CGExecutedCommitEditEventHandler handler = new CGExecutedCommitEditEventHandler(new ExecutedCommitEditEventBinder(@event).OnEvent);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
@@ -127,21 +127,21 @@ internal partial class Module1
 		grid.AddHandler(CGLDataGrid.CGExecutedCommitEditEvent, handler);
 	}
 
-	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataGridEvent5* @event)
+	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataValidationEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
 		grid.CGDataValidation += new CGDataValidationEventHandler(new DataValidationEventBinder(@event).OnEvent);
 	}
 
-	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeDataGridEvent6* @event)
+	internal static unsafe void AddDataValidationHandler(CWPFCGLDataGrid* a, NativeCGLDataGridDataValidationEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLDataGrid grid = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLDataGrid;
-		grid.CGDataValidation += new CGDataValidationEventHandler(new DataGridEventBinder3(a, @event).OnEvent);
+		grid.CGDataValidation += new CGDataValidationEventHandler(new CGLDataGridDataValidationEventBinder(a, @event).OnEvent);
 	}
 
-	internal static unsafe void AddDataValidationHandler(NativeString* name, CWPFDialog* dialog, NativeDataGridEvent5* @event)
+	internal static unsafe void AddDataValidationHandler(NativeString* name, CWPFDialog* dialog, NativeDataValidationEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, null, null);
 		CGLDataGrid grid = FindNodeByName((CWPFWndBase*)dialog, name) as CGLDataGrid;
@@ -376,21 +376,21 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewEvent* @event)
+	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeSelectedItemChangedEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new SelectedItemChangedEventBinder(@event).OnEvent);
 	}
 
-	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewEvent2* @event)
+	internal static unsafe void AddSelectedItemChangedHandler(NativeTreeView* a, NativeTreeViewSelectedItemChangedEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)a, @event, null, null);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
-		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new TreeViewEventBinder(a, @event).OnEvent);
+		treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(new TreeViewSelectedItemChangedEventBinder(a, @event).OnEvent);
 	}
 
-	internal static unsafe void AddSelectedItemChangedHandler(NativeString* name, CWPFDialog* dialog, NativeTreeViewEvent* @event)
+	internal static unsafe void AddSelectedItemChangedHandler(NativeString* name, CWPFDialog* dialog, NativeSelectedItemChangedEvent* @event)
 	{
 		RegisterEventHandler((CWPFEventHandler*)((nint)dialog + 152), @event, null, null);
 		CGLTreeView treeView = FindNodeByName((CWPFWndBase*)dialog, name) as CGLTreeView;
@@ -407,9 +407,9 @@ internal partial class Module1
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
 	}
 
-	internal static unsafe void AddExpandedHandler(NativeTreeView* a, NativeTreeViewEvent3* @event)
+	internal static unsafe void AddExpandedHandler(NativeTreeView* a, NativeTreeViewExpandCollapseEvent* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewEventBinder2(a, @event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewExpandCollapseEventBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.ExpandedEvent, handler);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.ExpandedEvent, handler);
@@ -431,9 +431,9 @@ internal partial class Module1
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);
 	}
 
-	internal static unsafe void AddCollapsedHandler(NativeTreeView* a, NativeTreeViewEvent3* @event)
+	internal static unsafe void AddCollapsedHandler(NativeTreeView* a, NativeTreeViewExpandCollapseEvent* @event)
 	{
-		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewEventBinder2(a, @event).OnEvent);
+		RoutedEventHandler handler = new RoutedEventHandler(new TreeViewExpandCollapseEventBinder(a, @event).OnEvent);
 		RegisterEventHandler((CWPFEventHandler*)a, @event, TreeViewItem.CollapsedEvent, handler);
 		CGLTreeView treeView = netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as CGLTreeView;
 		treeView.AddHandler(TreeViewItem.CollapsedEvent, handler);

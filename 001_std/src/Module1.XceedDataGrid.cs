@@ -607,7 +607,7 @@ internal unsafe partial class Module1
       return a->WPF<CGLXceedDataGrid>().HasValidationError;
    }
 
-   internal static void SubscribeSelectionChanged(CWPFCGLXceedDataGrid* a, NativeDataGridEvent7* @event)
+   internal static void SubscribeSelectionChanged(CWPFCGLXceedDataGrid* a, NativeXceedSelectionChangedEvent* @event)
    {
       // The native event is registered with the handler list before the grid subscription is
       // added.
@@ -623,7 +623,7 @@ internal unsafe partial class Module1
       grid.SelectionChanged += new DataGridSelectionChangedEventHandler(new DataGridEventBinding(a, @event).OnEvent);
    }
 
-   internal static void SubscribeDialogSelectionChanged(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridEvent7* @event)
+   internal static void SubscribeDialogSelectionChanged(NativeAtl.NativeString* name, CWPFDialog* dialog, NativeXceedSelectionChangedEvent* @event)
    {
       RegisterEventHandler(&dialog->_eventHadler, @event, null, null);
       // If no element with this name is a grid, the cast gives null and the subscription below

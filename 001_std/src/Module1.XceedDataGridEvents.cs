@@ -265,7 +265,7 @@ partial class Module1
 	/// routed event and a null handler. Only the subscription with += on the control attaches the
 	/// handler.
 	/// </summary>
-	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataGridEvent5* @event)
+	internal unsafe static void BindCGDataValidation (CWPFCGLXceedDataGrid* grid, NativeDataValidationEvent* @event)
 	{
 			Module1.RegisterEventHandler((CWPFEventHandler*)grid, @event, null, null);
 
@@ -289,7 +289,7 @@ partial class Module1
 	}
 
 
-	internal unsafe static void BindCGDataValidation (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataGridEvent5* @event)
+	internal unsafe static void BindCGDataValidation (NativeAtl.NativeString* name, CWPFDialog* dialog, NativeDataValidationEvent* @event)
 	{
 		Module1.RegisterEventHandler((CWPFEventHandler*)((byte*)dialog + 152), @event, null, null);
 

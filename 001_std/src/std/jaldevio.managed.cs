@@ -415,8 +415,8 @@ internal partial class CWorkflowCallbacksRef : allebex.Workflow.IWorkflowCallbac
 
 internal class NativeDataGridEventBinding
 {
-    private unsafe NativeDataGridEvent7* m_Event;
-    public unsafe NativeDataGridEventBinding(NativeDataGridEvent7* @event)
+    private unsafe NativeXceedSelectionChangedEvent* m_Event;
+    public unsafe NativeDataGridEventBinding(NativeXceedSelectionChangedEvent* @event)
     {
         m_Event = @event;
     }
