@@ -70,7 +70,7 @@ internal partial class Module1
         (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as NativeDrawRef).Focusable = value;
     }
 
-    internal static unsafe void AttachDrawEvent(NativeDraw* a, NativeEventSource2* @event)
+    internal static unsafe void AttachDrawEvent(NativeDraw* a, NativeDrawEvent* @event)
     {
         // Registers with no routed event or handler, and also keeps the event pointer at offset
         // 44.

@@ -498,7 +498,7 @@ internal unsafe partial class Module1 {
         return (growth < _Newsize) ? _Newsize : growth;
     }
 
-    internal static unsafe DoublePair* AllocateElements16(StdVectorElements16* a, uint _Count)
+    internal static unsafe DoublePair* AllocateElements16(StdVectorDoublePairs* a, uint _Count)
     {
         if(_Count > 268435455u)
             ThrowBadAlloc();
@@ -744,7 +744,7 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void SortTreeRange(StdTreeRoot* a)
     {
-        TidyTree((StdTreeBase*)a, (NodeAllocator2*)a);
+        TidyTree((StdTreeBase*)a, (TreeNodeAllocator*)a);
     }
 
     internal static unsafe void SortTreeAll(StdTreeNode* a)
@@ -758,10 +758,10 @@ internal unsafe partial class Module1 {
         StdTreeLink* node = (StdTreeLink*)*(int*)((byte*)head + 4);
         if (*(sbyte*)((byte*)node + 13) == 0) {
             do {
-                DestroyTree((StdTreeBase*)a, (NodeAllocator2*)a, (StdTreeLink*)*(int*)((byte*)node + 8));
+                DestroyTree((StdTreeBase*)a, (TreeNodeAllocator*)a, (StdTreeLink*)*(int*)((byte*)node + 8));
                 StdTreeLink* erased = node;
                 node = (StdTreeLink*)*(int*)node;
-                DestroyNode((NodeAllocator2*)a, erased);
+                DestroyNode((TreeNodeAllocator*)a, erased);
             } while (*(sbyte*)((byte*)node + 13) == 0);
         }
         *(int*)((byte*)head + 4) = (int)head;
@@ -877,7 +877,7 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Frees the tree's nodes and its head.
     /// </summary>
-    internal static unsafe void TidyTree(StdTreeBase* a, NodeAllocator2* allocator)
+    internal static unsafe void TidyTree(StdTreeBase* a, TreeNodeAllocator* allocator)
     {
         StdTreeLink* head = *(StdTreeLink**)a;
         DestroyTree(a, allocator, *(StdTreeLink**)((byte*)head + 4));

@@ -79,7 +79,7 @@ internal partial class Module1
           return -1;
      }
 
-     internal static unsafe void DestroyTree(StdTreeBase* tree, NodeAllocator2* allocator, StdTreeLink* root)
+     internal static unsafe void DestroyTree(StdTreeBase* tree, TreeNodeAllocator* allocator, StdTreeLink* root)
      {
           // Byte 13 of a tree node is the sentinel flag. The walk stops at the sentinel, which
           // CreateSentinelNode marks with 1, so an empty tree frees nothing.
@@ -103,7 +103,7 @@ internal partial class Module1
           return (NativeString**)((byte*)destination + byteCount);
      }
 
-     internal static unsafe StdTreeLink* CreateSentinelNode(NodeAllocator2* allocator)
+     internal static unsafe StdTreeLink* CreateSentinelNode(TreeNodeAllocator* allocator)
      {
           // The sentinel points to itself through all three links and has both flag bytes set to
           // 1. Tree walks and bound checks treat a set byte 13 as the end of the tree.
@@ -130,7 +130,7 @@ internal partial class Module1
           }
      }
 
-     internal static unsafe StdTreeLink* AllocateNodes(NodeAllocator2* allocator, uint count)
+     internal static unsafe StdTreeLink* AllocateNodes(TreeNodeAllocator* allocator, uint count)
      {
           // 178956970 is the largest count for which count * 24 still fits in 32 bits. For
           // example, 178956970 * 24 = 4294967280, while one more node would overflow.
@@ -266,7 +266,7 @@ internal partial class Module1
           return *((sbyte*)bound + 13) == 0 && CompareNativeStrings(key, GetNativeStringChars((NativeString2*)((byte*)bound + 16))) >= 0;
      }
 
-     internal static unsafe void DestroyNode(NodeAllocator2* allocator, StdTreeLink* node)
+     internal static unsafe void DestroyNode(TreeNodeAllocator* allocator, StdTreeLink* node)
      {
           // The node value sits at offset 16, after the three links and two flag bytes. It has to
           // be released before the 24-byte node itself is freed.

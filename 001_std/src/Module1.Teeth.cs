@@ -611,7 +611,7 @@ internal partial class Module1
     /// This overload uses a TeethEventBinder that keeps the teeth pointer, so native code receives
     /// events with reference to this control.
     /// </summary>
-    public static unsafe void BindSelectionChanged(NativeTeethControl* a, NativeEventSource* _event)
+    public static unsafe void BindSelectionChanged(NativeTeethControl* a, NativeTeethSelectionChangedEvent* _event)
     {
         RegisterEventHandler((CWPFEventHandler*)a, _event, null, null);
 

@@ -460,8 +460,8 @@ internal struct NativeCGButtonClickedEvent { }
 internal struct NativeManipulationDeltaEvent { }
 internal struct NativeManipulationStartingEvent { }
 internal struct NativeRangeValueChangedEvent { }
-internal struct NativeEventSource { }
-internal struct NativeEventSource2 { }
+internal struct NativeTeethSelectionChangedEvent { }
+internal struct NativeDrawEvent { }
 internal struct NativeExpanderEvent { }
 internal struct NativeFilterEvent { }
 internal struct SizeChangedEventSource { }
@@ -509,7 +509,7 @@ internal struct NativeTreeViewExpandCollapseEvent { }
 internal struct NativeTreeViewHandle { }
 internal struct NativeWindow { }
 internal struct NativeXmlHandle { }
-internal struct NodeAllocator2 { }
+internal struct TreeNodeAllocator { }
 internal struct NodeCacheRefHandle { }
 internal struct NodeValueHeader { }
 internal struct PenHandleSlot { }
@@ -525,7 +525,7 @@ internal struct StdTreeBase { }
 internal struct StdTreeLink { }
 internal struct StdTreeNode { }
 internal struct StdTreeRoot { }
-internal struct StdVectorElements16 { }
+internal struct StdVectorDoublePairs { }
 internal struct StdVectorPointers { }
 internal struct StdVectorPtr { }
 internal struct StdVectorRowRef { }

@@ -5,9 +5,9 @@
 internal class TeethEventBinder
 {
     private unsafe NativeTeethControl* m_Element;
-    private unsafe NativeEventSource* m_Event;
+    private unsafe NativeTeethSelectionChangedEvent* m_Event;
 
-    public unsafe TeethEventBinder(NativeTeethControl* element, NativeEventSource* @event)
+    public unsafe TeethEventBinder(NativeTeethControl* element, NativeTeethSelectionChangedEvent* @event)
     {
         m_Element = element;
         m_Event = @event;
