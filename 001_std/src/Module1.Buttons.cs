@@ -134,7 +134,7 @@ internal partial class Module1
     /// The native enum is cast directly to WPF Stretch, so its numeric values have to match
     /// Stretch's order.
     /// </summary>
-    internal static unsafe void SetStretch(ImageHandle* a, CGStretch2 value) {
+    internal static unsafe void SetStretch(ImageHandle* a, StretchKind value) {
         (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGImage).Stretch = (Stretch)value;
     }
 
@@ -191,11 +191,11 @@ internal partial class Module1
     /// The native orientation is cast directly, so its values have to match WPF Orientation's
     /// order.
     /// </summary>
-    internal static unsafe void SetOrientation(ButtonHandle* a, CGOrientation2 value) {
+    internal static unsafe void SetOrientation(ButtonHandle* a, OrientationKind value) {
         (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).Orientation = (Orientation)value;
     }
 
-    internal static unsafe void SetBlinkMode(ButtonHandle* a, CGBlinkMode2 value) {
+    internal static unsafe void SetBlinkMode(ButtonHandle* a, BlinkModeKind value) {
         (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGButton).BlinkMode = (CGBlinkMode)value;
     }
 
@@ -416,10 +416,10 @@ internal partial class Module1
     /// Maps the three native states to IsChecked: Checked is true, Indeterminate is null, and any
     /// other value, including values out of range, is false.
     /// </summary>
-    internal static unsafe void SetState(ToggleSwitchHandle* a, CGToggleButtonState2 value) {
-        if (value == CGToggleButtonState2.CGToggleButtonState_Checked) {
+    internal static unsafe void SetState(ToggleSwitchHandle* a, ToggleButtonStateKind value) {
+        if (value == ToggleButtonStateKind.CGToggleButtonState_Checked) {
             (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = true;
-        } else if (value == CGToggleButtonState2.CGToggleButtonState_Indeterminate) {
+        } else if (value == ToggleButtonStateKind.CGToggleButtonState_Indeterminate) {
             (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = null;
         } else {
             (netFrameworkElement_get((NativeControlRef *) ((nint) a + 28)) as CGToggleSwitch).IsChecked = false;

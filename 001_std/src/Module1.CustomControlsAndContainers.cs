@@ -220,7 +220,7 @@ internal partial class Module1
         ((Selector)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight)).SelectedIndex = value;
     }
 
-    internal static unsafe void SetTrafficOrientation(CWPFCGTrafficLight* a, CGOrientation.CGOrientation2 value)
+    internal static unsafe void SetTrafficOrientation(CWPFCGTrafficLight* a, CGOrientation.OrientationKind value)
     {
         (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTrafficLight).Orientation = (Orientation)value;
     }

@@ -86,14 +86,14 @@ internal unsafe partial class Module1
 	/// Any state other than Checked or Indeterminate, including an unexpected value, leaves the
 	/// button unchecked.
 	/// </summary>
-	internal static void SetRadioButtonCheckState(CWPFRadioButton* a, CGToggleButtonState.CGToggleButtonState2 value)
+	internal static void SetRadioButtonCheckState(CWPFRadioButton* a, CGToggleButtonState.ToggleButtonStateKind value)
 	{
 		switch(value)
 		{
-			case CGToggleButtonState.CGToggleButtonState2.Checked:
+			case CGToggleButtonState.ToggleButtonStateKind.Checked:
 				(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = new System.Nullable<bool>(true);
 				break;
-			case CGToggleButtonState.CGToggleButtonState2.Indeterminate:
+			case CGToggleButtonState.ToggleButtonStateKind.Indeterminate:
 				(netFrameworkElement_get(&a->_o) as System.Windows.Controls.RadioButton).IsChecked = null;
 				break;
 			default:

@@ -16,7 +16,7 @@ internal struct CGExpandDirection { internal enum ExpandDirection { } }
 internal struct CGHorizontalAlignment { internal enum AlignmentKind { } }
 internal struct CGInkCanvasEditingMode { internal enum InkEditingModeValue { } }
 internal struct CGInkCanvasStylusTip { internal enum InkStylusTipValue { } }
-internal struct CGOrientation { internal enum CGOrientation2 { } }
+internal struct CGOrientation { internal enum OrientationKind { } }
 internal struct CGScrollBarVisibility { internal enum CgScrollBarVisibility { } }
 internal struct CGSelectionMode { internal enum SelectionKind { } }
 internal struct CGTextClass { internal enum TextClassKind { } }
@@ -71,7 +71,7 @@ internal struct CGTextAlignment
 
 internal struct CGToggleButtonState
 {
-    internal enum CGToggleButtonState2
+    internal enum ToggleButtonStateKind
     {
         Checked = 1,
         Indeterminate = 2
@@ -80,9 +80,9 @@ internal struct CGToggleButtonState
 
 internal enum AlignmentMode { }
 internal enum AlignmentKind { }
-internal enum CGBlinkMode2 { }
-internal enum CGOrientation2 { }
-internal enum CGStretch2 { }
+internal enum BlinkModeKind { }
+internal enum OrientationKind { }
+internal enum StretchKind { }
 internal enum CgScrollBarVisibility { }
 internal enum CgTextWrapping { }
 internal enum ColorKind { }
@@ -103,7 +103,7 @@ internal enum ButtonClass
     CGCMD_FIND = 61
 }
 
-internal enum CGToggleButtonState2
+internal enum ToggleButtonStateKind
 {
     CGToggleButtonState_Checked = 1,
     CGToggleButtonState_Indeterminate = 2
