@@ -22,9 +22,9 @@ namespace sollelia.zt.z1egk {
         void OnGotFocusInWindow(Object sender, RoutedEventArgs e)
         {
             // The workstation column is left out, so focus there disables both buttons.
-            var listHasFocus = TB_KONNEKTOREN.IsKeyboardFocused || LB_KONNEKTOREN.IsKeyboardFocusWithin || TB_MANDANTEN.IsKeyboardFocused|| LB_MANDANTEN.IsKeyboardFocusWithin;
-            Neuanlage.IsEnabled = listHasFocus;
-            Delete.IsEnabled = listHasFocus;
+            var konnektorOrMandantHasFocus = TB_KONNEKTOREN.IsKeyboardFocused || LB_KONNEKTOREN.IsKeyboardFocusWithin || TB_MANDANTEN.IsKeyboardFocused|| LB_MANDANTEN.IsKeyboardFocusWithin;
+            Neuanlage.IsEnabled = konnektorOrMandantHasFocus;
+            Delete.IsEnabled = konnektorOrMandantHasFocus;
         }
         
     }
