@@ -41,7 +41,6 @@ namespace allebex
       // A null source clears both a binding on ItemsSource and a value that was set directly.
       if (en == null)
       {
-        BindingOperations.ClearBinding(combo, MultiColumnComboBox.ItemsSourceProperty);
         combo.ClearValue(MultiColumnComboBox.ItemsSourceProperty);
         return;
       }
