@@ -14,17 +14,17 @@ using System.Xml;
 
 internal partial class Module1
 {
-    internal static unsafe void SetToothFirst(NativeTooth* a, sbyte value)
+    internal static unsafe void SetLageLin(NativeTooth* a, sbyte value)
     {
         (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageLin = (char)value;
     }
 
-    internal static unsafe sbyte GetToothFirst(NativeTooth* a)
+    internal static unsafe sbyte GetLageZha(NativeTooth* a)
     {
         return (sbyte)(netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha;
     }
 
-    internal static unsafe void SetToothSecond(NativeTooth* a, sbyte value)
+    internal static unsafe void SetLageZha(NativeTooth* a, sbyte value)
     {
         (netFrameworkElement_get((NativeControlRef*)((nint)a + 28)) as allebex.CGTooth).LageZha = (char)value;
     }

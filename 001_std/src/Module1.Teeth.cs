@@ -960,8 +960,8 @@ internal partial class Module1
 
 
     /// <summary>
-    /// The Lage accessors share the char round trip. The CGTooth region ends with GetLageLin, which
-    /// has no matching tooth setter in this region.
+    /// The Lage accessors share the char round trip. The CGTooth region ends with GetLageLin; its tooth
+    /// setter and the LageZha pair follow in Module1.CustomControlsAndContainers.cs.
     /// </summary>
     public static unsafe sbyte GetLageMes(NativeTooth* a)
     {

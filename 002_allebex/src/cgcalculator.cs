@@ -160,12 +160,13 @@ namespace allebex
                 Percent.IsEnabled = false;
             }
             // Fixed-point fields are reformatted at once, so 3.5 in a Fix2 field shows as "3.50"
-            // before any calculation. This code runs even when no text box was found.
+            // before any calculation. Text that is no number stays as it is.
             if(m_TextClass == CGTextClass.Fix2 || m_TextClass == CGTextClass.Fix4 || m_TextClass == CGTextClass.VzFix2 || m_TextClass == CGTextClass.VzFix4)
             {
-                if(!string.IsNullOrEmpty(m_TextBox.Text))
+                double value;
+                if(m_TextBox != null && double.TryParse(m_TextBox.Text, out value))
                 {
-                    m_TextBox.Text = ToString(Convert.ToDouble(m_TextBox.Text));
+                    m_TextBox.Text = ToString(value);
                 }                
             }
         }
@@ -601,14 +602,12 @@ namespace allebex
                 {
                     if (M1 == 'e')
                     {
-                        // Unlike CalculateBetrag, 0.5 is added after converting, so 19.5583
-                        // becomes 10.5, not 10.
-                        operand2 = operand2 / 1.95583 + 0.5;
+                        operand2 = operand2 / 1.95583;
                         M2 = 'e';
                     }
                     else
                     {
-                        operand1 = operand1 / 1.95583 + 0.5;
+                        operand1 = operand1 / 1.95583;
                         M1 = 'e';
                     }
                 }
