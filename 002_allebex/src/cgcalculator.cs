@@ -602,12 +602,12 @@ namespace allebex
                 {
                     if (M1 == 'e')
                     {
-                        operand2 = operand2 / 1.95583;
+                        operand2 /= 1.95583;
                         M2 = 'e';
                     }
                     else
                     {
-                        operand1 = operand1 / 1.95583;
+                        operand1 /= 1.95583;
                         M1 = 'e';
                     }
                 }
